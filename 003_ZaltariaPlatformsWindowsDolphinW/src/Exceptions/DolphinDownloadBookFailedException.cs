@@ -1,0 +1,21 @@
+using System;
+
+namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Exceptions
+{
+    /// <summary>
+    /// The native failure text is carried in a separate field.
+    /// </summary>
+    public class DolphinDownloadBookFailedException : Exception
+    {
+        public readonly string DolphinMessage;
+
+        /// <summary>
+        /// The message goes only to DolphinMessage; Exception.Message keeps the default text.
+        /// </summary>
+        public DolphinDownloadBookFailedException(string message)
+            : base()
+        {
+            DolphinMessage = message;
+        }
+    }
+}

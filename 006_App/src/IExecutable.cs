@@ -1,0 +1,12 @@
+using System.Diagnostics.CodeAnalysis;
+using BrailleTranslationLib;
+using BrailleTranslationLib.BrailleStringModels;
+using BrailleTranslationLib.BrailleTexts;
+
+/// <summary>
+/// Implemented by IIterator along with IValueSource, so iterators also expose Execute.
+/// </summary>
+internal interface IExecutable
+{
+    void Execute();
+}

@@ -1,0 +1,14 @@
+using System.Diagnostics.CodeAnalysis;
+using BrailleTranslationLib;
+using BrailleTranslationLib.BrailleStringModels;
+using BrailleTranslationLib.BrailleTexts;
+
+internal interface IIterator<T> : IValueSource, IExecutable
+{
+    /// <summary>
+    /// This typed GetValue hides IValueSource.GetValue, which still returns object when called
+    /// through that interface.
+    /// </summary>
+    [System.Runtime.CompilerServices.SpecialName]
+    T GetValue();
+}

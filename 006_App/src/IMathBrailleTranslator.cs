@@ -1,0 +1,28 @@
+using BrailleTranslationLib.Services.Interfaces;
+using System.Collections.Generic;
+
+/// <summary>
+/// Extended translation service which adds support for translation of nodes, composed of JSON-like model.
+/// </summary>
+public interface IMathBrailleTranslator : IBaseMathTranslationService
+{
+    /// <summary>
+    /// Creates braille ASCII expression for the specified math services.
+    /// </summary>
+    /// <param name="expression" >Mathematical expression in LaTeX</param>
+    /// <returns>Braille ASCII expression for the specified math expression.</returns>
+    string Translate(string expression);
+
+    /// <summary>
+    /// Creates braille ASCII expression for the specified JSON like object model.
+    /// </summary>
+    /// <param name="expression" >JSON like object model</param>
+    /// <returns>Braille ASCII expression for the specified math expression.</returns>
+    string Translate(System.Collections.Generic.List<object> expression);
+
+    /// <summary>
+    /// Returns nothing, unlike Translate(string), which takes the same kind of LaTeX input and
+    /// returns the braille ASCII directly. So calling it does not by itself yield any braille text.
+    /// </summary>
+    void SetLatex(string latex);
+}

@@ -1,0 +1,12 @@
+using System.Diagnostics.CodeAnalysis;
+using BrailleTranslationLib;
+using BrailleTranslationLib.BrailleStringModels;
+using BrailleTranslationLib.BrailleTexts;
+
+internal interface IValueHolder
+{
+    /// <summary>
+    /// Gives access to values through an IValueSource instead of returning a value directly.
+    /// </summary>
+    IValueSource GetValueSource();
+}

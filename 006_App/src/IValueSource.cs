@@ -1,0 +1,14 @@
+using System.Diagnostics.CodeAnalysis;
+using BrailleTranslationLib;
+using BrailleTranslationLib.BrailleStringModels;
+using BrailleTranslationLib.BrailleTexts;
+
+/// <summary>
+/// Values come back as object, so callers must cast to the expected type.
+/// </summary>
+internal interface IValueSource
+{
+    bool HasValue();
+    object GetValue();
+    void Reset();
+}

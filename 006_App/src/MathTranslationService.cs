@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using BrailleTranslationLib;
+using BrailleTranslationLib.Services;
+using BrailleTranslationLib.Services.Interfaces;
+
+public sealed class MathTranslationService : BaseMathTranslationService, IMathBrailleTranslator, IBaseMathTranslationService {
+    private readonly JsonTarget _blackArray;
+
+    /// <summary>
+    /// Starts with the math code read from resources until SetLatex changes it.
+    /// </summary>
+    public MathTranslationService() {
+        _blackArray = new JsonTarget();
+        _translatorManager = new TranslatorManager(true);
+        _prefMathCode = ResourceStrings.GetString(-1188423927);
+    }
+
+    public string TranslateUserMathContent(string pMathML) {
+        // Both overloads back-translate with the currently chosen code.
+        return _blackArray.BackTranslateMathMLToUnicodeMath(_prefMathCode, pMathML);
+    }
+
+    public string TranslateUserMathContent(List<object> pSpeakOutput) {
+        return _blackArray.BackTranslateMathMLToUnicodeMath(_prefMathCode, pSpeakOutput);
+    }
+
+    public void SetLatex(string pMathCode) {
+        // The code is stored first and the back translator is then reinitialized.
+        _prefMathCode = pMathCode;
+        base.InitializeMathBackTranslator();
+    }
+}

@@ -1,0 +1,130 @@
+using CommonLib.Helpers;
+using CommonLib.Utils;
+using CommonLib.ViewModels;
+using Zaltaria.NLogger;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Media;
+using System.Windows.Threading;
+
+namespace PowerMenu
+{
+    /// <summary>
+    /// Menu item view model that represents an application item as a menu folder.
+    /// </summary>
+    public class FolderMenuItem : AbstractBaseMenuItemViewModel
+    {
+        protected readonly AppManager service;
+
+        protected AppInfo application;
+        protected ImageSource? icon;
+
+        /// <summary>
+        /// Constructor for FolderMenuItem.
+        /// </summary>
+        /// <param name="application">Top level application that this menu item represents, most of the time it's an Submenu</param>
+        /// <param name="appManager">Application manager service.</param>
+        public FolderMenuItem(AppInfo application, AppManager appManager)
+        {
+            this.application = application;
+            Title = application.GetReadableText();
+            service = appManager;
+        }
+
+        /// <summary>
+        /// With bypass true the thumbnail is loaded right away on the calling thread; false or null
+        /// leaves Icon unset until LoadIconAsync runs.
+        /// </summary>
+        public FolderMenuItem(AppInfo application, AppManager appManager, bool? bypass = false) : this(application, appManager)
+        {
+            if (bypass != null && bypass.Value)
+            {
+                if (this.application is AppEntry submenu)
+                {
+                    Icon = service.GetThumbnail(submenu);
+                }
+            }
+        }
+
+        public AppInfo Application
+        {
+            get => application;
+            set
+            {
+                application = value;
+                OnPropertyChanged(nameof(Application)); // Notify changes if needed
+            }
+        }
+
+        public ImageSource? Icon
+        {
+            get => icon;
+            set
+            {
+                icon = value;
+                OnPropertyChanged(nameof(Icon)); // Notify WPF about changes
+            }
+        }
+
+        public override void TriggerItem()
+        {
+            if (application is AppEntry submenu)
+            {
+                // Adding is skipped when the submenu is already present, so triggering it again
+                // adds no duplicate.
+                if (!service.Contains(submenu))
+                {
+                    NLogger.Debug(MODULENAME + "Navigating to folder " + Application.Name, FUNCNAME);
+                    service.Add(submenu);
+                }
+            }
+        }
+
+
+        public IEnumerable<FolderMenuItem> GetChildItems()
+        {
+            // Throws for a non-AppEntry item or null Children; empty Children gives an empty
+            // sequence. Children are built without bypass, so their icons need LoadIconAsync.
+            if (application is AppEntry menu && menu.Children != null)
+                return menu.Children.Select(ToFolder) ?? Array.Empty<FolderMenuItem>();
+            else
+                throw new InvalidOperationException("Children can only be extracted from a submenu");
+        }
+
+        private FolderMenuItem ToFolder(AppEntry submenu)
+        {
+            return new FolderMenuItem(submenu, service);
+        }
+
+        public void LoadIconAsync()
+        {
+            // Returns at once; the thumbnail is fetched on a thread-pool thread.
+            Task.Run(LoadIconInternalAsync);
+        }
+
+        private async Task LoadIconInternalAsync()
+        {
+            if (application is AppEntry submenu)
+            {
+                var iconSource = service.GetThumbnail(submenu);
+
+                // A null thumbnail leaves the current Icon unchanged.
+                if (iconSource != null)
+                {
+                    // A frozen image can be read by the dispatcher thread even though it was
+                    // created here.
+                    if (iconSource.CanFreeze)
+                    {
+                        iconSource.Freeze();
+                    }
+
+                    // Icon is set on the dispatcher so the change notice is raised on the UI
+                    // thread, at background priority.
+                    await DispatcherHelper.Dispatcher.BeginInvoke(() => Icon = iconSource, DispatcherPriority.Background);
+                }
+            }
+        }
+    }
+}

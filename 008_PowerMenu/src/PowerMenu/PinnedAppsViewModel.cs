@@ -1,0 +1,339 @@
+using Zaltaria.NLogger;
+using CommonLib.Extensions;
+using CommonLib.Helpers;
+using CommonLib.Models;
+using CommonLib.Services.Interfaces;
+using CommonLib.ViewModels;
+using TelteVex.Properties;
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using Windows.System;
+
+namespace PowerMenu
+{
+    /// <summary>
+    /// Page listing pinned entries. Each entry can be opened, opened as a sub-menu, pinned or
+    /// unpinned, and entries whose file or folder is missing are hidden.
+    /// </summary>
+    public class PinnedAppsViewModel : AbstractBaseMenuViewModel
+    {
+        #region VARIABLES
+
+        protected readonly AppManager host;
+        private readonly IDialogService _dialogService;
+        private readonly bool _isNavigateBackNeeded;
+        private bool _isUpdateListItem;
+        private bool _refreshAfterDelete;
+
+        #endregion
+
+        #region CONTRUCTOR
+
+        public PinnedAppsViewModel(AppManager appManager, INavigationService navigationService,
+            IDialogService dialogService, bool isNavigateBackNeeded = true) :
+            base(navigationService)
+        {
+            host = appManager;
+            _dialogService = dialogService;
+            _isNavigateBackNeeded = isNavigateBackNeeded;
+        }
+
+        #endregion
+
+        #region PUBLIC METHODS
+
+        /// <inheritdoc />
+        public override async void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            SetWindowTitle(StatusResources.LocalizedText02() + StringLookup.GetString(668609494) + StatusResources.PinnedAppsTitle);
+
+            // Without this flag the page does not load entries when it is navigated to.
+            if (_isNavigateBackNeeded)
+            {
+                await LoadPinnedItemsAsync();
+            }
+        }
+
+        /// <summary>
+        /// A pending unpin consumes the flag once and keeps this page; any other focus return
+        /// navigates to the home menu.
+        /// </summary>
+        public override void ViewModelFocus()
+        {
+            if (_refreshAfterDelete)
+            {
+                _refreshAfterDelete = false;
+                return;
+            }
+
+            GoBackToHome();
+        }
+
+        public void HelpPopupFocusedEventHandler()
+        {
+            // The title is left unchanged while an unpin is pending.
+            if (!_refreshAfterDelete)
+            {
+                SetWindowTitle(StatusResources.PinnedAppsTitle);
+            }
+        }
+
+        public async Task LoadPinnedItemsAsync()
+        {
+            // The dirty flag is cleared before fetching, so nothing is loaded again until the host
+            // reports a new change.
+            if (!host.HasChanges())
+            {
+                return;
+            }
+
+            host.SetDirty(false);
+
+            // The first load takes pending entries. Every later load takes all entries and then
+            // drops the archived ones.
+            var applications = _isUpdateListItem
+                ? await host.GetAllAsync()
+                : await host.GetPendingAsync();
+
+            ListItems.AddRange(applications.Select(CreateListItemViewModel));
+
+            if (_isUpdateListItem)
+            {
+                foreach (var archivedApp in await host.GetArchivedAsync())
+                {
+                    // Cast throws if ListItems holds anything other than AppItemViewModel.
+                    var toRemove = ListItems
+                        .Cast<AppItemViewModel>()
+                        .FirstOrDefault(item => item.Application is AppEntry app && app == archivedApp);
+
+                    if (toRemove is not null)
+                    {
+                        ListItems.Remove(toRemove);
+                    }
+                }
+            }
+
+            // From here on, loads use the full list.
+            _isUpdateListItem = true;
+            SortPinnedPriority();
+            ListItemsFocusCommand?.Execute(null);
+            // Runs on the thread pool and is not awaited, so its exceptions go unobserved.
+            _ = Task.Run(HideInvalidApps);
+        }
+
+        /// <inheritdoc/>
+        public override void TriggerSelectedItem()
+        {
+            if (_selectedItem is AppItemViewModel itemViewModel)
+            {
+                // Menu entries open the menu page instead of being triggered.
+                if (itemViewModel.Application is AppEntry app && app.IsMenu())
+                {
+                    _navigationService.NavigateTo(typeof(MenuPageViewModel),
+                        new NavigationParameters
+                        {
+                            { "AppSimulateurBraillisteSoft", app }
+                        }
+                    );
+                    return;
+                }
+
+                _selectedItem.TriggerItem();
+            }
+        }
+
+        public void NotifyAppsChanged()
+        {
+            PowerController.SendWinCopyShortcut();
+        }
+
+        public void ResetPinnedApps()
+        {
+            NLogger.Info(StringLookup.GetString(668608642));
+            // Replaces the list with the setting's declared default and saves it before the host
+            // refreshes.
+            Settings.GetDefault().PinnedAppsList = (string)Settings.GetDefault().Properties[StringLookup.GetString(668614255)].DefaultValue;
+            Settings.GetDefault().Save();
+            host.Refresh();
+        }
+
+        public async Task OpenUriAsync(object uri)
+        {
+            // Null, empty or non-string values are ignored. A relative or malformed string makes
+            // the Uri constructor throw UriFormatException.
+            if (uri is string uriString && !string.IsNullOrEmpty(uriString))
+            {
+                NLogger.Debug(StringLookup.GetString(668609500));
+                await Launcher.LaunchUriAsync(new Uri(uriString));
+            }
+        }
+
+        public string GetSelectedAppName()
+        {
+            if (_selectedItem is AppItemViewModel itemViewModel)
+            {
+                if (itemViewModel.Application is AppEntry app && host.Remove(app))
+                {
+                    return app.Name;
+                }
+            }
+
+            return null;
+        }
+
+        public bool IsSelectedItemApp()
+        {
+            if (_selectedItem is AppItemViewModel itemViewModel)
+            {
+                if (itemViewModel.Application is AppEntry app)
+                {
+                    return !app.IsMenu();
+                }
+            }
+
+            return false;
+        }
+
+        public bool ConfirmUnpinSelectedApp()
+        {
+            var isRemoved = false;
+
+            if (_selectedItem is AppItemViewModel itemViewModel)
+            {
+                if (itemViewModel.Application is AppEntry app)
+                {
+                    // Set before the dialog opens, so the focus event that follows it is consumed
+                    // once by ViewModelFocus instead of navigating home.
+                    _refreshAfterDelete = true;
+                    // Captured before the dialog so focus can return to the same position
+                    // afterwards.
+                    var index = ListItems.IndexOf(SelectedItem);
+
+                    _dialogService.ShowYesNoDialog(
+                        string.Format(StatusResources.LocalizedText36(), app.Name),
+                        string.Format(StatusResources.LocalizedText37(), app.Name),
+                        () => isRemoved = host.Add(app),
+                        null,
+                        MessageBoxImage.Question,
+                        MessageBoxResult.Yes);
+
+                    ListItemsFocusCommand?.Execute(index);
+                }
+            }
+
+            // This stays false unless the yes callback has run by the time ShowYesNoDialog
+            // returns.
+            return isRemoved;
+        }
+
+        public bool CanPinSelectedApp()
+        {
+            if (_selectedItem is AppItemViewModel itemViewModel)
+            {
+                if (itemViewModel.Application is AppEntry app)
+                {
+                    return host.Update(app);
+                }
+            }
+
+            return false;
+        }
+
+        public void GoBack()
+        {
+            _navigationService.NavigateBack();
+        }
+
+        public void GoBackToHome()
+        {
+            _navigationService.NavigateBack(typeof(HomeMenuViewModel));
+        }
+
+        public string GetSelectedAppTitle()
+        {
+            if (_selectedItem is AppItemViewModel itemViewModel)
+            {
+                if (itemViewModel.Application is AppEntry app)
+                {
+                    return app.Name;
+                }
+            }
+
+            return string.Empty;
+        }
+
+        #endregion
+
+        #region PRIVATE METHODS
+
+        private static void SetWindowTitle(string title)
+        {
+            // Both Current and MainWindow can be null, and then the title is not set.
+            var window = Application.Current?.MainWindow;
+
+            if (window is not null)
+            {
+                window.Title = title;
+            }
+        }
+
+        private void SortPinnedPriority()
+        {
+            var sortedItems = ListItems
+                .OfType<AppItemViewModel>()
+                .OrderBy(static item => (item.Application as AppEntry)?.Name)
+                .ToList();
+
+            // Items of other types end up after the sorted ones. For example, [X, b, a] becomes
+            // [a, X, b] and then [a, b, X].
+            for (var targetIndex = 0; targetIndex < sortedItems.Count; targetIndex++)
+            {
+                var item = sortedItems[targetIndex];
+                var currentIndex = ListItems.IndexOf(item);
+
+                if (currentIndex != targetIndex)
+                {
+                    ListItems.Move(currentIndex, targetIndex);
+                }
+            }
+
+            OnPropertyChanged(nameof(CurrentCollectionView));
+        }
+
+        private void HideInvalidApps()
+        {
+            foreach (var itemViewModel in ListItems.OfType<AppItemViewModel>())
+            {
+                if (itemViewModel.Application is AppEntry app)
+                {
+                    // Only file and directory entries are checked. Other kinds are never hidden.
+                    var pathNotFound = app.GetPathKind() switch
+                    {
+                        PinnedPathKind.File => !File.Exists(app.GetPath()),
+                        PinnedPathKind.Directory => !Directory.Exists(app.GetPath()),
+                        _ => false
+                    };
+
+                    if (pathNotFound)
+                    {
+                        NLogger.Warn(app.Name + " : " + app.GetPath() + " invalid (Application will be hidden)");
+
+                        // Runs off the UI thread, so the removal is posted to the dispatcher and
+                        // happens later.
+                        _ = DispatcherHelper.Dispatcher.BeginInvoke(() => ListItems.Remove(itemViewModel));
+                    }
+                }
+            }
+        }
+
+        private AppItemViewModel CreateListItemViewModel(AppEntry app)
+        {
+            return new AppItemViewModel(app, host);
+        }
+
+        #endregion
+    }
+}

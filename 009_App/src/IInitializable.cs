@@ -1,0 +1,7 @@
+/// <summary>
+/// Returns nothing, so failures can surface only as exceptions.
+/// </summary>
+internal interface IInitializable
+{
+    void Initialize();
+}

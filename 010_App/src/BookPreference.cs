@@ -1,0 +1,38 @@
+/// <summary>
+/// Reading mode stored per book, one row per BookId. A new instance has an empty id and mode 1.
+/// </summary>
+public class BookPreference
+{
+    private string bookId = string.Empty;
+
+    private LoadOptions preferredMode = (LoadOptions)1;
+
+    public BookPreference()
+    {
+    }
+
+    [System.ComponentModel.DataAnnotations.Key]
+    public string BookId
+    {
+        get
+        {
+            return this.bookId;
+        }
+        set
+        {
+            this.bookId = value;
+        }
+    }
+
+    public LoadOptions PreferredMode
+    {
+        get
+        {
+            return this.preferredMode;
+        }
+        set
+        {
+            this.preferredMode = value;
+        }
+    }
+}

@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Zaltaria.NLogger;
+using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Exceptions;
+using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models;
+using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Services;
+using LicensingLib.Services.Interfaces;
+
+#nullable enable
+internal sealed partial class BookshelfClient : IContentService, IDisposable
+{
+    private readonly IDolphinBookshelfService _dolphinBookshelfService;
+    private readonly IContentLoader _contentLoader;
+    private readonly ILicensingManager _licensingManager;
+    private bool disposedValue;
+    private EventHandler<double>? _onDownloadProgress;
+    private EventHandler<Message>? _onShowMessage;
+    private EventHandler<List<Category>>? _onCategoryUpdated;
+
+    public BookshelfClient(IDolphinBookshelfService dolphinBookshelfService, IContentLoader contentLoader, ILicensingManager licensingManager)
+    {
+        _dolphinBookshelfService = dolphinBookshelfService;
+        _contentLoader = contentLoader;
+        _licensingManager = licensingManager;
+
+        _dolphinBookshelfService.OnDownloadProgress += _dolphinBookshelfService_OnDownloadProgress;
+        _dolphinBookshelfService.OnShowMessage += _dolphinBookshelfService_OnShowMessage;
+        _dolphinBookshelfService.OnCategoryUpdated += _dolphinBookshelfService_OnCategoryUpdated;
+    }
+
+    public void Dispose()
+    {
+        // Do not change this code. Put cleanup code in 'Dispose(bool disposing)' method
+        Dispose(disposing: true);
+        GC.SuppressFinalize(this);
+    }
+
+    public async Task<Book> GetBookInfoAsync(string providerName, uint bookId, bool includeDetails)
+    {
+        await LoginAsync(providerName, false);
+        return await _dolphinBookshelfService.GetBookInfoAsync(bookId, includeDetails);
+    }
+
+    public async Task LoginAsync(string userName, string password, string serverUrl, bool rememberLogin = true)
+    {
+#pragma warning disable CS4014
+        // Not awaited, so the login starts without waiting for the progress bar. CS4014 is
+        // suppressed for that reason.
+        Task.Run(HideProgressBar);
+#pragma warning restore CS4014
+
+        try
+        {
+            await _dolphinBookshelfService.LoginAsync(userName, password, serverUrl, rememberLogin);
+        }
+        catch (DolphinLoginFailedException ex)
+        {
+            throw new DolphinLoginFailedException();
+        }
+    }
+
+    public async Task<ContentState> GetProviderStateAsync(ContentProvider provider)
+    {
+        try
+        {
+            AuthSession session = await _contentLoader.LoadProviderContentAsync(provider);
+            // Only an authenticated session triggers a sign-in; any other state is returned as is.
+            if (session.GetState() == ContentState.Authenticated)
+                await LoginAsync(provider.Id, session.GetUserName(), session.GetPassword(), true);
+
+            return session.GetState();
+        }
+        catch (DolphinLoginFailedException)
+        {
+            throw new DolphinLoginFailedException();
+        }
+    }
+
+    public async Task<List<Book>> SearchAsync(string query, string author, string title, int pageIndex)
+    {
+        await LoginAsync(query, false);
+        return await _dolphinBookshelfService.SearchAsync(query, author, title, pageIndex);
+    }
+
+    public async Task<List<Category>> GetUpdatedCategoriesAsync(string providerId, string lastUpdate)
+    {
+        await LoginAsync(providerId, false);
+        return await _dolphinBookshelfService.GetUpdatedCategoriesAsync(providerId, lastUpdate);
+    }
+
+    public async Task DownloadIssueAsync(string providerId, string issueId, uint issueNumber)
+    {
+        try
+        {
+            await _dolphinBookshelfService.DownloadIssueAsync(providerId, issueId, issueNumber);
+        }
+        catch (DolphinDownloadBookAbortedException ex)
+        {
+            NLogger.Warn($"Downloading book {providerId} aborted: {ex}");
+            throw new DolphinDownloadBookAbortedException();
+        }
+        catch (DolphinDownloadBookFailedException ex)
+        {
+            NLogger.Warn($"Downloading book {providerId} failed: {ex}");
+            // Keeps the service message so the caller can show it.
+            throw new DolphinDownloadBookFailedException(ex.DolphinMessage);
+        }
+        catch (DolphinDownloadBookInvalidUrlException ex)
+        {
+            NLogger.Warn($"Downloading book {providerId} has invalid url: {ex}");
+            throw new DolphinDownloadBookInvalidUrlException();
+        }
+    }
+
+    public async Task DownloadBookAsync(uint bookId, bool includeDetails, string downloadPath, bool overwriteExisting)
+    {
+        try
+        {
+            // Book info is fetched before the login because the provider to sign in to comes from
+            // the book.
+            Book book = await _dolphinBookshelfService.GetBookInfoAsync(bookId, includeDetails);
+
+            await LoginAsync(book.ContentProviderId, false);
+
+            await _dolphinBookshelfService.DownloadBookAsync(bookId, downloadPath, includeDetails, overwriteExisting);
+        }
+        catch (DolphinDownloadBookAbortedException ex)
+        {
+            NLogger.Warn($"Downloading book {bookId} aborted.");
+            throw new DolphinDownloadBookAbortedException();
+        }
+        catch (DolphinDownloadBookFailedException ex)
+        {
+            NLogger.Warn($"Downloading book {bookId} failed.");
+            throw new DolphinDownloadBookFailedException(ex.DolphinMessage);
+        }
+        catch (DolphinDownloadBookInvalidUrlException ex)
+        {
+            NLogger.Warn($"Downloading book {bookId} has invalid url.");
+            throw new DolphinDownloadBookInvalidUrlException();
+        }
+    }
+
+    private async Task LoginAsync(string providerName, bool forceLogin = false)
+    {
+        ContentProvider? provider = GetSelectedProvider(providerName);
+        // An unknown provider is skipped silently, and the caller's request then runs without a
+        // login.
+        if (provider == null)
+            return;
+
+        if (IsVpnUsing(provider))
+            await LoginVpnAsync(provider, true);
+        else
+            await _dolphinBookshelfService.LoginCachedAsync(providerName);
+    }
+
+    /// <summary>
+    /// Tries the cheapest sign-in first. An unexpired token reuses the cached session, an expired
+    /// one with a refresh token is exchanged, and otherwise a full provider login runs. The first
+    /// step that authenticates returns.
+    /// </summary>
+    private async Task LoginVpnAsync(ContentProvider provider, bool allowCachedLogin = true)
+    {
+        try
+        {
+            AuthenticationTokens? tokens = _contentLoader.GetAuthenticationTokens(provider.Id);
+            // Missing tokens give MinValue, so they always count as expired. With no refresh token
+            // they fall through to the full login.
+            DateTimeOffset expiry = tokens?.GetExpiry() ?? DateTimeOffset.MinValue;
+
+            if (expiry > DateTimeOffset.UtcNow)
+            {
+                // With allowCachedLogin false, a valid token returns without any login call.
+                if (allowCachedLogin)
+                    await _dolphinBookshelfService.LoginCachedAsync(provider.Id);
+                return;
+            }
+
+            if (expiry <= DateTimeOffset.UtcNow && !string.IsNullOrEmpty(tokens?.GetRefreshToken()))
+            {
+                // The null-forgiving operator holds because the refresh-token check above needs a
+                // non-null tokens.
+                AuthSession refreshed = await _contentLoader.LoadProviderContentWithKeyAsync(provider, tokens!.GetRefreshToken());
+                // A refresh that does not authenticate is not an error; it falls through to the
+                // full login.
+                if (refreshed.GetState() == ContentState.Authenticated)
+                {
+                    await LoginAsync(provider.Id, refreshed.GetUserName(), refreshed.GetPassword(), true);
+                    return;
+                }
+            }
+
+            AuthSession session = await _contentLoader.LoadProviderContentAsync(provider);
+            if (session.GetState() != ContentState.Authenticated)
+                throw new BookshelfException();
+
+            await LoginAsync(provider.Id, session.GetUserName(), session.GetPassword(), true);
+        }
+        catch (BookshelfException)
+        {
+            throw;
+        }
+        catch (Exception ex)
+        {
+            // Any other failure is logged and wrapped, so callers see only BookshelfException from
+            // this method.
+            NLogger.Warn($"Login to content provider failed: {ex}");
+            throw new BookshelfException(ex);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Threading;
+using App.Bookshelf;
+using CommonLib.Helpers;
+using CommonLib.Models;
+using CommonLib.Services.Interfaces;
+using FileManagerLib.Services.Interface;
+using Zaltaria.NLogger;
+using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums;
+
+/// <summary>
+/// Lists the content providers the user can pick from.
+/// </summary>
+public sealed class ContentProviderListViewModel : PresenterViewModelBase
+{
+    public ContentProviderListViewModel(INavigationService navigationService, IFileManagerDialogService dialogService, IContentService model) :
+        base(navigationService, dialogService, model)
+    {
+        HeaderTitle = UiStrings.ProvidersPageTitle;
+    }
+
+    /// <summary>
+    /// Queues the refresh at Background priority, so navigation finishes and the page renders
+    /// before the list is rebuilt.
+    /// </summary>
+    public override void OnNavigatedTo(NavigationContext navigationContext)
+    {
+        base.OnNavigatedTo(navigationContext);
+
+        //Refresh items
+        DispatcherHelper.Dispatcher.InvokeAsync(RefreshOakProviders, DispatcherPriority.Background);
+    }
+
+    /// <summary>
+    /// Loads only Oakwebreading providers. Errors are logged, not rethrown, because nothing awaits
+    /// this dispatcher callback.
+    /// </summary>
+    private async Task RefreshOakProviders()
+    {
+        try
+        {
+            LoadProviderItems(pageStore.GetContentProviders(), ContentProviderType.Oakwebreading);
+        }
+        catch (Exception ex)
+        {
+            NLogger.Error(StringDecoder.Decode(21329836), ex);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Declares no members of its own beyond BaseComponent.
+/// </summary>
+public sealed class DefaultDialog : BaseComponent
+{
+}

@@ -1,0 +1,49 @@
+using System.Threading.Tasks;
+
+/// <summary>
+/// Disposable. Callers own the instance and must dispose it, which also ends its event
+/// subscriptions.
+/// </summary>
+public interface IContentService : System.IDisposable
+{
+    event System.EventHandler<double> SpeedChanged;
+    event System.EventHandler<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Message> MessageReceived;
+    event System.EventHandler<System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Category>> CategoriesLoaded;
+
+    Task AuthenticateAsync(string providerId, string userName, string password, bool remember);
+
+    Task<ContentState> GetContentStateAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider provider);
+
+    System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider> GetContentProviders();
+
+    Task<System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Category>> GetCategoriesAsync(string providerId, string categoryId);
+
+    /// <summary>
+    /// Provider and category ids are strings, while book ids elsewhere in this interface are uint.
+    /// page selects one slice of the results.
+    /// </summary>
+    Task<System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Book>> GetBooksAsync(string providerId, string categoryId, string query, int page);
+
+    /// <summary>
+    /// overwrite decides whether an existing file at destination is replaced.
+    /// </summary>
+    Task DownloadBookAsync(uint bookId, string destination, bool overwrite, bool openAfterDownload);
+
+    Task DeleteBookAsync(uint bookId);
+
+    Task UpdateBookAsync(string providerId, string categoryId, uint bookId);
+
+    /// <summary>
+    /// refresh asks for fresh data for the book.
+    /// </summary>
+    Task<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Book> GetBookAsync(string providerId, uint bookId, bool refresh);
+
+    void SelectCategory(string categoryId);
+
+    void SetActiveProvider(string providerId);
+
+    /// <summary>
+    /// Tokens are fetched through an async callback on demand, not passed in as a fixed value.
+    /// </summary>
+    void SetTokenProvider(System.Func<Task<string>> tokenProvider);
+}

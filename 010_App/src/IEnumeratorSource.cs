@@ -1,0 +1,7 @@
+internal interface IEnumeratorSource
+{
+    /// <summary>
+    /// Each call returns a separate iterator.
+    /// </summary>
+    IIterator CreateIterator();
+}

@@ -1,0 +1,7 @@
+public interface IMessageSender
+{
+    /// <summary>
+    /// The tokens are passed with each message.
+    /// </summary>
+    void SendMessage(string message, AuthenticationTokens tokens);
+}

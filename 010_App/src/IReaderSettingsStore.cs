@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+public interface IReaderSettingsStore
+{
+    /// <summary>
+    /// Has the same shape as IReaderPreferences, but is a separate contract.
+    /// </summary>
+    Task SavePreferenceAsync(string key, LoadOptions options);
+
+    Task ClearPreferencesAsync();
+}

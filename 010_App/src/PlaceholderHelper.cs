@@ -1,0 +1,6 @@
+/// <summary>
+/// Sealed internal class that declares no members.
+/// </summary>
+internal sealed class PlaceholderHelper
+{
+}

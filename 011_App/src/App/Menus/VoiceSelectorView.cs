@@ -1,0 +1,53 @@
+using System.Windows;
+using System.Windows.Input;
+
+namespace App.Menus
+{
+    public sealed class VoiceSelectorView : BaseListView
+    {
+        public VoiceSelectorView()
+        {
+            InitializeComponent();
+        }
+        /// <summary>
+        /// Null when the DataContext is not a VoiceSelectorViewModel, hence the null-conditional
+        /// calls.
+        /// </summary>
+        private VoiceSelectorViewModel ViewModel
+        {
+            get
+            {
+                return DataContext as VoiceSelectorViewModel;
+            }
+        }
+        protected override void OnKeyDown(object sender, KeyEventArgs e)
+        {
+            base.OnKeyDown(sender, e);
+            switch (e.Key)
+            {
+                case Key.Enter:
+                    ViewModel?.TriggerSelectedItem();
+                    return;
+            }
+        }
+        /// <summary>
+        /// Space is taken in the tunnelling preview phase, before the list can act on it; Enter is
+        /// handled in the bubbling phase.
+        /// </summary>
+        protected override void OnPreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            base.OnPreviewKeyDown(sender, e);
+            switch (e.Key)
+            {
+                case Key.Space:
+                    ViewModel?.TriggerSelectedItem();
+                    return;
+            }
+        }
+        protected override void OnListViewLoaded(object sender, RoutedEventArgs e)
+        {
+            ViewModel?.CheckAddIns();
+            base.OnListViewLoaded(sender, e);
+        }
+    }
+}

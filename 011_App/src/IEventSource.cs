@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+public interface IEventSource
+{
+    /// <summary>
+    /// Changed carries no arguments, so handlers must query GetItems or GetSummary again.
+    /// </summary>
+    event Action Changed;
+    IEnumerable<LogEntryMatch> GetItems();
+    ItemInfo GetSummary();
+    DeviceDescriptor GetDevice();
+    Measurement GetHistory();
+}

@@ -1,0 +1,7 @@
+internal interface IStateProvider
+{
+    /// <summary>
+    /// IEnumerableProvider inherits this alongside its own typed GetEnumerator method.
+    /// </summary>
+    IStatefulItem GetStateItem();
+}

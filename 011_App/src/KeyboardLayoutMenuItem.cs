@@ -1,0 +1,96 @@
+using System;
+using System.Linq;
+using System.Threading.Channels;
+using CommonLib.Models;
+using CommonLib.Services.Interfaces;
+using CommonLib.ViewModels;
+using UpdateLib.Services.Interfaces;
+
+public sealed class KeyboardLayoutMenuItem : AbstractBaseMenuItemViewModel
+{
+    private readonly IListStore listStore;
+    private readonly IDialogService dialogService;
+    private readonly IUpdateSettings updateSettings;
+    private int keyboardLayoutId;
+    private string brailleTableName;
+    private string fileName;
+
+    public KeyboardLayoutMenuItem(
+        IUpdateSettings
+            updateSettings,
+        IListStore
+            listStore,
+        IDialogService
+            dialogService,
+        string
+            title,
+        int
+            keyboardLayoutId,
+        string
+            brailleTableName,
+        string
+            fileName)
+    {
+        this.listStore = listStore;
+        this.dialogService = dialogService;
+        this.updateSettings = updateSettings;
+        this.Title = new ReadableString(title);
+        this.KeyboardLayoutId = keyboardLayoutId;
+        this.BrailleTableName = brailleTableName;
+        this.FileName = fileName;
+    }
+
+    public int KeyboardLayoutId
+    {
+        get => keyboardLayoutId;
+        set => keyboardLayoutId = value;
+    }
+
+    public string BrailleTableName
+    {
+        get => brailleTableName;
+        set => brailleTableName = value;
+    }
+
+    public string FileName
+    {
+        get => fileName;
+        set => fileName = value;
+    }
+
+    public override void TriggerItem()
+    {
+        // A match closes the dialog before any store lookup, so nothing is recorded and no message
+        // appears.
+        if (KeyboardLayoutId == updateSettings.GetRetryCount())
+        {
+            dialogService.CloseDialog(false);
+            return;
+        }
+        // Only ids listed by GetIndices reach the Contains2 check; any other id gets the
+        // GetText019 message.
+        if (listStore.GetIndices().Contains(KeyboardLayoutId))
+        {
+            if (listStore.Contains2(KeyboardLayoutId))
+            {
+                // The store records the display title, not the id, and the dialog closes only
+                // after that add.
+                listStore.Add(this.Title.DisplayString);
+                dialogService.CloseDialog(false);
+            }
+            else
+            {
+                // A listed id that fails Contains2 gets a different message than an unlisted one.
+                dialogService.ShowGenericMessageBox(App.Menus.ResourceStrings.GetText053());
+            }
+        }
+        else
+        {
+            dialogService.ShowGenericMessageBox(App.Menus.ResourceStrings.GetText019());
+        }
+    }
+    public override string ToString()
+    {
+        return Title.DisplayString.ToString();
+    }
+}

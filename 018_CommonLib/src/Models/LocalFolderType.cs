@@ -1,0 +1,15 @@
+namespace CommonLib.Models
+{
+    /// <summary>
+    /// Selects the base folder used by ILocalDataService.
+    /// </summary>
+    public enum LocalFolderType
+    {
+        Local,
+        LocalCache,
+        LocalShared,
+        Roaming,
+        Temporary,
+        CommonProgramFiles
+    }
+}

@@ -1,0 +1,11 @@
+namespace CommonLib.Models.Navigations.Regions
+{
+    public enum RegionType
+    {
+        /// <summary>
+        /// Main is the default region for every INavigationService member.
+        /// </summary>
+        Main,
+        Dialog
+    }
+}
