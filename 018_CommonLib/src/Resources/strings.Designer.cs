@@ -302,5 +302,17 @@ namespace CommonLib.Resources {
                 return ResourceManager.GetString(ProtectedStrings.Get(-1686905618), resourceCulture);
             }
         }
+        
+        public static string NoProgress {
+            get {
+                return ResourceManager.GetString("NoProgress", resourceCulture);
+            }
+        }
+        
+        public static string PercentageSign {
+            get {
+                return ResourceManager.GetString("PercentageSign", resourceCulture);
+            }
+        }
     }
 }

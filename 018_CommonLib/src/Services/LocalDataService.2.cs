@@ -11,11 +11,11 @@ namespace CommonLib.Services
     /// <summary>
     /// Provides operations to read, write and delete files on the local file system
     /// </summary>
-    internal sealed class LocalDataService : ILocalDataService
+    internal sealed class LocalProcessDataService : ILocalDataService
     {
         private readonly string _localApplicationFolderPath;
 
-        public LocalDataService()
+        public LocalProcessDataService()
         {
             var entryAssembly = Assembly.GetEntryAssembly();
             var productName = entryAssembly?.GetCustomAttribute<AssemblyProductAttribute>()?.Product;

@@ -10,7 +10,7 @@ using Windows.Storage;
 
 namespace CommonLib.Services
 {
-    internal sealed class LocalDataService : ILocalDataService
+    internal sealed class LocalPackageDataService : ILocalDataService
     {
         /// <summary>
         /// Also false when the lookup fails, such as on a permission error.

@@ -66,13 +66,16 @@ namespace CommonLib.Services
             if (region.CanNavigateBack)
             {
                 var context = region.BackStack.Peek();
-                // NavigateTo builds a fresh instance of the stored type. On success this entry
-                // moves from the back stack to the forward stack and becomes the current context.
+                var current = region.CurrentNavigationContext;
+                // NavigateTo builds a fresh instance of the stored type. On success the screen being
+                // left goes to the forward stack, and this entry leaves the back stack and becomes
+                // the current context.
                 this.NavigateTo(context.ViewModel.GetType(), context.NavigationParameters, (navigationSuccessful) =>
                 {
                     if (navigationSuccessful && region.CurrentNavigationContext != null)
                     {
-                        region.ForwardStack.Push(region.BackStack.Pop());
+                        region.ForwardStack.Push(current);
+                        region.BackStack.Pop();
                         region.CurrentNavigationContext = context;
                     }
 
@@ -98,6 +101,7 @@ namespace CommonLib.Services
                 }
 
                 var context = stack[index];
+                var current = region.CurrentNavigationContext;
                 // Overwrites the stored entry's parameters, because WalkNav reads "index" from
                 // them to find the same entry.
                 context.NavigationParameters = new() {
@@ -107,15 +111,18 @@ namespace CommonLib.Services
                 {
                     if (navigationSuccessful && region.CurrentNavigationContext != null)
                     {
-                        // Moves index + 1 entries, the target included. Example: with back stack
-                        // C, B, A (top first) and target B, index is 1, so C and then B go to the
-                        // forward stack.
+                        // The screen being left and the index entries above the target go to the
+                        // forward stack, and the target leaves the back stack. Example: with back
+                        // stack C, B, A (top first), current D and target B, index is 1, so D and
+                        // then C go to the forward stack.
+                        region.ForwardStack.Push(current);
                         int i = 0;
-                        while (i <= index)
+                        while (i < index)
                         {
                             region.ForwardStack.Push(region.BackStack.Pop());
                             i++;
                         }
+                        region.BackStack.Pop();
                         region.CurrentNavigationContext = context;
                     }
                 }, NavigationType.BACKWARD_INDEXED, regionType);
@@ -128,11 +135,13 @@ namespace CommonLib.Services
             if (region.CanNavigateForward)
             {
                 NavigationContext context = region.ForwardStack.Peek();
+                NavigationContext current = region.CurrentNavigationContext;
                 this.NavigateTo(context.ViewModel.GetType(), context.NavigationParameters, (navigationSuccessful) =>
                 {
                     if (navigationSuccessful && region.CurrentNavigationContext != null)
                     {
-                        region.BackStack.Push(region.ForwardStack.Pop());
+                        region.BackStack.Push(current);
+                        region.ForwardStack.Pop();
                         region.CurrentNavigationContext = context;
                     }
                 }, NavigationType.FORWARD, regionType);

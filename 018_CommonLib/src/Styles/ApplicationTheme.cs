@@ -173,9 +173,9 @@ namespace CommonLib.Styles
             AppliedTheme = theme;
             Uri uriResourceDictionary = theme switch
             {
-                Theme.Light => new Uri(Path.Combine("Styles", "LightTheme.xaml")),
-                Theme.Dark => new Uri(Path.Combine("Styles", "DarkTheme.xaml")),
-                _ => new Uri(Path.Combine("Styles", "LightTheme.xaml")),
+                Theme.Light => new Uri("/CommonLib;component/Styles/LightTheme.xaml", UriKind.Relative),
+                Theme.Dark => new Uri("/CommonLib;component/Styles/DarkTheme.xaml", UriKind.Relative),
+                _ => new Uri("/CommonLib;component/Styles/LightTheme.xaml", UriKind.Relative),
             };
             return uriResourceDictionary;
         }

@@ -1,5 +1,4 @@
 using CommonLib.Utils;
-using CommonLib.Resources.Loaders;
 
 namespace CommonLib.ViewModels;
 

@@ -3,7 +3,6 @@ using CommonLib.Services.Interfaces;
 using CommonLib.Utils;
 using System;
 using System.Windows;
-using static CommonLib.Models.Menu.MenuEnum;
 
 namespace CommonLib.ViewModels
 {

@@ -1,5 +1,3 @@
-using MenuType = CommonLib.Models.Menu.MenuEnum.MenuType;
-using ModalityType = CommonLib.Models.Menu.MenuEnum.ModalityType;
 
 namespace CommonLib.ViewModels
 {

@@ -3,7 +3,6 @@ using CommonLib.Models;
 using CommonLib.Resources;
 using CommonLib.Services.Interfaces;
 using CommonLib.Utils;
-using NLogger;
 using System;
 using System.IO;
 using System.Linq;

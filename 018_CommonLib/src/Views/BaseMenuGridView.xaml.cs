@@ -9,7 +9,7 @@ namespace CommonLib.Views
     {
         public BaseMenuGridView()
         {
-            this.LoadViewFromUri("/CommonLib;component/Views/Common/BaseMenuGridView.xaml");
+            this.LoadViewFromUri("/CommonLib;component/Views/BaseMenuGridView.xaml");
 
             MenuGrid.MouseDoubleClick += OnMouseDoubleClick;
             MenuGrid.KeyDown += OnKeyDown;

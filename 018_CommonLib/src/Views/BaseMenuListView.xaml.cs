@@ -312,7 +312,7 @@ namespace CommonLib.Views
         {
             object selectedItem = ListViewItems.SelectedItem;
             var selectedContainer = (this.ListViewItems.ItemContainerGenerator.ContainerFromItem(selectedItem)) as ListBoxItem;
-            string newName = viewModel.GetCheckableName(checkAction: true);
+            string newName = viewModel.GetCheckableName(toggleValue: true);
             // The container name is changed and a UI Automation property change is raised so
             // screen readers pick up the new name.
             AutomationProperties.SetName(selectedContainer, newName);
@@ -434,7 +434,7 @@ namespace CommonLib.Views
             {
                 // A newly selected checkable container gets a name that includes its checked state
                 // before it is announced.
-                AutomationProperties.SetName(container, viewModel.GetCheckableName(checkAction: false));
+                AutomationProperties.SetName(container, viewModel.GetCheckableName(toggleValue: false));
             }
         }
     }

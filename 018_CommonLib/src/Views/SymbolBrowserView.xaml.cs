@@ -12,7 +12,7 @@ public partial class SymbolBrowserView : UserControl
 {
     public SymbolBrowserView()
     {
-        this.LoadViewFromUri("Dialogs/Views/SymbolBrowserView.xaml");
+        this.LoadViewFromUri("/CommonLib;component/Views/SymbolBrowserView.xaml");
 
         this.KeyDown += this.OnKeyDown;
     }

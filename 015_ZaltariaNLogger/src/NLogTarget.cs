@@ -1,0 +1,9 @@
+namespace Zaltaria.NLogger
+{
+    public enum NLogTarget
+    {
+        DEFAULT,
+        FILE,
+        VIEWER
+    }
+}

@@ -1,0 +1,36 @@
+using NLog;
+using Zaltaria.NLogger;
+
+namespace Program.Tests.ZaltariaNLogger;
+
+public class NLoggerTests
+{
+    [Fact]
+    public void DefaultConfigurationWritesInfoAndAboveToTheFileItsSettingsName()
+    {
+        NLogger.APP_NAME = "NLoggerTest";
+        NLogger.IS_APP = false;
+        LogManager.Configuration = null; // the settings are read when the next message builds the default
+        string logFile = Path.Combine(AppContext.BaseDirectory, "NLoggerTest Logs");
+        File.Delete(logFile);
+
+        NLogger.Trace("trace message");
+        NLogger.Debug("debug message");
+        NLogger.Info("info message");
+        NLogger.Warn("warn message");
+        NLogger.Error("error message", new InvalidOperationException("boom"));
+        NLogger.Fatal("fatal message");
+        LogManager.Flush();
+
+        string log = File.ReadAllText(logFile);
+        Assert.DoesNotContain("trace message", log);
+        Assert.DoesNotContain("debug message", log);
+        Assert.Contains("| Info", log);
+        Assert.Contains("info message", log);
+        Assert.Contains("warn message", log);
+        Assert.Contains("error message", log);
+        Assert.Contains("boom", log);
+        Assert.Contains("fatal message", log);
+        Assert.Contains("NLoggerTests.cs", log);
+    }
+}
