@@ -9,6 +9,8 @@ namespace CommonLib.Models.Updates.Enums
         Installing,
         Uninstalling,
         UpdateCompleted,
-        InstallingWithProgress
+        InstallingWithProgress,
+        Downloaded,
+        Processing
     }
 }
