@@ -16,6 +16,8 @@ namespace BrailleReaderLib.DI
             //Singleton 
             services.AddSingleton<IBrailleDocumentRepository, BrailleDocumentRepository>();
             services.AddSingleton<IBookmarkRepository, BookmarkRepository>();
+            services.AddSingleton<IBrailleDocumentService, BrailleReaderLib.Services.BrailleDocumentService>();
+            services.AddSingleton<IFindService, BrailleReaderLib.Services.FindService>();
             //Scoped
             services.AddDbContext<DataContext>();
             return services;

@@ -8,6 +8,11 @@ namespace BrailleReaderLib.Data
         public const string DbName = "braillereaderdata.db";
 
         /// <summary>
+        /// The editor names its log and data folders after this.
+        /// </summary>
+        public const string APP_NAME = "KeyBRF";
+
+        /// <summary>
         /// This is shared by every context that With builds. SetStaticOptions or
         /// SetDbContextOptions must run before the first With call, because With passes it to the
         /// constructor.

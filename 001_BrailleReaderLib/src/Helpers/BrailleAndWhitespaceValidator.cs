@@ -12,7 +12,7 @@ namespace BrailleReaderLib.Helpers
             // This matches runs of characters outside the allowed kana, half-width katakana,
             // digits, Latin letters, space and listed punctuation. A whole consecutive run counts
             // as one match.
-            UnsupportedCharactersRegex = new Regex("[^あ-ん゜ア-ンｰ・ｦ゛ｧｨｩﾝｶﾞｳｪﾞｸｻｺｼﾞｽﾁｾﾂｿﾃﾀﾊﾟｲｴﾅﾆﾇﾎﾐﾓﾉﾔﾕﾖﾗﾚﾘﾜ０-９A-Z a-z＠・：；，．、『″”【】[]、％＋−－＝／＊°？！\\u001a\\u0009\\u0020\\u0022\\u0023\\u0025-\\u0027\\u0028\\u0029\\u002c-\\u002f\\u003a-\\u003f\\u005b-\\u005d\\u007b\\u007d]+");
+            UnsupportedCharactersRegex = new Regex("[^あ-ん゜ア-ンｰ・ｦ゛ｧｨｩﾝｶﾞｳｪﾞｸｻｺｼﾞｽﾁｾﾂｿﾃﾀﾊﾟｲｴﾅﾆﾇﾎﾐﾓﾉﾔﾕﾖﾗﾚﾘﾜ０-９A-Z a-z＠・：；，．、『″”【】\\[\\]、％＋−－＝／＊°？！\\u001a\\u0009\\u0020\\u0022\\u0023\\u0025-\\u0027\\u0028\\u0029\\u002c-\\u002f\\u003a-\\u003f\\u005b-\\u005d\\u007b\\u007d]+");
         }
 
         /// <summary>

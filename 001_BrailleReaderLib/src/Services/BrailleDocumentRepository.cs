@@ -76,6 +76,14 @@ namespace BrailleReaderLib.Services
             );
         }
 
+        /// <summary>
+        ///     Retrieves the most recently opened BrailleDocument, or null when none is stored.
+        /// </summary>
+        public async Task<BrailleDocument?> GetLastOpenDocument()
+        {
+            return (await GetDocumentsByLastOpenedAsync(1)).FirstOrDefault();
+        }
+
         // UPDATE Methods
 
         /// <summary>

@@ -88,7 +88,8 @@ namespace BrailleReaderLib.ViewModels
             {
                 // The demotion runs only on a real change, so assigning the same text again keeps
                 // SelectionReplace.
-                if (RaiseAndSetIfChanged(ref findText, value))
+                // RaiseAndSetIfChanged returns the new value; the old one is read before the call.
+                if (findText != RaiseAndSetIfChanged(ref findText, value))
                 {
                     // While OnNavigatedTo loads the parameters, a preloaded selection text must
                     // not demote SelectionReplace. Only a user edit after loading switches the

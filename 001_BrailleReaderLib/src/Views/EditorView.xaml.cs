@@ -136,7 +136,4 @@ namespace BrailleReaderLib.Views
         }
         #endregion
     }
-
-    internal sealed class __IBookmarkRepositoryPlaceholder : BrailleReaderLib.Services.Interface.IBookmarkRepository { }
-
 }

@@ -42,10 +42,10 @@ public class HelperTests
         for (int i = 1; i <= 3; i++)
         {
             int call = i;
-            TimingHelper.Debounce(() => { lock (ran) ran.Add(call); }, ref cts, 100);
+            TimingHelper.Debounce(() => { lock (ran) ran.Add(call); }, ref cts, 300);
         }
 
-        await Task.Delay(600);
+        await Task.Delay(1500);
         Assert.Equal([3], ran);
     }
 

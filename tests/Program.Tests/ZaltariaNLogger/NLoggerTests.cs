@@ -8,11 +8,10 @@ public class NLoggerTests
     [Fact]
     public void DefaultConfigurationWritesInfoAndAboveToTheFileItsSettingsName()
     {
-        NLogger.APP_NAME = "NLoggerTest";
+        NLogger.APP_NAME = "NLoggerTest" + Guid.NewGuid().ToString("N");
         NLogger.IS_APP = false;
         LogManager.Configuration = null; // the settings are read when the next message builds the default
-        string logFile = Path.Combine(AppContext.BaseDirectory, "NLoggerTest Logs");
-        File.Delete(logFile);
+        string logFile = Path.Combine(AppContext.BaseDirectory, NLogger.APP_NAME + " Logs");
 
         NLogger.Trace("trace message");
         NLogger.Debug("debug message");

@@ -137,6 +137,15 @@ namespace BrailleReaderLib.Resources.Strings {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to No more matches. Search again to wrap from the start of the document.
+        /// </summary>
+        public static string FindNextReports {
+            get {
+                return ResourceManager.GetString("FindNextReports", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to There is no active search.
         /// </summary>
         public static string FindNoActiveSearchTerm {
@@ -161,6 +170,15 @@ namespace BrailleReaderLib.Resources.Strings {
         public static string FindPrevious {
             get {
                 return ResourceManager.GetString("FindPrevious", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No earlier matches. Search again to wrap from the end of the document.
+        /// </summary>
+        public static string FindPreviousReports {
+            get {
+                return ResourceManager.GetString("FindPreviousReports", resourceCulture);
             }
         }
         

@@ -14,6 +14,22 @@ namespace BrailleReaderLib.Services.Implementations
     /// </summary>
     public class BrailleDocumentRepository : IBrailleDocumentRepository
     {
+        // The record operations the programs call through IBrailleDocumentRepository are those of
+        // Services.BrailleDocumentRepository.
+        private readonly Services.BrailleDocumentRepository records = new();
+
+        public Task<int> AddDocumentAsync(BrailleDocument document) => records.AddDocumentAsync(document);
+
+        public Task<IEnumerable<BrailleDocument>> GetDocumentsByLastOpenedAsync(int top) => records.GetDocumentsByLastOpenedAsync(top);
+
+        BrailleDocument IBrailleDocumentRepository.GetDocumentByFilePath(string filePath) => records.GetDocumentByFilePath(filePath);
+
+        public Task<int> UpdateDocumentAsync(BrailleDocument document) => records.UpdateDocumentAsync(document);
+
+        public Task<int> UpdateDocumentCursorPositionAsync(BrailleDocument document) => records.UpdateDocumentCursorPositionAsync(document);
+
+        public Task<int> DeleteDocumentAsync(BrailleDocument document) => records.DeleteDocumentAsync(document);
+
         public async Task<BrailleDocument?> GetLastOpenDocument()
         {
             try
@@ -114,7 +130,7 @@ namespace BrailleReaderLib.Services.Implementations
         {
             try
             {
-                var currentDocument = await GPS.Current.GetDocumentRepository().GetLastOpenDocument();
+                var currentDocument = await this.GetLastOpenDocument();
                 if (currentDocument == null)
                 {
                     throw new NullReferenceException("No document is currently open.");
@@ -141,7 +157,7 @@ namespace BrailleReaderLib.Services.Implementations
         {
             try
             {
-                var currentDocument = await GPS.Current.GetDocumentRepository().GetLastOpenDocument();
+                var currentDocument = await this.GetLastOpenDocument();
                 if (currentDocument == null)
                 {
                     throw new NullReferenceException("No document is currently open.");
@@ -167,7 +183,7 @@ namespace BrailleReaderLib.Services.Implementations
                         startPos = position;
                     }
                     //keep the position and 5 characters before and after and make the change in the characters.
-                    string beforeValue = await GetBraille(startPos, 5 + value.Length);
+                    string beforeValue = await GetBraille(startPos, position + 5 + value.Length);
                     if (beforeValue == string.Empty)
                     {
                         throw new Exception("Could not locate the file on the filesystem.");
@@ -178,12 +194,12 @@ namespace BrailleReaderLib.Services.Implementations
                     byte[] valueBytes = Encoding.UTF8.GetBytes(diff);
                     for (int i = 0; i < valueBytes.Length; i++)
                     {
-                        beforeBytes[position + i] = valueBytes[i];
+                        beforeBytes[position - startPos + i] = valueBytes[i];
                     }
                     string replacementString = Encoding.UTF8.GetString(beforeBytes);
                     if (replacementString != string.Empty)
                     {
-                        await SaveReplacementValueToDisk(replacementString);
+                        await SaveReplacementValueToDisk(replacementString, startPos);
                     }
                     await dbContext.SaveChangesAsync();
                 });
@@ -195,16 +211,17 @@ namespace BrailleReaderLib.Services.Implementations
             }
         }
 
-        private async Task<bool> SaveReplacementValueToDisk(string replacementString)
+        private async Task<bool> SaveReplacementValueToDisk(string replacementString, int offset = 0)
         {
             try
             {
                 // The current document is looked up again, so it must still exist when this runs.
                 var document = await this.GetLastOpenDocument();
                 var filePath = document!.FilePath;
-                // Bytes are written from offset 0, and FileShare.Read lets other readers keep the
-                // file open meanwhile.
+                // Bytes are written from offset (0 unless given), and FileShare.Read lets other
+                // readers keep the file open meanwhile.
                 using var file = File.Open(filePath, FileMode.Open, FileAccess.Write, FileShare.Read);
+                file.Seek(offset, SeekOrigin.Begin);
                 byte[] textBytes = Encoding.UTF8.GetBytes(replacementString);
 
                 //Default encoding can't handle all braille characters.
@@ -298,7 +315,7 @@ namespace BrailleReaderLib.Services.Implementations
 
         public async Task<string> GetAllFileEncodedText()
         {
-            var document = await GPS.Current.GetDocumentRepository().GetLastOpenDocument();
+            var document = await this.GetLastOpenDocument();
             var filePath = document!.FilePath;
             string text = await File.ReadAllTextAsync(filePath);
             return text;
@@ -324,7 +341,7 @@ namespace BrailleReaderLib.Services.Implementations
                     NLogger.Error($"Start {start} is greater that end {end }.  Check your logic.");
                     return string.Empty;
                 }
-                var document = await GPS.Current.GetDocumentRepository().GetLastOpenDocument();
+                var document = await this.GetLastOpenDocument();
                 using var file = File.Open(document!.FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 file.Seek(start, SeekOrigin.Begin);
                 var buffer = new byte[end - start];
@@ -344,7 +361,7 @@ namespace BrailleReaderLib.Services.Implementations
         {
             try
             {
-                var document = await GPS.Current.GetDocumentRepository().GetLastOpenDocument();
+                var document = await this.GetLastOpenDocument();
                 using var file = File.Open(document!.FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 // The length is in bytes, the same unit as the offsets GetBraille takes.
                 return (int)file!.Length;
