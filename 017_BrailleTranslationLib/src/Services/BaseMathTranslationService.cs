@@ -21,7 +21,7 @@ public class BaseMathTranslationService :IBaseMathTranslationService{
 		string result;
 		string tagStart = @"\";
 		string tagEnd   = "}{";
-		result = _brl2latex.Back(brailleExpression);
+		result = _brl2latex.Back(brailleExpression, 0);
 		result = result.Trim();
 		if (result.StartsWith(tagStart)) {
 			int start  = result.IndexOf(tagStart) + 2;

@@ -5,7 +5,6 @@ using BrailleTranslationLib.Models.Translators.Macros;
 using Zaltaria.NLogger;
 using BrailleTranslationLib.TranslationEngines.Duxbury;
 using BrailleTranslationLib.Services.Interfaces;
-using BrailleTranslationLib.Models.LiblouisModels;
 
 namespace BrailleTranslationLib.Models.Translators
 {
@@ -573,6 +572,11 @@ namespace BrailleTranslationLib.Models.Translators
         public int GetSupportedGrade()
         {
             return (int)TranslatorConfig.Grade;
+        }
+
+        public string GetTransID()
+        {
+            return TranslatorConfig.TableId;
         }
 
         /// <summary>

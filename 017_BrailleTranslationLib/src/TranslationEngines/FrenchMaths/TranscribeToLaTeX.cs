@@ -62,6 +62,9 @@ public class TranscribeToLaTeX
         string newString = new StringBuilder(unicodeBraille).ToString();
         foreach (var x in list)
         {
+            // An empty key (TableBraille1Caractere has two) replaces nothing; string.Replace throws on it.
+            if (x.Key.Length == 0)
+                continue;
             newString = newString.Replace(x.Key, x.Value);
         }
 

@@ -2,8 +2,7 @@ using Zaltaria.NLogger;
 using System;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using BrailleTranslationLib.Models.XML;
-using BrailleTranslationLib.Models.Lines;
+using BrailleTranslationLib.Models.Xml;
 
 namespace BrailleTranslationLib.Models.Translators.Macros
 {

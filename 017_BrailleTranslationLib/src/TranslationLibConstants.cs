@@ -1,0 +1,7 @@
+namespace BrailleTranslationLib
+{
+    public static class TranslationLibConstants
+    {
+        public const string ModuleName = "BrailleTranslationLib";
+    }
+}
