@@ -78,10 +78,10 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
 
         // PROGRESS_UPDATE and SHOW_MESSAGE skip this generic line; SHOW_MESSAGE logs its decoded
         // message below.
-        if (callbackInfo.callbackType != CallbackType.PROGRESS_UPDATE && callbackInfo.callbackType != CallbackType.SHOW_MESSAGE)
-            OnLogging?.Invoke(this, new LoggingEventArgs(LogLevel.Debug, "Callback in wrapper C# received. " + callbackInfo.callbackType));
+        if ((CallbackType)callbackInfo.callbackType != CallbackType.PROGRESS_UPDATE && (CallbackType)callbackInfo.callbackType != CallbackType.SHOW_MESSAGE)
+            OnLogging?.Invoke(this, new LoggingEventArgs(LogLevel.Debug, "Callback in wrapper C# received. " + (CallbackType)callbackInfo.callbackType));
 
-        switch (callbackInfo.callbackType)
+        switch ((CallbackType)callbackInfo.callbackType)
         {
             case CallbackType.BOOKSHELF_INITIALIZED:
                 // The state is set before the task completes. Continuations can run synchronously
@@ -190,7 +190,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
             // Only SUCCESS, ABORTED and FAILED complete the pending download. UPDATE_PROGRESS
             // forwards its value to OnDownloadProgress, the other listed statuses only log, and
             // unlisted statuses are ignored.
-            switch (downloadUpdated.status)
+            switch ((DownloadStatus)downloadUpdated.status)
         {
             case DownloadStatus.DOWNLOAD_IN_PROGRESS:
                 OnLogging?.Invoke(this, new LoggingEventArgs(LogLevel.Debug, "DOWNLOAD_IN_PROGRESS"));
@@ -393,6 +393,13 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     public void Logout(string contentProviderId)
     {
         _dolphinBookshelfWrapper.Logout(contentProviderId);
+    }
+
+    /// <inheritdoc />
+    public void LogOutAllContentProviders()
+    {
+        foreach (var provider in GetLoggedInProviders())
+            Logout(provider.Id);
     }
 
     /// <inheritdoc />
@@ -633,7 +640,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
                 return;
             }
 
-            switch (importUpdated.status)
+            switch ((BookImportStatus)importUpdated.status)
             {
                 case BookImportStatus.IMPORT_IN_PROGRESS:
                     OnLogging?.Invoke(this, new LoggingEventArgs(LogLevel.Debug, "IMPORT_IN_PROGRESS"));

@@ -411,7 +411,7 @@ internal sealed class DolphinReaderService : IDolphinReaderService
             return;
         }
 
-        switch (type.callbackType)
+        switch ((RendererCallbackType)type.callbackType)
         {
             case RendererCallbackType.OnDocumentLoaded:
                 OnLogging?.Invoke(this, new LoggingEventArgs(LogLevel.Debug, $"OnDocumentLoaded called"));

@@ -10,6 +10,12 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Exceptions
         public readonly string DolphinMessage;
 
         /// <summary>
+        /// A failure with no native text; DolphinMessage stays null.
+        /// </summary>
+        public DolphinDownloadBookFailedException()
+            : base() { }
+
+        /// <summary>
         /// The message goes only to DolphinMessage; Exception.Message keeps the default text.
         /// </summary>
         public DolphinDownloadBookFailedException(string message)

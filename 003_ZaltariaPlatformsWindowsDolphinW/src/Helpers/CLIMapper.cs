@@ -149,7 +149,7 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Helpers
         public static BookActionResult Convert(this CliBookActionResult result)
         {
             // Only type, status and message are copied.
-            return new BookActionResult(result.type, result.status, result.message);
+            return new BookActionResult((Models.Enums.BookActionType)result.type, (Models.Enums.BookActionResultStatus)result.status, result.message);
         }
         #endregion
     }

@@ -27,7 +27,7 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models
         {
             Title = cliMessage.title;
             Msg = cliMessage.message;
-            Type = cliMessage.type;
+            Type = (MessageType)cliMessage.type;
             MessageParamList = messageParamList;
             Result = cliMessage.result;
         }

@@ -8,6 +8,10 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums
         Invalid = 0,
         Ok = 1,
         Failed = 2,
-        NoMoreLoans = 3
+        NoMoreLoans = 3,
+        Success = 4,
+        Genericerror = 5,
+        NotEnoughSpace = 6,
+        AlreadyDownloaded = 7
     }
 }

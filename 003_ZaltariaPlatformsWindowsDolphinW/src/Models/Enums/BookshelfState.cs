@@ -19,6 +19,11 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums
 
         InProcess = 1,
 
-        Initialized = 2
+        Initialized = 2,
+
+        /// <summary>
+        /// The name the bookshelf service gives the state while it initializes.
+        /// </summary>
+        Initializing = InProcess
     }
 }

@@ -7,5 +7,8 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums
         /// </summary>
         BOOK,
         MAGAZINE,
+        Audio,
+        Publication,
+        Book = BOOK,
     }
 }

@@ -8,5 +8,8 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums
         typeNotSupported = 0,
         typeBooks = 1 ,
         typeMagazine = 2 ,
+        Unknown = 3,
+        Ereader = 4,
+        Oakwebreading = 5,
     }
 }

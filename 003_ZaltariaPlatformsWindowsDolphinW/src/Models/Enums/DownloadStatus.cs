@@ -11,5 +11,12 @@ public enum DownloadStatus
     Importing,
     Complete,
     Aborted,
-    Failed
+    Failed,
+    DOWNLOAD_IN_PROGRESS, // 7
+    DOWNLOAD_IS_PAUSED, // 8
+    DOWNLOAD_IS_RESUMED, // 9
+    UPDATE_PROGRESS, // 10
+    SUCCESS, // 11
+    ABORTED, // 12
+    FAILED // 13
 }

@@ -9,5 +9,22 @@ public enum FileFormatType
     AudioFormat,
     BrailleFormat,
     TextAndAudioFormat,
-    NotDefined
+    NotDefined,
+    Dd,
+    Daisy,
+    Audio,
+    Pdb,
+    Undefined,
+    Unknown,
+    AskEveryTime,
+    BokNavi,
+    Doc,
+    Dod,
+    Mod,
+    Epub,
+    ePub,
+    eBook,
+    Pdf,
+    Text,
+    Mp3
 }

@@ -14,5 +14,15 @@ public enum FileType
     Html,
     MsWord,
     MP3,
-    Unknown
+    Unknown,
+    BookFile,
+    CompressedFile,
+    ToppageFile,
+    MusicFile,
+    RssFeedFile,
+    MagazineEnMod,
+    MagazineEnModModule,
+    PlaylistFile,
+    CourseFiles,
+    AudiobookFile
 }

@@ -8,5 +8,11 @@ public enum LoginStatus
     LoginNotRequired,
     LoginRequired,
     LoggedIn,
-    LoginCached
+    LoginCached,
+    NOT_LOGGED_IN,
+    NA,
+    NODATA,
+    OK,
+    OKOAuth2,
+    Yes
 }

@@ -10,5 +10,6 @@ public enum MessageType
     Message_FailedLogin,
     Message_L2LConfirmDownload,
     Message_DynamicInput,
-    Message_ComboBoxSelection
+    Message_ComboBoxSelection,
+    EMPTY_CATEGORIES
 }

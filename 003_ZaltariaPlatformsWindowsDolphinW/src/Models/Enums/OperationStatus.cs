@@ -7,5 +7,8 @@ public enum OperationStatus
 {
     Aborted,
     Failed,
-    Success
+    Success,
+    // The names the reader service uses for the same outcomes.
+    Cancel = Aborted,
+    Failure = Failed
 }

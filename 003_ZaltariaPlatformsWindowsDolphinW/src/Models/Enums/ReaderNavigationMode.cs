@@ -26,5 +26,16 @@ public enum ReaderNavigationMode
     Bookmark, // 17  
     Document, // 18
     History, // 19
-    EngineDefault // 20
+    EngineDefault, // 20
+    Heading, // 21
+    Level1, // 22
+    Level2, // 23
+    Level3, // 24
+    Level4, // 25
+    Level5, // 26
+    Level6, // 27
+    Character, // 28
+    VisualLine, // 29
+    VisualParagraph, // 30
+    VisualRegion // 31
 }

@@ -12,7 +12,10 @@ public enum ReaderState
     #region Enumerator Members
 
     NotInitialized,
-    Initialized
+    Initialized,
+
+    // The state before the reader is initialized, under the name the reader service checks.
+    Idle = NotInitialized
 
     #endregion
 }

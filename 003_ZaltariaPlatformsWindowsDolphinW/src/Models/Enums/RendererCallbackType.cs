@@ -15,5 +15,14 @@ public enum RendererCallbackType
     EbrailleLink,           // The callback is being sent as a result of an e-braille internal link event
     CopyTextBlock,          // The block of text from the cursor to index should be copied into the clipboard.
     CopyTextNumChars,       // The number of characters from the cursor index should be copied into the clipboard.
-    ImgTapped               // The 'touch' sent in the y-axis has landed within the Daisy3 text content area.
+    ImgTapped,              // The 'touch' sent in the y-axis has landed within the Daisy3 text content area.
+    OnDocumentLoaded,       // 10
+    OnPositionChanged,      // 11
+    OnUSTChanged,           // 12
+    OnMouseLeftButtonDown,  // 13
+    OnMouseLeftButtonUp,    // 14
+    OnMouseRightButtonUp,   // 15
+    OnMouseMove,            // 16
+    OnMouseWheel,           // 17
+    OnJavascriptCallback    // 18
 }

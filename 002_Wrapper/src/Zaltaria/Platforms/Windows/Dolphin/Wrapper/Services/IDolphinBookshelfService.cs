@@ -230,6 +230,11 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Services
         void Logout(string providerId);
 
         /// <summary>
+        /// Logout from every logged in content provider.
+        /// </summary>
+        void LogOutAllContentProviders();
+
+        /// <summary>
         /// Wrapper function that triggers the download updated event.
         /// </summary>
         /// <param name="downloadUpdated">Download updated information.</param>
