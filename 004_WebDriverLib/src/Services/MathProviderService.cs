@@ -97,7 +97,7 @@ namespace WebDriverLib.Services
             }
 
             var resourcePath = GetResourcePath(Path.Combine(Mathml2Braille, MathMl2BrailleSnippet));
-            _chromeDriver.Navigate().GoToUrl(resourcePath);
+            _chromeDriver.Navigate().GoToUrl(new Uri(resourcePath));
 
             mathML = FormatMathML(mathML);
 
@@ -210,7 +210,7 @@ namespace WebDriverLib.Services
                 if (!_chromeDriver.Url.EndsWith(MathJaxSnippet))
                 {
                     var mathjaxpath = GetResourcePath(Path.Combine(MathJax, MathJaxSnippet));
-                    _chromeDriver.Navigate().GoToUrl(mathjaxpath);
+                    _chromeDriver.Navigate().GoToUrl(new Uri(mathjaxpath));
                 }
 
                 _chromeDriver.ExecuteScript(@"
