@@ -5,7 +5,7 @@ using static StringTable;
 
 internal static class BluetoothDeviceExtensions
 {
-    public static BluetoothDevice? ToBlueThoothDevice(this NRFBLEConnectionMessage nRFBLEConnectionMessage)
+    public static BluetoothDevice? ToBluetoothDevice(this NRFBLEConnectionMessage nRFBLEConnectionMessage)
     {
         // A null message yields null rather than throwing.
         if(nRFBLEConnectionMessage is null)

@@ -13,6 +13,10 @@ internal sealed class Braille2QwertyHandler :
 {
     public MessageType HandledMessageType => MessageType.STM_BRAILLE_2_QWERTY;
 
+    MessageType IMessageHandler.GetMessageType() => HandledMessageType;
+    ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => HandleRequest(request);
+    ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => ParseMask(data, request);
+
     public ProtobufMessage? HandleRequest(ProtobufMessageRequest requestData)
     {
         // A wrong type means the request reached the wrong handler, so it throws.

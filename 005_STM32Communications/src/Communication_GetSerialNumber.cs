@@ -12,6 +12,10 @@ internal abstract class Communication_GetSerialNumber :
 {
     public abstract MessageType HandledMessageType { get; }
 
+    MessageType IMessageHandler.GetMessageType() => HandledMessageType;
+    ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => HandleRequest(request);
+    ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => ParseMask(data, request);
+
     public ProtobufMessage? HandleRequest(ProtobufMessageRequest requestData)
     {
         // Reaching the wrong handler throws, but a bad payload below only logs.

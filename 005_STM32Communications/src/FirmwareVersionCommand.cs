@@ -8,7 +8,7 @@ using STM32Communications.Models.Versions;
 #nullable disable
 internal sealed class FirmwareVersionCommand : 
 #nullable enable
-MessageResponseHandler
+WorkerFromDevice
 {
   [SpecialName]
   public override 

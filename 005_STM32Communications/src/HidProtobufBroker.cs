@@ -72,7 +72,7 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker
     /// <param name="message">The message to send</param>
     public Task<ProtobufMessageResponse> SendAsync(ProtobufMessageRequest message)
     {
-        return SendAsync(message, false);
+        return SendAsync(message, true);
     }
 
     /// <summary>
@@ -292,7 +292,7 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker
             return;
         }
 
-        while (_receiver.TryRead(_buffer, 0, out Report report))
+        while (_receiver?.TryRead(_buffer, 0, out Report report) == true)
         {
             // This 'report' is from the register report callback. If you haven't specified
             // a report ID, you can ignore it. You can read the Report ID, Report Type, and

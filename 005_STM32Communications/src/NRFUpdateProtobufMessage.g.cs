@@ -14,6 +14,10 @@ internal sealed class NrfUpdateHandler : ProtobufMessageHandler, IMessageHandler
 
 		public MessageType HandledMessageType => MessageType.NRF_UPDATE;
 
+		MessageType IMessageHandler.GetMessageType() => HandledMessageType;
+		ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => ToProtobufMessage(request);
+		ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => HandleReceivedMessage(data, request);
+
 		public ProtobufMessage? ToProtobufMessage(ProtobufMessageRequest request)
 		{
 			if (request.Type != HandledMessageType)

@@ -68,6 +68,11 @@ internal sealed partial class NrfBleConnectionHandler : ProtobufMessageHandler, 
     /// <inheritdoc/>
     public MessageType HandledMessageType() => MessageType.NRF_BLE_CONN;
 
+    private const string Tag = nameof(NrfBleConnectionHandler);
+    MessageType IMessageHandler.GetMessageType() => HandledMessageType();
+    ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => Process(request);
+    ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => ParseResponse(data, request);
+
     /// <inheritdoc/>
     public ProtobufMessage? Process(ProtobufMessageRequest pProtobufMessage)
     {

@@ -1,4 +1,3 @@
-using CBOR;
 using HidSharp;
 using HidSharp.Reports;
 using System;
@@ -10,7 +9,6 @@ using StmEncodeDecode;
 using System.Timers;
 using HidSharp.Reports.Input;
 using HidSharp.Utility;
-using STM32Communications.STM32.Enumerations;
 using STM32Communications.STM32.Interfaces;
 using STM32Communications.HidInterface.Interfaces;
 using STM32Communications.HidInterface.Enums;

@@ -6,13 +6,13 @@ using STM32Communications.HidInterface.Models;
 
 #nullable enable
 
-internal sealed class SerialNumberHandler : RequestMessageHandlerBase
+internal sealed class SerialNumberHandler : Communication_GetSerialNumber
 {
 	public SerialNumberHandler() { }
 
 		public override MessageType HandledMessageType => MessageType.NRF_SERIAL_NUMBER;
 
-		public override ProtobufMessageResponse HandleReceivedMessage(byte[] data, MessageKey? request)
+		public override ProtobufMessageResponse ParseMask(byte[] data, MessageKey? request)
 		{
 			try
 			{

@@ -15,6 +15,9 @@ internal sealed class StateMessageHandler : ProtobufMessageHandler, IMessageHand
     }
     public MessageType SupportedMessageType => MessageType.STM_STATE;
 
+    MessageType IMessageHandler.GetMessageType() => SupportedMessageType;
+    ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => SerializeState(request);
+
     public ProtobufMessage? SerializeState(ProtobufMessageRequest request)
     {
         // Outside the try block, so a mismatched type reaches the caller as an exception instead

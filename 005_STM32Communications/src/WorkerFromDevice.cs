@@ -25,6 +25,10 @@ internal abstract class WorkerFromDevice : ProtobufMessageHandler, IMessageHandl
     /// <inheritdoc/>
     public abstract MessageType HandledMessageType();
 
+    MessageType IMessageHandler.GetMessageType() => HandledMessageType();
+    ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => Process(request);
+    ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => ParseResponse(data, request);
+
     /// <inheritdoc/>
     public ProtobufMessage? Process(ProtobufMessageRequest pProtobufMessage) => HandledMessageType() != pProtobufMessage.Type
         ? throw new ArgumentException($"Invalid message type. Expected {HandledMessageType()} but got {pProtobufMessage.Type}")

@@ -176,7 +176,7 @@ public class SMPManager : IDisposable
         message.Header.Sequence = _sequence++;
         byte[] messageBytes = message.Encode();
         SMPPacketizer packetizer = new SMPPacketizer(127, 56);
-        byte[][] packets = packetizer.CreateFrames(messageBytes);
+        byte[][] packets = packetizer.CreateFrames(messageBytes).ToArray();
 
         // A failed packet raises a frame error but the remaining packets are still sent.
         foreach (var packet in packets)

@@ -1,6 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using STM32Communications.Hid.Interfaces;
 using STM32Communications.HidInterface;
+using STM32Communications.HidInterface.Implementations;
 using STM32Communications.HidInterface.Interfaces;
 using STM32Communications.STM32.Interfaces;
 
@@ -14,7 +15,7 @@ namespace STM32Communications.DI
         public static IServiceCollection RegisterSTM32CommunicationsLibServices(this IServiceCollection services)
         {
             services.AddSingleton<IHidProtobufDeviceFactory, HidProtobufDeviceFactory>();
-            services.AddSingleton<ISTM32Manager, STM32Manager>();
+            services.AddSingleton<ISTM32Manager, STM32Interface>();
             services.AddSingleton<IHidProtobuf, HidProtobuf>();
             services.AddSingleton<IProtobufMessageBroker, HidProtobufBroker>();
             services.AddSingleton<IBluetoothHidProtobuf, BluetoothHidBridge>();
@@ -24,7 +25,7 @@ namespace STM32Communications.DI
             // single IMessageHandler yields only the last one registered.
             services.AddSingleton<IMessageHandler, Braille2QwertyHandler>();
             services.AddSingleton<IMessageHandler, StmUtilsMessageHandler>();
-            services.AddSingleton<IMessageHandler, DeviceMessageHandler>();
+            services.AddSingleton<IMessageHandler, VersionInfoProtobufMessage>();
             services.AddSingleton<IMessageHandler, SerialNumberMessageHandler>();
             services.AddSingleton<IMessageHandler, StateMessageHandler>();
             services.AddSingleton<IMessageHandler, NrfBleConnectionHandler>();

@@ -43,10 +43,11 @@ namespace STM32Communications.HidInterface
         #region Interface Methods
         public async Task UpdateSTMBrailleToQwertyAsync(byte[] qwertyMap)
         {
-            // The 63-byte Map buffer and this data object are reused for every chunk, and
+            // The 56-byte Map buffer (with the command, tag and length it fills the 60 data bytes
+            // of a report) and this data object are reused for every chunk, and
             // SerializeProtobufMap refills them in place through its ref arguments. The loop stops
             // only when it returns true, so the whole map is sent as a sequence of messages.
-            STMBraille2Qwerty.STMBraille2Qwerty data = new STMBraille2Qwerty.STMBraille2Qwerty() { Map = Google.Protobuf.ByteString.CopyFrom(new byte[63]) };
+            STMBraille2Qwerty.STMBraille2Qwerty data = new STMBraille2Qwerty.STMBraille2Qwerty() { Map = Google.Protobuf.ByteString.CopyFrom(new byte[56]) };
             ushort offset = 1;
 
             NLogger.Info("UpdateSTMBrailleToQwertyAsync");
@@ -66,7 +67,7 @@ namespace STM32Communications.HidInterface
 
         public async Task UpdateSTMFnBrailleToQwertyAsync(byte[] fnQwertyMap)
         {
-            STMBraille2Qwerty.STMBraille2Qwerty data = new STMBraille2Qwerty.STMBraille2Qwerty() { Map = Google.Protobuf.ByteString.CopyFrom(new byte[63]) };
+            STMBraille2Qwerty.STMBraille2Qwerty data = new STMBraille2Qwerty.STMBraille2Qwerty() { Map = Google.Protobuf.ByteString.CopyFrom(new byte[56]) };
             ushort offset = 1;
 
             NLogger.Info("UpdateSTMFnBrailleToQwertyAsync");
@@ -149,7 +150,7 @@ namespace STM32Communications.HidInterface
             NRFBleConn message = new NRFBleConn
             {
                 CommandID = (uint)msg.CommandID,
-                MacAddress = msg.MacAddress is not null && msg.MacAddress.Length == 6 ? msg.MacAddress : Google.Protobuf.ByteString.Empty,
+                MacAddress = msg.MacAddress is not null && msg.MacAddress.Length == 6 ? Google.Protobuf.ByteString.CopyFrom(msg.MacAddress) : Google.Protobuf.ByteString.Empty,
                 Name = !String.IsNullOrEmpty(msg.Name) ? Google.Protobuf.ByteString.CopyFromUtf8(msg.Name) : Google.Protobuf.ByteString.Empty,
                 Id = msg.Id
             };

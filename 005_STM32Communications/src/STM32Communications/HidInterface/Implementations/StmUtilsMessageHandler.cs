@@ -16,6 +16,10 @@ internal sealed class StmUtilsMessageHandler
 	HandledType()
 				=> MessageType.STM_UTILS;
 
+	MessageType IMessageHandler.GetMessageType() => HandledType();
+	ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => HandleRequest(request);
+	ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => HandleResponse(data, request);
+
 	public ProtobufMessage? HandleRequest(ProtobufMessageRequest request)
 	{
 		if (request.Type != HandledType())
@@ -110,6 +114,6 @@ internal sealed class StmUtilsMessageHandler
 		return ProtobufMessageResponse.CreateFailureResponse(
 			HandledType(),
 			new Exception($"Verarbeiten von {HandledType()} fehlgeschlagen"),
-			expectResponse: false);
+			shouldBeBroadcasted: false);
 	}
 }

@@ -1,0 +1,7 @@
+namespace STM32Communications.HidInterface.Enums
+{
+    public enum BleConnError
+    {
+        NONE = 0,
+    }
+}
