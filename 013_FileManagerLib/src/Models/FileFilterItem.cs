@@ -36,8 +36,9 @@ public class FileFilterItem
 
 			// Создаём регулярное выражение для поиска файлов по заданному шаблону, например:
 			// Если шаблон "*.jpg;*.png", то будет сопоставляться каждый файл, который
-			// имеет в конце одно их этих расширений: "^.+(\.(jpg|png))$".
-			SearchPattern = new Regex($@"^.+(\.({string.Join('|', Extensions)}))$");
+			// имеет в конце одно их этих расширений: "^.+(\.(jpg|png))$". The "*" of "*.*" stands for any
+			// extension, which the regex writes as ".*".
+			SearchPattern = new Regex($@"^.+(\.({string.Join('|', Extensions).Replace("*", ".*")}))$");
 
 			// Returning here keeps the extension regex from being replaced by the single-name one
 			// below.

@@ -25,6 +25,14 @@ public class SystemEntry
 			: new ReadableString(name);
 	}
 
+	/// <summary>
+	/// An entry for a file or folder on disk, named and dated as the file system has it.
+	/// </summary>
+	public SystemEntry(FileSystemInfo info)
+		: this(info.Name, info.FullName, info is DirectoryInfo ? SystemEntryType.Directory : SystemEntryType.File, info.LastWriteTime)
+	{
+	}
+
 	public string Name { get; set; }
 
 	public string FullPath { get; set; }
@@ -40,6 +48,20 @@ public class SystemEntry
 	public ReadableString ReadableString { get; set; }
 
 	public long? TotalBytesSize { get; set; }
+
+	/// <summary>
+	/// A folder's files and subfolders, read from disk on each enumeration; other entries hold none.
+	/// </summary>
+	public IEnumerable<SystemEntry> Entries => Type == SystemEntryType.Directory
+		? new DirectoryInfo(FullPath).EnumerateFileSystemInfos().Select(info => new SystemEntry(info))
+		: Enumerable.Empty<SystemEntry>();
+
+	/// <summary>
+	/// The folder that holds this entry, or null at a root.
+	/// </summary>
+	public SystemEntry ParentSystemEntry => Path.GetDirectoryName(FullPath) is { Length: > 0 } parent
+		? new SystemEntry(new DirectoryInfo(parent))
+		: null;
 
 	public bool IsNavigable => Type is
 			SystemEntryType.Directory or

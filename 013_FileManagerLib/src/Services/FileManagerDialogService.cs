@@ -28,12 +28,12 @@ namespace FileManagerLib.Services
             NavigationParameters parameters = [];
             // The dialog reports the chosen path through this callback. If the callback is never
             // called, an empty string is returned.
-            parameters.Add("callback", new Action<string>(filePath => res = filePath));
-            parameters.Add("origin", origin);
-            parameters.Add("mode", FileManagerMode.SaveDialog);
-            parameters.Add("filter", filter);
-            parameters.Add("filterIndex", filterIndex);
-            parameters.Add("defaultName", defaultName);
+            parameters.Add(OpenSaveAsDialogViewModel.GetPathParam, new Action<string>(filePath => res = filePath));
+            parameters.Add(OpenSaveAsDialogViewModel.DefaultFolderParam, origin);
+            parameters.Add(OpenSaveAsDialogViewModel.FileManagerModeParam, FileManagerMode.SaveDialog);
+            parameters.Add(OpenSaveAsDialogViewModel.FileFilterParam, filter);
+            parameters.Add(OpenSaveAsDialogViewModel.FileFilterIndexParam, filterIndex);
+            parameters.Add(OpenSaveAsDialogViewModel.FileNameParam, defaultName);
             this.ShowDialog(viewModelType, title, parameters);
             return res;
         }
@@ -44,10 +44,10 @@ namespace FileManagerLib.Services
             var viewModelType = typeof(OpenSaveAsDialogViewModel);
             title ??= strings.Open;
             NavigationParameters parameters = [];
-            parameters.Add("callback", new Action<string>(filePath => res = filePath));
-            parameters.Add("origin", origin);
-            parameters.Add("mode", FileManagerMode.OpenDialog);
-            parameters.Add("filter", filter);
+            parameters.Add(OpenSaveAsDialogViewModel.GetPathParam, new Action<string>(filePath => res = filePath));
+            parameters.Add(OpenSaveAsDialogViewModel.DefaultFolderParam, origin);
+            parameters.Add(OpenSaveAsDialogViewModel.FileManagerModeParam, FileManagerMode.OpenDialog);
+            parameters.Add(OpenSaveAsDialogViewModel.FileFilterParam, filter);
             this.ShowDialog(viewModelType, title, parameters);
             // The result is already known when ShowDialog returns, so it is wrapped in a completed
             // task.
@@ -69,11 +69,11 @@ namespace FileManagerLib.Services
             var viewModelType = typeof(YesNoDialogViewModel);
             var title2 = title;
             NavigationParameters parameters = [];
-            parameters.Add("message", message);
-            parameters.Add("title", title);
-            parameters.Add("image", image);
-            parameters.Add("result", defaultResult);
-            parameters.Add("callback", new Action<MessageBoxResult>(result => res = result));
+            parameters.Add(YesNoDialogViewModel.MessageParam, message);
+            parameters.Add(YesNoDialogViewModel.TitleParam, title);
+            parameters.Add(YesNoDialogViewModel.MessageBoxImageParam, image);
+            parameters.Add(YesNoDialogViewModel.MessageBoxDefaultResult, defaultResult);
+            parameters.Add(YesNoDialogViewModel.GetMessageBoxResultParam, new Action<MessageBoxResult>(result => res = result));
             this.ShowDialog(viewModelType, title2, parameters, SizeToContent.WidthAndHeight, WindowStartupLocation.CenterOwner);
 
             if (res == MessageBoxResult.Yes)

@@ -254,9 +254,11 @@ namespace FileManagerLib.Services
             var extension = isFile ? Path.GetExtension(path).ToLower() : string.Empty;
 
             var regex = new Regex(Regex.Escape(name) + @"\(\d+\)$");
-            var count = isFile ? Directory.GetFiles(targetPath).Where(x => regex.Match(Path.GetFileName(x)).Success).Count() : Directory.GetDirectories(targetPath).Where(x => regex.Match(Path.GetFileName(x)).Success).Count();
+            var count = isFile ? Directory.GetFiles(targetPath).Where(x => regex.Match(Path.GetFileNameWithoutExtension(x)).Success).Count() : Directory.GetDirectories(targetPath).Where(x => regex.Match(Path.GetFileName(x)).Success).Count();
 
-            var result = Path.Combine(targetPath, name + @"(" + StringifyNumberWithBackets(count) + extension);
+            // The numbered copies already there are counted, so the next number follows them: "a.txt" with
+            // "a(1).txt" beside it gives "a(2).txt".
+            var result = Path.Combine(targetPath, name + StringifyNumberWithBackets(count + 1) + extension);
 
             return result;
         }
@@ -284,7 +286,7 @@ namespace FileManagerLib.Services
 
             // With "New folder", "New folder(2)" and "New folder5", count is 3 and max is 5, so 4
             // is used. With only "New folder", count is 1 and max is 0, so 1 is used.
-            var result = $"{pattern} {(count + 1 < maxNumber ? count + 1 : maxNumber + 1)}){extension}";
+            var result = $"{pattern}({(count + 1 < maxNumber ? count + 1 : maxNumber + 1)}){extension}";
 
             return result;
         }
@@ -339,7 +341,7 @@ namespace FileManagerLib.Services
         /// <param name="path">The path to the directory to watch for file system changes.</param>
         public void InitializeFileWatcher(DelegateCommand refreshEntriesCommand, string path)
         {
-            dje_zPMH68XWNUNN4FGZ_ejd = new FileSystemWatcher
+            _folderFileWatcher = new FileSystemWatcher
             {
                 Path = path,
                 NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName,
@@ -349,10 +351,10 @@ namespace FileManagerLib.Services
 
             dje_zPUXRB6SZ9HYPGU2_ejd = refreshEntriesCommand;
 
-            dje_zPMH68XWNUNN4FGZ_ejd.Created += OnWatcherEntryCreated;
-            dje_zPMH68XWNUNN4FGZ_ejd.Deleted += OnWatcherEntryDeleted;
-            dje_zPMH68XWNUNN4FGZ_ejd.Renamed += OnWatcherEntryReanmed;
-            dje_zPMH68XWNUNN4FGZ_ejd.Changed += OnWatcherEntryChanged;
+            _folderFileWatcher.Created += OnWatcherEntryCreated;
+            _folderFileWatcher.Deleted += OnWatcherEntryDeleted;
+            _folderFileWatcher.Renamed += OnWatcherEntryReanmed;
+            _folderFileWatcher.Changed += OnWatcherEntryChanged;
         }
         /// <summary>
         /// Updates the path that the file system watcher observes.
@@ -360,11 +362,11 @@ namespace FileManagerLib.Services
         /// <param name="path">The path of the folder.</param>
         public void UpdateFileWatcherPath(string path)
         {
-            if (dje_zPMH68XWNUNN4FGZ_ejd is not null && Directory.Exists(path))
+            if (_folderFileWatcher is not null && Directory.Exists(path))
             {
                 // The path change is made with events off and is ignored for folders that do not
                 // exist.
-                ExecuteWithoutFileWatcher(() => dje_zPMH68XWNUNN4FGZ_ejd.Path = path);
+                ExecuteWithoutFileWatcher(() => _folderFileWatcher.Path = path);
             }
         }
 
@@ -375,19 +377,19 @@ namespace FileManagerLib.Services
         public void ExecuteWithoutFileWatcher(Action operation)
         {
             // When no watcher has been initialized, the operation is not run at all.
-            if (dje_zPMH68XWNUNN4FGZ_ejd is not null)
+            if (_folderFileWatcher is not null)
             {
                 try
                 {
                     // Events stay off for the whole operation so the service's own changes do not
                     // trigger a refresh.
-                    dje_zPMH68XWNUNN4FGZ_ejd.EnableRaisingEvents = false;
+                    _folderFileWatcher.EnableRaisingEvents = false;
                     operation.Invoke();
                     // Events come back only if the watched folder still exists, since the
                     // operation may have removed it.
-                    if (!string.IsNullOrEmpty(dje_zPMH68XWNUNN4FGZ_ejd.Path) && Directory.Exists(dje_zPMH68XWNUNN4FGZ_ejd.Path))
+                    if (!string.IsNullOrEmpty(_folderFileWatcher.Path) && Directory.Exists(_folderFileWatcher.Path))
                     {
-                        dje_zPMH68XWNUNN4FGZ_ejd.EnableRaisingEvents = true;
+                        _folderFileWatcher.EnableRaisingEvents = true;
                     }
                 }
                 catch (Exception ex)
@@ -401,15 +403,15 @@ namespace FileManagerLib.Services
 
         private async Task ExecuteWithoutFileWatcher(Func<Task> operation)
         {
-            if (dje_zPMH68XWNUNN4FGZ_ejd is not null)
+            if (_folderFileWatcher is not null)
             {
-                dje_zPMH68XWNUNN4FGZ_ejd.EnableRaisingEvents = false;
+                _folderFileWatcher.EnableRaisingEvents = false;
                 await operation();
                 // Unlike the synchronous overload, this one only checks that Path is set before
                 // re-enabling events.
-                if (dje_zPMH68XWNUNN4FGZ_ejd.Path is not null)
+                if (_folderFileWatcher.Path is not null)
                 {
-                    dje_zPMH68XWNUNN4FGZ_ejd.EnableRaisingEvents = true;
+                    _folderFileWatcher.EnableRaisingEvents = true;
                 }
             }
         }
@@ -433,13 +435,13 @@ namespace FileManagerLib.Services
             {
                 switch (deleteOption)
                 {
-                    case DeleteOption.Permanently:
+                    case DeleteOption.PermanentlyDelete:
                         // The directory check decides between folder and file deletion, because
                         // the path was only known to exist as one of them.
                         success = Directory.Exists(path) ? DeleteFolderPermanently(path) : DeleteFilePermanently(path);
 
                         break;
-                    case DeleteOption.UseRubbishBin:
+                    case DeleteOption.MoveToRecycleBin:
                         success = FileOperationAPIWrapper.DeleteToRecycleBin(path);
 
                         break;
@@ -605,10 +607,10 @@ namespace FileManagerLib.Services
         private void InitializeProgressWindow()
         {
             // Created hidden and shown later by ShowFileProgressWindow.
-            dje_zS9CARPX3BG7PVAQ_ejd = new FileProgressWindow { Visibility = Visibility.Hidden };
+            _fileProgressWindow = new FileProgressWindow { Visibility = Visibility.Hidden };
             // One-shot 1-second timer, disabled until something starts it.
-            dje_zJ9T4X6YEJWY4J5Q_ejd = new System.Timers.Timer(1000) { AutoReset = false, Enabled = false };
-            dje_zJ9T4X6YEJWY4J5Q_ejd.Elapsed += HandleFileProgressWindow;
+            _actionTimer = new System.Timers.Timer(1000) { AutoReset = false, Enabled = false };
+            _actionTimer.Elapsed += ActionTimerOnElapsed;
         }
 
         /// <summary>
@@ -616,7 +618,7 @@ namespace FileManagerLib.Services
         /// </summary>
         private void ShowFileProgressWindow()
         {
-            dje_zS9CARPX3BG7PVAQ_ejd?.Show();
+            _fileProgressWindow?.Show();
         }
 
         /// <summary>

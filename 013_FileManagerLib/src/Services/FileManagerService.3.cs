@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
-using CommonLib.Auxiliary.Exceptions;
 using CommonLib.Utils;
 using FileManagerLib.Models;
 using FileManagerLib.Models.Enums;
@@ -48,14 +47,14 @@ internal partial class FileManagerService : IFileManagerService
         CancellationToken cancellationToken)
     {
         return await CopyFileOrMoveAsync(entry, destinationPath, totalCopiedBytesCount, totalBytesSize,
-            ReportProgress, true, cancellationToken);
+            UpdateProgressWindow, true, cancellationToken);
     }
 
     public async Task<double> MoveFileToExternalDestinationAsync(SystemEntry entry, string destinationPath,
         double totalMovedBytesCount, long totalBytesSize, CancellationToken cancellationToken)
     {
         return await CopyFileOrMoveAsync(entry, destinationPath, totalMovedBytesCount, totalBytesSize,
-            ReportProgress, false, cancellationToken);
+            UpdateProgressWindow, false, cancellationToken);
     }
 
     public string DeleteFile(string fileFullName, DeleteOption option)
@@ -124,7 +123,7 @@ internal partial class FileManagerService : IFileManagerService
             NLogger.Error(Strings.RemovingFileOrFolderandtargetdirectoryerror + directoryFullName,
                 ex,
                 Strings.FileManagerServiceDll, 366);
-            _managerService.ShowGenericMessageBox(String.Format(Strings.DeleteError, directoryFullName));
+            _fileManagerDialogService!.ShowGenericMessageBox(String.Format(Strings.DeleteError, directoryFullName));
         }
         catch (OperationCanceledException ex)
         {
@@ -140,16 +139,6 @@ internal partial class FileManagerService : IFileManagerService
     /// </summary>
     private const int NativeErrorOperationCanceled = 1235;
 
-    /// <summary>
-    /// The cancellation token source of the current operation.
-    /// </summary>
-    private CancellationTokenSource? _cancellationTokenSource;
-
-
-    /// <summary>
-    /// The _manager service.
-    /// </summary>
-    [AllowNull] private IManagerService _managerService = null!;
 
     #endregion
 
@@ -169,17 +158,17 @@ internal partial class FileManagerService : IFileManagerService
                 {
                     if (entry.Type == SystemEntryType.File && File.Exists(entry.FullPath))
                     {
-                        destinationPath = GetAvailableEntryPath(destinationRootPath, entry.Name, true);
+                        destinationPath = ProcessFileNameConflict(destinationRootPath, entry.Name, true);
                         totalCopiedBytesCount += await CopyFileToExternalDestinationAsync(entry, destinationPath,
                             totalCopiedBytesCount, totalBytesSize, _cancellationTokenSource.Token);
                     }
                     else if (entry.Type == SystemEntryType.Directory && Directory.Exists(entry.FullPath))
                     {
-                        destinationPath = GetAvailableEntryPath(destinationRootPath, entry.Name, false);
+                        destinationPath = ProcessFileNameConflict(destinationRootPath, entry.Name, false);
                         // The returned value is the directory's share only, so adding it does not
                         // count the earlier total twice.
                         totalCopiedBytesCount += await ComputeDirectorySizeFilesRecursivelyAsync(entry,
-                            destinationPath, totalCopiedBytesCount, totalBytesSize, ReportProgress,
+                            destinationPath, totalCopiedBytesCount, totalBytesSize, UpdateProgressWindow,
                             _cancellationTokenSource.Token);
                     }
                 }
@@ -188,7 +177,7 @@ internal partial class FileManagerService : IFileManagerService
                     NLogger.Error("Error while copying file or folder: " + entry.FullPath,
                         ex,
                         Strings.FileManagerServiceDll, 366);
-                    _managerService.ShowGenericMessageBox(String.Format(Strings.CopyError, entry.FullPath));
+                    _fileManagerDialogService!.ShowGenericMessageBox(String.Format(Strings.CopyError, entry.FullPath));
                 }
                 catch (OperationCanceledException ex)
                 {
@@ -223,7 +212,7 @@ internal partial class FileManagerService : IFileManagerService
                 file.Name,
                 Path.DirectorySeparatorChar);
 
-            totalSize += await CopyFileOrMoveAsync(ConvertFileToSystemEntry(file), newDestPath, totalSize,
+            totalSize += await CopyFileOrMoveAsync(new SystemEntry(file), newDestPath, totalSize,
                 totalBytesSize, progress, true,
                 cancellationToken);
         }

@@ -3,7 +3,6 @@ namespace FileManagerLib.Services;
 using System.IO;
 using System.IO.Compression;
 using System.Text.RegularExpressions;
-using FileManagerLib.Interface;
 using FileManagerLib.Models;
 using FileManagerLib.Models.Enums;
 using FileManagerLib.Resources.Strings;
@@ -98,7 +97,7 @@ internal partial class FileManagerService : IFileManagerService
 
             // The value CopyFileAsync returns is added to the running progress, which carries
             // across files.
-            progress = tmpProgress + await CopyFileAsync(systemEntry, filePath.Replace(path, destPath), progress, totalCount, UpdateProgress, true, cancellationToken);
+            progress = tmpProgress + await CopyFileOrMoveAsync(systemEntry, filePath.Replace(path, destPath), progress, totalCount, UpdateProgressWindow, true, cancellationToken);
         }
         // The source is deleted only after every copy has completed. If a copy throws, the source
         // stays in place.
@@ -124,18 +123,18 @@ internal partial class FileManagerService : IFileManagerService
         // With no entries, nothing is created and the progress state is left untouched.
         if (entries.Any())
         {
-            var totalCount = ComputeTotalSize(entries);
+            var totalCount = CalculateTotalBytesSize(entries);
             double progress = 0;
-            var parentDirectory = GetParentDirectory(entries.ElementAt(0));
+            var parentDirectory = GetContainingFolderName(entries.ElementAt(0));
             var destination = string.Empty;
-            this._tokenSource = new CancellationTokenSource();
+            this._cancellationTokenSource = new CancellationTokenSource();
 
             var copyingMessage = string.Format(Strings.Copying, entries.Count(), parentDirectory, compressDestination);
             NLogger.Info(copyingMessage, Platforms.Windows, lineNumber: 344);
 
-            InitProgress(copyingMessage);
+            ShowFileProgressWindow(copyingMessage);
 
-            // Exceptions inside the action are logged and not rethrown, so EndProgress still runs.
+            // Exceptions inside the action are logged and not rethrown, so HideFileProgressWindow still runs.
             // Without a watcher the action never runs and an empty string is returned.
             await TaskRunInternalAsync(
                 async () =>
@@ -181,7 +180,7 @@ internal partial class FileManagerService : IFileManagerService
 
                 }
             );
-            EndProgress();
+            HideFileProgressWindow();
             return destination;
 
         }
@@ -195,16 +194,16 @@ internal partial class FileManagerService : IFileManagerService
     /// </summary>
     private async Task TaskRunInternalAsync(Func<Task> action)
     {
-        if (_watcher is not null)
+        if (_folderFileWatcher is not null)
         {
             try
             {
-                _watcher.EnableRaisingEvents = false;
+                _folderFileWatcher.EnableRaisingEvents = false;
                 await action();
                 // restore watcher
-                if (!string.IsNullOrEmpty(_watcher.Path) && System.IO.Directory.Exists(_watcher.Path))
+                if (!string.IsNullOrEmpty(_folderFileWatcher.Path) && System.IO.Directory.Exists(_folderFileWatcher.Path))
                 {
-                    _watcher.EnableRaisingEvents = true;
+                    _folderFileWatcher.EnableRaisingEvents = true;
                 }
             }
             catch (Exception ex)

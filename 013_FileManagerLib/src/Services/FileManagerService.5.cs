@@ -43,7 +43,7 @@ internal partial class FileManagerService : IFileManagerService
                     throw new OperationCanceledException(EncryptedStrings.Get(-2096701947), ct);
                 }
 
-                var relativePath = GetRelativePath(sourcePath, path);
+                var relativePath = Path.GetRelativePath(sourcePath, path);
                 var dstPath = Path.Combine(tempPath, relativePath);
                 // CopyFileEx does not create missing parent directories.
                 Directory.CreateDirectory(Path.GetDirectoryName(dstPath)!);

@@ -36,12 +36,12 @@ internal partial class FileManagerService : IFileManagerService
                 // skipped without any message.
                 if (systemFrom.Type == SystemEntryType.File && File.Exists(systemFrom.FullPath))
                 {
-                    string path = CombinePathDirEndExists(destinationFolder, systemFrom.Name, true);
+                    string path = ProcessFileNameConflict(destinationFolder, systemFrom.Name, true);
                     filesCount += await MoveFile(systemFrom, path, filesCount, progress, _cancellationTokenSource.Token);
                 }
                 else if (systemFrom.Type == SystemEntryType.Directory && Directory.Exists(systemFrom.FullPath))
                 {
-                    string folderPathDir = CombinePathDirEndExists(destinationFolder, systemFrom.Name, false);
+                    string folderPathDir = ProcessFileNameConflict(destinationFolder, systemFrom.Name, false);
                     string sourceRoot = Path.GetPathRoot(systemFrom.FullPath) ?? string.Empty;
                     string targetRoot = Path.GetPathRoot(folderPathDir) ?? string.Empty;
                     // Roots are compared case-insensitively, so "C:\" and "c:\" count as the same
@@ -54,7 +54,7 @@ internal partial class FileManagerService : IFileManagerService
             catch (Win32Exception e)
             {
                 NLogger.Error($"Errore nello spostamento di: {systemFrom.FullPath}", e);
-                _messageService.ShowGenericMessageBox(string.Format(Strings.MoveError, systemFrom.FullPath));
+                _fileManagerDialogService!.ShowGenericMessageBox(string.Format(Strings.MoveError, systemFrom.FullPath));
             }
             catch (OperationCanceledException e)
             {

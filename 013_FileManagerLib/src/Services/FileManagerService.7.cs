@@ -1,13 +1,8 @@
 using CommonLib.ViewModels;
-using FileManagerLib.Builders;
-using FileManagerLib.Factories;
-using FileManagerLib.Factories.Interfaces;
 using FileManagerLib.Models;
 using FileManagerLib.Resources.Strings;
 using FileManagerLib.Services.Interface;
-using FileManagerLib.Utils;
 using FileManagerLib.ViewModels;
-using FileManagerLib.Visitors;
 using Zaltaria.NLogger;
 using System.Collections;
 using System.Text.RegularExpressions;
@@ -38,7 +33,7 @@ namespace FileManagerLib.Services
 
             // Each folder yields its matching files first, then its matching folders, and only
             // then descends, so a folder's own results always come before those of its subfolders.
-            foreach (var item in EnumerateFiles(path, searchPattern, regex, token))
+            foreach (var item in Search(path, searchPattern, regex, token))
             {
                 yield return item;
             }
@@ -50,7 +45,7 @@ namespace FileManagerLib.Services
 
             // Subfolders are taken by path alone, with no pattern or regex, so the walk also
             // reaches matches below folders whose names do not match.
-            foreach (var directory in EnumerateSubDirectories(path))
+            foreach (var directory in GetSubDirectories(path))
             {
                 // Checked once per subfolder, so a cancel takes effect between branches as well as
                 // at the start of each nested call.
@@ -80,20 +75,20 @@ namespace FileManagerLib.Services
 
             // moveEntries is enumerated again by each of these calls and by the loop, so it should
             // be a materialized collection whose contents do not change during the move.
-            var totalSize = GetEntriesSize(moveEntries);
+            var totalSize = CalculateTotalBytesSize(moveEntries);
             var moved = 0d;
             // Only the first entry's path is shown in the message, even when the batch spans
             // several folders.
-            var path = GetEntryPath(moveEntries.ElementAt(0));
+            var path = GetContainingFolderName(moveEntries.ElementAt(0));
             var result = string.Empty;
 
             // A fresh source per call replaces the field, so a cancel reaches only the move now
             // running.
-            _operationCancelToken = new CancellationTokenSource();
+            _cancellationTokenSource = new CancellationTokenSource();
 
             var msg = string.Format(Strings.Moving, moveEntries.Count(), path, destination);
             NLogger.Info(msg);
-            UpdateMessage(msg);
+            ShowFileProgressWindow(msg);
 
             await RetryFileOperation(async () =>
             {
@@ -101,7 +96,7 @@ namespace FileManagerLib.Services
                 {
                     // moved is carried from entry to entry; each call returns the new running
                     // amount, which progress is measured against totalSize.
-                    moved = await MoveEntryAsync(entry, destination, moved, totalSize, _operationCancelToken.Token);
+                    moved = await MoveEntryAsync(entry, destination, moved, totalSize, _cancellationTokenSource.Token);
                 }
 
                 // result becomes destination only once every entry has moved; otherwise it stays
@@ -125,9 +120,9 @@ namespace FileManagerLib.Services
         /// <returns>The amount processed after this entry.</returns>
         async Task<double> MoveEntryAsync(SystemEntry entry, string destination, double moved, long totalSize, CancellationToken token)
         {
-            // Moving goes through CopyEntryAsync with UpdateProgress as the reporter, so a move
+            // Moving goes through CopyEntryAsync with UpdateProgressWindow as the reporter, so a move
             // reports progress the same way a copy does.
-            return await CopyEntryAsync(entry, destination, moved, totalSize, UpdateProgress, true, token);
+            return await CopyEntryAsync(entry, destination, moved, totalSize, UpdateProgressWindow, true, token);
         }
     }
 }

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using CommonLib.Enums;
 using CommonLib.Helpers;
 using CommonLib.Utils;
 using FileManagerLib.Models;
@@ -75,6 +74,7 @@ internal partial class FileManagerService : IFileManagerService
         if (_fileProgressWindow is not null)
         {
             _fileProgressWindow.SetWindow(fileName, _cancellationTokenSource);
+            ShowFileProgressWindow();
             _actionTimer.Start();
         }
     }
@@ -252,12 +252,12 @@ internal partial class FileManagerService : IFileManagerService
             // ".zip" items become files and everything else becomes folders. The cast throws if an
             // item has no deletion date.
             result.Add(new DeletedSystemEntry(Path.GetFileName(name), originalPath,
-                item.Properties.System.ItemType.Value == ".zip" ? SystemEntryType.File : SystemEntryType.Folder, (DateTime)item.Properties.GetProperty("System.DateDeleted").ValueAsObject,name));
+                item.Properties.System.ItemType.Value == ".zip" ? SystemEntryType.File : SystemEntryType.Directory, (DateTime)item.Properties.GetProperty("System.DateDeleted").ValueAsObject,name));
         }
 
-        // Only entries whose parsing name equals customPath are returned; with null, only those
-        // whose parsing name is null.
-        return result.Where(dse => dse.OriginalPath == customPath);
+        // With a customPath only the entries whose original path equals it are returned; with
+        // null, all of them.
+        return result.Where(dse => customPath == null || dse.OriginalPath == customPath);
     }
 
 #region OwnMethods
@@ -324,7 +324,9 @@ internal partial class FileManagerService : IFileManagerService
         {
             foreach (var entry in systemEntries)
             {
-                var uniqueName = ProcessFileNameConflict(targetPath, entry.Name, out FileAttributes fileAttributes, entry.Type == SystemEntryType.Folder);
+                // Read before the operation, since a move removes the source.
+                var fileAttributes = File.GetAttributes(entry.FullPath);
+                var uniqueName = ProcessFileNameConflict(targetPath, entry.Name, entry.Type == SystemEntryType.File);
                 var targetFullPath = Path.Combine(targetPath, uniqueName);
 
                 try
@@ -336,7 +338,7 @@ internal partial class FileManagerService : IFileManagerService
                     }
                     else
                     {
-                        var size = GetFolderSize(entry.FullPath);
+                        var size = GetDirectorySize(entry.FullPath);
                         await CopyDirectoryAsync(entry, targetFullPath, oneProgressUnit, size, _cancellationTokenSource.Token);
                         new DirectoryInfo(targetFullPath).Attributes = fileAttributes;
                     }
@@ -454,7 +456,9 @@ internal partial class FileManagerService : IFileManagerService
             // its text from the outer catch.
             foreach (var entry in systemEntries)
             {
-                var uniqueName = ProcessFileNameConflict(targetPath, entry.Name, out FileAttributes fileAttributes, entry.Type == SystemEntryType.Folder);
+                // Read before the operation, since a move removes the source.
+                var fileAttributes = File.GetAttributes(entry.FullPath);
+                var uniqueName = ProcessFileNameConflict(targetPath, entry.Name, entry.Type == SystemEntryType.File);
                 var targetFullPath = Path.Combine(targetPath, uniqueName);
 
                 try
@@ -466,7 +470,7 @@ internal partial class FileManagerService : IFileManagerService
                     }
                     else
                     {
-                        var size = GetFolderSize(entry.FullPath);
+                        var size = GetDirectorySize(entry.FullPath);
                         await MoveDirectoryAsync(entry, targetFullPath, oneProgressUnit, size, _cancellationTokenSource.Token);
                         new DirectoryInfo(targetFullPath).Attributes = fileAttributes;
                     }
@@ -539,7 +543,7 @@ internal partial class FileManagerService : IFileManagerService
     private void UpdateProgressWindow(double percentage)
     {
         _progressWindowPercentage = percentage;
-        DispatcherHelper.Dispatcher.Invoke(() => _fileProgressWindow!.UpdatePercentage(percentage));
+        DispatcherHelper.Dispatcher.Invoke(() => _fileProgressWindow!.ShowProgress(percentage));
     }
 
     /// <summary>

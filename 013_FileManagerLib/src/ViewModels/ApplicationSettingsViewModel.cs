@@ -5,7 +5,6 @@ using CommonLib.ViewModels;
 using FileManagerLib.Properties;
 using FileManagerLib.Resources.Strings;
 using FileManagerLib.Services.Interface;
-using FileManagerLib.Utils;
 using System.Diagnostics;
 
 namespace FileManagerLib.ViewModels

@@ -3,10 +3,8 @@ using CommonLib.Services.Interfaces;
 using CommonLib.Utils;
 using CommonLib.ViewModels;
 using FileManagerLib.Properties;
-using FileManagerLib.Resources.Regexes;
 using FileManagerLib.Resources.Strings;
 using FileManagerLib.Services.Interface;
-using FileManagerLib.Utils;
 using Zaltaria.NLogger;
 
 namespace FileManagerLib.ViewModels

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using CommonLib.Extensions;
 using CommonLib.Models;
-using CommonLib.Services.CommonLib.Services;
 using CommonLib.Services.Interfaces;
 using CommonLib.Utils;
 using FileManagerLib.Models;
@@ -178,7 +177,7 @@ namespace FileManagerLib.ViewModels {
         }
 
         public override void EscapeAction() {
-            if(_fileManagerMode != FileManagerMode.Manager) {
+            if(_fileManagerMode != FileManagerMode.FileManager) {
                 _dialogService.CloseDialog(false);
             } else {
                 base.EscapeAction();

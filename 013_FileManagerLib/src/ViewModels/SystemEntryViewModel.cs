@@ -25,6 +25,7 @@ namespace FileManagerLib.ViewModels
     public class SystemEntryViewModel : AbstractBaseMenuItemViewModel, IDisposable
     {
         #region Field
+        private const string NLOG_CATEGORY = nameof(SystemEntryViewModel);
         private readonly IFileManagerService _fileManagerService;
         private readonly IFileManagerDialogService _dialogService;
         private readonly Regex _invalidCharactersRegex = new Regex(@"[\\/:*?""<>|]", RegexOptions.Compiled);

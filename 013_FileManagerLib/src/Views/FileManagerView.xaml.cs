@@ -26,6 +26,7 @@ using System.Windows.Threading;
 
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using strings = CommonLib.Resources.strings;
+using Strings = FileManagerLib.Resources.Strings.Strings;
 
 namespace FileManagerLib.Views
 {
@@ -134,7 +135,7 @@ namespace FileManagerLib.Views
 
             List<Control> itemsToAdd = FileManagerVM.FileManagerMode switch
             {
-                FileManagerMode.FileDialog or FileManagerMode.FolderDialog => GenerateOpenSaveDialogContextMenu(),
+                FileManagerMode.OpenDialog or FileManagerMode.SaveDialog => GenerateOpenSaveDialogContextMenu(),
                 _ => GenerateDefaultSystemEntryContextMenu()
             };
 

@@ -36,6 +36,11 @@ namespace FileManagerLib.Views
             ProgressBar.Value = progress;
         }
 
+        /// <summary>
+        /// Moves the bar on by the given number of points.
+        /// </summary>
+        public void UpdatePercentage(double percentage) => ShowProgress(ProgressBar.Value + percentage);
+
         public void SetWindow(string message, CancellationTokenSource cts)
         {
             Title = message;

@@ -126,7 +126,7 @@ namespace FileManagerLib.Views
         {
             // Source is the view model seen at load, so a later DataContext change does not
             // retarget this binding. Every keystroke updates FileNameText.
-            FileNameTextBox.SetBinding(TextBox.TextProperty, new Binding(nameof(OpenSaveAsDialogViewModel.FileNameText))
+            FileNameTextBox.SetBinding(TextBox.TextProperty, new Binding(nameof(OpenSaveAsDialogViewModel.SaveAsFileName))
             {
                 Source = vm,
                 Mode = BindingMode.TwoWay,
@@ -139,7 +139,7 @@ namespace FileManagerLib.Views
                 // Opening
                 FileNameTextBox.IsReadOnly = true;
                 ActionButton.Content = FileManagerLib.Resources.Strings.Strings.Open;
-                ActionButton.SetBinding(Button.CommandParameterProperty, new Binding(nameof(OpenSaveAsDialogViewModel.CurrentFilesOrNewFile))
+                ActionButton.SetBinding(Button.CommandParameterProperty, new Binding(nameof(OpenSaveAsDialogViewModel.SelectedItem))
                 {
                     Source = vm,
                     UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
@@ -150,7 +150,7 @@ namespace FileManagerLib.Views
                 // Saving
                 AutomationProperties.SetAutomationId(this, AutomationItemName.FileManagerSaving);
                 ActionButton.Content = FileManagerLib.Resources.Strings.Strings.Save;
-                ActionButton.SetBinding(Button.CommandParameterProperty, new Binding(nameof(OpenSaveAsDialogViewModel.FileNameText))
+                ActionButton.SetBinding(Button.CommandParameterProperty, new Binding(nameof(OpenSaveAsDialogViewModel.SaveAsFileName))
                 {
                     Source = vm,
                     UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged

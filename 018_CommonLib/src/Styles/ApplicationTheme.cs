@@ -19,7 +19,7 @@ namespace CommonLib.Styles
         /// Delegate to get notified when Application Theme changes through <see cref="SetApplicationTheme"/>
         /// </summary>
         public static event Action? ThemeChangeEvent;
-        public enum Theme { Dark, Light }
+        public enum Theme { Dark, Light, HighContrastWhite }
 
         public static Theme AppliedTheme { get; private set; }
         /// <summary>

@@ -55,4 +55,147 @@ public static class WindowsApi
 
     [DllImport("advapi32", SetLastError = true)]
     public static extern int RegNotifyChangeKeyValue(SafeRegistryHandle hKey, bool watchSubtree, RegistryNotify notifyFilter, SafeWaitHandle hEvent, bool asynchronous);
+
+    /// <summary>
+    /// What a copy progress callback tells CopyFileEx or MoveFileWithProgress to do next.
+    /// </summary>
+    public enum CopyProgressResult : uint
+    {
+        PROGRESS_CONTINUE = 0,
+        PROGRESS_CANCEL = 1,
+    }
+
+    public enum CopyCallbackReason : uint
+    {
+        CALLBACK_CHUNK_FINISHED = 0,
+    }
+
+    [Flags]
+    public enum CopyFileFlags : uint
+    {
+        COPY_FILE_RESTARTABLE = 0x2,
+        CopyFileRestartable = COPY_FILE_RESTARTABLE,
+    }
+
+    public delegate CopyProgressResult IOProgressResultCallback(long TotalFileSize, long TotalBytesTransferred,
+        long StreamSize, long StreamBytesTransferred, uint dwStreamNumber, CopyCallbackReason dwCallbackReason,
+        IntPtr hSourceFile, IntPtr hDestinationFile, IntPtr lpData);
+
+    [DllImport("kernel32", CharSet = CharSet.Ansi, SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool CopyFileExA(string lpExistingFileName, string lpNewFileName, IOProgressResultCallback lpProgressRoutine,
+        IntPtr lpData, ref bool pbCancel, CopyFileFlags dwCopyFlags);
+
+    /// <summary>
+    /// The flags go to dwFlags as they are: COPY_FILE_RESTARTABLE has the value of MOVEFILE_COPY_ALLOWED, so a move to
+    /// another volume is done as a copy and delete.
+    /// </summary>
+    [DllImport("kernel32", CharSet = CharSet.Ansi, SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool MoveFileWithProgressA(string lpExistingFileName, string lpNewFileName, IOProgressResultCallback lpProgressRoutine,
+        IntPtr lpData, CopyFileFlags dwFlags);
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool IsWindow(IntPtr hWnd);
+
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    private struct SHFILEOPSTRUCT
+    {
+        public IntPtr hwnd;
+        public uint wFunc;
+        public string pFrom;
+        public string pTo;
+        public short fFlags;
+        [MarshalAs(UnmanagedType.Bool)] public bool fAnyOperationsAborted;
+        public IntPtr hNameMappings;
+        public string lpszProgressTitle;
+    }
+
+    [DllImport("shell32", CharSet = CharSet.Unicode)]
+    private static extern int SHFileOperation(ref SHFILEOPSTRUCT lpFileOp);
+
+    /// <summary>
+    /// Deletes a file or folder through the shell with the given FOF_ flags; FOF_ALLOWUNDO sends it to the recycle bin.
+    /// </summary>
+    public static bool DeleteFile(string path, short flags)
+    {
+        // pFrom is a list ended by an empty string, so the path gets a second terminating null.
+        var operation = new SHFILEOPSTRUCT { wFunc = 0x3 /* FO_DELETE */, pFrom = path + '\0', fFlags = flags };
+        return SHFileOperation(ref operation) == 0 && !operation.fAnyOperationsAborted;
+    }
+
+    [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
+    private static extern SafeFileHandle CreateFile(string lpFileName, uint dwDesiredAccess, uint dwShareMode, IntPtr lpSecurityAttributes,
+        uint dwCreationDisposition, uint dwFlagsAndAttributes, IntPtr hTemplateFile);
+
+    [DllImport("kernel32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    private static extern bool DeviceIoControl(SafeFileHandle hDevice, uint dwIoControlCode, byte[]? lpInBuffer, uint nInBufferSize,
+        IntPtr lpOutBuffer, uint nOutBufferSize, out uint lpBytesReturned, IntPtr lpOverlapped);
+
+    /// <summary>
+    /// Ejects the media of a drive: locks and dismounts its volume, allows removal, then ejects.
+    /// </summary>
+    public static bool EjectDrive(char driveLetter)
+    {
+        const uint GenericReadWrite = 0x80000000 | 0x40000000, ShareReadWrite = 0x1 | 0x2, OpenExisting = 3;
+        const uint LockVolume = 0x90018, DismountVolume = 0x90020, MediaRemoval = 0x2D4804, EjectMedia = 0x2D4808;
+
+        using var volume = CreateFile($@"\\.\{driveLetter}:", GenericReadWrite, ShareReadWrite, IntPtr.Zero, OpenExisting, 0, IntPtr.Zero);
+        bool Control(uint code, byte[]? input = null)
+            => DeviceIoControl(volume, code, input, (uint)(input?.Length ?? 0), IntPtr.Zero, 0, out _, IntPtr.Zero);
+
+        return !volume.IsInvalid && Control(LockVolume) && Control(DismountVolume) && Control(MediaRemoval, [0]) && Control(EjectMedia);
+    }
+
+    [DllImport("shell32", CharSet = CharSet.Unicode)]
+    private static extern IntPtr ShellExecute(IntPtr hwnd, string lpOperation, string lpFile, string? lpParameters, string? lpDirectory, int nShowCmd);
+
+    /// <summary>
+    /// Opens a file or program through the shell; ShellExecute reports success with a value above 32.
+    /// </summary>
+    public static bool ShellExecuteOpen(string file, string? parameters = null)
+        => ShellExecute(IntPtr.Zero, "open", file, parameters, null, 1 /* SW_SHOWNORMAL */).ToInt64() > 32;
+
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    private struct OPENASINFO
+    {
+        public string pcszFile;
+        public string? pcszClass;
+        public int oaifInFlags;
+    }
+
+    [DllImport("shell32", CharSet = CharSet.Unicode)]
+    private static extern int SHOpenWithDialog(IntPtr hwndParent, ref OPENASINFO poainfo);
+
+    /// <summary>
+    /// Shows the Windows "Open with" dialog for a file and opens it with the program chosen.
+    /// </summary>
+    public static bool ShowOpenWithDialog(string path)
+    {
+        // OAIF_ALLOW_REGISTRATION | OAIF_REGISTER_EXT | OAIF_EXEC
+        var info = new OPENASINFO { pcszFile = path, oaifInFlags = 0x1 | 0x2 | 0x4 };
+        return SHOpenWithDialog(IntPtr.Zero, ref info) == 0;
+    }
+
+    [DllImport("shell32", CharSet = CharSet.Unicode)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    private static extern bool SHObjectProperties(IntPtr hwnd, uint shopObjectType, string pszObjectName, string? pszPropertyPage);
+
+    /// <summary>
+    /// Shows the Windows properties sheet of a file, folder or drive.
+    /// </summary>
+    public static bool OpenFileProperties(string path) => SHObjectProperties(IntPtr.Zero, 0x2 /* SHOP_FILEPATH */, path, null);
+
+    [DllImport("shell32")]
+    private static extern uint SHFormatDrive(IntPtr hwnd, uint drive, uint fmtID, uint options);
+
+    [DllImport("user32")]
+    private static extern IntPtr GetForegroundWindow();
+
+    /// <summary>
+    /// Shows the Windows format dialog for a drive (0 is A:, 2 is C:), owned by the active window as the dialog needs a parent.
+    /// </summary>
+    public static uint OpenFormatDriveWindow(uint drive) => SHFormatDrive(GetForegroundWindow(), drive, 0xFFFF /* SHFMT_ID_DEFAULT */, 0);
 }

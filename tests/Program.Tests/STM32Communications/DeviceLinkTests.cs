@@ -17,8 +17,10 @@ namespace Program.Tests.STM32Communications;
 
 /// <summary>
 /// The device link as the programs join it (RegisterSTM32CommunicationsLibServices), with the
-/// device stand-in handed out in place of the USB device.
+/// device stand-in handed out in place of the USB device. The requests keep the code's own
+/// timeouts (3 s for a serial number), so these tests run alone, after the others.
 /// </summary>
+[Collection(nameof(DeviceLinkTests))]
 public class DeviceLinkTests
 {
     private static readonly byte[] Laptop = [0x0A, 0x0B, 0x0C, 0x0D, 0x0E, 0x0F];
@@ -180,3 +182,6 @@ public class DeviceLinkTests
         Assert.Equal("STM-0042", await services.GetRequiredService<ISTM32Manager>().GetStmSerialNumberInfoAsync());
     }
 }
+
+[CollectionDefinition(nameof(DeviceLinkTests), DisableParallelization = true)]
+public class DeviceLinkCollection;

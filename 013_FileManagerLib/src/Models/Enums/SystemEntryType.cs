@@ -12,4 +12,6 @@ public enum SystemEntryType
     RecycleBin,
     Drive,
     CloudDrive,
+    Library,
+    Site,
 }

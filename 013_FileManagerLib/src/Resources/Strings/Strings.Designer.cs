@@ -800,5 +800,86 @@ namespace FileManagerLib.Resources.Strings {
                 return ResourceManager.GetString("WhereAmI", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Consulta uma cadeia de caracteres localizada semelhante a At least one option must be specified..
+        /// </summary>
+        public static string AtLeastOneOptionMustBeSpecified {
+            get {
+                return ResourceManager.GetString("AtLeastOneOptionMustBeSpecified", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Consulta uma cadeia de caracteres localizada semelhante a  by the user.
+        /// </summary>
+        public static string ByUser {
+            get {
+                return ResourceManager.GetString("ByUser", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Consulta uma cadeia de caracteres localizada semelhante a Copy operation canceled.
+        /// </summary>
+        public static string CopyOperationCanceled {
+            get {
+                return ResourceManager.GetString("CopyOperationCanceled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Consulta uma cadeia de caracteres localizada semelhante a Error deleting {0}.
+        /// </summary>
+        public static string DeleteError {
+            get {
+                return ResourceManager.GetString("DeleteError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Consulta uma cadeia de caracteres localizada semelhante a FileManagerService.
+        /// </summary>
+        public static string FileManagerServiceDll {
+            get {
+                return ResourceManager.GetString("FileManagerServiceDll", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Consulta uma cadeia de caracteres localizada semelhante a Move operation canceled.
+        /// </summary>
+        public static string MoveOperationCanceled {
+            get {
+                return ResourceManager.GetString("MoveOperationCanceled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Consulta uma cadeia de caracteres localizada semelhante a Delete operation canceled:.
+        /// </summary>
+        public static string OperationCanceledErrorDeleting {
+            get {
+                return ResourceManager.GetString("OperationCanceledErrorDeleting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Consulta uma cadeia de caracteres localizada semelhante a Error removing the file or folder: .
+        /// </summary>
+        public static string RemovingFileOrFolderandtargetdirectoryerror {
+            get {
+                return ResourceManager.GetString("RemovingFileOrFolderandtargetdirectoryerror", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Consulta uma cadeia de caracteres localizada semelhante a Unexpected error while deleting {0}.
+        /// </summary>
+        public static string UnexpectedErrorWhileDeletingFile {
+            get {
+                return ResourceManager.GetString("UnexpectedErrorWhileDeletingFile", resourceCulture);
+            }
+        }
     }
 }
