@@ -1,5 +1,4 @@
 using CommonLib.Helpers;
-using CommonLib.Helpers.Interfaces;
 using CommonLib.Services;
 using CommonLib.Services.Interfaces;
 using CommonLib.Views;
@@ -18,7 +17,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using KeyFiles.Views;
 using KeyFiles.ViewModels;
-using CommonLib.ViewModels.Interfaces;
 using CommonLib.Models;
 using CommonLib.ViewModels;
 

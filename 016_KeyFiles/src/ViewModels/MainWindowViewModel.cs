@@ -1,9 +1,7 @@
-using CommonLib.Helpers.Interfaces;
 using CommonLib.Models;
 using CommonLib.Models.Navigations.Regions;
 using CommonLib.Services.Interfaces;
 using CommonLib.ViewModels;
-using CommonLib.ViewModels.Interfaces;
 using FileManagerLib.Services.Interface;
 using FileManagerLib.ViewModels;
 using LicensingLib.Services.Interfaces;

@@ -10,6 +10,7 @@ namespace CommonLib.Models
         LocalShared,
         Roaming,
         Temporary,
-        CommonProgramFiles
+        CommonProgramFiles,
+        Settings
     }
 }
