@@ -41,12 +41,12 @@ public sealed partial class UpdateMonitorViewModel
     }
 
     /// <summary>
-    /// Once the download is complete the installation starts and can no longer be cancelled.
+    /// Once the download is complete the installation starts and can no longer be cancelled. The
+    /// receive loop has already shown the payload's message and the endless bar.
     /// </summary>
     private void PrepareInstallation(UpdateMonitorPayload payload)
     {
         IsCancellable = false;
         ShowProgressBarText = false;
-        ProgressMessage = payload.DownloadMessage;
     }
 }

@@ -19,7 +19,7 @@ namespace MonitorUi
 
             public AbstractBaseViewModel CreateDialogViewModel(Type viewModelType)
             {
-                return (AbstractBaseViewModel)Activator.CreateInstance(viewModelType)!;
+                return CreateNavigationViewModel(viewModelType);
             }
         }
 
