@@ -4,7 +4,6 @@ using FileManagerLib.Models;
 using FileManagerLib.Models.Enums;
 using FileManagerLib.Resources.Shortcuts;
 using FileManagerLib.Resources.Strings;
-using Strings = FileManagerLib.Resources.Strings.Strings;
 
 namespace FileManagerLib.Extensions;
 

@@ -26,7 +26,6 @@ using System.Windows.Threading;
 
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using strings = CommonLib.Resources.strings;
-using Strings = FileManagerLib.Resources.Strings.Strings;
 
 namespace FileManagerLib.Views
 {

@@ -1,6 +1,6 @@
 namespace CommonLib.Resources;
 
-public static class Strings
+internal static class Strings
 {
     public const string TagInvalidIncomingMessage = "Invalid incoming update message: no type and no content";
 }
