@@ -5,4 +5,5 @@ public interface AppSettings : IDisposable
 {
     event EventHandler<FlagEventArgs> SettingChanged;
     void Load();
+    bool IsAutoConnectDisabled();
 }

@@ -18,4 +18,8 @@ public interface BluetoothDevice2
     string Name { get; set; }
     void Update(uint? value);
     byte[] MacAddressBytes { get; set; }
+    byte[] BluetoothAddressAsBytes { get; set; }
+    DateTime LastConnectionInSeconds { get; set; }
+    void SetLastConnection(DateTime value);
+    void SetLastConnectionInSeconds();
 }

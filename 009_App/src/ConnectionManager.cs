@@ -190,7 +190,7 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
         if (result != null)
         {
             HandleResult(result);
-            _deviceHistory.RemoveRecord(device.BluetoothAddressAsBytes);
+            _deviceHistory.Remove(device.BluetoothAddressAsBytes);
             _discoveredDevices.Remove(device);
             DeviceConnectionChanged?.Invoke(this, new(DeviceDescriptor.Removed, device));
         }
@@ -271,7 +271,7 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
         {
             productName = "Unknown Device";
             MacAddress deviceHistoryRecord = new(args.GetAddressBytes(), productName);
-            _deviceHistory.AddOrUpdateDevice(deviceHistoryRecord);
+            _deviceHistory.Add(deviceHistoryRecord);
         }
 
         // Create if not exist
@@ -333,7 +333,7 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
         // The record is added or updated before the size check, so the check sees the current
         // count.
         MacAddress deviceHistoryRecord = new(device.BluetoothAddressAsBytes, device.Name);
-        _deviceHistory.AddOrUpdateDevice(deviceHistoryRecord);
+        _deviceHistory.Add(deviceHistoryRecord);
         _deviceHistory.ProcessDevicesRecord(device.BluetoothAddressAsBytes);
 
         if (_deviceHistory.GetDeviceCount() > MAX_STORED_DEVICES)
@@ -480,7 +480,7 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
     {
         NLogger.Warn($"Maximum of {MAX_STORED_DEVICES} stored devices reached, removing the oldest one");
 
-        List<MacAddress> storedRecords = _deviceHistory.GetDeviceRecords();
+        List<MacAddress> storedRecords = _deviceHistory.GetAll();
         // The device that was just connected is excluded so it cannot be evicted right after being
         // stored.
         IEnumerable<MacAddress> candidates = excludedAddress != null
@@ -498,7 +498,7 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
         // The device is removed from the adapter first, then from the store, then from the tracked
         // list.
         await _discoveryManager.RemoveDeviceAsync(oldestRecord.GetAddressBytes());
-        _deviceHistory.RemoveRecord(oldestRecord.GetAddressBytes());
+        _deviceHistory.Remove(oldestRecord.GetAddressBytes());
 
         BluetoothDevice2? device = GetDevice(oldestRecord.GetAddressBytes());
         if (device != null)
@@ -563,7 +563,7 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
                 }
 
                 device.SetLastConnectionInSeconds();
-                _deviceHistory.SetActiveDevice(device.BluetoothAddressAsBytes);
+                _deviceHistory.SetActive(device.BluetoothAddressAsBytes);
                 DeviceConnectionChanged?.Invoke(this, new(DeviceDescriptor.Connected, device));
                 // Started without awaiting, so the caller does not wait for an inactive device to
                 // be disconnected.

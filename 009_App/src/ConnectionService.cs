@@ -1,12 +1,12 @@
 /// <summary>
-/// ConnectAsync reports a bool, while DisconnectAsync returns only a Task.
+/// ConnectDeviceAsync reports a bool, while DisconnectAsync returns only a Task.
 /// </summary>
 public interface ConnectionService : IDisposable
 {
-    event EventHandler<DeviceEventArgs> DeviceChanged;
+    event EventHandler<DeviceEventArgs> DeviceConnectionChanged;
     event EventHandler Connected;
     event EventHandler Disconnected;
     event EventHandler ConnectionFailed;
-    Task<bool> ConnectAsync(BluetoothDevice2 device);
+    Task<bool> ConnectDeviceAsync(BluetoothDevice2 device);
     Task DisconnectAsync();
 }

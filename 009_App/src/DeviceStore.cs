@@ -10,4 +10,8 @@ public interface DeviceStore
     List<MacAddress> GetAll();
     bool SetActive(byte[] address);
     bool SetConnected(byte[] address);
+    void ProcessDevicesRecord(byte[] address);
+    void MarkAsRecent(byte[] address);
+    int GetDeviceCount();
+    List<MacAddress> GetReconnectCandidates();
 }

@@ -24,4 +24,7 @@ public sealed class MacAddressEventArgs2 : EventArgs
 
     /// <summary>Device mac address (string)</summary>
     public string MacAddressString => _macString;
+
+    /// <summary>Device mac address</summary>
+    public byte[] GetAddressBytes() => _mac;
 }

@@ -41,7 +41,9 @@ public sealed class BrailleDevice : HidDevice, IHidDevice
     /// <summary>Bluetooth hosts the radio can reach: MAC address in hex → name.</summary>
     public Dictionary<string, string> HostsInRange { get; } = [];
     public List<string> PairedHosts { get; } = [];
-    public string? ConnectedHost { get; private set; }
+    /// <summary>The hosts connected, and the one of them the device works with.</summary>
+    public List<string> ConnectedHosts { get; } = [];
+    public string? ActiveHost { get; private set; }
 
     /// <summary>The nRF firmware installed by the last update whose image checked out.</summary>
     public byte[]? NrfImage { get; private set; }
@@ -146,31 +148,25 @@ public sealed class BrailleDevice : HidDevice, IHidDevice
         switch ((NRFBleConnCommands)request.CommandID)
         {
             case NRFBleConnCommands.CONNECT:
-                if (name == null)
-                {
-                    return [Ble(NRFBleConnCommands.ADVERTISEMENT_TIMEDOUT, mac)];
-                }
-                List<byte[]> replies = [];
-                if (!PairedHosts.Contains(host))
-                {
-                    PairedHosts.Add(host);
-                    replies.Add(Ble(NRFBleConnCommands.PAIRING_SUCCESSFUL, mac, name));
-                }
-                ConnectedHost = host;
-                replies.Add(Ble(NRFBleConnCommands.CONN_CONNECTED, mac, name));
-                return replies;
+                return name == null ? [Ble(NRFBleConnCommands.ADVERTISEMENT_TIMEDOUT, mac)] : Connect(host, name);
+            case NRFBleConnCommands.ADD_DEVICE:
+                // Advertising: each host in range that is not paired yet pairs and connects.
+                return HostsInRange.Where(inRange => !PairedHosts.Contains(inRange.Key)).ToList()
+                    .SelectMany(inRange => Connect(inRange.Key, inRange.Value)).ToList();
             case NRFBleConnCommands.ACTIVATE_CONN when PairedHosts.Contains(host):
-                ConnectedHost = host;
+                ActiveHost = host;
                 return [Ble(NRFBleConnCommands.NEW_ACTIVE_CONN, mac, name)];
-            case NRFBleConnCommands.DISCONNECT when ConnectedHost == host:
-                ConnectedHost = null;
+            case NRFBleConnCommands.DISCONNECT when ConnectedHosts.Remove(host):
+                ActiveHost = ActiveHost == host ? null : ActiveHost;
                 return [Ble(NRFBleConnCommands.CONN_DISCONNECTED, mac, name)];
             case NRFBleConnCommands.PERMANENTLY_REMOVE when PairedHosts.Remove(host):
-                ConnectedHost = ConnectedHost == host ? null : ConnectedHost;
+                ConnectedHosts.Remove(host);
+                ActiveHost = ActiveHost == host ? null : ActiveHost;
                 return [Ble(NRFBleConnCommands.CONN_PERMANENTLY_REMOVED, mac, name)];
             case NRFBleConnCommands.UNPAIR_ALL:
                 PairedHosts.Clear();
-                ConnectedHost = null;
+                ConnectedHosts.Clear();
+                ActiveHost = null;
                 return [];
             case NRFBleConnCommands.START_FIRST_SCAN:
                 return [Ble(NRFBleConnCommands.END_FIRST_SCAN)];
@@ -181,6 +177,26 @@ public sealed class BrailleDevice : HidDevice, IHidDevice
             default:
                 return [Ble(NRFBleConnCommands.NRF_BLE_CONN_ERROR, mac)];
         }
+    }
+
+    /// <summary>
+    /// A host in range connects, pairing first when it is new.
+    /// </summary>
+    private List<byte[]> Connect(string host, string name)
+    {
+        byte[] mac = Convert.FromHexString(host);
+        List<byte[]> replies = [];
+        if (!PairedHosts.Contains(host))
+        {
+            PairedHosts.Add(host);
+            replies.Add(Ble(NRFBleConnCommands.PAIRING_SUCCESSFUL, mac, name));
+        }
+        if (!ConnectedHosts.Contains(host))
+        {
+            ConnectedHosts.Add(host);
+        }
+        replies.Add(Ble(NRFBleConnCommands.CONN_CONNECTED, mac, name));
+        return replies;
     }
 
     private byte[] Ble(NRFBleConnCommands command, byte[]? mac = null, string? name = null) =>

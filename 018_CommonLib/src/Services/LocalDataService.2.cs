@@ -166,6 +166,7 @@ namespace CommonLib.Services
                 LocalFolderType.LocalShared => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.LocalShared"),
                 LocalFolderType.Roaming => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Roaming"),
                 LocalFolderType.Temporary => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Temporary"),
+                LocalFolderType.ConfigurationFolder => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Local"),
                 _ => string.Empty,
             };
         }

@@ -193,6 +193,7 @@ namespace CommonLib.Services
                 LocalFolderType.Roaming => ApplicationData.Current.RoamingFolder.Path,
                 LocalFolderType.Temporary => ApplicationData.Current.TemporaryFolder.Path,
                 LocalFolderType.CommonProgramFiles => Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles),
+                LocalFolderType.ConfigurationFolder => ApplicationData.Current.LocalFolder.Path,
                 _ => string.Empty
             };
         }

@@ -1,6 +1,6 @@
 namespace App.Views;
 
-public static class AppInstanceManager
+public static partial class AppInstanceManager
 {
     /// <summary>
     /// RunningInBackground is 0, so default(LaunchState) is not NotRunning.

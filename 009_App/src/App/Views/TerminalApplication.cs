@@ -42,6 +42,7 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
         {
             // Configure and build the host
             host = Host.CreateDefaultBuilder().ConfigureServices((context, services) => {
+                ServiceRegistration.ConfigureServices(services);
             }).Build();
         }
     }
