@@ -18,7 +18,7 @@ internal static class ApplicationBootstrapper
     /// </summary>
     public static IServiceCollection AddAppServices(this IServiceCollection services)
     {
-        services.RegisterCommonLibServices(createOwnApp: true);
+        services.RegisterCommonLibServices(isPackaged: true);
 
         services.RegisterLicensingLibService();
         services.RegisterFileManagerLibServices();
@@ -31,7 +31,7 @@ internal static class ApplicationBootstrapper
 
         services.AddSingleton<IMathProviderService, MathProviderService>();
 
-        services.AddSingleton<IShowNotificationService, ShowNotificationService>();
+        services.AddSingleton<IMapInteractionManager, GraphSettingsService>();
 
         services.AddSingleton<LicensedMainViewModel>();
         services.AddSingleton<GraphSettingsMenuViewModel>();
@@ -41,7 +41,6 @@ internal static class ApplicationBootstrapper
         services.AddSingleton<ExpressionEditorViewModel>();
         services.AddSingleton<SymbolBrowserViewModel>();
 
-        services.AddSingleton<GraphSettingsViewModel>();
         services.AddSingleton<MathMenuViewModel>();
         return services;
     }

@@ -7,15 +7,15 @@ using FileManagerLib.Services.Interface;
 /// </summary>
 public sealed class BoundaryValueEditor : SettingMenuItemViewModel
 {
-    public BoundaryValueEditor(WindowManager windowManager, IFileManagerDialogService fileManagerDialogService, BoundaryEdge boundaryEdge)
+    public BoundaryValueEditor(IMapInteractionManager windowManager, IFileManagerDialogService fileManagerDialogService, GraphOption boundaryEdge)
         : base(windowManager, fileManagerDialogService, boundaryEdge)
     {
     }
 
-    protected override void LoadSetting(BoundaryEdge boundaryEdge)
+    protected override void LoadSetting(GraphOption boundaryEdge)
     {
         // If there is no window info for this edge, PropertiesSetting keeps its previous text.
-        if (SettingsProvider.GetOption(boundaryEdge) is not WindowInfoKeyMath windowInfoKeyMath)
+        if (SettingsProvider.GetOption(boundaryEdge) is not GraphBounds windowInfoKeyMath)
         {
             return;
         }
@@ -23,10 +23,10 @@ public sealed class BoundaryValueEditor : SettingMenuItemViewModel
         // An edge not listed here falls back to the default value instead of throwing.
         var boundaryValue = boundaryEdge switch
         {
-            BoundaryEdge.LeftBoundary => windowInfoKeyMath.Left,
-            BoundaryEdge.RightBoundary => windowInfoKeyMath.Right,
-            BoundaryEdge.TopBoundary => windowInfoKeyMath.Top,
-            BoundaryEdge.BottomBoundary => windowInfoKeyMath.Bottom,
+            GraphOption.LeftBoundary => windowInfoKeyMath.Left,
+            GraphOption.RightBoundary => windowInfoKeyMath.Right,
+            GraphOption.TopBoundary => windowInfoKeyMath.Top,
+            GraphOption.BottomBoundary => windowInfoKeyMath.Bottom,
             _ => default
         };
 

@@ -5,7 +5,7 @@ using BrailleReaderLib;
 /// </summary>
 public interface IMapInteractionManager
 {
-    void ApplyStyle(App.GraphSettings.GraphStyle style);
+    void ApplyStyle(App.GraphSettings.KEYMAPEditViewModel style);
 
     /// <summary>
     /// The result reports whether the value was set, and throwIfNotFound lets an unmatched

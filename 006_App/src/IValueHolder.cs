@@ -1,7 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using BrailleTranslationLib;
-using BrailleTranslationLib.BrailleStringModels;
-using BrailleTranslationLib.BrailleTexts;
 
 internal interface IValueHolder
 {

@@ -1,7 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using BrailleTranslationLib;
-using BrailleTranslationLib.BrailleStringModels;
-using BrailleTranslationLib.BrailleTexts;
 
 /// <summary>
 /// Values come back as object, so callers must cast to the expected type.

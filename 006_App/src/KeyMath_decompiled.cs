@@ -39,7 +39,7 @@ public sealed class ExportOptions
 	}
 }
 
-internal sealed class GraphSettingsService : IGraphSettingsService
+internal sealed class GraphSettingsService : IMapInteractionManager
 {
 	private sealed class DialogResultCapture
 	{
@@ -77,22 +77,22 @@ internal sealed class GraphSettingsService : IGraphSettingsService
 
 	private readonly FileManagerLib.Services.Interface.IFileManagerDialogService dialogService;
 
-	private GraphEditorViewModel graphEditor;
+	private KEYMAPEditViewModel graphEditor;
 
 	public GraphSettingsService(FileManagerLib.Services.Interface.IFileManagerDialogService dialogService)
 	{
 		this.dialogService = dialogService;
 	}
 
-	public void ApplyStyle(GraphEditorViewModel editor)
+	public void ApplyStyle(KEYMAPEditViewModel editor)
 	{
 		graphEditor = editor;
 		bool flag = false;
-		foreach (GraphSettingKind item in Enum.GetValues(typeof(GraphSettingKind)).Cast<GraphSettingKind>())
+		foreach (GraphOption item in Enum.GetValues(typeof(GraphOption)).Cast<GraphOption>())
 		{
-			ValueDescriptor descriptor = ValueDescriptorFactory.CreateDescriptor(item);
+			ValueDescriptor descriptor = SettingDescriptorFactory.CreateDescriptor(item);
 			object obj = GetOption(item);
-			if (obj is GraphBoundaries boundaries)
+			if (obj is GraphBounds boundaries)
 			{
 				// Every boundary kind returns the same boundaries record, so the combined script
 				// is sent once, not once per edge.
@@ -143,20 +143,20 @@ internal sealed class GraphSettingsService : IGraphSettingsService
 	public bool TrySetNumber(ValueDescriptor descriptor, double value)
 	{
 		GraphBoundariesContext context = new GraphBoundariesContext();
-		GraphBoundaries boundaries = LoadBoundaries();
+		GraphBounds boundaries = LoadBoundaries();
 		// Other kinds leave the record unchanged, but it is still checked, sent and saved.
 		switch (descriptor.GetKind())
 		{
-		case GraphSettingKind.LeftBoundary:
+		case GraphOption.LeftBoundary:
 			boundaries.Left = value;
 			break;
-		case GraphSettingKind.RightBoundary:
+		case GraphOption.RightBoundary:
 			boundaries.Right = value;
 			break;
-		case GraphSettingKind.TopBoundary:
+		case GraphOption.TopBoundary:
 			boundaries.Top = value;
 			break;
-		case GraphSettingKind.BottomBoundary:
+		case GraphOption.BottomBoundary:
 			boundaries.Bottom = value;
 			break;
 		}
@@ -180,7 +180,7 @@ internal sealed class GraphSettingsService : IGraphSettingsService
 		graphEditor?.ExecuteScriptCommand?.Execute(text);
 	}
 
-	public object GetOption(GraphSettingKind kind)
+	public object GetOption(GraphOption kind)
 	{
 		// Kinds numbered 3 or below all share the one boundaries record; higher kinds read a
 		// setting named after the kind.
@@ -216,10 +216,10 @@ internal sealed class GraphSettingsService : IGraphSettingsService
 		return capture.result;
 	}
 
-	private static GraphBoundaries LoadBoundaries()
+	private static GraphBounds LoadBoundaries()
 	{
 		// Stored text that deserializes to null falls back to all-zero edges.
-		return JsonConvert.DeserializeObject<GraphBoundaries>(KeyMath.Properties.Settings.GetSharedInstance().GraphBoundaries) ?? new GraphBoundaries(0.0, 0.0, 0.0, 0.0);
+		return JsonConvert.DeserializeObject<GraphBounds>(KeyMath.Properties.Settings.GetSharedInstance().GraphBoundaries) ?? new GraphBounds(0.0, 0.0, 0.0, 0.0);
 	}
 }
 
@@ -249,7 +249,7 @@ public sealed class LicensedMainViewModel : CommonLib.ViewModels.AbstractBaseMai
 
 	public MathMenuViewModel KeyMathMainViewModel => mathMenuViewModel;
 
-	public LicensedMainViewModel(MathMenuViewModel mathMenuViewModel, CommonLib.Services.Interfaces.INavigationService navigationService, FileManagerLib.Services.Interface.IFileManagerDialogService fileDialogService, IMathBrailleTranslator brailleTranslator, WebDriverLib.Services.Interfaces.IMathProviderService mathProviderService, IGraphSettingsService graphSettingsService, IGraphPanel graphPanel, LicensingLib.Services.Interfaces.ILicensingManager licensingManager)
+	public LicensedMainViewModel(MathMenuViewModel mathMenuViewModel, CommonLib.Services.Interfaces.INavigationService navigationService, FileManagerLib.Services.Interface.IFileManagerDialogService fileDialogService, IMathBrailleTranslator brailleTranslator, WebDriverLib.Services.Interfaces.IMathProviderService mathProviderService, IMapInteractionManager graphSettingsService, IGraphPanel graphPanel, LicensingLib.Services.Interfaces.ILicensingManager licensingManager)
 		: base(navigationService)
 	{
 		this.licensingManager = licensingManager;

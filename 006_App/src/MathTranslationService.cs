@@ -4,24 +4,24 @@ using BrailleTranslationLib.Services;
 using BrailleTranslationLib.Services.Interfaces;
 
 public sealed class MathTranslationService : BaseMathTranslationService, IMathBrailleTranslator, IBaseMathTranslationService {
-    private readonly JsonTarget _blackArray;
+    private readonly MathCodeConverter _blackArray;
 
     /// <summary>
     /// Starts with the math code read from resources until SetLatex changes it.
     /// </summary>
     public MathTranslationService() {
-        _blackArray = new JsonTarget();
+        _blackArray = new MathCodeConverter();
         _translatorManager = new TranslatorManager(true);
         _prefMathCode = ResourceStrings.GetString(-1188423927);
     }
 
-    public string TranslateUserMathContent(string pMathML) {
+    public string Translate(string pMathML) {
         // Both overloads back-translate with the currently chosen code.
-        return _blackArray.BackTranslateMathMLToUnicodeMath(_prefMathCode, pMathML);
+        return _blackArray.Convert(_prefMathCode, pMathML);
     }
 
-    public string TranslateUserMathContent(List<object> pSpeakOutput) {
-        return _blackArray.BackTranslateMathMLToUnicodeMath(_prefMathCode, pSpeakOutput);
+    public string Translate(List<object> pSpeakOutput) {
+        return _blackArray.Convert(_prefMathCode, pSpeakOutput);
     }
 
     public void SetLatex(string pMathCode) {

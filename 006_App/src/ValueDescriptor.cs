@@ -11,10 +11,10 @@ public sealed class ValueDescriptor : IEquatable<ValueDescriptor>
 {
     private string _name;
     private Type _valueType;
-    private ValueKind _kind;
+    private GraphOption _kind;
     private string _label;
 
-    public ValueDescriptor(string name, Type valueType, ValueKind kind, string label)
+    public ValueDescriptor(string name, Type valueType, GraphOption kind, string label)
     {
         _name = name;
         _valueType = valueType;
@@ -62,12 +62,12 @@ public sealed class ValueDescriptor : IEquatable<ValueDescriptor>
         _valueType = value;
     }
 
-    public ValueKind GetKind()
+    public GraphOption GetKind()
     {
         return _kind;
     }
 
-    public void SetKind(ValueKind value)
+    public void SetKind(GraphOption value)
     {
         _kind = value;
     }
@@ -131,7 +131,7 @@ public sealed class ValueDescriptor : IEquatable<ValueDescriptor>
         return (((EqualityComparer<Type>.Default.GetHashCode(GetDescriptorType()) * -1521134295
             + EqualityComparer<string>.Default.GetHashCode(_name)) * -1521134295
             + EqualityComparer<Type>.Default.GetHashCode(_valueType)) * -1521134295
-            + EqualityComparer<ValueKind>.Default.GetHashCode(_kind)) * -1521134295
+            + EqualityComparer<GraphOption>.Default.GetHashCode(_kind)) * -1521134295
             + EqualityComparer<string>.Default.GetHashCode(_label);
     }
 
@@ -147,7 +147,7 @@ public sealed class ValueDescriptor : IEquatable<ValueDescriptor>
             && GetDescriptorType() == other.GetDescriptorType()
             && EqualityComparer<string>.Default.Equals(_name, other._name)
             && EqualityComparer<Type>.Default.Equals(_valueType, other._valueType)
-            && EqualityComparer<ValueKind>.Default.Equals(_kind, other._kind)
+            && EqualityComparer<GraphOption>.Default.Equals(_kind, other._kind)
             && EqualityComparer<string>.Default.Equals(_label, other._label);
     }
 
@@ -156,7 +156,7 @@ public sealed class ValueDescriptor : IEquatable<ValueDescriptor>
         return new ValueDescriptor(this);
     }
 
-    public void Deconstruct(out string name, out Type valueType, out ValueKind kind, out string label)
+    public void Deconstruct(out string name, out Type valueType, out GraphOption kind, out string label)
     {
         name = GetName();
         valueType = GetValueType();

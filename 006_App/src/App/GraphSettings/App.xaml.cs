@@ -25,7 +25,7 @@ namespace App.GraphSettings
     public sealed partial class MainApplication : BaseApplication, IDisposable
     {
         private static IHost? AppHost;
-        private Timer? _timer;
+        private System.Timers.Timer? _timer;
         private MainWindow2? _mainView;
 
         public MainApplication()
@@ -39,7 +39,7 @@ namespace App.GraphSettings
             // Create the builder and register services and window view models
             Host = Microsoft.Extensions.Hosting.Host
                 .CreateDefaultBuilder()
-                .ConfigureServices((_, services) => ServiceRegistrar.AddAppServices(services))
+                .ConfigureServices((_, services) => ApplicationBootstrapper.AddAppServices(services))
                 .Build();
 
             _timer = new System.Timers.Timer(2000);
@@ -64,11 +64,11 @@ namespace App.GraphSettings
         {
             string file = (e.Args.Length > 0 ? e.Args[0] : string.Empty);
 
-            LaunchService launchService = Host!.Services.GetRequiredService<LaunchService>();
+            IGraphPanel launchService = Host!.Services.GetRequiredService<IGraphPanel>();
 
             // Only one copy keeps running. A second copy forwards a matching file to the running
             // one, then ends itself, so nothing below runs for it.
-            if (SingleInstance.ActivateOtherInstance())
+            if (WindowActivator.ActivateOtherInstance())
             {
                 // With no arguments, file is empty, so its extension never matches and nothing is
                 // forwarded. The comparison is ordinal and case-sensitive.
@@ -78,7 +78,7 @@ namespace App.GraphSettings
                     launchService.Navigate(file);
                 }
 
-                SingleInstance.KillCurrentProcess();
+                WindowActivator.KillCurrentProcess();
                 return;
             }
 
@@ -103,13 +103,13 @@ namespace App.GraphSettings
             // result stops the application through the dispatcher.
             CheckAssemblyLizense();
 
-            var viewModel = Host.Services.GetRequiredService<MainViewModel>();
+            var viewModel = Host.Services.GetRequiredService<LicensedMainViewModel>();
             _mainView!.DataContext = viewModel;
 
             if (Path.GetExtension(file).Equals(Constants.FILE_EXTENSION))
             {
                 NLogger.Debug($"Local file path was passed to the KeyMath app. Path= {file}");
-                viewModel.KeyMathMainViewModel.LoadPostNotebook(file);
+                viewModel.KeyMathMainViewModel.QueueImport(file);
             }
 
             // The window is shown only after any passed notebook has been loaded into the view
@@ -129,7 +129,7 @@ namespace App.GraphSettings
             _timer?.Dispose();
             // Here the backup is written after base.OnExit. OnStartup reads the same file back
             // when IsUpdate is set.
-            Host!.Services.GetRequiredService<LaunchService>().Refresh();
+            Host!.Services.GetRequiredService<IGraphPanel>().Refresh();
             base.OnExit(e);
 
             // Perform the properties settings backup

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Threading.Tasks;
-using CommonLib.DisposableTypes;
 using CommonLib.Views;
 
 using Microsoft.Web.WebView2.Core;
@@ -29,9 +28,9 @@ namespace App.GraphSettings
         }
 
         /// <summary>
-        /// DataContext로 바인딩 된 GraphSettingsViewModel 참조 객체
+        /// DataContext로 바인딩 된 KEYMAPEditViewModel 참조 객체
         /// </summary>
-        private GraphSettingsViewModel? _viewModel => DataContext as GraphSettingsViewModel;
+        private KEYMAPEditViewModel? _viewModel => DataContext as KEYMAPEditViewModel;
 
         #region Override Methods
         /// <summary>
@@ -46,7 +45,7 @@ namespace App.GraphSettings
                 return;
             }
 
-            // If no GraphSettingsViewModel is bound at load time, the command is never assigned.
+            // If no KEYMAPEditViewModel is bound at load time, the command is never assigned.
             _viewModel.ExecuteScriptCommand = new DelegateCommand(ExecutePageScript);
         }
 

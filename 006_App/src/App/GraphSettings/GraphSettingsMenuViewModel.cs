@@ -4,9 +4,8 @@ using CommonLib.ViewModels;
 
 using FileManagerLib.Services.Interface;
 
-using KeyMath.ViewModels;
 
-using BrailleSequenceTracker = App.GraphSettings.MenuItemList<CommonLib.ViewModels.AbstractBaseMenuItemViewModel>;
+using BrailleSequenceTracker = System.Collections.Generic.List<CommonLib.ViewModels.AbstractBaseMenuItemViewModel>;
 
 namespace App.GraphSettings;
 
@@ -16,12 +15,12 @@ public sealed class GraphSettingsMenuViewModel : AbstractBaseMenuViewModel
     /// <summary>
     /// The title is read from resources once per instance, not on each access.
     /// </summary>
-    private readonly string _headerTitle = MessageResources.GraphSettingsTitle();
+    private readonly string _headerTitle = MessageResources.GetGraphSettingsTitle();
 
     public GraphSettingsMenuViewModel(
         INavigationService navigationService,
         IFileManagerDialogService dialogService,
-        GraphPreferences graphPreferences
+        IMapInteractionManager graphPreferences
     ) : base(navigationService)
     {
         _dialogService = dialogService;
@@ -30,37 +29,37 @@ public sealed class GraphSettingsMenuViewModel : AbstractBaseMenuViewModel
         // and the toggles don't.
         SetItems(
             new BrailleSequenceTracker(new AbstractBaseMenuItemViewModel[] {
-                new BoundaryMenuItemViewModel(
+                new BoundaryValueEditor(
                     graphPreferences,
                     dialogService,
-                    GraphSettingKey.LeftBoundary),
-                new BoundaryMenuItemViewModel(
+                    GraphOption.LeftBoundary),
+                new BoundaryValueEditor(
                     graphPreferences,
                     dialogService,
-                    GraphSettingKey.RightBoundary),
-                new BoundaryMenuItemViewModel(
+                    GraphOption.RightBoundary),
+                new BoundaryValueEditor(
                     graphPreferences,
                     dialogService,
-                    GraphSettingKey.BottomBoundary),
-                new BoundaryMenuItemViewModel(
+                    GraphOption.BottomBoundary),
+                new BoundaryValueEditor(
                     graphPreferences,
                     dialogService,
-                    GraphSettingKey.TopBoundary),
-                new PreferenceMenuItem(graphPreferences, GraphSettingKey.ShowGridOnGraph),
+                    GraphOption.TopBoundary),
+                new PreferenceMenuItem(graphPreferences, GraphOption.ShowGridOnGraph),
                 new SettingMenuItemViewModel(
                     graphPreferences,
                     dialogService,
-                    GraphSettingKey.XAxisLabel),
+                    GraphOption.XAxisLabel),
                 new SettingMenuItemViewModel(
                     graphPreferences,
                     dialogService,
-                    GraphSettingKey.YAxisLabel),
+                    GraphOption.YAxisLabel),
                 new SettingMenuItemViewModel(
                     graphPreferences,
                     dialogService,
-                    GraphSettingKey.AxisStep),
-                new PreferenceMenuItem(graphPreferences, GraphSettingKey.PolarMode), 
-                new PreferenceMenuItem(graphPreferences, GraphSettingKey.DegreeMode)
+                    GraphOption.AxisStep),
+                new PreferenceMenuItem(graphPreferences, GraphOption.PolarMode), 
+                new PreferenceMenuItem(graphPreferences, GraphOption.DegreeMode)
             })
         );
     }

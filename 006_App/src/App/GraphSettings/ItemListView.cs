@@ -66,7 +66,7 @@ public sealed partial class ItemListView : UserControl
 
 		// TitleChanged is static, so it holds a reference to this view until OnUnloaded removes
 		// the handler.
-		MathMenuItemViewModel.TitleChanged += OnNotifyTitlePublicationPropertyChanged;
+		MathEquationMenuItemViewModel.TitleChanged += OnNotifyTitlePublicationPropertyChanged;
 		ViewModel.ViewModelFocus();
 	}
 
@@ -84,7 +84,7 @@ public sealed partial class ItemListView : UserControl
 
 		// Removing a handler that was never added does nothing, so this is harmless when OnLoaded
 		// returned early.
-		MathMenuItemViewModel.TitleChanged -= OnNotifyTitlePublicationPropertyChanged;
+		MathEquationMenuItemViewModel.TitleChanged -= OnNotifyTitlePublicationPropertyChanged;
 	}
 
 	/// <summary>
@@ -110,7 +110,7 @@ public sealed partial class ItemListView : UserControl
 		object? item = _searchResultsListBox.SelectedItem;
 		// The static event fires for every item. Only the selected item whose title already equals
 		// the new value gets its automation name updated and announced.
-		if(item is MathMenuItemViewModel selectedItem && selectedItem.Title.DisplayString == propertyNew)
+		if(item is MathEquationMenuItemViewModel selectedItem && selectedItem.Title.DisplayString == propertyNew)
 		{
 			var container = _searchResultsListBox.ItemContainerGenerator.ContainerFromItem(item) as ListBoxItem;
 			// The automation name is set before the change is raised, so the screen reader reads
@@ -139,7 +139,7 @@ public sealed partial class ItemListView : UserControl
 			// This guarded case must stay above the plain Delete case. Otherwise Ctrl+Delete would
 			// be taken as a plain Delete and remove only the selected item.
 			case Key.Delete when Keyboard.Modifiers == ModifierKeys.Control:
-				ViewModel?.ClearAllItems();
+				ViewModel?.ClearAll();
 				e.Handled = true;
 				break;
 
@@ -239,7 +239,7 @@ public sealed partial class ItemListView : UserControl
 			ContextMenuUtil.CreateContextMenuItem(
 				MessageResources.GetText09(),
 				ContextMenuUtil.FormatInputGestureText(ModifierKeyStrings.GetText02(), LocalizedStrings.GetText02()),
-				new DelegateCommand(ViewModel.ClearAllItems),
+				new DelegateCommand(ViewModel.ClearAll),
 				false,
 				false),
 			ContextMenuUtil.CreateContextMenuItem(
@@ -302,7 +302,7 @@ public sealed partial class ItemListView : UserControl
 
 	private void ContextMenuOpened(object sender, RoutedEventArgs e)
 	{
-		MathMenuItemViewModel? currentItemSelected = ViewModel?.SelectedItem as MathMenuItemViewModel;
+		MathEquationMenuItemViewModel? currentItemSelected = ViewModel?.SelectedItem as MathEquationMenuItemViewModel;
 
 		if(currentItemSelected == null)
 		{

@@ -24,7 +24,7 @@ namespace App.GraphSettings
 {
     public sealed class KEYMAPEditViewModel : NavigationAwareViewModel
     {
-        private readonly IEditorWebViewOrchestrator _webViewOrchestrator;
+        private readonly IMapInteractionManager _webViewOrchestrator;
         private ObservableCollection<AbstractBaseMenuItemViewModel>? _expressionList;
         private DelegateCommand? _executeScriptCommand;
         protected readonly IFileManagerDialogService dialogService;
@@ -33,7 +33,7 @@ namespace App.GraphSettings
         private string? _sourceUrl;
 
 
-        public KEYMAPEditViewModel(INavigationService navigationService, IFileManagerDialogService fileManagerDialogService, IEditorWebViewOrchestrator editorWebViewOrchestrator, ObservableCollection<AbstractBaseMenuItemViewModel> expressions) :    base(navigationService)
+        public KEYMAPEditViewModel(INavigationService navigationService, IFileManagerDialogService fileManagerDialogService, IMapInteractionManager editorWebViewOrchestrator, ObservableCollection<AbstractBaseMenuItemViewModel> expressions) :    base(navigationService)
         {
             _webViewOrchestrator = editorWebViewOrchestrator;
             dialogService = fileManagerDialogService;
@@ -71,7 +71,7 @@ namespace App.GraphSettings
         {
             // Each item rebuilds its expression before the whole list is pushed to the page, so
             // the page receives current settings.
-            foreach (var exp in ExpressionList.OfType<ExpressionMenuItemViewModel>())
+            foreach (var exp in ExpressionList.OfType<MathEquationMenuItemViewModel>())
             {
                 exp.UpdateExpression();
             }
@@ -82,7 +82,7 @@ namespace App.GraphSettings
         {
 
             var jsonData = ExpressionList
-                .OfType<ExpressionMenuItemViewModel>()
+                .OfType<MathEquationMenuItemViewModel>()
                     .Select(x => { var exp = x.KeyMathExpression; return new ExpressionData { Id = exp.GetName(), Config = exp.Settings }; });
 
             // The dirty flag is cleared as soon as the current list is pushed, whether or not a
@@ -196,7 +196,7 @@ namespace App.GraphSettings
                 // Hidden is nullable, so it must be present in every item. If it is missing,
                 // isVisible becomes null and .Value throws.
                 var isVisible = !item.Hidden;
-                options.SetVisible(isVisible.Value);
+                options.SetFull(isVisible.Value);
 
                 if (!string.IsNullOrEmpty(item.Color))
                 {
@@ -211,7 +211,7 @@ namespace App.GraphSettings
         /// <summary>
         /// Processes the hover text to be set from the js
         /// </summary>
-        /// <param name="hoverTextsJson">A json list of a dictionary (that looks like ["key":{"isError":error,"errorMessage":message, "HoverText":hoverText}])</param>
+        /// <param name="hoverTextsJson">A json list of a dictionary (that looks like ["key":{"isError":error,"errorMessage":message, "evaluation":{"type":type, "value":value}}])</param>
         public void ApplyExpressionResults(string hoverTextsJson)
         {
             if (string.IsNullOrEmpty(hoverTextsJson))
@@ -219,7 +219,7 @@ namespace App.GraphSettings
                 return;
             }
 
-            var configs = JsonConvert.DeserializeObject<Dictionary<string, ExpressionResult>>(hoverTextsJson);
+            var configs = JsonConvert.DeserializeObject<Dictionary<string, EvaluationStatus>>(hoverTextsJson);
 
             if (configs == null || configs.Count == 0)
             {
@@ -235,10 +235,10 @@ namespace App.GraphSettings
 
                 var config = kvp.Value;
                 
-                if (config.HidePrefix.HasValue)
+                if (config.EvaluationDisplayed.HasValue)
                 {
-                    NLogger.Debug($"Setting hide prefix to:{config.HidePrefix}");
-                    expression.KeyMathExpression.GetConfiguration().SetDisplay(config.HidePrefix.Value);
+                    NLogger.Debug($"Setting hide prefix to:{config.EvaluationDisplayed}");
+                    expression.KeyMathExpression.GetConfiguration().SetDisplay(config.EvaluationDisplayed.Value);
                 }
 
                 // A missing IsError counts as no error, so the nested flag and error text are
@@ -255,21 +255,21 @@ namespace App.GraphSettings
                     expression.KeyMathExpression.SetError(string.Empty);
                 }
 
-                if (config.HoverText != null)
+                if (config.Evaluation != null)
                 {
                     expression.KeyMathExpression.GetConfiguration().SetInline(true);
-                    if (config.HoverText?.Type == "Integer")
+                    if (config.Evaluation?.Type == "Integer")
                     {
-                        NLogger.Debug($"Setting hover text to:{config.HoverText.Value}");
+                        NLogger.Debug($"Setting hover text to:{config.Evaluation.Value}");
                         // Integer hover text is stored as a key with the "hoverText_" prefix. For
                         // example, value 3 becomes "hoverText_3".
-                        expression.KeyMathExpression.HoverText = $"hoverText_{config.HoverText?.Value}";
-                    } else if (config.HoverText?.Type == "Array" && config.HoverText.Value != null)
+                        expression.KeyMathExpression.HoverText = $"hoverText_{config.Evaluation?.Value}";
+                    } else if (config.Evaluation?.Type == "Array" && config.Evaluation.Value != null)
                     {
                         NLogger.Debug("Setting hover text as array type");
                         // Array hover text that does not arrive as a JArray becomes an empty list,
                         // not null.
-                        var hoverTextValue = (config.HoverText.Value as JArray)?.ToObject<List<object>>() ?? new List<object>();
+                        var hoverTextValue = (config.Evaluation.Value as JArray)?.ToObject<List<object>>() ?? new List<object>();
                         expression.KeyMathExpression.HoverTextAsArray = hoverTextValue;
                     }
                 }
@@ -303,7 +303,7 @@ namespace App.GraphSettings
         /// </summary>
         private void SwapColorOfExpressions()
         {
-            foreach (var exp in ExpressionList.OfType<ExpressionMenuItemViewModel>())
+            foreach (var exp in ExpressionList.OfType<MathEquationMenuItemViewModel>())
             {
                 exp.Color = ApplicationTheme.GetInvertedHexColor(exp.Color);
             }
@@ -338,14 +338,14 @@ namespace App.GraphSettings
         }
 
         /// <summary>
-        /// Finds an ExpressionMenuItemViewModel by the name of its expression.
+        /// Finds an MathEquationMenuItemViewModel by the name of its expression.
         /// </summary>
         /// <param name="targetName">The name of the expression to find.</param>
-        /// <returns>The matching ExpressionMenuItemViewModel, or null if not found.</returns>
-        private ExpressionMenuItemViewModel? FindExpressionItemFromPath(string targetName)
+        /// <returns>The matching MathEquationMenuItemViewModel, or null if not found.</returns>
+        private MathEquationMenuItemViewModel? FindExpressionItemFromPath(string targetName)
         {
             // If several expressions share a name, the first one in the list is the one updated.
-            return ExpressionList.OfType<ExpressionMenuItemViewModel>()
+            return ExpressionList.OfType<MathEquationMenuItemViewModel>()
                 .FirstOrDefault(model => model.KeyMathExpression.GetName() == targetName);
         }
 
@@ -356,7 +356,7 @@ namespace App.GraphSettings
         public void CopyExpressionsToClipboard(string title)
         {
             var keymapExpressions = string.Join(Environment.NewLine +
-            Environment.NewLine,  ExpressionList.OfType<ExpressionMenuItemViewModel>().Select(x => x.GetTitleSuffix()));
+            Environment.NewLine,  ExpressionList.OfType<MathEquationMenuItemViewModel>().Select(x => x.GetTitleSuffix()));
 
             var sampleMsg = $"### {title}\n```jsonc\n{keymapExpressions}\n```";
             const string messageFormat =

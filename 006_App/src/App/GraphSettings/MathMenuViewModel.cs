@@ -33,7 +33,7 @@ namespace App.GraphSettings
 		protected readonly ILicensingManager LicensingManager;
 		private CommonLib.Utils.DelegateCommand _initMessageFocusCommand;
 		private readonly CommonLib.Helpers.RegistryEventWatcher _registryWatcher;
-		private readonly GraphWebViewModel _desmosWebViewModel;
+		private readonly KEYMAPEditViewModel _desmosWebViewModel;
 		private Visibility _initMessageVisibility;
 		private string _brailleCode = string.Empty;
 		/// <summary>
@@ -43,13 +43,13 @@ namespace App.GraphSettings
 		private int _nextId = 10;
 		private string _headerTitle = MessageResources.GetText27();
 
-		public MathMenuViewModel(CommonLib.Services.Interfaces.INavigationService navigationService, IFileManagerDialogService fileDialogService, IMathBrailleTranslator store, IMathProviderService mathProvider, WebViewProvider webViewProvider, ILicensingManager licensingManager) : base(navigationService)
+		public MathMenuViewModel(CommonLib.Services.Interfaces.INavigationService navigationService, IFileManagerDialogService fileDialogService, IMathBrailleTranslator store, IMathProviderService mathProvider, IMapInteractionManager webViewProvider, ILicensingManager licensingManager) : base(navigationService)
 		{
 			this.FileDialogService = fileDialogService;
 			this.Store = store;
 			this.MathProvider = mathProvider;
 			this.LicensingManager = licensingManager;
-			this._desmosWebViewModel = new GraphWebViewModel(navigationService, fileDialogService, webViewProvider, this.ListItems);
+			this._desmosWebViewModel = new KEYMAPEditViewModel(navigationService, fileDialogService, webViewProvider, this.ListItems);
 			RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(ResourceStrings.GetString(-1188429574), true);
 			if (registryKey != null)
 			{
@@ -109,7 +109,7 @@ namespace App.GraphSettings
 			}
 		}
 
-		public GraphWebViewModel DesmosWebViewModel
+		public KEYMAPEditViewModel DesmosWebViewModel
 		{
 			get
 			{
@@ -134,7 +134,7 @@ namespace App.GraphSettings
 		{
 			get
 			{
-				return string.Format(MessageResources.GetText32(), CommonLib.Utils.ContextMenuUtil.FormatInputGestureText(GestureStrings.GetText13(), LocalizedStrings.GetText13()));
+				return string.Format(MessageResources.GetText32(), CommonLib.Utils.ContextMenuUtil.FormatInputGestureText(ModifierKeyStrings.GetText13(), LocalizedStrings.GetText13()));
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace App.GraphSettings
 
 		public override void TriggerSelectedItem()
 		{
-			MathMenuItemViewModel item = base._selectedItem as MathMenuItemViewModel;
+			MathEquationMenuItemViewModel item = base._selectedItem as MathEquationMenuItemViewModel;
 			if (item != null)
 			{
 				string str = item.KeyMathExpression.GetExpressionText();
@@ -241,7 +241,7 @@ namespace App.GraphSettings
 			if (!string.IsNullOrEmpty(expression))
 			{
 				MathExpressionModel model = new MathExpressionModel(this.NextId(), expression);
-				MathMenuItemViewModel item = new MathMenuItemViewModel(this.Store, this.MathProvider, this.FileDialogService, model);
+				MathEquationMenuItemViewModel item = new MathEquationMenuItemViewModel(this.Store, this.MathProvider, this.FileDialogService, model);
 				base.AddItem(item, -1);
 				DesmosWebViewModel?.ExecuteExpressionScript();
 				base.ListItemsFocusCommand?.Execute(base._listItems.IndexOf(item));
@@ -250,7 +250,7 @@ namespace App.GraphSettings
 
 		public void RemoveSelectedItem()
 		{
-			MathMenuItemViewModel item = base._selectedItem as MathMenuItemViewModel;
+			MathEquationMenuItemViewModel item = base._selectedItem as MathEquationMenuItemViewModel;
 			if (item != null)
 			{
 				int num = base._listItems.IndexOf(item);
@@ -321,7 +321,7 @@ namespace App.GraphSettings
 
 		public string GetSelectedExpressionText()
 		{
-			MathMenuItemViewModel item = base._selectedItem as MathMenuItemViewModel;
+			MathEquationMenuItemViewModel item = base._selectedItem as MathEquationMenuItemViewModel;
 			if (item != null && !string.IsNullOrEmpty(item.KeyMathExpression.Text))
 			{
 				string str = item.KeyMathExpression.Text;
@@ -343,7 +343,7 @@ namespace App.GraphSettings
 
 		public void ValidateAndFocusSelected()
 		{
-			MathMenuItemViewModel item = base._selectedItem as MathMenuItemViewModel;
+			MathEquationMenuItemViewModel item = base._selectedItem as MathEquationMenuItemViewModel;
 			if (item != null)
 			{
 				int num = base._listItems.IndexOf(item);
@@ -375,23 +375,23 @@ namespace App.GraphSettings
 			}
 			// bool.ToString gives "True" or "False", so it is lowered to "true" or "false" before
 			// going into the script.
-			string str = Enumerable.Any<MathMenuItemViewModel>(Enumerable.OfType<MathMenuItemViewModel>(base.ListItems), (item) => item.KeyMathExpression.GetStatus().IsValid()).ToString().ToLower();
+			string str = Enumerable.Any<MathEquationMenuItemViewModel>(Enumerable.OfType<MathEquationMenuItemViewModel>(base.ListItems), (item) => item.KeyMathExpression.GetStatus().IsValid()).ToString().ToLower();
 			this.DesmosWebViewModel.ExecuteScriptCommand.Execute(ResourceStrings.GetString(-1188429409) + str + ResourceStrings.GetString(-1188428253));
 		}
 
 		private bool IsSendCancelled()
 		{
-			IEnumerable<MathMenuItemViewModel> items = Enumerable.OfType<MathMenuItemViewModel>(base.ListItems);
+			IEnumerable<MathEquationMenuItemViewModel> items = Enumerable.OfType<MathEquationMenuItemViewModel>(base.ListItems);
 			if (items != null)
 			{
 				string empty = string.Empty;
 				// Errors outrank incomplete entries, so at most one question is asked. It returns
 				// true only when the user declines.
-				if (Enumerable.Any<MathMenuItemViewModel>(items, (item) => item.KeyMathExpression.GetStatus().IsError()))
+				if (Enumerable.Any<MathEquationMenuItemViewModel>(items, (item) => item.KeyMathExpression.GetStatus().IsError()))
 				{
 					empty = MessageResources.GetText19();
 				}
-				else if (Enumerable.Any<MathMenuItemViewModel>(items, (item) => !item.KeyMathExpression.GetStatus().IsComplete()))
+				else if (Enumerable.Any<MathEquationMenuItemViewModel>(items, (item) => !item.KeyMathExpression.GetStatus().IsComplete()))
 				{
 					empty = MessageResources.GetText20();
 				}
@@ -422,7 +422,7 @@ namespace App.GraphSettings
 
 		public void ShowSelectedExpression()
 		{
-			MathMenuItemViewModel item = base._selectedItem as MathMenuItemViewModel;
+			MathEquationMenuItemViewModel item = base._selectedItem as MathEquationMenuItemViewModel;
 			if (item != null)
 			{
 				// An invalid expression only beeps and sends nothing to the page.
@@ -442,11 +442,19 @@ namespace App.GraphSettings
 		{
 			// Each entry is sent to the page before the list is cleared, because after Clear the
 			// items can no longer be enumerated.
-			foreach (MathMenuItemViewModel item in Enumerable.OfType<MathMenuItemViewModel>(this.ListItems))
+			foreach (MathEquationMenuItemViewModel item in Enumerable.OfType<MathEquationMenuItemViewModel>(this.ListItems))
 			{
 				this.DesmosWebViewModel.ExecuteKeyMathEntry(item.KeyMathExpression);
 			}
 			this._listItems.Clear();
+		}
+
+		/// <summary>
+		/// Saves the list the way the export does (Alt+S and the menu's Save).
+		/// </summary>
+		public void SaveChanges()
+		{
+			_ = this.ExportAllAsync();
 		}
 
 		public void ShowGraphSettings()
@@ -537,7 +545,7 @@ namespace App.GraphSettings
 				// ImportFileAsync check for this header at the start of the first line.
 				string text = MessageResources.GetFileHeader() + ResourceStrings.GetString(-1188423873) + this._brailleCode;
 				StringBuilder stringBuilder = new StringBuilder().AppendLine(text);
-				foreach (MathMenuItemViewModel item in Enumerable.OfType<MathMenuItemViewModel>(this.ListItems))
+				foreach (MathEquationMenuItemViewModel item in Enumerable.OfType<MathEquationMenuItemViewModel>(this.ListItems))
 				{
 					stringBuilder.AppendLine(item.KeyMathExpression.GetExpressionText());
 				}

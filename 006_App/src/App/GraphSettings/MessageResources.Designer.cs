@@ -8,7 +8,7 @@ namespace App.GraphSettings {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    public sealed class MessageResources {
+    public sealed partial class MessageResources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -7,14 +7,14 @@ namespace App.GraphSettings;
 
 public sealed class PreferenceMenuItem : CheckableMenuItemViewModel
 {
-    private SettingsManager settingsManager;
+    private IMapInteractionManager settingsManager;
 
-    public PreferenceMenuItem(SettingsManager settingsManager,
-        SettingOption option
+    public PreferenceMenuItem(IMapInteractionManager settingsManager,
+        GraphOption option
     )
     {
         this.settingsManager = settingsManager;
-        var descriptor = DescriptorFactory.CreateDescriptor(option);
+        var descriptor = SettingDescriptorFactory.CreateDescriptor(option);
         Title = descriptor.GetName();
         // Unboxing throws if the stored option is null or not a bool.
         IsItemChecked = (bool)this.settingsManager.GetOption(option);

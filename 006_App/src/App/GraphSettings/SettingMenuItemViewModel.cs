@@ -11,15 +11,15 @@ namespace App.GraphSettings {
     /// Generic editor for all property types
     /// </summary>
     public class SettingMenuItemViewModel : AbstractBaseMenuItemViewModel {
-        protected readonly IConfigWrapper SettingsProvider;
+        protected readonly IMapInteractionManager SettingsProvider;
         protected readonly IFileManagerDialogService DialogService;
         protected ValueDescriptor Setting;
         protected string CurrentValue;
 
-        public SettingMenuItemViewModel(IConfigWrapper configService, IFileManagerDialogService fileManagerDialogService, IConfigElement configElement) {
+        public SettingMenuItemViewModel(IMapInteractionManager configService, IFileManagerDialogService fileManagerDialogService, GraphOption configElement) {
             this.SettingsProvider = configService;
             this.DialogService = fileManagerDialogService;
-            this.Setting = ConfiguratorMenuItemViewModel.CreateDescriptor(configElement);
+            this.Setting = SettingDescriptorFactory.CreateDescriptor(configElement);
 
             // Setting must be assigned first, because the PropertiesSetting setter reads its name.
             // A derived override of LoadSetting runs here, before the derived constructor body.
@@ -39,7 +39,7 @@ namespace App.GraphSettings {
             }
         }
 
-        protected virtual void LoadSetting(IConfigElement element) {
+        protected virtual void LoadSetting(GraphOption element) {
             PropertiesSetting = SettingsProvider.GetOption(element).ToString() ?? string.Empty;
         }
 

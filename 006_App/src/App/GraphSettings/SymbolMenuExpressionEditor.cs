@@ -20,7 +20,7 @@ public  sealed  class  SymbolMenuExpressionEditor : AbstractExpressionEditor
     {
         foreach (var item in new SingleItemList<object>(
                      ContextMenuUtil.CreateContextMenuItem(strings.InsertSymbol,
-                         ContextMenuUtil.FormatInputGestureText(InsertSymbolShortcut.GetText11(),
+                         ContextMenuUtil.FormatInputGestureText(ModifierKeyStrings.GetText11(),
                              LocalizedStrings.GetText11()),
                          new DelegateCommand(BrowseInsertSymbolAtCursor))))
         {

@@ -1,12 +1,8 @@
 namespace KeyMath.Properties
 {
 [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.13.0.0")]
-public sealed class Settings : System.Configuration.ApplicationSettingsBase
+public sealed partial class Settings : System.Configuration.ApplicationSettingsBase
 {   
-    public Settings()
-    {
-    }
-
 
 	private static Settings defaultInstance = ((Settings)(global::System.Configuration.SettingsBase.Synchronized(new Settings())));
 
@@ -151,24 +147,24 @@ public sealed class Settings : System.Configuration.ApplicationSettingsBase
 
 internal sealed class SettingDescriptorFactory
 {
-	public static ValueDescriptor CreateDescriptor(GraphSetting setting)
+	public static ValueDescriptor CreateDescriptor(GraphOption setting)
 	{
 
 		return setting switch
 		{
-			GraphSetting.LeftBoundary => new ValueDescriptor(App.GraphSettings.MessageResources.GetText39(), typeof(double), setting, ResourceStrings.GetString(-1188424795)),
-			GraphSetting.RightBoundary => new ValueDescriptor(App.GraphSettings.MessageResources.GetText46(), typeof(double), setting, ResourceStrings.GetString(-1188424795)),
-			GraphSetting.TopBoundary => new ValueDescriptor(App.GraphSettings.MessageResources.GetText54(), typeof(double), setting, ResourceStrings.GetString(-1188424795)),
-			GraphSetting.BottomBoundary => new ValueDescriptor(App.GraphSettings.MessageResources.GetText04(), typeof(double), setting, ResourceStrings.GetString(-1188424795)),
-			GraphSetting.ShowGridOnGraph => new ValueDescriptor(App.GraphSettings.MessageResources.GetText51(), typeof(bool), setting, ResourceStrings.GetString(-1188424890)),
-			GraphSetting.ShowGridOnTactilePreview => new ValueDescriptor(App.GraphSettings.MessageResources.GetShowGridOnTactilePreviewText(), typeof(bool), setting, ResourceStrings.GetString(-1188424871)),
-			GraphSetting.ShowAxisOnTactilePreview => new ValueDescriptor(App.GraphSettings.MessageResources.GetText50(), typeof(bool), setting, ResourceStrings.GetString(-1188424839)),
-			GraphSetting.XAxisLabel => new ValueDescriptor(App.GraphSettings.MessageResources.GetXAxisLabelText(), typeof(string), setting, ResourceStrings.GetString(-1188424923)),
-			GraphSetting.YAxisLabel => new ValueDescriptor(App.GraphSettings.MessageResources.GetText57(), typeof(string), setting, ResourceStrings.GetString(-1188425529)),
-			GraphSetting.AxisStep => new ValueDescriptor(App.GraphSettings.MessageResources.GetText02(), typeof(double), setting, ResourceStrings.GetString(-1188425511)),
-			GraphSetting.AxisStepForTactilePreview => new ValueDescriptor(App.GraphSettings.MessageResources.GetText03(), typeof(double), setting, ResourceStrings.GetString(-1188425480)),
-			GraphSetting.PolarMode => new ValueDescriptor(App.GraphSettings.MessageResources.GetText45(), typeof(bool), setting, ResourceStrings.GetString(-1188425575)),
-			GraphSetting.DegreeMode => new ValueDescriptor(App.GraphSettings.MessageResources.GetText08(), typeof(bool), setting, ResourceStrings.GetString(-1188425539)),
+			GraphOption.LeftBoundary => new ValueDescriptor(App.GraphSettings.MessageResources.GetText39(), typeof(double), setting, ResourceStrings.GetString(-1188424795)),
+			GraphOption.RightBoundary => new ValueDescriptor(App.GraphSettings.MessageResources.GetText46(), typeof(double), setting, ResourceStrings.GetString(-1188424795)),
+			GraphOption.TopBoundary => new ValueDescriptor(App.GraphSettings.MessageResources.GetText54(), typeof(double), setting, ResourceStrings.GetString(-1188424795)),
+			GraphOption.BottomBoundary => new ValueDescriptor(App.GraphSettings.MessageResources.GetText04(), typeof(double), setting, ResourceStrings.GetString(-1188424795)),
+			GraphOption.ShowGridOnGraph => new ValueDescriptor(App.GraphSettings.MessageResources.GetText51(), typeof(bool), setting, ResourceStrings.GetString(-1188424890)),
+			GraphOption.ShowGridOnTactilePreview => new ValueDescriptor(App.GraphSettings.MessageResources.GetText52(), typeof(bool), setting, ResourceStrings.GetString(-1188424871)),
+			GraphOption.ShowAxisOnTactilePreview => new ValueDescriptor(App.GraphSettings.MessageResources.GetText50(), typeof(bool), setting, ResourceStrings.GetString(-1188424839)),
+			GraphOption.XAxisLabel => new ValueDescriptor(App.GraphSettings.MessageResources.GetText56(), typeof(string), setting, ResourceStrings.GetString(-1188424923)),
+			GraphOption.YAxisLabel => new ValueDescriptor(App.GraphSettings.MessageResources.GetText57(), typeof(string), setting, ResourceStrings.GetString(-1188425529)),
+			GraphOption.AxisStep => new ValueDescriptor(App.GraphSettings.MessageResources.GetText02(), typeof(double), setting, ResourceStrings.GetString(-1188425511)),
+			GraphOption.AxisStepForTactilePreview => new ValueDescriptor(App.GraphSettings.MessageResources.GetText03(), typeof(double), setting, ResourceStrings.GetString(-1188425480)),
+			GraphOption.PolarMode => new ValueDescriptor(App.GraphSettings.MessageResources.GetText45(), typeof(bool), setting, ResourceStrings.GetString(-1188425575)),
+			GraphOption.DegreeMode => new ValueDescriptor(App.GraphSettings.MessageResources.GetText08(), typeof(bool), setting, ResourceStrings.GetString(-1188425539)),
 			_ => new ValueDescriptor(string.Empty, typeof(object), setting, string.Empty)
 		};
 	}
