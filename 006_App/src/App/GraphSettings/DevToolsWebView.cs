@@ -99,6 +99,12 @@ namespace App.GraphSettings
             // focusable, IsEnabled false를 설정하여 webview2 focus된 로그 출력 방지
             this._webView.Focusable = false;
             this._webView.IsEnabled = false;
+
+            // The graph page the view model names; OnNavigationCompleted then initializes the view model.
+            if (_viewModel?.SourceUrl != null)
+            {
+                _webView.CoreWebView2.Navigate(new Uri(_viewModel.SourceUrl).AbsoluteUri);
+            }
         }
 
         protected override async Task EnsureCoreWebView2Async()

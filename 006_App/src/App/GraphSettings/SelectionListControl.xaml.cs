@@ -11,13 +11,9 @@ using Key = System.Windows.Input.Key;
 #nullable disable
 namespace App.GraphSettings;
 
-public sealed class
-  SelectionListControl : UserControl, IComponentConnector
+public sealed partial class
+  SelectionListControl : UserControl
 {
-    internal ContentControl LeftContent;
-    internal ContentControl RightContent;
-    private bool _contentLoaded;
-
     public  SelectionListControl()
     {
         InitializeComponent();
@@ -60,37 +56,6 @@ public sealed class
                 break;
             case Key.Escape:
                 ViewModel.CloseDialogAsync();
-                break;
-        }
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-    public void InitializeComponent()
-    {
-        if (_contentLoaded)
-            return;
-        _contentLoaded = true;
-        Uri resourceLocator =
-            new Uri(ResourceStrings.GetString(-1188425935), UriKind.Relative);
-        Application.LoadComponent(this, resourceLocator);
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-        switch (connectionId)
-        {
-            case 1:
-                LeftContent = (ContentControl) target;
-                break;
-            case 2:
-                RightContent = (ContentControl) target;
-                break;
-            default:
-                _contentLoaded = true;
                 break;
         }
     }
