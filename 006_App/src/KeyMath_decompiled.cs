@@ -199,15 +199,15 @@ internal sealed class GraphSettingsService : IMapInteractionManager
 		CommonLib.Models.NavigationParameters parameters = new CommonLib.Models.NavigationParameters
 		{
 			{
-				ResourceStrings.GetString(-1188423258),
+				CommonLib.ViewModels.GenericTextEntryItemViewModel.ConfirmParam,
 				submitCommand
 			},
 			{
-				ResourceStrings.GetString(-1188423246),
+				CommonLib.ViewModels.GenericTextEntryItemViewModel.WindowTitleParam,
 				title
 			},
 			{
-				ResourceStrings.GetString(-1188423349),
+				CommonLib.ViewModels.GenericTextEntryItemViewModel.TexContentParam,
 				currentValue ?? string.Empty
 			}
 		};

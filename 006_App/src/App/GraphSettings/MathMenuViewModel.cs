@@ -166,9 +166,9 @@ namespace App.GraphSettings
 				text,
 				new NavigationParameters
 				{
-					{ResourceStrings.GetString(-1188429800), new CommonLib.Utils.DelegateCommand((value) => {result = value;})},
-					{ResourceStrings.GetString(-1188429768), expression},
-					{ResourceStrings.GetString(-1188423246), text}
+					{NativeBrailleDialogViewModel.GetBrailleContentParam, new CommonLib.Utils.DelegateCommand((value) => {result = value;})},
+					{NativeBrailleDialogViewModel.BrailleContentParam, expression},
+					{NativeBrailleDialogViewModel.WindowTitleParam, text}
 				},
 				SizeToContent.WidthAndHeight,
 				WindowStartupLocation.CenterOwner,
