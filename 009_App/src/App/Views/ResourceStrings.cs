@@ -1,3 +1,5 @@
+namespace App.Views;
+
 /// <summary>
 /// Hidden texts. The members carry no id, so each gives back the number in its own name; no text
 /// is recovered.
