@@ -102,16 +102,17 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker
                 return new ProtobufMessageResponse() { Type = message.Type, IsSuccess = false };
             }
 
+            // The reply is matched against this key in OnCommandReceived. It is set before the
+            // write, since the device may answer before the write returns, and cleared when the
+            // write fails. Reports whose type differs from it are dropped unless the handler flags
+            // them as broadcasts.
+            _currentCommand = new MessageKey() { Type = message.Type, Id = command.Value.CommandID };
             if (!await WriteToDevice(command.Value, false))
             {
+                _currentCommand = null;
                 NLogger.Warn($"Failed to write message for message type: {message.Type}");
                 return new ProtobufMessageResponse() { Type = message.Type, IsSuccess = false };
             }
-
-            // The reply is matched against this key in OnCommandReceived. It is set only after a
-            // successful write. Reports whose type differs from it are dropped unless the handler
-            // flags them as broadcasts.
-            _currentCommand = new MessageKey() { Type = message.Type, Id = command.Value.CommandID };
 
             if (waitForResponse)
             {

@@ -1,8 +1,10 @@
+using App.Views;
+
 /// <summary>
 /// A Bluetooth host of the device as the connection manager tracks it. BluetoothAddressAsBytes is
 /// another name for MacAddressBytes.
 /// </summary>
-public sealed class BluetoothDevice3 : BluetoothDevice2
+public sealed class BluetoothDevice3 : BluetoothDevice2, IBluetoothDevice
 {
     private bool isPaired;
     private bool isAuthenticated;
@@ -25,6 +27,8 @@ public sealed class BluetoothDevice3 : BluetoothDevice2
     public bool IsConnected { get; set; }
 
     public DateTime LastConnectionInSeconds { get; set; }
+
+    public ConnectionState ConnectionState => !IsConnected ? ConnectionState.NotConnected : IsActive ? ConnectionState.ConnectedActive : ConnectionState.ConnectedPassive;
 
     public bool IsPaired() => isPaired;
 

@@ -20,7 +20,6 @@ public sealed class BluetoothDiscoveryManager : IDisposable
         _service.DeviceUpdated += (sender, e) => DeviceUpdated?.Invoke(this, e);
         _service.DeviceFound += (sender, e) => DeviceFound?.Invoke(this, e);
         _service.DeviceNameReceived += (sender, e) => DeviceNameChanged?.Invoke(this, e);
-        _service.ScanStopped += (sender, e) => DiscoveryFinished?.Invoke(this, e);
         _service.StatusChanged += (sender, e) => StatusChanged?.Invoke(this, e);
     }
 
@@ -79,19 +78,21 @@ public sealed class BluetoothDiscoveryManager : IDisposable
     }
 
     /// <summary>
-    /// Asks the radio to list its paired hosts (DeviceFound each, then DiscoveryFinished).
+    /// A discovery is the radio's scan for its hosts (it lists the paired ones it finds, as
+    /// DeviceFound); DiscoveryFinished follows when the scan ends or cannot run.
     /// </summary>
-    public Task ResetDiscoveryAsync()
+    public async Task ResetDiscoveryAsync()
     {
-        return _service.RunAsync(radio => radio.GetPairedDevicesListAsync());
+        await _service.RunAsync(radio => radio.ExecuteFirstScanAsync());
+        DiscoveryFinished?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>
-    /// Ends the radio's advertising, if it still runs.
+    /// After a discovery the radio reconnects its hosts.
     /// </summary>
     public Task CompleteDiscoveryAsync()
     {
-        return _service.RunAsync(radio => radio.StopAdvertisingAsync());
+        return _service.RunAsync(radio => radio.ReconnectDevicesAsync());
     }
 
     public async Task<MacAddressEventArgs?> ConnectAsync(byte[] address)

@@ -2,14 +2,18 @@ using System.Net.NetworkInformation;
 using Zaltaria.NLogger;
 
 /// <summary>
-/// The connection manager's answers to the discovery manager's events, and its lookups.
+/// The connection manager's answers to the discovery manager's events, its lookups, and the
+/// device menu's commands.
 /// </summary>
-public sealed partial class ConnectionManager
+public sealed partial class ConnectionManager : IConnectionManager
 {
-    /// <summary>A scan still running after this time is stopped.</summary>
+    /// <summary>A discovery still running after this time is ended by stopping the scan.</summary>
     private static readonly TimeSpan ScanTimeout = TimeSpan.FromMinutes(1);
 
     private CancellationTokenSource? _scanTimeoutSource;
+
+    /// <summary>A discovery has started (the start's first).</summary>
+    private bool _hasDiscoveryStarted;
 
     #region ConnectionService
 
@@ -23,6 +27,99 @@ public sealed partial class ConnectionManager
     public Task DisconnectAsync()
     {
         return Task.WhenAll(_discoveredDevices.Where(x => x.IsConnected).ToList().Select(HandleDeviceDisconnectionAsync));
+    }
+
+    #endregion
+
+    #region IConnectionManager
+
+    /// <summary>A host is connected.</summary>
+    event EventHandler IConnectionManager.DisplayDetected
+    {
+        add => Connected += value;
+        remove => Connected -= value;
+    }
+
+    event EventHandler<DeviceEventArgs> IConnectionManager.DisplayListChanged
+    {
+        add => DeviceConnectionChanged += value;
+        remove => DeviceConnectionChanged -= value;
+    }
+
+    /// <summary>
+    /// The discovery the start runs is over. A listener that comes once it is (the device menu,
+    /// made after the manager whose start may end at once) hears of it when it subscribes.
+    /// </summary>
+    event EventHandler IConnectionManager.BootSyncCompleted
+    {
+        add
+        {
+            DiscoveryFinished += value;
+            if (_hasDiscoveryStarted && !_isDiscoveryActive)
+            {
+                value(this, EventArgs.Empty);
+            }
+        }
+
+        remove => DiscoveryFinished -= value;
+    }
+
+    /// <summary>No host is connected.</summary>
+    event EventHandler IConnectionManager.DisplayOffline
+    {
+        add => Disconnected += value;
+        remove => Disconnected -= value;
+    }
+
+    public IEnumerable<IBluetoothDevice> GetDevices()
+    {
+        return GetTrackedDevices().OfType<IBluetoothDevice>();
+    }
+
+    public IEnumerable<IBluetoothDevice> GetConnectedDevices()
+    {
+        return GetTrackedDevices().Where(x => x.IsConnected).OfType<IBluetoothDevice>();
+    }
+
+    Task<bool> IConnectionManager.ConnectAsync(IBluetoothDevice device)
+    {
+        return ConnectDeviceAsync((BluetoothDevice2)device);
+    }
+
+    Task<bool> IConnectionManager.RemoveDeviceAsync(IBluetoothDevice device)
+    {
+        return RemoveDeviceAsync((BluetoothDevice2)device);
+    }
+
+    /// <summary>
+    /// Disconnects the host; true when it is no longer connected.
+    /// </summary>
+    public async Task<bool> EjectAsync(IBluetoothDevice device)
+    {
+        BluetoothDevice2 host = (BluetoothDevice2)device;
+        await DisconnectDeviceAsync(host);
+        return !host.IsConnected;
+    }
+
+    /// <summary>
+    /// The host leaves the list and the history; the radio keeps its pairing.
+    /// </summary>
+    public void Unregister(IBluetoothDevice device)
+    {
+        BluetoothDevice2 host = (BluetoothDevice2)device;
+        _discoveredDevices.Remove(host);
+        _deviceHistory.Remove(host.BluetoothAddressAsBytes);
+        DeviceConnectionChanged?.Invoke(this, new(DeviceDescriptor.Removed, host));
+    }
+
+    public void ClearDevices()
+    {
+        GetDevices().ToList().ForEach(Unregister);
+    }
+
+    public void DisconnectAll()
+    {
+        _ = DisconnectAsync();
     }
 
     #endregion
@@ -122,15 +219,12 @@ public sealed partial class ConnectionManager
     }
 
     /// <summary>
-    /// A scan gives the radio the computer's address, lists the paired hosts again and stops
-    /// after ScanTimeout unless it ends before.
+    /// A scan gives the radio the computer's address and runs a discovery.
     /// </summary>
     private void OnScanningStarted(object? sender, EventArgs e)
     {
-        _scanTimeoutSource = new CancellationTokenSource(ScanTimeout);
-        _scanTimeoutSource.Token.Register(() => _ = StopScanAsync());
         _ = VerifyAdapterAsync();
-        _ = ResetDiscoveryAsync();
+        StartDiscovery();
     }
 
     private void OnScanningStopped(object? sender, EventArgs e)
@@ -155,11 +249,11 @@ public sealed partial class ConnectionManager
     }
 
     /// <summary>
-    /// The stored hosts are tracked as soon as the radio is available.
+    /// The start's discovery runs as soon as the radio is available.
     /// </summary>
     private void OnAdapterEnabled(object? sender, EventArgs e)
     {
-        LoadStoredDevices();
+        StartDiscovery();
     }
 
     private void OnAdapterDisabled(object? sender, EventArgs e)
@@ -170,6 +264,19 @@ public sealed partial class ConnectionManager
     #endregion
 
     #region Helpers
+
+    /// <summary>
+    /// Lists the hosts again: the radio's, with the stored ones beside them. The discovery ends
+    /// when the radio's scan does, or after ScanTimeout.
+    /// </summary>
+    private void StartDiscovery()
+    {
+        _hasDiscoveryStarted = true;
+        _scanTimeoutSource = new CancellationTokenSource(ScanTimeout);
+        _scanTimeoutSource.Token.Register(() => _ = StopScanAsync());
+        _ = ResetDiscoveryAsync();
+        LoadStoredDevices();
+    }
 
     /// <summary>
     /// A connection result connects the tracked host and makes it the active one. The callers of

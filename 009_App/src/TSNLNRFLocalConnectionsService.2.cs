@@ -55,13 +55,6 @@ public sealed partial class TSNLNRFLocalConnectionsService
         remove => deviceFound -= value;
     }
 
-    /// <summary>The radio listed all its paired hosts</summary>
-    public event EventHandler<EventArgs> ScanStopped
-    {
-        add => scanEnded += value;
-        remove => scanEnded -= value;
-    }
-
     public event EventHandler<DeviceNameEventArgs> DeviceNameReceived
     {
         add => deviceNameReceived += value;
@@ -129,9 +122,6 @@ public sealed partial class TSNLNRFLocalConnectionsService
                 break;
             case NRFBleConnCommands.PAIRED:
                 deviceFound?.Invoke(this, new DeviceFoundEventArgs(message.Name, new MacAddressEventArgs2(mac, message.MacAddressString)));
-                break;
-            case NRFBleConnCommands.PAIRED_DEVICES_LIST_DONE:
-                scanEnded?.Invoke(this, EventArgs.Empty);
                 break;
             case NRFBleConnCommands.CONNECTED_DEVICE_NAME:
                 deviceNameReceived?.Invoke(this, new DeviceNameEventArgs(mac, message.Name));

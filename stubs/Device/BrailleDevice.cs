@@ -45,6 +45,9 @@ public sealed class BrailleDevice : HidDevice, IHidDevice
     public List<string> ConnectedHosts { get; } = [];
     public string? ActiveHost { get; private set; }
 
+    /// <summary>The computer's Bluetooth address, as the program gave it.</summary>
+    public string? ComputerAddress { get; private set; }
+
     /// <summary>The nRF firmware installed by the last update whose image checked out.</summary>
     public byte[]? NrfImage { get; private set; }
 
@@ -153,6 +156,10 @@ public sealed class BrailleDevice : HidDevice, IHidDevice
                 // Advertising: each host in range that is not paired yet pairs and connects.
                 return HostsInRange.Where(inRange => !PairedHosts.Contains(inRange.Key)).ToList()
                     .SelectMany(inRange => Connect(inRange.Key, inRange.Value)).ToList();
+            case NRFBleConnCommands.SET_COM_MAC_ADDR:
+                // The radio keeps the computer's address and answers with it.
+                ComputerAddress = host;
+                return [Ble(NRFBleConnCommands.SET_COM_MAC_ADDR, mac)];
             case NRFBleConnCommands.ACTIVATE_CONN when PairedHosts.Contains(host):
                 ActiveHost = host;
                 return [Ble(NRFBleConnCommands.NEW_ACTIVE_CONN, mac, name)];

@@ -146,32 +146,48 @@ public sealed class ConnectionManagerTests : IDisposable
     [Fact]
     public async Task TheStoredHostsReconnectAtStartFiveAtTheMost()
     {
-        var started = new TaskCompletionSource();
+        var reconnected = new TaskCompletionSource();
         InRange(1, 2, 3, 4, 5, 6, 7);
         ConnectionManager manager = Start(autoConnect: true, stored: 7, connectedBefore: true);
-        manager.TerminalServiceState += (_, _) => started.TrySetResult();
+        // The start tells its state after its discovery, then after its reconnection pass.
+        manager.TerminalServiceState += (_, _) =>
+        {
+            if (_device.ConnectedHosts.Count >= 5)
+            {
+                reconnected.TrySetResult();
+            }
+        };
 
-        await started.Task.WaitAsync(TimeSpan.FromSeconds(30));
+        await reconnected.Task.WaitAsync(TimeSpan.FromSeconds(30));
 
         Assert.Equal(Enumerable.Range(1, 5).Select(number => Convert.ToHexString(Host(number))), _device.ConnectedHosts);
     }
 
     [Fact]
-    public void WithAutoConnectOffTheStoredHostsAreNotReconnected()
+    public void WithAutoConnectOffTheStoredHostsAreNotReconnectedAndTheBootSyncIsOver()
     {
         // The start runs at once to its end here: the radio answers nothing before it.
         InRange(1, 2, 3);
-        Start(autoConnect: false, stored: 3, connectedBefore: true);
+        IConnectionManager connections = Start(autoConnect: false, stored: 3, connectedBefore: true);
+        bool bootSync = false;
+        // The menu subscribes after the start: it hears of the boot sync at once.
+        connections.BootSyncCompleted += (_, _) => bootSync = true;
 
         Assert.Empty(_device.ConnectedHosts);
+        Assert.Equal(3, connections.GetDevices().Count());
+        Assert.True(bootSync);
     }
 
     [Fact]
     public async Task AHostPairedWhileScanningIsStoredAndThe21stRecordEvictsTheOldestOther()
     {
         ConnectionManager manager = Start(autoConnect: false, stored: 20);
+        var discovered = new TaskCompletionSource();
+        manager.TerminalServiceState += (_, _) => discovered.TrySetResult();
         _device.HostsInRange[Convert.ToHexString(Host(21))] = "New host";
 
+        // The scan starts once the start's discovery is over (it tells the state then).
+        await discovered.Task.WaitAsync(TimeSpan.FromSeconds(30));
         await manager.StartScanAsync();
 
         Assert.Equal("New host", Assert.Single(await Changed(DeviceDescriptor.Connected, 1)).Name);
@@ -188,6 +204,77 @@ public sealed class ConnectionManagerTests : IDisposable
 
         Assert.False(await discovery.IsAdapterAvailableAsync());
         Assert.Null(await discovery.ConnectAsync(Host(1)));
+    }
+
+    [Fact]
+    public async Task TheMenuListsTheHostsWithTheirStateAndConnectsEjectsUnregistersAndClearsThem()
+    {
+        InRange(1, 2, 3);
+        Start(autoConnect: false, stored: 3);
+        IConnectionManager connections = _services!.GetRequiredService<IConnectionManager>();
+        Assert.Same(_services.GetRequiredService<ConnectionManager>(), connections);
+        Assert.Equal(["Host 1", "Host 2", "Host 3"], connections.GetDevices().Select(device => device.Name));
+        IBluetoothDevice host = connections.GetDevices().Single(device => device.Name == "Host 2");
+
+        Assert.True(await connections.ConnectAsync(host));
+        await Changed(DeviceDescriptor.Connected, 1);
+        Assert.Equal(ConnectionState.ConnectedActive, host.ConnectionState);
+        Assert.Same(host, Assert.Single(connections.GetConnectedDevices()));
+
+        Assert.True(await connections.EjectAsync(host));
+        Assert.Equal(ConnectionState.NotConnected, host.ConnectionState);
+        Assert.Empty(_device.ConnectedHosts);
+
+        connections.Unregister(host);
+        Assert.DoesNotContain(host, connections.GetDevices());
+        Assert.DoesNotContain(Store().GetAll(), record => record.Name == "Host 2");
+        // The radio keeps its pairing.
+        Assert.Contains(Convert.ToHexString(Host(2)), _device.PairedHosts);
+
+        connections.ClearDevices();
+        Assert.Empty(connections.GetDevices());
+        Assert.Empty(Store().GetAll());
+    }
+
+    [Fact]
+    public async Task TheStartsDiscoveryCompletesTheBootSyncWithNoHostConnected()
+    {
+        var bootSync = new TaskCompletionSource();
+        var offline = new TaskCompletionSource();
+        IConnectionManager connections = Start(autoConnect: true, stored: 0);
+        connections.BootSyncCompleted += (_, _) => bootSync.TrySetResult();
+        connections.DisplayOffline += (_, _) => offline.TrySetResult();
+
+        await Task.WhenAll(bootSync.Task, offline.Task).WaitAsync(TimeSpan.FromSeconds(30));
+    }
+
+    [Fact]
+    public void TheWatcherTellsWhenTheDeviceIsPluggedInAndOut()
+    {
+        var usb = new UsbPort { Device = _device };
+        var services = new ServiceCollection();
+        ServiceRegistration.ConfigureTerminalServices(services);
+        services.AddSingleton<IHidProtobufDeviceFactory>(usb);
+        _services = services.BuildServiceProvider();
+        IDeviceWatcher watcher = _services.GetRequiredService<IDeviceWatcher>();
+        List<bool> states = [];
+        watcher.DeviceOnlineStateChanged += (_, e) => states.Add(e.GetValue());
+
+        Assert.True(watcher.LoadDevices());
+        usb.Device = null;
+        Assert.False(watcher.LoadDevices());
+        Assert.False(watcher.LoadDevices());
+        watcher.Stop();
+
+        Assert.Equal([true, false], states);
+    }
+
+    /// <summary>The device as the USB port gives it: plugged in or not.</summary>
+    private sealed class UsbPort : IHidProtobufDeviceFactory
+    {
+        public IHidDevice? Device { get; set; }
+
+        public IHidDevice? CreateProtobufDevice() => Device;
     }
 
     public void Dispose()

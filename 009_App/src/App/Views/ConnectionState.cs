@@ -3,7 +3,7 @@ namespace App.Views;
 /// <summary>
 /// NotConnected is 0, so the default value means not connected.
 /// </summary>
-enum ConnectionState
+public enum ConnectionState
 {
     NotConnected = 0,
     ConnectedPassive,

@@ -97,7 +97,7 @@ public sealed partial class DeviceMenuViewModel : AbstractBaseMenuViewModel, IDi
         private set
         {
             _IsBootSyncComplete = value;
-            OnPropertyChanged();
+            OnPropertyChanged(nameof(IsBootSyncComplete));
             UpdateMenuItemsAccess();
         }
     }
@@ -352,7 +352,7 @@ public sealed partial class DeviceMenuViewModel : AbstractBaseMenuViewModel, IDi
         {
             NLogger.Info(StringTable.Get(-1893616874) + device.Name);
             UnregisterDevice(device);
-            OnPropertyChanged(nameof(MenuItems));
+            OnPropertyChanged(nameof(ListItems));
         }
         else
         {
