@@ -1,5 +1,6 @@
 using CommonLib.DI;
 using CommonLib.ViewModels;
+using TelteVex.src.Services;
 using LicensingLib.DI;
 using Microsoft.Extensions.DependencyInjection;
 using PowerMenu;
@@ -30,7 +31,7 @@ internal static class AppServiceRegistration
 
         services.AddTransient<MenuPageViewModel>();
 
-        services.AddSingleton<PowerStatusViewModel>();
+        services.AddSingleton<StatusBarViewModel>();
 
         // Register the licensing services
         services.RegisterLicensingLibService();

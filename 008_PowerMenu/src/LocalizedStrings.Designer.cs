@@ -87,4 +87,14 @@ internal sealed class LocalizedStrings
     {
         return GetResourceManager().GetString(ResourceStringLoader.GetString(668613819), resourceCulture);
     }
+
+    internal static string OptionsShortcut()
+    {
+        return GetResourceManager().GetString("OptionsShortcut", resourceCulture);
+    }
+
+    internal static string RefreshShortcut()
+    {
+        return GetResourceManager().GetString("RefreshShortcut", resourceCulture);
+    }
 }

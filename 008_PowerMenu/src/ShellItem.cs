@@ -117,6 +117,19 @@ public sealed class ShellItem : TextHolder
         fileAttributes = value;
     }
 
+    /// <summary>
+    /// Files and folders are checked on disk by their path; Store apps and other kinds are not.
+    /// </summary>
+    public PinnedPathKind GetPathKind()
+    {
+        return Kind() switch
+        {
+            AppItemKind.File => PinnedPathKind.File,
+            AppItemKind.Folder => PinnedPathKind.Directory,
+            _ => PinnedPathKind.Other,
+        };
+    }
+
     public bool HasPresets()
     {
         return Children.Any();

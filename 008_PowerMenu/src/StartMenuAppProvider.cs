@@ -83,7 +83,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     }
 
     /// 按条件获取缓存的启动项目
-    public async Task<IEnumerable<ShellItem>> GetLaunchItems(Func<ShellItem, bool> predicate)
+    public async Task<IEnumerable<ShellItem>> WhereAsync(Func<ShellItem, bool> predicate)
     {
         await _loadingLaunchItemsTaskCompletionSource.Task;
         return cachedLaunchItemModels.Where(predicate);
@@ -111,14 +111,14 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     /// 获取图标图像源
     public ImageSource GetThumbnail(ShellItem item)
     {
-        var convertedPath = item.GetIconPath();
+        var convertedPath = item.DisplayFileName();
 
         // 检查文件是否存在
         if (!IsValidIconPath(convertedPath))
         {
-            NLogger.Debug($"GetIconImageSource = [类型 : {item.Name}], 图标路径不存在: {convertedPath}, icon path {item.FullPath}{ResourceStringLoader.GetString(668610685)}{item.GetIconType()}");
+            NLogger.Debug($"GetIconImageSource = [类型 : {item.Name}], 图标路径不存在: {convertedPath}, icon path {item.SourceFileName()}{ResourceStringLoader.GetString(668610685)}{item.Kind()}");
         }
-        switch (item.GetIconType())
+        switch (item.Kind())
         {
             case AppItemKind.File:
                 return DefaultUnknowFileType(convertedPath);
@@ -210,7 +210,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
         return new DirectoryInfo(directoryPath).GetDirectories()
             .Where(dir => dir.GetFiles().Length != 0 && !IsHidden(dir.Attributes))
             .Select(dir => new ShellItem(dir))
-            .Where(model => !IsHidden(model.Attributes));
+            .Where(model => !IsHidden(model.FileAttributes()));
     }
 
     /// 处理当前系统安装的应用程序
@@ -354,7 +354,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
         }
 
         // 处理带索引的情况
-        var match = Constants.IconValueRegex().Match(iconValue);
+        var match = StringRegEx.GetQuoteTextRegex().Match(iconValue);
         // When the pattern fails, group 1 is empty, File.Exists returns false, and null is
         // returned.
         if (match != null)
@@ -431,8 +431,8 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
         {
             // UseShellExecute is needed so shortcuts and app URIs open through the shell, not as
             // executables. Any failure is logged and reported as false.
-            Process.Start(new ProcessStartInfo { UseShellExecute = true, FileName = model.FullPath, WindowStyle = ProcessWindowStyle.Maximized });
-            NLogger.Info($"成功启动应用: {model.Name}, FullPath: {model.FullPath}");
+            Process.Start(new ProcessStartInfo { UseShellExecute = true, FileName = model.SourceFileName(), WindowStyle = ProcessWindowStyle.Maximized });
+            NLogger.Info($"成功启动应用: {model.Name}, FullPath: {model.SourceFileName()}");
             return true;
         }
         catch (Exception ex)
@@ -519,7 +519,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
                     if (!File.Exists(model.FullPath))
                     {
                         var item = new ShellItem();
-                        item.HandleComputerTarget(model.FullPath);
+                        item.SourceFileName(model.FullPath);
                         Add(item);
                         continue;
                     }
@@ -540,14 +540,14 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     public bool Remove(ShellItem model)
     {
         // Entries are appended without checking for an existing one with the same FullPath.
-        if (string.IsNullOrEmpty(model.Name) || string.IsNullOrEmpty(model.FullPath))
+        if (string.IsNullOrEmpty(model.Name) || string.IsNullOrEmpty(model.SourceFileName()))
         {
             return false;
         }
 
         // Store apps are saved under the family name parsed from FullPath. If that parse yields
         // nothing, the item is rejected.
-        string saveName = model.FullPath.StartsWith(ResourceStringLoader.GetString(668610966)) ? GetPackageFamilyName(model.FullPath) : model.Name;
+        string saveName = model.SourceFileName().StartsWith(ResourceStringLoader.GetString(668610966)) ? GetPackageFamilyName(model.SourceFileName()) : model.Name;
         if (string.IsNullOrEmpty(saveName))
         {
             return false;
@@ -559,7 +559,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
             return false;
         }
 
-        models.Add(new MenuEntry(model.FullPath, saveName, model.Name));
+        models.Add(new MenuEntry(model.SourceFileName(), saveName, model.Name));
 
         NLogger.Info("添加应用操作成功,应用 : " + model.Name + ResourceStringLoader.GetString(668611712));
 
@@ -576,13 +576,13 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
         }
 
         // Only the first entry with an exact, case-sensitive FullPath match is removed.
-        var app = models.FirstOrDefault(x => x.FullPath == model.FullPath);
+        var app = models.FirstOrDefault(x => x.FullPath == model.SourceFileName());
         if (app == null || !models.Remove(app))
         {
             return false;
         }
 
-        NLogger.Info(ResourceStringLoader.GetString(668611738) + model.FullPath + ResourceStringLoader.GetString(668611755));
+        NLogger.Info(ResourceStringLoader.GetString(668611738) + model.SourceFileName() + ResourceStringLoader.GetString(668611755));
 
         return NotifyAppsChanged(models);
     }
@@ -597,7 +597,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
         }
 
         // The comparison is exact and case-sensitive on FullPath.
-        return models.Any(x => x.FullPath == model.FullPath);
+        return models.Any(x => x.FullPath == model.SourceFileName());
     }
 
     /// 保存固定应用程序列表
@@ -670,7 +670,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
             {
                 var launchItemModel = new ShellItem(model.FullPath);
                 // For files, both Name and DisplayName are recomputed from the file.
-                newApps.Add(new MenuEntry(launchItemModel.FullPath, launchItemModel.Name, launchItemModel.Name));
+                newApps.Add(new MenuEntry(launchItemModel.SourceFileName(), launchItemModel.Name, launchItemModel.Name));
             }
         }
 

@@ -5,9 +5,18 @@ namespace PowerMenu;
 /// <summary>
 /// 自定义菜单项 - 带方法
 /// </summary>
-public sealed class ActionMenuItem : MenuItemViewModelBase
+public sealed class ActionMenuItem : FolderMenuItem
 {
     private readonly Action? _triggerAction;
+
+    /// <summary>
+    /// With a null action, triggering falls back to the base implementation.
+    /// </summary>
+    public ActionMenuItem(TextHolder application, IRepositoryItemStore appManager, Action? triggerAction)
+        : base(application, appManager)
+    {
+        _triggerAction = triggerAction;
+    }
 
     /// <summary>
     /// 执行命令

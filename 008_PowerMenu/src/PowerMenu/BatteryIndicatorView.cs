@@ -11,7 +11,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using CommonLib.Utils;
 using CommonLib.Views;
-using LicensingLib.LicenseProvider;
 namespace PowerMenu;
 
 public sealed partial class BatteryIndicatorView : UserControl, IComponentConnector

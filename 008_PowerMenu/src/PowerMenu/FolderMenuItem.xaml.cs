@@ -16,9 +16,12 @@ namespace PowerMenu
     /// </summary>
     public class FolderMenuItem : AbstractBaseMenuItemViewModel
     {
-        protected readonly AppManager service;
+        private const string MODULENAME = nameof(FolderMenuItem) + ": ";
+        private const string FUNCNAME = nameof(TriggerItem);
 
-        protected AppInfo application;
+        protected readonly IRepositoryItemStore service;
+
+        protected TextHolder application;
         protected ImageSource? icon;
 
         /// <summary>
@@ -26,7 +29,7 @@ namespace PowerMenu
         /// </summary>
         /// <param name="application">Top level application that this menu item represents, most of the time it's an Submenu</param>
         /// <param name="appManager">Application manager service.</param>
-        public FolderMenuItem(AppInfo application, AppManager appManager)
+        public FolderMenuItem(TextHolder application, IRepositoryItemStore appManager)
         {
             this.application = application;
             Title = application.GetReadableText();
@@ -37,18 +40,18 @@ namespace PowerMenu
         /// With bypass true the thumbnail is loaded right away on the calling thread; false or null
         /// leaves Icon unset until LoadIconAsync runs.
         /// </summary>
-        public FolderMenuItem(AppInfo application, AppManager appManager, bool? bypass = false) : this(application, appManager)
+        public FolderMenuItem(TextHolder application, IRepositoryItemStore appManager, bool? bypass = false) : this(application, appManager)
         {
             if (bypass != null && bypass.Value)
             {
-                if (this.application is AppEntry submenu)
+                if (this.application is ShellItem submenu)
                 {
                     Icon = service.GetThumbnail(submenu);
                 }
             }
         }
 
-        public AppInfo Application
+        public TextHolder Application
         {
             get => application;
             set
@@ -70,7 +73,7 @@ namespace PowerMenu
 
         public override void TriggerItem()
         {
-            if (application is AppEntry submenu)
+            if (application is ShellItem submenu)
             {
                 // Adding is skipped when the submenu is already present, so triggering it again
                 // adds no duplicate.
@@ -85,15 +88,15 @@ namespace PowerMenu
 
         public IEnumerable<FolderMenuItem> GetChildItems()
         {
-            // Throws for a non-AppEntry item or null Children; empty Children gives an empty
+            // Throws for a non-ShellItem item or null Children; empty Children gives an empty
             // sequence. Children are built without bypass, so their icons need LoadIconAsync.
-            if (application is AppEntry menu && menu.Children != null)
+            if (application is ShellItem menu && menu.Children != null)
                 return menu.Children.Select(ToFolder) ?? Array.Empty<FolderMenuItem>();
             else
                 throw new InvalidOperationException("Children can only be extracted from a submenu");
         }
 
-        private FolderMenuItem ToFolder(AppEntry submenu)
+        private FolderMenuItem ToFolder(ShellItem submenu)
         {
             return new FolderMenuItem(submenu, service);
         }
@@ -106,7 +109,7 @@ namespace PowerMenu
 
         private async Task LoadIconInternalAsync()
         {
-            if (application is AppEntry submenu)
+            if (application is ShellItem submenu)
             {
                 var iconSource = service.GetThumbnail(submenu);
 

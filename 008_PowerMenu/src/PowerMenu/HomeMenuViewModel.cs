@@ -23,8 +23,8 @@ namespace PowerMenu;
 public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
 {
     #region Dependency Injection
-    private readonly AppManager _service;
-    private readonly ClockProvider _statusInformationService;
+    private readonly IRepositoryItemStore _service;
+    private readonly IWorkflowHost _statusInformationService;
     private readonly CommonLib.Services.Interfaces.IDialogService _dialogService;
     #endregion
 
@@ -37,6 +37,16 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
     private DelegateCommand _searchCommand;
     private DelegateCommand _clearSearchCommand;
     #endregion
+
+    public HomeMenuViewModel(IRepositoryItemStore service, IWorkflowHost statusInformationService,
+        CommonLib.Services.Interfaces.IDialogService dialogService, INavigationService navigationService)
+        : base(navigationService)
+    {
+        _service = service;
+        _statusInformationService = statusInformationService;
+        _dialogService = dialogService;
+        OnStartTimer();
+    }
 
     #region Properties
     public bool IsShowingSearchResults;
@@ -133,7 +143,7 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         // appended last, so it always ends the list.
         DispatcherHelper.Dispatcher.BeginInvoke(new Action(() =>
         {   
-            IEnumerable<ActionMenuItem> items = _service.GetApplications().Select(app => new ActionMenuItem(app, _service, null));
+            IEnumerable<ActionMenuItem> items = _service.GetAll().Select(app => new ActionMenuItem(app, _service, null));
 
             SetItems(items.Append(CreateAddAppMenuItem()));
         }), DispatcherPriority.DataBind);
@@ -182,7 +192,7 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
             timer1.Interval = 60000;
         }
 
-        var dateAndTime = _statusInformationService.GetDateAndTime();
+        var dateAndTime = _statusInformationService.GetCredentials();
         CurrentTime = dateAndTime.Item1;
         CurrentDate = dateAndTime.Item2;
     }
@@ -192,14 +202,32 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         SelectedItem?.TriggerItem();
     }
 
+    /// <summary>
+    /// The pack URI of an icon of this assembly.
+    /// </summary>
+    private static string GetResourcePath(string iconName)
+    {
+        return "pack://application:,,,/TelteVex;component/Resources/Icons/" + iconName;
+    }
+
+    /// <summary>
+    /// The settings menu's commands by id. The sources hold no handler for them, so the id is
+    /// logged and nothing else is done.
+    /// </summary>
+    public Task ExecuteCommandAsync(string commandId)
+    {
+        NLogger.Info("Command " + commandId, nameof(HomeMenuViewModel));
+        return Task.CompletedTask;
+    }
+
     public ActionMenuItem CreateAddAppMenuItem()
     {
         NLogger.Info("ConstructSettingsItem", nameof(HomeMenuViewModel), 206);
-        var settingsApplication = new AppInfo
+        var settingsApplication = new TextHolder
         {
             Name = StatusResources.LocalizedText02()
         };
-        settingsApplication.SetTitle(new ReadableString(string.Format(StatusResources.LocalizedText12(), StatusResources.LocalizedText02())));
+        settingsApplication.SetReadableText(new ReadableString(string.Format(StatusResources.LocalizedText12(), StatusResources.LocalizedText02())));
         var item = new ActionMenuItem(settingsApplication, _service, () =>
         {
             _navigationService.NavigateTo(typeof(PinnedAppsViewModel), null, null, NavigationType.Child, RegionType.Main);
@@ -244,14 +272,14 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         // application, since Contains of an empty string is always true.
         query = query.Trim();
         NLogger.Debug("uriString = " + query, nameof(HomeMenuViewModel), 253);
-        List<AppEntry> allApplications = new();
-        foreach (var entry in await _service.FindApplicationsAsync(app => app.Name.Contains(query, StringComparison.OrdinalIgnoreCase)))
+        List<ShellItem> allApplications = new();
+        foreach (var entry in await _service.WhereAsync(app => app.Name.Contains(query, StringComparison.OrdinalIgnoreCase)))
         {
             // A matching entry for which IsChild holds contributes its Children instead of itself.
             // Null Children adds nothing.
-            if (entry.IsChild())
+            if (entry.HasPresets())
             {
-                allApplications.AddRange(entry.Children ?? Array.Empty<AppEntry>());
+                allApplications.AddRange(entry.Children ?? Array.Empty<ShellItem>());
             }
             else
             {
@@ -301,9 +329,9 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
     {
         // Returns null unless the selection is an application item that the service reports as
         // pinned.
-        if (_selectedItem is ApplicationMenuItemViewModel itemVM &&
-            itemVM.Application is AppEntry app &&
-            _service.IsPinned(app))
+        if (_selectedItem is FolderMenuItem itemVM &&
+            itemVM.Application is ShellItem app &&
+            _service.Remove(app))
         {
             NLogger.Info("Pinned application '" + app.Name + "'.", nameof(HomeMenuViewModel), 310);
             return app.Name;
@@ -313,8 +341,8 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
 
     public void ConfirmRemoveApp()
     {
-        if (_selectedItem is ApplicationMenuItemViewModel itemVM &&
-            itemVM.Application is AppEntry selectedApp)
+        if (_selectedItem is FolderMenuItem itemVM &&
+            itemVM.Application is ShellItem selectedApp)
         {
             _fromSettingsSubMenu = true;
             _dialogService.ShowYesNoDialog(
@@ -323,7 +351,7 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
                 () =>
                 {
                     NLogger.Info("Removing application '" + selectedApp.Name + "'.", nameof(HomeMenuViewModel), 326);
-                    _service.Remove(selectedApp);
+                    _service.Add(selectedApp);
                     // Both answers clear IsMainWindowActive, so closing the dialog has the same
                     // effect on the window flag either way.
                     ShellWindow.IsMainWindowActive = false;
@@ -337,17 +365,17 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
     public bool CanRemoveSelectedApp()
     {
         // Only application items can be removed, and the service decides for each one.
-        if (_selectedItem is ApplicationMenuItemViewModel itemVM &&
-            itemVM.Application is AppEntry app)
+        if (_selectedItem is FolderMenuItem itemVM &&
+            itemVM.Application is ShellItem app)
         {
-            return _service.CanRemove(app);
+            return _service.Update(app);
         }
         return false;
     }
 
     public bool IsSelectedTTSApp()
     {
-        return _selectedItem is ApplicationMenuItemViewModel itemVM && itemVM.Application is AppEntry;
+        return _selectedItem is FolderMenuItem itemVM && itemVM.Application is ShellItem;
     }
 
     public void ConfirmResetPinnedApps()
@@ -394,8 +422,8 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
 
     public string GetSelectedAppName()
     {
-        if (_selectedItem is ApplicationMenuItemViewModel itemVM &&
-            itemVM.Application is AppEntry app)
+        if (_selectedItem is FolderMenuItem itemVM &&
+            itemVM.Application is ShellItem app)
         {
             return app.Name;
         }
@@ -464,7 +492,7 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         // before UpDateUI so that the rebuild reads the new list.
         Settings.GetDefault().PinnedAppsList = (string)Settings.GetDefault().Properties[nameof(Settings.PinnedAppsList)].DefaultValue;
         Settings.GetDefault().Save();
-        _service.Reload();
+        _service.Refresh();
         UpDateUI();
         ShellWindow.IsMainWindowActive = false;
     }

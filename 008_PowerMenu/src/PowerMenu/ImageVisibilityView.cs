@@ -25,7 +25,7 @@ public sealed partial class ImageVisibilityView : UserControl, IComponentConnect
 		Unloaded += HandleUnloaded;
 	}
 
-	private IconViewModel ViewModel => base.DataContext as IconViewModel;
+	private FolderMenuItem ViewModel => base.DataContext as FolderMenuItem;
 
 	private void HandleUnloaded(object sender, RoutedEventArgs e)
 	{

@@ -18,6 +18,11 @@ namespace PowerMenu
 {
     public sealed partial class MainApplication : BaseApplication
     {
+        private const string MODULENAME = nameof(MainApplication);
+        // Where the relaunch flag is read: 1 lets a "/relaunched" start run.
+        private const string REG_ZALTARIA_LOCATION = @"SOFTWARE\Zaltaria\TelteVex";
+        private const string DORNEREN_RELAUNCHED_KEY = "Relaunched";
+
         private static IHost? _appHost;
         public static readonly string AppUserModelId = "Brightline.TelteVex.TelteVex";
 
@@ -32,7 +37,7 @@ namespace PowerMenu
         public MainApplication()
         {
             NLogger.APP_NAME = "TelteVex";
-            NLogger.UDP_PORT = 5053;
+            NLogger.UDP_PORT = "5053";
 
             WindowsApi.SetCurrentProcessExplicitAppUserModelID(AppUserModelId);
 
@@ -41,7 +46,7 @@ namespace PowerMenu
             {
                 // A relaunch whose registry flag is not 1 ends this process rather than running as
                 // a second copy.
-                if (RegistryKeyUtil.GetCurrentUserRegistryValue(REG_ZALTARIA_LOCATION, DORNEREN_RELAUNCHED_KEY) != 1)
+                if (RegistryKeyUtil.GetCurrentUserRegistryValue(REG_ZALTARIA_LOCATION, DORNEREN_RELAUNCHED_KEY) != "1")
                 {
                     Zaltaria.NLogger.NLogger.Info("Kill and future relaunch", MODULENAME);
                     ProcessHelper.KillCurrentProcess();
@@ -62,7 +67,7 @@ namespace PowerMenu
             _appHost = Microsoft.Extensions.Hosting.Host.CreateDefaultBuilder()
                 .ConfigureServices((context, services) =>
                 {
-                    ServiceRegistration.AddAppServices(services);
+                    AppServiceRegistration.AddAppServices(services);
                 })
                 .Build();
         }
@@ -98,7 +103,7 @@ namespace PowerMenu
                 settings.Upgrade();
                 settings.IsUpdate = false;
                 settings.Save();
-                _appHost.Services.GetRequiredService<AppManager>().Refresh();
+                _appHost.Services.GetRequiredService<IRepositoryItemStore>().Refresh();
             }
 
             // This runs after the upgrade, and it merges the old folder's user config into the

@@ -51,7 +51,7 @@ public sealed partial class ShellWindow : Window
 
     private bool m_isLoaded;
 
-    private ShellViewModel? ViewModel => DataContext as ShellViewModel;
+    private LicensedMainWindowViewModel? ViewModel => DataContext as LicensedMainWindowViewModel;
 
     public static event Action BackRequested = default!;
     public static void RaiseBackRequested()
@@ -72,9 +72,9 @@ public sealed partial class ShellWindow : Window
 
     private async void OnDataContextChangedAsync(object sender, DependencyPropertyChangedEventArgs e)
     {
-        if (ViewModel is ShellViewModel)
+        if (ViewModel is LicensedMainWindowViewModel)
         {
-            // One-time setup runs on the first ShellViewModel only. OnClosed uses the same flag to
+            // One-time setup runs on the first LicensedMainWindowViewModel only. OnClosed uses the same flag to
             // know whether these handlers were attached.
             if (!m_isLoaded)
             {

@@ -18,14 +18,14 @@ public sealed class MenuPageViewModel : PinnedAppsViewModel
         // If NavigationParameters is null, or the entry is not a ShellItem, item is null and the
         // current items are left unchanged.
         var item = context.NavigationParameters?[ResourceStringLoader.GetString(668609386)] as ShellItem;
-        if (item != null && item.HasChildren())
+        if (item != null && item.HasPresets())
         {
             SetItems(item.Children.Select(CreateMenuItem), null);
         }
     }
 
-    private ShellItemMenuViewModel CreateMenuItem(ShellItem child)
+    private FolderMenuItem CreateMenuItem(ShellItem child)
     {
-        return new ShellItemMenuViewModel((TextHolder)child, host, true);
+        return new FolderMenuItem((TextHolder)child, host, true);
     }
 }

@@ -22,7 +22,7 @@ namespace PowerMenu
     {
         #region VARIABLES
 
-        protected readonly AppManager host;
+        protected readonly IRepositoryItemStore host;
         private readonly IDialogService _dialogService;
         private readonly bool _isNavigateBackNeeded;
         private bool _isUpdateListItem;
@@ -32,7 +32,7 @@ namespace PowerMenu
 
         #region CONTRUCTOR
 
-        public PinnedAppsViewModel(AppManager appManager, INavigationService navigationService,
+        public PinnedAppsViewModel(IRepositoryItemStore appManager, INavigationService navigationService,
             IDialogService dialogService, bool isNavigateBackNeeded = true) :
             base(navigationService)
         {
@@ -104,10 +104,10 @@ namespace PowerMenu
             {
                 foreach (var archivedApp in await host.GetArchivedAsync())
                 {
-                    // Cast throws if ListItems holds anything other than AppItemViewModel.
+                    // Cast throws if ListItems holds anything other than FolderMenuItem.
                     var toRemove = ListItems
-                        .Cast<AppItemViewModel>()
-                        .FirstOrDefault(item => item.Application is AppEntry app && app == archivedApp);
+                        .Cast<FolderMenuItem>()
+                        .FirstOrDefault(item => item.Application is ShellItem app && app == archivedApp);
 
                     if (toRemove is not null)
                     {
@@ -127,10 +127,10 @@ namespace PowerMenu
         /// <inheritdoc/>
         public override void TriggerSelectedItem()
         {
-            if (_selectedItem is AppItemViewModel itemViewModel)
+            if (_selectedItem is FolderMenuItem itemViewModel)
             {
                 // Menu entries open the menu page instead of being triggered.
-                if (itemViewModel.Application is AppEntry app && app.IsMenu())
+                if (itemViewModel.Application is ShellItem app && app.HasPresets())
                 {
                     _navigationService.NavigateTo(typeof(MenuPageViewModel),
                         new NavigationParameters
@@ -173,9 +173,9 @@ namespace PowerMenu
 
         public string GetSelectedAppName()
         {
-            if (_selectedItem is AppItemViewModel itemViewModel)
+            if (_selectedItem is FolderMenuItem itemViewModel)
             {
-                if (itemViewModel.Application is AppEntry app && host.Remove(app))
+                if (itemViewModel.Application is ShellItem app && host.Remove(app))
                 {
                     return app.Name;
                 }
@@ -186,11 +186,11 @@ namespace PowerMenu
 
         public bool IsSelectedItemApp()
         {
-            if (_selectedItem is AppItemViewModel itemViewModel)
+            if (_selectedItem is FolderMenuItem itemViewModel)
             {
-                if (itemViewModel.Application is AppEntry app)
+                if (itemViewModel.Application is ShellItem app)
                 {
-                    return !app.IsMenu();
+                    return !app.HasPresets();
                 }
             }
 
@@ -201,9 +201,9 @@ namespace PowerMenu
         {
             var isRemoved = false;
 
-            if (_selectedItem is AppItemViewModel itemViewModel)
+            if (_selectedItem is FolderMenuItem itemViewModel)
             {
-                if (itemViewModel.Application is AppEntry app)
+                if (itemViewModel.Application is ShellItem app)
                 {
                     // Set before the dialog opens, so the focus event that follows it is consumed
                     // once by ViewModelFocus instead of navigating home.
@@ -231,9 +231,9 @@ namespace PowerMenu
 
         public bool CanPinSelectedApp()
         {
-            if (_selectedItem is AppItemViewModel itemViewModel)
+            if (_selectedItem is FolderMenuItem itemViewModel)
             {
-                if (itemViewModel.Application is AppEntry app)
+                if (itemViewModel.Application is ShellItem app)
                 {
                     return host.Update(app);
                 }
@@ -252,11 +252,30 @@ namespace PowerMenu
             _navigationService.NavigateBack(typeof(HomeMenuViewModel));
         }
 
+        /// <summary>
+        /// Leaves the list for the home menu, as the view asks when the window is deactivated or
+        /// before it sends a shortcut to another program.
+        /// </summary>
+        public void CloseListView()
+        {
+            GoBackToHome();
+        }
+
+        /// <summary>
+        /// The settings menu's commands by id. The sources hold no handler for them, so the id is
+        /// logged and nothing else is done.
+        /// </summary>
+        public Task RunCommandAsync(string commandId)
+        {
+            NLogger.Info("Command " + commandId);
+            return Task.CompletedTask;
+        }
+
         public string GetSelectedAppTitle()
         {
-            if (_selectedItem is AppItemViewModel itemViewModel)
+            if (_selectedItem is FolderMenuItem itemViewModel)
             {
-                if (itemViewModel.Application is AppEntry app)
+                if (itemViewModel.Application is ShellItem app)
                 {
                     return app.Name;
                 }
@@ -283,8 +302,8 @@ namespace PowerMenu
         private void SortPinnedPriority()
         {
             var sortedItems = ListItems
-                .OfType<AppItemViewModel>()
-                .OrderBy(static item => (item.Application as AppEntry)?.Name)
+                .OfType<FolderMenuItem>()
+                .OrderBy(static item => (item.Application as ShellItem)?.Name)
                 .ToList();
 
             // Items of other types end up after the sorted ones. For example, [X, b, a] becomes
@@ -300,26 +319,26 @@ namespace PowerMenu
                 }
             }
 
-            OnPropertyChanged(nameof(CurrentCollectionView));
+            OnPropertyChanged(nameof(ListItems));
         }
 
         private void HideInvalidApps()
         {
-            foreach (var itemViewModel in ListItems.OfType<AppItemViewModel>())
+            foreach (var itemViewModel in ListItems.OfType<FolderMenuItem>())
             {
-                if (itemViewModel.Application is AppEntry app)
+                if (itemViewModel.Application is ShellItem app)
                 {
                     // Only file and directory entries are checked. Other kinds are never hidden.
                     var pathNotFound = app.GetPathKind() switch
                     {
-                        PinnedPathKind.File => !File.Exists(app.GetPath()),
-                        PinnedPathKind.Directory => !Directory.Exists(app.GetPath()),
+                        PinnedPathKind.File => !File.Exists(app.SourceFileName()),
+                        PinnedPathKind.Directory => !Directory.Exists(app.SourceFileName()),
                         _ => false
                     };
 
                     if (pathNotFound)
                     {
-                        NLogger.Warn(app.Name + " : " + app.GetPath() + " invalid (Application will be hidden)");
+                        NLogger.Warn(app.Name + " : " + app.SourceFileName() + " invalid (Application will be hidden)");
 
                         // Runs off the UI thread, so the removal is posted to the dispatcher and
                         // happens later.
@@ -329,9 +348,9 @@ namespace PowerMenu
             }
         }
 
-        private AppItemViewModel CreateListItemViewModel(AppEntry app)
+        private FolderMenuItem CreateListItemViewModel(ShellItem app)
         {
-            return new AppItemViewModel(app, host);
+            return new FolderMenuItem(app, host);
         }
 
         #endregion

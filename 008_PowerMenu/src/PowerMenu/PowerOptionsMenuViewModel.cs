@@ -48,11 +48,11 @@ public sealed class PowerOptionsMenuViewModel : AbstractBaseMenuViewModel
         // 使用静态图标
         IEnumerable<AbstractBaseMenuItemViewModel> items =
         [
-            new DynamicCustomMenuItem(StatusResources.LocalizedText32(), GetFirstOptionText(), _powerService.Finish),
-            new DynamicCustomMenuItem(StatusResources.LocalizedText17(), GetSecondOptionText(), _powerService.Begin),
-            new DynamicCustomMenuItem(StatusResources.LocalizedText33(), GetThirdOptionText(), _powerService.Advance),
-            new DynamicCustomMenuItem(StatusResources.LocalizedText31(), PowerIcon, _powerService.Suspend),
-            new DynamicCustomMenuItem(StatusResources.LocalizedText27(), GetFourthOptionText(), _powerService.Restart)
+            new ActionMenuItemViewModel(StatusResources.LocalizedText32(), GetFirstOptionText(), _powerService.Finish),
+            new ActionMenuItemViewModel(StatusResources.LocalizedText17(), GetSecondOptionText(), _powerService.Begin),
+            new ActionMenuItemViewModel(StatusResources.LocalizedText33(), GetThirdOptionText(), _powerService.Advance),
+            new ActionMenuItemViewModel(StatusResources.LocalizedText31(), PowerIcon, _powerService.Suspend),
+            new ActionMenuItemViewModel(StatusResources.LocalizedText27(), GetFourthOptionText(), _powerService.Restart)
         ];
 
         SetItems(items);
@@ -63,9 +63,9 @@ public sealed class PowerOptionsMenuViewModel : AbstractBaseMenuViewModel
     /// </summary>
     public override void TriggerSelectedItem()
     {
-        // Only DynamicCustomMenuItem selections run; a null selection or any other item type is
+        // Only ActionMenuItemViewModel selections run; a null selection or any other item type is
         // ignored.
-        if (SelectedItem is DynamicCustomMenuItem itemViewModel)
+        if (SelectedItem is ActionMenuItemViewModel itemViewModel)
         {
             itemViewModel.TriggerItem();
         }

@@ -13,7 +13,6 @@ using System.Windows.Markup;
 using CommonLib.Utils;
 using CommonLib.ViewModels;
 using CommonLib.Views;
-using LicensingLib.LicenseProvider;
 namespace PowerMenu;
 
 public sealed partial class PowerOptionsView : UserControl, IComponentConnector
@@ -35,7 +34,7 @@ public sealed partial class PowerOptionsView : UserControl, IComponentConnector
 		KeyDown += HandleKeyDown;
 	}
 
-	private PowerOptionsViewModel ViewModel => base.DataContext as PowerOptionsViewModel;
+	private PowerOptionsMenuViewModel ViewModel => base.DataContext as PowerOptionsMenuViewModel;
 
 	private void HandleKeyDown(object sender, KeyEventArgs e)
 	{

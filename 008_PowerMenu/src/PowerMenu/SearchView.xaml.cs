@@ -297,7 +297,7 @@ public sealed partial class SearchView : UserControl
     public void AddSearchResult()
     {
         if (ViewModel == null) return;
-        if (ViewModel!.HasSelectedApp() && !_contextMenu.Items.Contains(_pinMenuItem))
+        if (ViewModel!.IsSelectedTTSApp() && !_contextMenu.Items.Contains(_pinMenuItem))
         {
             // _pinMenuItemIndex is never assigned, so it stays 0 and the pin item always goes back
             // to the top of the menu.
@@ -457,7 +457,7 @@ public sealed partial class SearchView : UserControl
             // runs with false and the index-2 action runs again before the index moves on.
             if (_focusIndex == 2)
             {
-                if (PowerContent.Content is PowerOptionsViewModel localPowerOptions)
+                if (PowerContent.Content is PowerOptionsMenuViewModel localPowerOptions)
                 {
                     localPowerOptions.PowerOptionsCommand?.Execute(false);
                     InvokeFocusAction();

@@ -49,8 +49,8 @@ public sealed class StatusBarViewModel : AbstractBaseViewModel
     {
         // On calcule l’icône correspondant au niveau de batterie actuel
         var info = _batService.GetStatusReport();
-        int level = info.GetPercent();
-        bool charging = info.GetStatus() == BatteryState.Charging;
+        int level = info.Percent;
+        bool charging = info.Status == BatteryState.Charging;
 
         // While charging, the secondary lookup is used for the same level; any other state uses
         // the primary one.

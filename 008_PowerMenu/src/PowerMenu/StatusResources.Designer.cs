@@ -199,5 +199,43 @@ namespace PowerMenu {
         public static string LocalizedText38() {
             return GetResourceManager().GetString(ResourceStringLoader.GetString(668611402), resourceCulture);
         }
+        
+        public static string AppName {
+            get {
+                return GetResourceManager().GetString("AppName", resourceCulture);
+            }
+        }
+        
+        public static string AppTitle {
+            get {
+                return GetResourceManager().GetString("AppTitle", resourceCulture);
+            }
+        }
+        
+        public static string DesktopIni {
+            get {
+                return GetResourceManager().GetString("DesktopIni", resourceCulture);
+            }
+        }
+        
+        public static string PRODUCT_TITLE_STR {
+            get {
+                return GetResourceManager().GetString("PRODUCT_TITLE_STR", resourceCulture);
+            }
+        }
+        
+        public static string PinnedAppsTitle {
+            get {
+                return GetResourceManager().GetString("PinnedAppsTitle", resourceCulture);
+            }
+        }
+        
+        public static string GoToTopText() {
+            return GetResourceManager().GetString("GoToTopText", resourceCulture);
+        }
+        
+        public static string ToastMessageText() {
+            return GetResourceManager().GetString("ToastMessageText", resourceCulture);
+        }
     }
 }

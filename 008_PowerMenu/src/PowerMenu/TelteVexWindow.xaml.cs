@@ -51,7 +51,6 @@ namespace PowerMenu
         /// </summary>
         public ContextMenuListView()
         {
-            InitializeComponent();
             ContainerHeight = 60;
             _contextMenu = new BaseContextMenu();
             Loaded += OnLoaded;
@@ -116,7 +115,7 @@ namespace PowerMenu
             // Create of the menu items
             _pinMenuItem = ContextMenuUtil.CreateContextMenuItem(
                 StatusResources.LocalizedText23(),
-                ContextMenuUtil.FormatInputGestureText(GestureKeys.PinSelectedApp(), ShortcutTexts.PinSelectedApp()),
+                ContextMenuUtil.FormatInputGestureText(GestureKeys.PinSelectedApp(), LocalizedStrings.GetStringResource07()),
                 new DelegateCommand(PinSelectedApp));
             // The pin entry comes first, at index 0, the position UpdatePinMenuItem restores it
             // to. ResetPinnedApps and NotifyAppsChanged are bound to the view model present now,
@@ -132,7 +131,7 @@ namespace PowerMenu
                     {
                         ContextMenuUtil.CreateContextMenuItem(
                             StatusResources.LocalizedText15(),
-                            ContextMenuUtil.FormatInputGestureText(GestureKeys.OpenPreferences(), ShortcutTexts.OpenPreferences()),
+                            ContextMenuUtil.FormatInputGestureText(GestureKeys.OpenPreferences(), LocalizedStrings.OptionsShortcut()),
                             new DelegateCommand(OpenPreferencesConfig)),
                         ContextMenuUtil.CreateContextMenuItem(
                             StatusResources.LocalizedText38(),
@@ -144,7 +143,7 @@ namespace PowerMenu
                             new DelegateCommand(Save)),
                         ContextMenuUtil.CreateContextMenuItem(
                             StatusResources.LocalizedText30(),
-                            ContextMenuUtil.FormatInputGestureText(GestureKeys.Clear(), ShortcutTexts.Clear()),
+                            ContextMenuUtil.FormatInputGestureText(GestureKeys.Clear(), LocalizedStrings.RefreshShortcut()),
                             new DelegateCommand(Clear)),
                         ContextMenuUtil.CreateContextMenuItem(
                             StatusResources.LocalizedText28(),
@@ -153,7 +152,7 @@ namespace PowerMenu
                     }),
                 ContextMenuUtil.CreateContextMenuItem(
                     StatusResources.LocalizedText29(),
-                    ContextMenuUtil.FormatInputGestureText(GestureKeys.OpenActions(), ShortcutTexts.OpenActions()),
+                    ContextMenuUtil.FormatInputGestureText(GestureKeys.OpenActions(), LocalizedStrings.GetStringResource06()),
                     new DelegateCommand(OpenActionsConfig)),
                 ContextMenuUtil.CreateContextMenuItem(
                     StatusResources.LocalizedText06(),
@@ -161,7 +160,7 @@ namespace PowerMenu
                     new DelegateCommand(Search)),
                 ContextMenuUtil.CreateContextMenuItem(
                     strings.Search,
-                    ContextMenuUtil.FormatInputGestureText(GestureKeys.Search(), ShortcutTexts.Search()),
+                    ContextMenuUtil.FormatInputGestureText(GestureKeys.Search(), LocalizedStrings.GetStringResource09()),
                     new DelegateCommand(_ => { })),
                 ContextMenuUtil.CreateContextMenuItem(
                     StatusResources.LocalizedText10(),
@@ -191,7 +190,7 @@ namespace PowerMenu
             {
                 UIAutomationHelper.RaiseNotification(
                     string.Format(StatusResources.LocalizedText01(), name),
-                    ListViewItems,
+                    this,
                     PinNotificationId);
             }
         }
@@ -239,7 +238,7 @@ namespace PowerMenu
                 return;
             }
 
-            if (ViewModel.HasSelectedApp())
+            if (ViewModel.IsSelectedItemApp())
             {
                 if (!_contextMenu.Items.Contains(_pinMenuItem))
                 {
@@ -275,7 +274,7 @@ namespace PowerMenu
                     if (Keyboard.Modifiers == ModifierKeys.Control)
                     {
                         // With no selection, Ctrl+M is left unhandled and passes on.
-                        if (!ViewModel.HasSelectedApp())
+                        if (!ViewModel.IsSelectedItemApp())
                         {
                             break;
                         }

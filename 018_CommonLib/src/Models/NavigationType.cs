@@ -9,6 +9,14 @@ namespace CommonLib.Models
         FORWARD,
         BACKWARD_INDEXED,
         NEW,
-        INITIAL
+        INITIAL,
+        /// <summary>
+        /// A navigation whose new view is laid over the previous one instead of replacing it.
+        /// </summary>
+        Boot,
+        /// <summary>
+        /// A screen opened from the current one: handled as NEW, so the current screen is kept to go back to.
+        /// </summary>
+        Child = NEW
     }
 }

@@ -192,10 +192,64 @@ public static class WindowsApi
     private static extern uint SHFormatDrive(IntPtr hwnd, uint drive, uint fmtID, uint options);
 
     [DllImport("user32")]
-    private static extern IntPtr GetForegroundWindow();
+    public static extern IntPtr GetForegroundWindow();
 
     /// <summary>
     /// Shows the Windows format dialog for a drive (0 is A:, 2 is C:), owned by the active window as the dialog needs a parent.
     /// </summary>
     public static uint OpenFormatDriveWindow(uint drive) => SHFormatDrive(GetForegroundWindow(), drive, 0xFFFF /* SHFMT_ID_DEFAULT */, 0);
+
+    /// <summary>
+    /// A low-level keyboard hook callback; lParam points to a KBDLLHOOKSTRUCT.
+    /// </summary>
+    public delegate IntPtr LowLevelKeyboardProc(int nCode, IntPtr wParam, IntPtr lParam);
+
+    [DllImport("user32", SetLastError = true)]
+    private static extern IntPtr SetWindowsHookEx(int idHook, LowLevelKeyboardProc lpfn, IntPtr hMod, uint dwThreadId);
+
+    [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
+    private static extern IntPtr GetModuleHandle(string lpModuleName);
+
+    /// <summary>
+    /// Installs a global low-level keyboard hook (WH_KEYBOARD_LL) owned by this process's main module.
+    /// </summary>
+    public static IntPtr SetHook(LowLevelKeyboardProc proc)
+    {
+        using var module = System.Diagnostics.Process.GetCurrentProcess().MainModule;
+        return SetWindowsHookEx(13 /* WH_KEYBOARD_LL */, proc, GetModuleHandle(module?.ModuleName), 0);
+    }
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool UnhookWindowsHookEx(IntPtr hhk);
+
+    [DllImport("user32")]
+    public static extern IntPtr CallNextHookEx(IntPtr hhk, int nCode, IntPtr wParam, IntPtr lParam);
+
+    [DllImport("user32", CharSet = CharSet.Unicode)]
+    public static extern int GetWindowTextLength(IntPtr hWnd);
+
+    [DllImport("user32", CharSet = CharSet.Unicode)]
+    public static extern int GetWindowText(IntPtr hWnd, System.Text.StringBuilder lpString, int nMaxCount);
+
+    [DllImport("user32")]
+    public static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint lpdwProcessId);
+
+    [DllImport("user32", EntryPoint = "keybd_event")]
+    public static extern void KeybdEvent(byte bVk, byte bScan, uint dwFlags, UIntPtr dwExtraInfo);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool LockWorkStation();
+
+    [DllImport("powrprof", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.U1)]
+    public static extern bool SetSuspendState(bool hibernate, bool forceCritical, bool disableWakeEvent);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool ExitWindowsEx(uint uFlags, uint dwReason);
+
+    [DllImport("shell32", CharSet = CharSet.Unicode)]
+    public static extern int SetCurrentProcessExplicitAppUserModelID(string appId);
 }

@@ -5,6 +5,8 @@ public sealed class Settings : global::System.Configuration.ApplicationSettingsB
 {
     public Settings()
     {
+        // The app list's reset reads the default list under a hidden name: that name is a copy of PinnedAppsList.
+        Properties.Add(new global::System.Configuration.SettingsProperty(Properties[nameof(PinnedAppsList)]) { Name = StringLookup.GetString(668614255) });
     }
 
     private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));

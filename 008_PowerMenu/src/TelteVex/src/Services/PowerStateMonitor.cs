@@ -16,6 +16,15 @@ namespace TelteVex.src.Services
 
         public event Action? Completed;
         public event Action? Faulted;
+
+        public void AddCompleted(Action handler) => Completed += handler;
+
+        public void RemoveCompleted(Action handler) => Completed -= handler;
+
+        public void AddFaulted(Action handler) => Faulted += handler;
+
+        public void RemoveFaulted(Action handler) => Faulted -= handler;
+
         public PowerStateMonitor()
         {
             // The aggregate battery combines every installed battery into a single report.
@@ -25,7 +34,7 @@ namespace TelteVex.src.Services
             NetworkChange.NetworkAddressChanged += Network_Changed;
         }
 
-        public (string time, string seconds) GetCredentials()
+        public (string, string) GetCredentials()
         {
             var culture = CultureInfo.CurrentCulture;
             // A short time pattern with 'H' means a 24-hour clock; otherwise use 12-hour with

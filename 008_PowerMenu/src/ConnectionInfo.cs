@@ -1,0 +1,12 @@
+/// <summary>
+/// The battery states and network kinds the status bar shows.
+/// </summary>
+public enum ConnectionInfo
+{
+    Charging,
+    Discharging,
+    NotAvailable,
+    WifiEnabled,
+    EthernetEnabled,
+    Disconnected,
+}
