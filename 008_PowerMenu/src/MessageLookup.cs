@@ -37,6 +37,9 @@ internal static class MessageLookup
         { ConnectionInfo.Charging, Local.BattStatusCharging },
         { ConnectionInfo.Discharging, Local.BattStatusDischarging },
         { ConnectionInfo.NotAvailable, Local.BattStatusNotAvailable },
+        { ConnectionInfo.WifiEnabled, Local.NetStatusWifiEnabled },
+        { ConnectionInfo.EthernetEnabled, Local.NetStatusEthernetEnabled },
+        { ConnectionInfo.Disconnected, Local.NetStatusDisconnected },
     };
 
     /// <summary>

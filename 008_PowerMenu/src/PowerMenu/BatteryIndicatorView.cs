@@ -13,33 +13,10 @@ using CommonLib.Utils;
 using CommonLib.Views;
 namespace PowerMenu;
 
-public sealed partial class BatteryIndicatorView : UserControl, IComponentConnector
+public sealed partial class BatteryIndicatorView : UserControl
 {
-	private bool _contentLoaded;
-
 	public BatteryIndicatorView()
 	{
 		InitializeComponent();
-	}
-
-	[DebuggerNonUserCode]
-	[GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-	public void InitializeComponent()
-	{
-		if (_contentLoaded)
-		{
-			return;
-		}
-		_contentLoaded = true;
-		Uri resourceLocator = new Uri(ResourceStringLoader.GetString(668607037), UriKind.Relative);
-		Application.LoadComponent(this, resourceLocator);
-	}
-
-	[DebuggerNonUserCode]
-	[GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-	[EditorBrowsable(EditorBrowsableState.Never)]
-	void IComponentConnector.Connect(int connectionId, object target)
-	{
-		_contentLoaded = true;
 	}
 }

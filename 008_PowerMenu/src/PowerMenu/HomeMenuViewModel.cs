@@ -39,12 +39,15 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
     #endregion
 
     public HomeMenuViewModel(IRepositoryItemStore service, IWorkflowHost statusInformationService,
-        CommonLib.Services.Interfaces.IDialogService dialogService, INavigationService navigationService)
+        CommonLib.Services.Interfaces.IDialogService dialogService, INavigationService navigationService,
+        StatusBarViewModel statusBarViewModel, IOperationSteps powerService)
         : base(navigationService)
     {
         _service = service;
         _statusInformationService = statusInformationService;
         _dialogService = dialogService;
+        StatusInformationViewModel = statusBarViewModel;
+        PowerOptionsMenuViewModel = new PowerOptionsMenuViewModel(navigationService, powerService);
         OnStartTimer();
     }
 
@@ -154,6 +157,7 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
     public override void OnNavigatedTo(NavigationContext navigationContext)
     {
         UpDateUI();
+        NotifyTTS();
     }
 
     public void RestoreFocus()

@@ -12,12 +12,8 @@ using System.Windows.Markup;
 using CommonLib.Utils;
 namespace PowerMenu;
 
-public sealed partial class ImageVisibilityView : UserControl, IComponentConnector
+public sealed partial class ImageVisibilityView : UserControl
 {
-	internal Image PreviewImage;
-
-	private bool _contentLoaded;
-
 	public ImageVisibilityView()
 	{
 		InitializeComponent();
@@ -46,34 +42,6 @@ public sealed partial class ImageVisibilityView : UserControl, IComponentConnect
 		if (ViewModel != null && PreviewImage.IsVisible)
 		{
 			ViewModel.LoadIconAsync();
-		}
-	}
-
-	[DebuggerNonUserCode]
-	[GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-	public void InitializeComponent()
-	{
-		if (_contentLoaded)
-		{
-			return;
-		}
-		_contentLoaded = true;
-		Uri resourceLocator = new Uri(ResourceStringLoader.GetString(668610531), UriKind.Relative);
-		Application.LoadComponent(this, resourceLocator);
-	}
-
-	[DebuggerNonUserCode]
-	[GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-	[EditorBrowsable(EditorBrowsableState.Never)]
-	void IComponentConnector.Connect(int connectionId, object target)
-	{
-		if (connectionId == 1)
-		{
-			PreviewImage = (Image)target;
-		}
-		else
-		{
-			_contentLoaded = true;
 		}
 	}
 }

@@ -135,7 +135,7 @@ namespace PowerMenu
                     _navigationService.NavigateTo(typeof(MenuPageViewModel),
                         new NavigationParameters
                         {
-                            { "AppSimulateurBraillisteSoft", app }
+                            { ResourceStringLoader.GetString(668609386), app }
                         }
                     );
                     return;

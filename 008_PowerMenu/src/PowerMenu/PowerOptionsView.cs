@@ -15,18 +15,8 @@ using CommonLib.ViewModels;
 using CommonLib.Views;
 namespace PowerMenu;
 
-public sealed partial class PowerOptionsView : UserControl, IComponentConnector
+public sealed partial class PowerOptionsView : UserControl
 {
-	internal Button PowerButton;
-
-	internal Popup OptionsPopup;
-
-	internal ContentControl ContentHost;
-
-	internal BaseMenuListView MenuList;
-
-	private bool _contentLoaded;
-
 	public PowerOptionsView()
 	{
 		InitializeComponent();
@@ -82,44 +72,6 @@ public sealed partial class PowerOptionsView : UserControl, IComponentConnector
 		else
 		{
 			OptionsPopup.IsOpen = !OptionsPopup.IsOpen;
-		}
-	}
-
-	[DebuggerNonUserCode]
-	[GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-	public void InitializeComponent()
-	{
-		if (_contentLoaded)
-		{
-			return;
-		}
-		_contentLoaded = true;
-		Uri resourceLocator = new Uri(ResourceStringLoader.GetString(668607093), UriKind.Relative);
-		Application.LoadComponent(this, resourceLocator);
-	}
-
-	[DebuggerNonUserCode]
-	[GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-	[EditorBrowsable(EditorBrowsableState.Never)]
-	void IComponentConnector.Connect(int connectionId, object target)
-	{
-		switch (connectionId)
-		{
-		case 1:
-			PowerButton = (Button)target;
-			break;
-		case 2:
-			OptionsPopup = (Popup)target;
-			break;
-		case 3:
-			ContentHost = (ContentControl)target;
-			break;
-		case 4:
-			MenuList = (BaseMenuListView)target;
-			break;
-		default:
-			_contentLoaded = true;
-			break;
 		}
 	}
 

@@ -62,5 +62,11 @@ internal static class Localization
         internal static string BattStatusDischarging => ResourceManager.GetString(nameof(BattStatusDischarging), Culture);
 
         internal static string BattStatusNotAvailable => ResourceManager.GetString(nameof(BattStatusNotAvailable), Culture);
+
+        internal static string NetStatusWifiEnabled => ResourceManager.GetString(nameof(NetStatusWifiEnabled), Culture);
+
+        internal static string NetStatusEthernetEnabled => ResourceManager.GetString(nameof(NetStatusEthernetEnabled), Culture);
+
+        internal static string NetStatusDisconnected => ResourceManager.GetString(nameof(NetStatusDisconnected), Culture);
     }
 }
