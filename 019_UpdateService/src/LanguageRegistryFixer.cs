@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 
 using CommonLib.Resources;
-using CommonLib.SA;
 using CommonLib.Utils;
 
 using Zaltaria.NLogger;
@@ -13,7 +12,7 @@ using Microsoft.Win32;
 /// <summary>
 /// Translates the registered display names of the installed products into the user's language
 /// </summary>
-public sealed class LanguageRegistryFixer : IStartupTask
+public sealed class LanguageRegistryFixer : ILanguageRegistryFixer
 {
     private readonly Dictionary<string, string> productNames; // key = upgradeCode, value = updateName
 

@@ -78,7 +78,7 @@ internal static class MsiMessageExtensions
 
         var installedProcess = subkey.GetValueOrDefault(appKey);
 
-        if (!File.Exists(installedProcess) || !Constants.ExeOrDllRegex().IsMatch(installedProcess))
+        if (!File.Exists(installedProcess) || !RegexPatterns.ExeOrDllRegex().IsMatch(installedProcess))
         {
             NLogger.Warn(UpdateTexts.Path + installedProcess + UpdateTexts.WithAppId + message.AppId,
                 UpdateTexts.Place);

@@ -21,7 +21,7 @@ internal sealed class NvdaUpdateHandler : IAsyncMessageHandler<NvdaUpdateMessage
         _pipeService.NvdaMessageReceived += OnMessageReceived;
     }
 
-    public async Task ExecuteAsync(NvdaUpdateMessage request, CancellationToken stoppingToken = default)
+    public async Task HandleAsync(NvdaUpdateMessage request, CancellationToken stoppingToken = default)
     {
         NLogger.Info($"Executing {nameof(NvdaUpdateMessage)}");
 

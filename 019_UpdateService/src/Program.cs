@@ -5,12 +5,11 @@ using Zaltaria.NLogger;
 using STM32Communications.DI;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
-using CommonLib.Models.ProductVersions;
 using CommonLib.Models.PipeMessages.Nvda;
 using CommonLib.Models.PipeMessages.Msi;
-using CommonLib.Utilities;
 using CommonLib.Services.Processes.Interfaces;
 using CommonLib.Helpers;
+using UpdateService;
 
 public sealed class Program
 {
@@ -20,21 +19,7 @@ public sealed class Program
         NLogger.UDP_PORT = UDPPorts.SERVICE;
         NLogger.IS_APP = false;
 
-        HostApplicationBuilder builder = Host.CreateApplicationBuilder(args);
-
-        builder.Services.RegisterCommonLibServices(true);
-        builder.Services.RegisterSTM32CommunicationsLibServices();
-        builder.Services.AddSingleton<IUpdateListener, PipeServer>();
-        builder.Services.AddSingleton<INvdaMessageSource, NvdaPipeClient>();
-        builder.Services.AddSingleton<IServiceHandlerResolver, ServiceHandlerResolver>();
-        builder.Services.AddSingleton<IAsyncMessageHandler<NvdaUpdateMessage>, NvdaUpdateHandler>();
-        builder.Services.AddSingleton<IAsyncMessageHandler<MsiMessage>, MsiPipeProcessingService>();
-        builder.Services.AddSingleton<ILanguageRegistryFixer, LanguageRegistryFixer>();
-        builder.Services.AddSingleton<VersionRegistrySyncService>();
-        builder.Services.AddHostedService<VersionRegistrySyncService>(serviceProvider => serviceProvider.GetRequiredService<VersionRegistrySyncService>());
-        builder.Services.AddHostedService<PowerMonitorService>();
-
-        var host = builder.Build();
+        var host = CreateBuilder(args).Build();
 
         if (Environment.UserInteractive)
         {
@@ -47,5 +32,23 @@ public sealed class Program
             HostService service = new(host);
             ServiceBase.Run(service);
         }
+    }
+
+    internal static HostApplicationBuilder CreateBuilder(string[] args)
+    {
+        HostApplicationBuilder builder = Host.CreateApplicationBuilder(args);
+
+        builder.Services.RegisterCommonLibServices(true);
+        builder.Services.RegisterSTM32CommunicationsLibServices();
+        builder.Services.AddSingleton<IUpdateListener, PipeServer>();
+        builder.Services.AddSingleton<INvdaMessageSource, NvdaPipeClient>();
+        builder.Services.AddSingleton<IServiceHandlerResolver, ServiceHandlerResolver>();
+        builder.Services.AddSingleton<IAsyncMessageHandler<NvdaUpdateMessage>, NvdaUpdateHandler>();
+        builder.Services.AddSingleton<IAsyncMessageHandler<MsiMessage>, MsiMessageHandler>();
+        builder.Services.AddSingleton<ILanguageRegistryFixer, LanguageRegistryFixer>();
+        builder.Services.AddSingleton<VersionRegistrySyncService>();
+        builder.Services.AddHostedService<VersionRegistrySyncService>(serviceProvider => serviceProvider.GetRequiredService<VersionRegistrySyncService>());
+        builder.Services.AddHostedService<PowerMonitorService>();
+        return builder;
     }
 }

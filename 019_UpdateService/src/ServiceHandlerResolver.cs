@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Extensions.DependencyInjection;
 
-internal sealed class ServiceHandlerResolver(IServiceProvider services) : iPipeClientProvider
+internal sealed class ServiceHandlerResolver(IServiceProvider services) : IServiceHandlerResolver
 {
     /// <summary>
     /// Throws InvalidOperationException when no handler for TMessage is registered.

@@ -41,7 +41,7 @@ internal sealed class HostService : ServiceBase
         if (changeDescription.Reason == SessionChangeReason.SessionLogon)
         {
             NLogger.Info("User Logging off, killing content dispatcher");
-            var dispatcherManagementService = Host.Services.GetRequiredService<DispatcherManagementService>();
+            var dispatcherManagementService = Host.Services.GetRequiredService<ILanguageRegistryFixer>();
             await dispatcherManagementService.DelayAsync((uint)changeDescription.SessionId);
         }
     }

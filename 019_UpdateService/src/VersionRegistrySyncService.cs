@@ -15,14 +15,14 @@ using System.Text.RegularExpressions;
 public sealed class VersionRegistrySyncService : BackgroundService
 {
     private readonly IUpdateListener _pipeServerService;
-    private readonly GitHubReleaseService _gitHubReleaseService;
+    private readonly IServiceHandlerResolver _gitHubReleaseService;
     private readonly ISTM32Manager _stm32Manager;
     private CancellationToken _stoppingToken;
     private RegistryEventWatcher? _registryWatcher;
     private string _lastVersion= string.Empty;
 
     public VersionRegistrySyncService(
-        GitHubReleaseService gitHubReleaseService,
+        IServiceHandlerResolver gitHubReleaseService,
         IUpdateListener pipeServerService,
         ISTM32Manager stm32Manager)
     {
@@ -79,14 +79,14 @@ public sealed class VersionRegistrySyncService : BackgroundService
     {
         switch (message.Type)
         {
-            case "MsiUpdate":
+            case "msi":
             {
-                var storeMessage = message.Deserialize<MsiMessage>(MsiJsonContext.GetDefault().GetMsiMessageInfo()) 
+                var storeMessage = message.Deserialize<MsiMessage>(MsiJsonContext.Default.MsiMessage) 
                                    ?? throw new InvalidOperationException("Failed to deserialize store message.");
                 await _gitHubReleaseService.GetHandler<MsiMessage>().HandleAsync(storeMessage, _stoppingToken);
                 break;
             }
-            case "NvdaUpdate":
+            case "nvda":
             {
                 var productMessage = message.Deserialize<NvdaUpdateMessage>(NvdaUpdateJsonContext.GetInstance().GetNvdaUpdateMessageTypeInfo())
                                      ?? throw new InvalidOperationException("Failed to deserialize product message.");

@@ -198,4 +198,39 @@ public static class WindowsApi
     /// Shows the Windows format dialog for a drive (0 is A:, 2 is C:), owned by the active window as the dialog needs a parent.
     /// </summary>
     public static uint OpenFormatDriveWindow(uint drive) => SHFormatDrive(GetForegroundWindow(), drive, 0xFFFF /* SHFMT_ID_DEFAULT */, 0);
+
+    [DllImport("wtsapi32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool WTSQueryUserToken(uint sessionId, ref IntPtr phToken);
+
+    [DllImport("kernel32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool CloseHandle(IntPtr hObject);
+
+    [DllImport("msi", CharSet = CharSet.Unicode)]
+    private static extern uint MsiEnumRelatedProducts(string lpUpgradeCode, uint dwReserved, uint iProductIndex, System.Text.StringBuilder lpProductBuf);
+
+    /// <summary>
+    /// The product code of the first installed product with this upgrade code, or an empty string when there is none.
+    /// </summary>
+    public static string GetProductsFromUpgradeCode(string upgradeCode)
+    {
+        var productCode = new System.Text.StringBuilder(39);
+        return MsiEnumRelatedProducts(upgradeCode, 0, 0, productCode) == 0 /* ERROR_SUCCESS */ ? productCode.ToString() : string.Empty;
+    }
+
+    /// <summary>
+    /// The packed form of a GUID that Windows Installer names its product keys by: the hex digits of the first three
+    /// groups reversed, and the two digits of each of the last eight bytes swapped.
+    /// </summary>
+    public static string GetPackGuid(string guid)
+    {
+        string hex = Guid.Parse(guid).ToString("N").ToUpperInvariant();
+        var packed = new System.Text.StringBuilder(string.Concat(hex[..8].Reverse()) + string.Concat(hex[8..12].Reverse()) + string.Concat(hex[12..16].Reverse()));
+        for (int i = 16; i < hex.Length; i += 2)
+        {
+            packed.Append(hex[i + 1]).Append(hex[i]);
+        }
+        return packed.ToString();
+    }
 }

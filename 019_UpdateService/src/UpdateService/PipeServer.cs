@@ -68,7 +68,7 @@ internal sealed class PipeServer : IUpdateListener
                     {
                         IncomingUpdateMessage? incoming = null;
 
-                        var msiMessage = JsonHelper.SafeDeserialize<MsiMessage>(messageText, MsiJsonContext.GetDefault().GetMsiMessageInfo());
+                        var msiMessage = JsonHelper.SafeDeserialize<MsiMessage>(messageText, MsiJsonContext.Default.MsiMessage);
                         NLogger.Info(StringTable.dje_zG3ZYTM5X_ejd(1905611907));
 
                         if (msiMessage != null && msiMessage.IsValid())

@@ -8,6 +8,8 @@ namespace CommonLib.Models.PipeMessages.Msi
         Install,
         InstallRestartForeground,
         InstallRestartBackground,
-        UpdateService
+        UpdateService,
+        Uninstall,
+        Upgrade
     }
 }

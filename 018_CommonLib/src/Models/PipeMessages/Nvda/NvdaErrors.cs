@@ -12,6 +12,10 @@ namespace CommonLib.Models.PipeMessages.Nvda
         NvdaAddonAPIVersion,
         NvdaAddonInstall,
         NvdaInstallAlreadyRunning,
-        NvdaInstallFailed
+        NvdaInstallFailed,
+        /// <summary>
+        /// The updater reports no error with code 0, the value of NvdaSuccess.
+        /// </summary>
+        NONE = NvdaSuccess
     }
 }

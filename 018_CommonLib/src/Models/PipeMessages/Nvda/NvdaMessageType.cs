@@ -8,5 +8,6 @@ namespace CommonLib.Models.PipeMessages.Nvda
         NvdaError,
         NvdaAddonError,
         InstallDone,
+        UPDATE_FINALISED,
     }
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// Translates the registered product names into the language of a session's user.
+/// </summary>
+public interface ILanguageRegistryFixer
+{
+    Task DelayAsync(uint sessionId = 1);
+}
