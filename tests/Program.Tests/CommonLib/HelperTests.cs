@@ -39,13 +39,15 @@ public class HelperTests
     {
         CancellationTokenSource? cts = null;
         var ran = new List<int>();
+        var done = new TaskCompletionSource();
         for (int i = 1; i <= 3; i++)
         {
             int call = i;
-            TimingHelper.Debounce(() => { lock (ran) ran.Add(call); }, ref cts, 300);
+            TimingHelper.Debounce(() => { lock (ran) ran.Add(call); done.TrySetResult(); }, ref cts, 300);
         }
 
-        await Task.Delay(1500);
+        // The cancelled calls never run their action: the first action to run is the one that stays.
+        await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal([3], ran);
     }
 
