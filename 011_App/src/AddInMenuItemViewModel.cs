@@ -32,8 +32,8 @@ public sealed class AddInMenuItemViewModel : CheckableMenuItemViewModel
         // reloads; No flips IsItemChecked back, undoing the toggle the caller already made.
         if (_vpn360Service.IsReadOnly())
             DialogService.ShowYesNoDialog(
-                string.Format(Messages.ResourceStrings.GetDisableDialogText(), _vpn360Service.GetChannel()),
-                Messages.ResourceStrings.GetText013(),
+                string.Format(ResourceStrings.GetDisableDialogText(), _vpn360Service.GetChannel()),
+                ResourceStrings.GetText013(),
                 () => ApplyChecked(true), () => IsItemChecked = !IsItemChecked,
                 MessageBoxImage.Question, MessageBoxResult.Yes);
         else
@@ -50,11 +50,11 @@ public sealed class AddInMenuItemViewModel : CheckableMenuItemViewModel
                 null, "FetchingError", 55);
             IsItemChecked = false;
             DialogService.ShowGenericMessageBox(
-                string.Format(Messages.ResourceStrings.GetText009(), _vpn360Service.GetUrl()));
+                string.Format(ResourceStrings.GetText009(), _vpn360Service.GetUrl()));
         }
         else if (reload)
         {
-            _ = _vpn360Service.Reload();
+            _vpn360Service.Reload();
         }
     }
 

@@ -1,4 +1,6 @@
 using App.Menus;
+using ControlCenter;
+using ControlCenter.Sections.Notifications;
 using CommonLib.DI;
 using LicensingLib.DI;
 using Microsoft.Extensions.DependencyInjection;
@@ -23,7 +25,7 @@ internal static class AppServiceRegistration
 		services.RegisterDialogSerive();
 		services.RegisterSTM32CommunicationsLibServices();
 
-		services.AddSingleton<IEventSource, SystemEventSource>();
+		services.AddSingleton<IEventSource, CrashMonitor>();
 		services.AddSingleton<ISettingsStore, UpdateViewModel>();
 		services.AddSingleton<IMailSender, GraphMailSender>();
 		services.AddSingleton<IRemoteFileStore, PipeServer>();
@@ -41,11 +43,8 @@ internal static class AppServiceRegistration
 		// consumer share this one instance.
 		services.AddSingleton<ControlCenterViewModel>();
 		services.AddSingleton<UpdateMenuViewModel>();
-		services.AddSingleton<MainMenuViewModel>();
 		services.AddSingleton<WindowSwitcherViewModel>();
-		services.AddSingleton<WindowMenuViewModel>();
 		services.AddSingleton<UpdatesAvailableViewModel>();
-		services.AddSingleton<UpdateListMenuViewModel>();
 		services.AddSingleton<GlobalMenuPanelViewModel>();
 		services.AddSingleton<TelteVexMenuViewModel>();
 		services.AddSingleton<DialogMenuItemViewModel>();
@@ -54,11 +53,14 @@ internal static class AppServiceRegistration
 		services.AddSingleton<VoiceMenuViewModel>();
 		services.AddSingleton<SignInMenuViewModel>();
 		services.AddSingleton<VoiceInstallDialogViewModel>();
+		services.AddSingleton<AddInCheckMenuViewModel>();
 
 		// Transient: each resolution creates a new instance, but a singleton that injects one
 		// keeps that first instance for its whole lifetime.
 		services.AddTransient<VoiceSelectionViewModel>();
 		services.AddTransient<VoiceListMenuViewModel>();
+		services.AddTransient<VoicePreviewDialogViewModel>();
+		services.AddTransient<RenameProfileViewModel>();
 
 		return services;
 	}

@@ -12,14 +12,14 @@ internal static class BuildExtensions
 	{
 		// Has no selected version and always gets state Unknown. Missing release notes become an
 		// empty string.
-		return new(asset.Id, asset.GetDisplayName(), service.GetReleaseNotes(asset.Id) ?? string.Empty, asset.Version.ToString() ?? ResourceStrings.GetUnknown(), null, VersionStateEnum.Unknown);
+		return new(asset.Id, asset.GetDisplayName(), service.GetReleaseNotes(asset.Id) ?? string.Empty, asset.Version.ToString() ?? ResourceStrings.GetUnknown(), null, UpdateStatus.Unknown);
 	}
 
 	public static UpdateInfo ToAssetInfoWithVersions(this IVersionableAsset asset, IUpdateService service, Version? installedVersion, Version? selectedVersion)
 	{
 		// The state is UpdateAvailable exactly when selectedVersion is non-null, otherwise
 		// UpToDate.
-		return new(asset.Id, asset.GetDisplayName(), service.GetReleaseNotes(asset.Id) ?? string.Empty, ToVersionString(installedVersion), (selectedVersion != null ? selectedVersion.ToString() : null), (selectedVersion != null) ? VersionStateEnum.UpdateAvailable : VersionStateEnum.UpToDate);
+		return new(asset.Id, asset.GetDisplayName(), service.GetReleaseNotes(asset.Id) ?? string.Empty, ToVersionString(installedVersion), (selectedVersion != null ? selectedVersion.ToString() : null), (selectedVersion != null) ? UpdateStatus.UpdateAvailable : UpdateStatus.UpToDate);
 	}
 
 	public static IDictionary<string, Version> ToVersionDictionary(this IEnumerable<IVersionableAsset> enumerable)

@@ -53,7 +53,7 @@ public sealed class ControlCenterViewModel : AbstractBaseViewModel, IDisposable
     /// <param name="localDataService">The local data service.</param>
     /// <param name="assetPublisher">The asset publisher.</param>
     public ControlCenterViewModel(TelteVexMenuViewModel userPreferencesViewModel, UpdateMenuViewModel updaterViewModel,
-                            AddInMenuViewModel addInManagerViewModel, SignInMenuViewModel aboutViewModel,
+                            AddInCheckMenuViewModel addInManagerViewModel, SignInMenuViewModel aboutViewModel,
                             VoiceMenuViewModel manageVoicesViewModel, IAssetUploader assetUploader,
                             IUpdateSettings updateSettings,           IUpdateMonitor updateMonitor,
                             IUpdateService updateService,             IDialogService dialogService,
@@ -112,7 +112,7 @@ public sealed class ControlCenterViewModel : AbstractBaseViewModel, IDisposable
     /// <summary>
     /// Gets the add-in manager view model.
     /// </summary>
-    public AddInMenuViewModel AddInManagerViewModel { get; }
+    public AddInCheckMenuViewModel AddInManagerViewModel { get; }
 
     /// <summary>
     /// Gets the about view model.

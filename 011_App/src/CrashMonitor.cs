@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using ControlCenter.Services.Prompts;
 using System.Diagnostics.Eventing.Reader;
 using System.Management;
 using System.Text.RegularExpressions;
@@ -101,7 +102,7 @@ internal sealed partial class CrashMonitor : IEventSource
         return new ItemInfo(osInfo["Caption"] as string, osInfo["Version"] as string, osInfo["OSArchitecture"] as string);
     }
     
-    public DeviceDescriptor GetBatteryInfo()
+    public DeviceDescriptor GetDevice()
     {
         var batteryInfo = new ManagementObjectSearcher("SELECT Chemistry, DeviceID, EstimatedChargeRemaining, DesignCapacity, FullChargeCapacity, CycleCount FROM BatteryStatus").Get().Cast<ManagementObject>().First();
         // Each "as" cast yields null when the property is null or of another type.

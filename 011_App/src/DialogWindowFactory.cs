@@ -21,7 +21,7 @@ static class DialogWindowFactory
 	/// <summary>
 	/// Resolved once, on first use of the class, so the app host must already be built by then.
 	/// </summary>
-	static DialogWindowFactory() => DialogService = AppHostProvider.GetHost().Services.GetRequiredService<IDialogService>();
+	static DialogWindowFactory() => DialogService = App.Menus.ControlCenterApp.GetHost().Services.GetRequiredService<IDialogService>();
 
 	public static Window CreateDialog(Type typeOfWindow, string title, int modifierKeys, int key, Action<Window> callback)
 	{

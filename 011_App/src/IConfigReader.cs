@@ -4,7 +4,7 @@ public interface IConfigReader
     string GetChannel();
     string GetPath();
     string GetUrl();
-    bool IsEnabled();
+    bool IsInstalled();
     bool IsCached();
     bool IsReadOnly();
     /// <summary>

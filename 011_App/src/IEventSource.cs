@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ControlCenter.Services.Prompts;
 
 public interface IEventSource
 {

@@ -2,10 +2,10 @@ public interface IListStore
 {
     System.Collections.Generic.List<KeyboardLayoutMenuItem> GetRecords();
     int Count();
-    string GetName();
+    string GetCurrentKeyboardLayout();
     System.Collections.Generic.List<int> GetIndices();
     bool Contains2(int index);
-    void Clear();
+    void HandleUpdateKeyboard();
     /// <summary>
     /// Updated passes a string payload, so handlers receive text rather than an index.
     /// </summary>

@@ -8,5 +8,5 @@ public interface IRemoteFileStore : IDisposable
     /// <summary>
     /// Only reads accept a cancellation token; ConnectAsync does not.
     /// </summary>
-    Task<string> ReadTextAsync(string path, int count, CancellationToken cancellationToken);
+    Task<string> TranslateAsync(string path, int count, CancellationToken cancellationToken = default);
 }

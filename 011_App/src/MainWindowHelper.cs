@@ -10,7 +10,7 @@ internal sealed class MainWindowHelper : IStartable
 		// dispatcher.
 		DispatcherHelper.Dispatcher.Invoke(() =>
 		{
-			NLogger.Info(funcName: "ValidateUniqueWindow", lineNumber: 14, data: "Executing Action on Windows Thread to proceed to ValidateUniqueWindow");
+			NLogger.Info(filePath: "ValidateUniqueWindow", lineNumber: 14, message: "Executing Action on Windows Thread to proceed to ValidateUniqueWindow");
       
 			// A minimized window comes back maximized, not at its previous size.
 			if (Application.Current.MainWindow is { WindowState: WindowState.Minimized })

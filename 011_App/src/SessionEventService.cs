@@ -65,8 +65,8 @@ internal sealed class SessionEventService : BackgroundService
         {
             // The window needs the WPF dispatcher, so creation waits until application startup has
             // signalled completion.
-            if (StartupState.StartupCompleted != null)
-                await StartupState.StartupCompleted.Task;
+            if (ControlCenterApp.StartupCompleted != null)
+                await ControlCenterApp.StartupCompleted.Task;
             // ApplicationIdle runs the window creation after pending UI work. With no dispatcher,
             // no window is made and only lock events are reported.
             if (DispatcherHelper.Dispatcher != null)

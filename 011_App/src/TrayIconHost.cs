@@ -22,7 +22,7 @@ internal sealed class TrayIconHost : ILifecycle
 
 	public void Initialize()
 	{
-		mainWindow = AppHost.GetHost().Services.GetRequiredService<ControlCenterWindow>();
+		mainWindow = ControlCenterApp.GetHost().Services.GetRequiredService<ControlCenterWindow>();
 		// Creates the Win32 handle without showing the window, so ActivateWindow has a valid
 		// handle before the first Show.
 		windowHandle = new WindowInteropHelper(mainWindow).EnsureHandle();

@@ -93,7 +93,7 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 			if (hasFirmware)
 			{
 				windowHandle = BlockShutdown();
-				SessionState.SetSessionEndRequested(true);
+				ControlCenterApp.SetSessionEndRequested(true);
 			}
 			_cancellationTokenSource = new CancellationTokenSource();
 			await _updateService.DownloadAndInstallAsync(assets, OnInstallProgress, OnRestart, _statusCommand, _cancellationTokenSource.Token, _updateMonitor.SendAsync, forceInstall, false);
@@ -104,7 +104,7 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 				await _updateMonitor.HandleAsync(new UpdateMonitorPayload
 				{
 					DownloadMessage = UpdateLib.Resources.strings.UpdateCompleted,
-					State = UpdateMonitorState.Completed,
+					State = UpdateMonitorState.UpdateCompleted,
 					IsRestartRequired = _updateService.IsComputerRestartRequired
 				});
 				// Waits three seconds after the Completed report, before the shutdown block is
@@ -121,7 +121,7 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 		if (hasFirmware)
 		{
 			UnblockShutdown(windowHandle);
-			SessionState.SetSessionEndRequested(false);
+			ControlCenterApp.SetSessionEndRequested(false);
 		}
 		_cancellationTokenSource?.Dispose();
 		_cancellationTokenSource = null;

@@ -115,9 +115,9 @@ internal sealed class UpdateScheduler : IAssetUploader, IDisposable
 
         // The dialog is shown only when such builds remain and the next auto-update date has
         // passed.
-        if (!updatesAvailable.Any() || settings.GetNextAutoUpdateDate() > DateTime.Now)
+        if (!updatesAvailable.Any() || settings.GetLastCheck() > DateTime.Now)
         {
-            NLogger.Info($"Won't download updates. Update available {updatesAvailable.Any()} next auto update date: {settings.GetNextAutoUpdateDate()} ", nameof(UpdateScheduler));
+            NLogger.Info($"Won't download updates. Update available {updatesAvailable.Any()} next auto update date: {settings.GetLastCheck()} ", nameof(UpdateScheduler));
             return;
         }
 

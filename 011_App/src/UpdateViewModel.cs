@@ -9,6 +9,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
 using App.Menus;
+using ControlCenter.Services.Prompts;
 using CommonLib.Helpers;
 using CommonLib.Models;
 using CommonLib.Services.Interfaces;
@@ -78,7 +79,7 @@ internal sealed class UpdateViewModel : ISettingsStore
             // Only entries strictly newer than the stored check time count. An entry stamped
             // exactly at that time is skipped. Each counted entry is saved as a file that
             // ArchiveLogsAsync later picks up.
-            if (entry.GetTimestamp() > this.updateSettings.GetNextCheck())
+            if (entry.Timestamp > this.updateSettings.GetNextCheck())
             {
                 await this.localDataService.CreateFileAsync(entry.Description ?? string.Empty, BuildFileName(entry), LocalFolderType.Local);
                 newEntries++;
@@ -185,12 +186,12 @@ internal sealed class UpdateViewModel : ISettingsStore
 
         report.AppendLine($"{StringLookup.Get(-611983564)}{StringLookup.Get(-611983582)}{summary}");
         report.AppendLine($"{StringLookup.Get(-611983590)}{StringLookup.Get(-611983582)}{device}");
-        report.AppendLine($"{StringLookup.Get(-611983605)}{StringLookup.Get(-611983582)}{history.ToText(true)}");
+        report.AppendLine($"{StringLookup.Get(-611983605)}{StringLookup.Get(-611983582)}{history.Describe(true)}");
         report.AppendLine(StringLookup.Get(-611983624));
 
         StringPair versionInfo = await this.GetVersionInfoAsync();
-        report.AppendLine($"{StringLookup.Get(-611983638)}{StringLookup.Get(-611983650)}{versionInfo.GetFirst()}");
-        report.AppendLine($"{StringLookup.Get(-611983671)}{StringLookup.Get(-611983650)}{versionInfo.GetSecond()}");
+        report.AppendLine($"{StringLookup.Get(-611983638)}{StringLookup.Get(-611983650)}{versionInfo.First}");
+        report.AppendLine($"{StringLookup.Get(-611983671)}{StringLookup.Get(-611983650)}{versionInfo.Second}");
         report.AppendLine($"{StringLookup.Get(-611983675)}{StringLookup.Get(-611983650)}{UpdateLib.Properties.Settings.Default.MicrosoftAccountEmail ?? StringLookup.Get(-611983704)}");
         report.AppendLine(StringLookup.Get(-611983706));
         report.AppendLine(await this.GetReportHeaderAsync());
@@ -327,8 +328,8 @@ internal sealed class UpdateViewModel : ISettingsStore
     private static string BuildFileName(LogEntryMatch entry)
     {
         // Colons are not allowed in Windows file names, so they become dots.
-        string timestamp = entry.GetTimestamp().ToString(StringLookup.Get(-611984376)).Replace(':', '.');
-        return entry.GetMatchText() + StringLookup.Get(-611984314) + timestamp + StringLookup.Get(-611983531);
+        string timestamp = entry.Timestamp.ToString(StringLookup.Get(-611984376)).Replace(':', '.');
+        return entry.MatchText + StringLookup.Get(-611984314) + timestamp + StringLookup.Get(-611983531);
     }
 
     private static string GetRecipientAddress()
@@ -371,8 +372,8 @@ internal sealed class UpdateViewModel : ISettingsStore
         // Marks the dialog as shown before it opens, so that CheckEnabledAsync does not show it
         // again.
         this.isEnabled = true;
-        ProcessWindowHelper.ActivateProcessWindow(Process.GetCurrentProcess());
-        this.dialogService.ShowDialog(typeof(ReportDialog), ResourceStrings.GetText034(), null, SizeToContent.Manual, WindowStartupLocation.CenterOwner, false, false);
+        ProcessWindowHelper.ActivateProcessWindow(System.Diagnostics.Process.GetCurrentProcess());
+        this.dialogService.ShowDialog(typeof(RenameProfileViewModel), ResourceStrings.GetText034(), null, SizeToContent.Manual, WindowStartupLocation.CenterOwner, false, false);
     }
 
     #endregion Private Methods

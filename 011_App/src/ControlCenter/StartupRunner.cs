@@ -1,5 +1,3 @@
-using ControlCenter.Interfaces;
-using ControlCenter.Services;
 using Zaltaria.NLogger;
 using STM32Communications.STM32.Interfaces;
 using System;
@@ -35,7 +33,7 @@ namespace ControlCenter
         {
             global::Zaltaria.NLogger.NLogger.Info(StringLookup.Get(-611979591), StringLookup.Get(-611979413), 28);
             WindowRevealController.Start();
-            StartupMonitor.Start();
+            PanelRevealController.Start();
             homePreferencesService.CreateDesktopShortcut();
             updateSettings.Save2();
             // Refresh does not wait for this task. An exception raised before the try block stays
@@ -51,7 +49,7 @@ namespace ControlCenter
                 return;
             }
             global::Zaltaria.NLogger.NLogger.Info(StringLookup.Get(-611979364), StringLookup.Get(-611979413), 49);
-            listStore.Load();
+            listStore.HandleUpdateKeyboard();
             bool isOffline = updateSettings.GetOffline();
             global::Zaltaria.NLogger.NLogger.Info($"{StringLookup.Get(-611979506)}{isOffline}", StringLookup.Get(-611979413), 53);
             try

@@ -11,6 +11,10 @@ namespace CommonLib.Models
         Roaming,
         Temporary,
         CommonProgramFiles,
-        Settings
+        Settings,
+        Logs,
+        App = Local,
+        DataFolder = Local,
+        LocalData = Local
     }
 }

@@ -166,6 +166,7 @@ namespace CommonLib.Services
                 LocalFolderType.LocalShared => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.LocalShared"),
                 LocalFolderType.Roaming => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Roaming"),
                 LocalFolderType.Temporary => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Temporary"),
+                LocalFolderType.Logs => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Logs"),
                 _ => string.Empty,
             };
         }

@@ -20,6 +20,7 @@ namespace Program.Tests.UpdateLib;
 public sealed class UpdateFeed : IDisposable
 {
     private readonly HttpListener _listener = new();
+    private readonly string _dataFolder = Directory.CreateTempSubdirectory().FullName;
 
     public UpdateFeed(bool serving = true)
     {
@@ -28,7 +29,7 @@ public sealed class UpdateFeed : IDisposable
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         Settings.Default.AppcastUrl = $"http://127.0.0.1:{port}/appcast.json";
-        Settings.Default.DataFolder = Directory.CreateTempSubdirectory().FullName;
+        Settings.Default.DataFolder = _dataFolder;
         if (serving)
         {
             _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
@@ -102,7 +103,7 @@ public sealed class UpdateFeed : IDisposable
             _listener.Stop();
         }
         _listener.Close();
-        Directory.Delete(Settings.Default.DataFolder, true);
+        Directory.Delete(_dataFolder, true);
     }
 
     public sealed class RecordedProcesses : IProcessService

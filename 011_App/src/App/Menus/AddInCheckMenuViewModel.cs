@@ -14,7 +14,7 @@ namespace App.Menus
 
         private DelegateCommand _addInCheckCommand;
 
-        private readonly IEnumerable<AddInMenuItem> _addIns;
+        private readonly IEnumerable<AddInMenuItemViewModel> _addIns;
 
         public DelegateCommand OnAddInCheckCommand
         {
@@ -32,22 +32,21 @@ namespace App.Menus
             : base(navigationService)
         {
             _dialogService = dialogService;
-            AddInMenuItem managedCheck = new AddInMenuItem(dialogService, new ManagedAddInCheck());
-            AddInMenuItem unmanagedCheck = new AddInMenuItem(dialogService, new UnmanagedAddInCheck());
-            AddInMenuItem pendingCheck = new AddInMenuItem(dialogService, new PendingAddInCheck());
-            AddInMenuItem defaultCheck = new AddInMenuItem(dialogService, new DefaultAddInCheck());
-            _addIns = new ReadOnlyItems<AddInMenuItem>(new AddInMenuItem[4] { managedCheck, unmanagedCheck, pendingCheck, defaultCheck });
+            AddInMenuItemViewModel managedCheck = new AddInMenuItemViewModel(dialogService, new WordAddInRegistration());
+            AddInMenuItemViewModel unmanagedCheck = new AddInMenuItemViewModel(dialogService, new ExcelUpdateTarget());
+            AddInMenuItemViewModel pendingCheck = new AddInMenuItemViewModel(dialogService, new OutlookUpdateDescriptor());
+            _addIns = new ReadOnlyItems<AddInMenuItemViewModel>(new AddInMenuItemViewModel[3] { managedCheck, unmanagedCheck, pendingCheck });
         }
 
         /// <summary>
-        /// The four checks are fixed at construction and kept in this order. Only the installed
+        /// The three checks (Word, Excel, Outlook) are fixed at construction and kept in this order. Only the installed
         /// ones become list items.
         /// </summary>
         public void CheckAddIns()
         {
             // Where is deferred, so the filter runs again on each enumeration: Any, the loop and
             // SetItems.
-            IEnumerable<AddInMenuItem> enumerable = _addIns.Where((AddInMenuItem addIn) => addIn.IsAddInIsntalled);
+            IEnumerable<AddInMenuItemViewModel> enumerable = _addIns.Where((AddInMenuItemViewModel addIn) => addIn.IsAddInIsntalled);
             if (!enumerable.Any())
             {
                 // Clearing the list means results from an earlier check are not left showing when
@@ -56,7 +55,7 @@ namespace App.Menus
                 _dialogService.ShowGenericMessageBox(ResourceStrings.GetText074());
                 return;
             }
-            foreach (AddInMenuItem item in enumerable)
+            foreach (AddInMenuItemViewModel item in enumerable)
             {
                 item.RefreshChecked();
             }
@@ -64,11 +63,11 @@ namespace App.Menus
         }
 
         /// <summary>
-        /// Only AddInMenuItem selections are triggered. A null or other selection is ignored.
+        /// Only AddInMenuItemViewModel selections are triggered. A null or other selection is ignored.
         /// </summary>
         public override void TriggerSelectedItem()
         {
-            (_selectedItem as AddInMenuItem)?.TriggerItem();
+            (_selectedItem as AddInMenuItemViewModel)?.TriggerItem();
         }
     }
 }

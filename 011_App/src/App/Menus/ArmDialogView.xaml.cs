@@ -8,14 +8,14 @@ namespace App.Menus
     /// <summary>
     /// View for voice selection dialog
     /// </summary>
-    public sealed class VoiceMenuView : BaseListView
+    public sealed class ArmDialogView : CommonLib.Views.BaseMenuListView
     {
         /// <summary>
         /// The first visibility change is ignored, so the update check runs only when the view is
         /// shown again later.
         /// </summary>
         private bool isFirstVisibilityChange = true;
-        public VoiceMenuView()
+        public ArmDialogView()
         {
             InitializeComponent();
             IsVisibleChanged += OnIsVisibleChanged;

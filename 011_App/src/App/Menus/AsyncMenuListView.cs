@@ -6,8 +6,8 @@ namespace App.Menus
     /// <summary>
     /// Represents the home menu list view that refreshes its items when loaded.
     /// </summary>
-    /// <seealso cref="BaseListView" />
-    public sealed class AsyncMenuListView : BaseListView
+    /// <seealso cref="CommonLib.Views.BaseMenuListView" />
+    public sealed class AsyncMenuListView : CommonLib.Views.BaseMenuListView
     {
         public AsyncMenuListView()
         {
@@ -30,7 +30,7 @@ namespace App.Menus
             ViewModel.RefreshModifierKeysItem();
             ViewModel.SyncVoiceSelection();
             ViewModel.RefreshStickyKeysItem();
-            ViewModel.RefreshAdditionalItems();
+            ViewModel.RefreshFilterKeysItem();
             await ViewModel.InitializeAsync();
         }
         protected override void OnKeyDown(object sender, KeyEventArgs e)

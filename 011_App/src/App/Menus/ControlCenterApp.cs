@@ -10,7 +10,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Win32;
 using System;
-using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -27,7 +26,7 @@ namespace App.Menus;
 /// <summary>
 /// Point d'entrée de l'application Control Center. Gère le démarrage, l'IoC et la libération des ressources.
 /// </summary>
-public sealed class ControlCenterApp : BaseApplication
+public sealed partial class ControlCenterApp : BaseApplication
 {
     private readonly int _windowWaitTimeout = 15000; // 15 seconds
     private readonly Stopwatch _runningTime = new();
@@ -39,7 +38,6 @@ public sealed class ControlCenterApp : BaseApplication
     private static bool _sessionEndRequested;
     private static IHost? _host;
     private static Action? _cleanupActions;
-    private bool _contentLoaded;
 
     public ControlCenterApp()
     {
@@ -130,10 +128,10 @@ public sealed class ControlCenterApp : BaseApplication
     {
         var processToFocus = ProcessWindowHelper.FindOtherInstance(out var proc);
 
-        if (processToFocus == ProcessWindowHelper.InstanceStatus.NoProcess)
+        if (processToFocus == ProcessWindowHelper.InstanceStatus.NotRunning)
             return false;
 
-        if (processToFocus == ProcessWindowHelper.InstanceStatus.ProcessNotRespondign)
+        if (processToFocus == ProcessWindowHelper.InstanceStatus.RunningWithWindow)
         {
             ProcessWindowHelper.ActivateProcessWindow(proc);
             return true;
@@ -165,7 +163,7 @@ public sealed class ControlCenterApp : BaseApplication
 
     private void ActivateApplication()
     {
-        _lifecycle?.Activate();
+        _lifecycle?.ShowMainWindow();
     }
 
     protected override async void OnExit(ExitEventArgs e)
@@ -210,12 +208,12 @@ public sealed class ControlCenterApp : BaseApplication
         switch (e.Reason)
         {
             case SessionSwitchReason.SessionLock:
-                WindowRevealController.Stop();
-                CrashManager.Stop();
+                WindowRevealController.Teardown();
+                PanelRevealController.Teardown();
                 break;
             case SessionSwitchReason.SessionUnlock:
                 WindowRevealController.Start();
-                CrashManager.Start();
+                PanelRevealController.Start();
                 break;
         }
     }
@@ -342,34 +340,5 @@ public sealed class ControlCenterApp : BaseApplication
         {
             NLogger.Error(StringLookup.GetString(-611990120) + legacyPath, deleteEx, StringLookup.GetString(-611989562));
         }
-    }
-
-    /// <summary>
-    /// InitializeComponent
-    /// </summary>
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-    public void InitializeComponent()
-    {
-        if (_contentLoaded)
-        {
-            return;
-        }
-        _contentLoaded = true;
-        var resourceLocater = new Uri(StringLookup.GetString(-611990156), UriKind.Relative);
-        Application.LoadComponent(this, resourceLocater);
-    }
-
-    /// <summary>
-    /// Application Entry Point.
-    /// </summary>
-    [STAThread]
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-    public static void Main()
-    {
-        ControlCenterApp app = new ControlCenterApp();
-        app.InitializeComponent();
-        app.Run();
     }
 }

@@ -8,13 +8,13 @@ namespace App.Menus
     {
         private readonly CommonLib.Services.Interfaces.IDialogService _dialogService;
         private readonly IRemoteFileStore _remoteFileStore;
-        private readonly IShellService _shellService;
+        private readonly ILifecycle _shellService;
 
         public GlobalMenuPanelViewModel(
             CommonLib.Services.Interfaces.IDialogService dialogService,
             CommonLib.Services.Interfaces.INavigationService navigationService,
             IRemoteFileStore remoteFileStore,
-            IShellService shellService
+            ILifecycle shellService
         ) : base(navigationService)
         {
             _dialogService = dialogService;
@@ -94,7 +94,7 @@ namespace App.Menus
             remoteFileStore.ConnectAsync();
 
             // Unregisters the hot key handler when the application cleans up.
-            CleanupRegistry.AddCleanupAction(OnCleanup);
+            ControlCenterApp.AddCleanupAction(OnCleanup);
         }
 
         /// <summary>

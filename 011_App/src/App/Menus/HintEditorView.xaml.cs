@@ -12,7 +12,7 @@ public sealed partial class HintEditorView : UserControl
         Unloaded += HintEditorView_Unloaded;            
     }
 
-    private Updates_configuration_user_control_viewmodel? VM => DataContext as Updates_configuration_user_control_viewmodel;
+    private RenameProfileViewModel? VM => DataContext as RenameProfileViewModel;
 
     /// <summary>
     /// DataContext is read at unload time, so if it is already another type, the selection stays as

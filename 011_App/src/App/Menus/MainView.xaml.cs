@@ -1,3 +1,7 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Interop;
 using CommonLib.Helpers;
 using CommonLib.Models;
@@ -248,7 +252,7 @@ public sealed partial class ControlCenterWindow
 
   private void OnSelectedTabChanged(object sender, SelectionChangedEventArgs e)
   {
-    if (MainTabControl.SelectedItem == AboutTab) ViewModel?.AboutViewModel.DisplayAboutContent();
+    if (MainTabControl.SelectedItem == AboutTab) ViewModel?.AboutViewModel.LoadMenuItemsAsync();
   }
 
   private void ViewModel_UserPreferences(object obj)
@@ -262,6 +266,11 @@ public sealed partial class ControlCenterWindow
     SetHideOnClose(true);
     Hide();
   }
+
+  /// <summary>
+  /// The window's message hook: every message goes on to the window's own handling.
+  /// </summary>
+  private nint WindowMessageCallback(nint hwnd, int msg, nint wParam, nint lParam, ref bool handled) => 0;
 
   private void UnSubscribeToWindowSourceInitializedEvent()
   {

@@ -85,7 +85,7 @@ public sealed class ProcessListView : BaseMenuListView
                 break;
             case Key.Escape:
                 e.Handled = true;
-                ViewModel?.GoBack(RegionType.MenuControl);
+                ViewModel?.GoBack(RegionType.Dialog);
                 break;
         }
 

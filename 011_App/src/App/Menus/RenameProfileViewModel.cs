@@ -34,7 +34,7 @@ namespace App.Menus
             set
             {
                 description = value;
-                OnPropertyChanged();
+                OnPropertyChanged(nameof(Description));
             }
         }
 

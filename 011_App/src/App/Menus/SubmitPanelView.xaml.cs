@@ -19,7 +19,7 @@ public sealed partial class SubmitPanelView : UserControl
     /// <summary>
     /// Null when DataContext is another type, so Escape then does nothing.
     /// </summary>
-    private Device_Troubleshooting_viewmodel? VM => DataContext as Device_Troubleshooting_viewmodel;
+    private VoicePreviewDialogViewModel? VM => DataContext as VoicePreviewDialogViewModel;
 
     private void OnLoaded(object sender, RoutedEventArgs e)
     {

@@ -1,18 +1,13 @@
 namespace App.Menus;
 
 using System.Diagnostics;
-using CommonLib.ApiCommunication;
-using CommonLib.Enums;
 using CommonLib.Helpers;
-using CommonLib.Hotkeys;
 using CommonLib.Models;
 using CommonLib.Services;
 using CommonLib.Services.Interfaces;
 using CommonLib.Utils;
 using CommonLib.ViewModels;
 using Zaltaria.NLogger;
-using LicensingLib.Enums;
-using LicensingLib.Models;
 using STM32Communications.STM32.Interfaces;
 using UpdateLib.Services.Interfaces;
 using STM32Communications.STM32;
@@ -66,7 +61,7 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 		FilterKeysItem = GetNewCheckableMenuItemViewModel(ResourceStrings.GetText017(),
 			_updateSettings.GetNotify(), new DelegateCommand(StructuredNavigationCommand));
 
-		VoiceList = new DialogMenuItemViewModel(dialogService, _listStore.GetAcapelaVoices());
+		VoiceList = new DialogMenuItemViewModel(dialogService, _listStore.GetCurrentKeyboardLayout());
 
 		// All five items are built even when some are hidden, so the Refresh and Apply methods can
 		// use them on any model.
@@ -90,7 +85,7 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 
 	private void TelteVexHotkeyDirty(object sender, string e)
 	{
-		VoiceList.SetCurrentHotkey(e);
+		VoiceList.UpdateTitle(e);
 		ListItemsFocusCommand?.Execute(null);
 	}
 
@@ -212,7 +207,7 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 			_listStore.RemoveAt(count);
 		}
 
-		_listStore.Add(_listStore.GetAcapelaVoices());
+		_listStore.Add(_listStore.GetCurrentKeyboardLayout());
 	}
 
 	private void OpenTelteVexOnStartupItemCommand(object data)

@@ -20,7 +20,7 @@ namespace App.Menus
         /// </summary>
         public override async Task InitializeWebView2()
         {
-            var localDataService = AppHost.GetHost().Services.GetRequiredService<ILocalDataService>();
+            var localDataService = ControlCenterApp.GetHost().Services.GetRequiredService<ILocalDataService>();
             _local = localDataService.GetFolderPath(LocalFolderType.LocalData);
             await base.InitializeWebView2();
             // The colours are applied once after start-up; later theme changes reach the page

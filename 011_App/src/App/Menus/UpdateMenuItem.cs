@@ -101,7 +101,7 @@ namespace App.Menus
                     _dialogService.ShowGenericMessageBox(ResourceStrings.GetText085());
                     return;
                 }
-                _dialogService.ShowDialog(typeof(ReleaseNotesDialog), string.Format(ResourceStrings.GetReleaseNotesTitle(), _update.Name), new NavigationParameters
+                _dialogService.ShowDialog(typeof(VoicePreviewDialogViewModel), string.Format(ResourceStrings.GetReleaseNotesTitle(), _update.Name), new NavigationParameters
                 {
                     {
                         StringResources.GetString(-611975899),

@@ -64,7 +64,7 @@ namespace App.Menus
                     // Missing release notes show as empty text rather than null.
                     string relNotes = updateService.GetReleaseNotes(update.Id) ?? string.Empty;
                     UpdateInfo updateInfo = new UpdateInfo(update.Id, update.Description, relNotes, string.Empty,
-                        update.Version.ToString(), UpdateState.UpdateAvailable);
+                        update.Version.ToString(), UpdateStatus.UpdateAvailable);
                     updateListItems.Add(new UpdateMenuItem(dialogService, updateInfo));
                 }
                 SetItems(updateListItems);

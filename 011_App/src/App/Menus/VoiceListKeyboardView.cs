@@ -2,7 +2,7 @@ using System.Windows.Input;
 
 namespace App.Menus;
 
-public sealed class VoiceListKeyboardView : BaseListView
+public sealed class VoiceListKeyboardView : CommonLib.Views.BaseMenuListView
 {
     public VoiceListKeyboardView() : base()
     {

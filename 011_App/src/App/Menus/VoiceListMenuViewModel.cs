@@ -15,14 +15,14 @@ namespace App.Menus
     /// </summary>
     public sealed class VoiceListMenuViewModel : AbstractBaseMenuViewModel
     {
-        private readonly VoiceService voiceService;
+        private readonly IBlobStorage voiceService;
         private readonly IDialogService dialogService;
         private readonly INetworkingService networkingService;
         private InstalledVoice? installedVoice;
         
         public VoiceListMenuViewModel(
             INetworkingService networkingService,
-            VoiceService voiceService,
+            IBlobStorage voiceService,
             IDialogService dialogService, INavigationService navigationService) : base(navigationService)
         {
             this.voiceService = voiceService;
@@ -49,12 +49,12 @@ namespace App.Menus
                 ?? new System.Collections.Generic.List<VoiceMenuItemViewModel>();
             SetItems(items);
         }
-        public System.Threading.Tasks.Task StopSampleAsync() => voiceService.StopSampleAsync();
+        public System.Threading.Tasks.Task StopSampleAsync() => voiceService.FlushAsync();
         public void InstallSelectedVoice()
         {
             // Playback of any sample is stopped before the connection check, even if the install
             // does not go ahead.
-            voiceService.StopSampleAsync();
+            voiceService.FlushAsync();
             // The connection check runs before the selection test, so connection messages can
             // appear even when nothing is selected.
             if (CheckConnection() &&
@@ -92,7 +92,7 @@ namespace App.Menus
             if (SelectedItem is VoiceMenuItemViewModel item)
             {
                 // The current sample is stopped first so two samples never play at once.
-                await voiceService.StopSampleAsync();
+                await voiceService.FlushAsync();
                 // A blank or whitespace-only sample URL shows a message instead of attempting
                 // playback.
                 if (string.IsNullOrWhiteSpace(item.SampleUrl))
@@ -101,16 +101,16 @@ namespace App.Menus
                         ResourceStrings.GetText090());
                     return;
                 }
-                await voiceService.PlaySampleAsync(item.SampleUrl);
+                await voiceService.UploadAsync(item.SampleUrl, default);
             }
         }
         public override void GoBack(RegionType regionType =
-            RegionType.ViewTitle) 
+            RegionType.Dialog) 
         {
-            // Whatever region is requested, navigation always goes back in the main content region
+            // Whatever region is requested, navigation always goes back in the dialog region
             // after stopping the sample.
-            voiceService.StopSampleAsync();
-            base.GoBack(RegionType.MainContent);
+            voiceService.FlushAsync();
+            base.GoBack(RegionType.Dialog);
         }
         private void HandlePropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
@@ -119,8 +119,8 @@ namespace App.Menus
                 return;
             if (SelectedItem is not VoiceMenuItemViewModel item)
                 return;
-            voiceService.StopSampleAsync();
-            voiceService.PreviewSampleAsync(item.SampleUrl, 5000);
+            voiceService.FlushAsync();
+            voiceService.ReadChunkAsync(item.SampleUrl, 5000);
         }
         /// <summary>
         /// Returns false with a message when offline. On a restricted connection it returns the

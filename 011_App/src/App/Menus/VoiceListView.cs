@@ -33,7 +33,7 @@ public sealed partial class VoiceListView : UserControl
     /// </summary>
     private void OnUnloaded(object sender, System.Windows.RoutedEventArgs e)
     {
-        ViewModel?.Cleanup();
+        ViewModel?.OnUpdateDialogClosed();
     }
 
     private void OnMouseDoubleClick(object sender, MouseButtonEventArgs e)

@@ -39,7 +39,7 @@ namespace App.Menus
             parameters.Add("selectedVoice", _selectedVoice);
             parameters.Add("voicesToDisplay", _supportedLanguage.Voices);
             _navigationService.NavigateTo(typeof(VoiceListMenuViewModel),
-                parameters, null, NavigationType.Modal, RegionType.Dialog);
+                parameters, null, NavigationType.NEW, RegionType.Dialog);
         }
     }
 }

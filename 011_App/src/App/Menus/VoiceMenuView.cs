@@ -1,6 +1,6 @@
 namespace App.Menus;
 
-public sealed class VoiceMenuView : BaseListView
+public sealed class VoiceMenuView : CommonLib.Views.BaseMenuListView
 {
     private CommonLib.Views.BaseContextMenu? _contextMenu;
 
@@ -75,7 +75,7 @@ public sealed class VoiceMenuView : BaseListView
 
     private void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
     {
-        ViewModel?.LoadItems();
+        ViewModel?.RefreshItems(null);
 
         // Subscribed here and removed on unload, so repeated load cycles keep one handler.
         ListViewItems.ContextMenuOpening += OnContextMenuOpening;

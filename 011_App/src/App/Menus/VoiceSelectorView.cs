@@ -3,21 +3,21 @@ using System.Windows.Input;
 
 namespace App.Menus
 {
-    public sealed class VoiceSelectorView : BaseListView
+    public sealed class VoiceSelectorView : CommonLib.Views.BaseMenuListView
     {
         public VoiceSelectorView()
         {
             InitializeComponent();
         }
         /// <summary>
-        /// Null when the DataContext is not a VoiceSelectorViewModel, hence the null-conditional
+        /// Null when the DataContext is not a AddInCheckMenuViewModel, hence the null-conditional
         /// calls.
         /// </summary>
-        private VoiceSelectorViewModel ViewModel
+        private AddInCheckMenuViewModel ViewModel
         {
             get
             {
-                return DataContext as VoiceSelectorViewModel;
+                return DataContext as AddInCheckMenuViewModel;
             }
         }
         protected override void OnKeyDown(object sender, KeyEventArgs e)

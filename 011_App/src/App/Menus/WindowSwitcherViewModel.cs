@@ -34,7 +34,7 @@ public sealed class WindowSwitcherViewModel : GlobalMenuViewModel, IDisposable {
             _sHackCenterHandle = new WindowInteropHelper(System.Windows.Application.Current.MainWindow).Handle;
 
         //Cleans up when the application quits
-        App.AddCleanupAction(() => {
+        ControlCenterApp.AddCleanupAction(() => {
             // Runs on application quit, so listed items are released even if the menu is never
             // closed.
             Dispose();
@@ -146,13 +146,13 @@ public sealed class WindowSwitcherViewModel : GlobalMenuViewModel, IDisposable {
     /// <summary>
     ///     Loads the applications with a visible UI
     /// </summary>
-    private static List<ProcessEntry> GetProcesses() {
+    private static List<ProcessWindow> GetProcesses() {
         var result = FindWindowAndFilter();
         SwapFirstAndSecond(result);
         return result;
     }
 
-    private static void SwapFirstAndSecond(List<ProcessEntry> list) {
+    private static void SwapFirstAndSecond(List<ProcessWindow> list) {
         // With fewer than two entries the list is left unchanged.
         if (list.Count > 1) (list[0], list[1]) = (list[1], list[0]);
     }
@@ -168,8 +168,8 @@ public sealed class WindowSwitcherViewModel : GlobalMenuViewModel, IDisposable {
         _listItems.Clear();
     }
 
-    private static List<ProcessEntry> FindWindowAndFilter() {
-        var appDictionary = new Dictionary<nint, ProcessEntry>();
+    private static List<ProcessWindow> FindWindowAndFilter() {
+        var appDictionary = new Dictionary<nint, ProcessWindow>();
         _ = WindowsApi.EnumWindows((hWnd, _) => {
             try {
                 // A failed call returns a nonzero HRESULT. The window is then skipped, and a
@@ -255,8 +255,8 @@ public sealed class WindowSwitcherViewModel : GlobalMenuViewModel, IDisposable {
 
                 // Owned windows are keyed by their owner, so several owned windows of one owner
                 // give one entry. TryAdd keeps the first one enumerated.
-                _ = appDictionary.TryAdd(handle,
-                    new ProcessEntry(displayedTitle, process, hWnd, isHackCenter));
+                appDictionary.TryAdd(handle,
+                    new ProcessWindow(displayedTitle, process, hWnd, isHackCenter));
             }
             catch (ArgumentException e) {
                 NLogger.Error($"[IGNORED] Could not find process for window {hWnd}, most probably closed already", e);

@@ -32,7 +32,7 @@ internal sealed class AudioPlayer : IBlobStorage, IDisposable
         }
     }
 
-    public async Task PlayAsync(string path, CancellationToken cancellationToken = default)
+    public async Task UploadAsync(string path, CancellationToken cancellationToken = default)
     {
         _delayCts?.Cancel();
         await StartPlaybackAsync(path, cancellationToken);

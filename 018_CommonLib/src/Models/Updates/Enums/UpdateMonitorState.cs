@@ -11,6 +11,7 @@ namespace CommonLib.Models.Updates.Enums
         UpdateCompleted,
         InstallingWithProgress,
         Downloaded,
-        Processing
+        Processing,
+        Restarting
     }
 }
