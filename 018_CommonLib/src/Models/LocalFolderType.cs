@@ -12,6 +12,7 @@ namespace CommonLib.Models
         Temporary,
         CommonProgramFiles,
         Settings,
+        Backup,
         Logs,
         App = Local,
         DataFolder = Local,

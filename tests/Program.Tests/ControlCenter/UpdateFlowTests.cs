@@ -30,13 +30,13 @@ public class UpdateFlowTests
 
         var available = asset.ToAssetInfoWithVersions(service, new Version(1, 0, 0, 0), asset.Version);
         Assert.Equal((UpdateStatus.UpdateAvailable, "1.0.0.0", "2.0.0.0", "Control center"), (available.UpdateStatus, available.CurrentVersion, available.UpdateVersion, available.Name));
-        Assert.Equal(ResourceStrings.GetText109() + " (2.0.0.0", available.GetDetailedStatusMessage());
+        Assert.Equal(App.Menus.ResourceStrings.GetText109() + " (2.0.0.0", available.GetDetailedStatusMessage());
 
         var upToDate = asset.ToAssetInfoWithVersions(service, asset.Version, null);
         Assert.Equal((UpdateStatus.UpToDate, null), (upToDate.UpdateStatus, upToDate.UpdateVersion));
 
-        Assert.Equal(ResourceStrings.GetUnknown(), asset.ToAssetInfoWithVersions(service, null, null).CurrentVersion);
-        Assert.Equal(ResourceStrings.GetUnknown(), asset.ToAssetInfoWithVersions(service, new Version(0, 0, 0, 0), null).CurrentVersion);
+        Assert.Equal(App.Menus.ResourceStrings.GetUnknown(), asset.ToAssetInfoWithVersions(service, null, null).CurrentVersion);
+        Assert.Equal(App.Menus.ResourceStrings.GetUnknown(), asset.ToAssetInfoWithVersions(service, new Version(0, 0, 0, 0), null).CurrentVersion);
         Assert.Equal((UpdateStatus.Unknown, "2.0.0.0", string.Empty), (asset.ToAssetInfo(service).UpdateStatus, asset.ToAssetInfo(service).CurrentVersion, asset.ToAssetInfo(service).GetStatusMessage()));
     }
 
