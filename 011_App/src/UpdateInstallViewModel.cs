@@ -77,7 +77,7 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 			{
 				assets = await AskToCheckForUpdatesAsync();
 			}
-			// Returns before any shutdown block or monitor unpause when the check finds nothing.
+			// Returns before any shutdown block or monitor close when the check finds nothing.
 			if (!assets.Any())
 			{
 				_dialogService.ShowGenericMessageBox(ResourceStrings.GetText077());
@@ -108,7 +108,7 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 					IsRestartRequired = _updateService.IsComputerRestartRequired
 				});
 				// Waits three seconds after the Completed report, before the shutdown block is
-				// released and the monitor is unpaused.
+				// released and the monitor is closed.
 				await Task.Delay(3000);
 			}
 		}
@@ -125,8 +125,8 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 		}
 		_cancellationTokenSource?.Dispose();
 		_cancellationTokenSource = null;
-		// Unpauses the monitor on success, cancellation and failure alike.
-		await _updateMonitor.SetPausedAsync(false);
+		// Closes the monitor on success, cancellation and failure alike.
+		await _updateMonitor.SetPausedAsync(true);
 		if (ex != null)
 		{
 			// Rethrows after cleanup, keeping the original stack trace.

@@ -23,6 +23,11 @@ namespace App.Menus
             var localDataService = ControlCenterApp.GetHost().Services.GetRequiredService<ILocalDataService>();
             _local = localDataService.GetFolderPath(LocalFolderType.LocalData);
             await base.InitializeWebView2();
+            // The preview dialog's page: a voice sample or release notes.
+            if (DataContext is VoicePreviewDialogViewModel { SourceUrl: { } sourceUrl } && _webView.CoreWebView2 != null)
+            {
+                _webView.CoreWebView2.Navigate(new Uri(sourceUrl).AbsoluteUri);
+            }
             // The colours are applied once after start-up; later theme changes reach the page
             // through OnThemeChanged.
             await ApplyCssForCurrentTheme();

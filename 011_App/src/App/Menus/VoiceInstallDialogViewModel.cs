@@ -36,8 +36,8 @@ public sealed class VoiceInstallDialogViewModel : ProgressDialogViewModel
     {
         Voice? targetVoice = null;
         InstalledVoice? installedVoice = null;
-        navigationContext.NavigationParameters?.TryGetValue(nameof(targetVoice), out targetVoice);
-        navigationContext.NavigationParameters?.TryGetValue(nameof(installedVoice), out installedVoice);
+        navigationContext.NavigationParameters?.TryGetValue(StringResources.GetString(-611975513), out targetVoice);
+        navigationContext.NavigationParameters?.TryGetValue(StringResources.GetString(-611975550), out installedVoice);
         // Without a voice to install there is nothing to do, so the dialog closes as failed.
         if (targetVoice is null)
         {

@@ -36,8 +36,8 @@ namespace App.Menus
             NavigationParameters parameters = new NavigationParameters();
             // These keys must match the names VoiceListMenuViewModel reads from the navigation
             // parameters.
-            parameters.Add("selectedVoice", _selectedVoice);
-            parameters.Add("voicesToDisplay", _supportedLanguage.Voices);
+            parameters.Add(StringResources.GetString(-611975583), _selectedVoice);
+            parameters.Add(StringResources.GetString(-611975594), _supportedLanguage.Voices);
             _navigationService.NavigateTo(typeof(VoiceListMenuViewModel),
                 parameters, null, NavigationType.NEW, RegionType.Dialog);
         }

@@ -58,7 +58,7 @@ namespace App.Menus
                 : ResourceStrings.GetText088();
 
             var selectedToInstall = _dialogService.ShowNavigationAwareDialog<VoiceSelectionViewModel>(
-                titleBarText, new NavigationParameters { { "InstalledVoice", upgradeVoice } },
+                titleBarText, new NavigationParameters { { StringResources.GetString(-611975583), upgradeVoice } },
                 SizeToContent.Manual, WindowStartupLocation.CenterOwner, false, false);
 
             // The list is rebuilt only when the dialog reports that a voice was chosen.
