@@ -12,6 +12,10 @@ namespace CommonLib.Models
         Temporary,
         CommonProgramFiles,
         Settings,
-        Backup
+        Backup,
+        Logs,
+        App = Local,
+        DataFolder = Local,
+        LocalData = Local
     }
 }

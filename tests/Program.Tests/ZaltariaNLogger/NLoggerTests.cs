@@ -3,6 +3,8 @@ using Zaltaria.NLogger;
 
 namespace Program.Tests.ZaltariaNLogger;
 
+// The logger's configuration is process-wide and every part logs through it: this test runs alone.
+[Collection(nameof(NLoggerTests))]
 public class NLoggerTests
 {
     [Fact]
@@ -33,3 +35,6 @@ public class NLoggerTests
         Assert.Contains("NLoggerTests.cs", log);
     }
 }
+
+[CollectionDefinition(nameof(NLoggerTests), DisableParallelization = true)]
+public class NLoggerTestsCollection;
