@@ -17,13 +17,13 @@ internal static class AppServiceRegistration
         // Shared services go in first. If a later call registers the same service type again, the
         // last registration wins when a single instance is resolved.
         services.RegisterCommonLibServices(true);
-        services.AddSingleton<IBrailleDocumentRepository2, BrailleDocumentRepository2>();
+        services.AddSingleton<IBrailleDocumentRepository2, BrailleDocumentService>();
         services.AddSingleton<ISettingsStore, AppPreferences>();
         services.AddSingleton<IFindService, FindService>();
-        services.AddSingleton<IStorageService, StorageService>();
+        services.AddSingleton<IStorageService, ExistingInstanceManager>();
         // Singletons live as long as the provider, so menu state carries over between openings.
         services.AddSingleton<FileMenuViewModel>();
-        services.AddSingleton<MainViewModel>();
+        services.AddSingleton<MainWindowViewModel>();
         services.AddSingleton<BrailleEditorViewModel>();
         services.AddSingleton<BrailleDocumentMenuViewModel>();
         services.AddSingleton<SettingsViewModel>();

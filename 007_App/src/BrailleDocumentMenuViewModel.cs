@@ -29,7 +29,7 @@ public sealed class BrailleDocumentMenuViewModel : FileManagerMenuViewModel
         // No documents means a notice and a step back instead of an empty menu.
         if (!document.Any())
         {
-            DialogService.ShowToastMessage(StringResources.DocumentListEmpty(), string.Empty,
+            _fileManagerDialogService.ShowToastMessage(StringResources.DocumentListEmpty(), string.Empty,
                 Windows.UI.Notifications.ToastNotificationPriority.Default);
             GoBack(RegionType.Right);
         }
@@ -66,6 +66,6 @@ public sealed class BrailleDocumentMenuViewModel : FileManagerMenuViewModel
     {
         return new OpenDocumentMenuItem(document, _navigationService,
             mBrailleDocumentRepository,
-            DocumentService, DialogService);
+            DocumentService, _fileManagerDialogService);
     }
 }

@@ -482,7 +482,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
         if (!string.IsNullOrEmpty(filePath))
         {
             var directory = Path.GetDirectoryName(filePath);
-            _applicationSettingsService.SetDefaultFolderPath(directory);
+            _applicationSettingsService.SetLastUsedDirectory(directory);
         }
     }
 
@@ -518,7 +518,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
                 }
 
                 // Export uses the table's back direction; import uses forward.
-                var translatedBrailleAsAscii1252 = translator.Back(line).Translated;
+                var translatedBrailleAsAscii1252 = translator.Back(line, 0).Translated;
 
                 await writer.WriteLineAsync(translatedBrailleAsAscii1252);
             }
@@ -568,7 +568,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
                     break;
                 }
 
-                var unicodeBraille = translator.Forward(line).Translated;
+                var unicodeBraille = translator.Forward(line, 0).Translated;
                 brailleContent.AppendLine(unicodeBraille);
             }
         }

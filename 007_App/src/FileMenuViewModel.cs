@@ -12,7 +12,7 @@ public sealed class FileMenuViewModel : FileManagerMenuViewModel
     )
         : base(navigationService, dialogService)
     {
-        // _dialogService is the base-class field. The base constructor has already run, so it is
+        // _fileManagerDialogService is the base-class field. The base constructor has already run, so it is
         // set by this point.
         HeaderTitle = StringResources.ResourceString25();
         // The items are passed to SetItems in this order.
@@ -20,7 +20,7 @@ public sealed class FileMenuViewModel : FileManagerMenuViewModel
             new NavigateToDocumentMenuItem(documentRepository, navigationService),
             new OpenBrailleDocumentMenuItem(navigationService, documentRepository),
             new NavigationMenuItemViewModel2(navigationService, documentRepository),
-            new ImportFileMenuItem(_dialogService, navigationService, documentRepository, settingsStore),
+            new ImportFileMenuItem(_fileManagerDialogService, navigationService, documentRepository, settingsStore),
             new NavigationMenuItemViewModel(navigationService),
         ]);
     }

@@ -3,7 +3,6 @@ using BrailleReaderLib.Helpers;
 using CommonLib.Models;
 using CommonLib.Services.Interfaces;
 using CommonLib.ViewModels;
-using CommonLib.ViewModels.Notification;
 using FileManagerLib.Services.Interface;
 using KeyBRF.Models;
 
@@ -78,6 +77,6 @@ public sealed class ImportFileMenuItem : AbstractBaseMenuItemViewModel
             return;
 
         // Only the directory is stored. For example, picking C:\Books\a.brf stores C:\Books.
-        _localSettingsService.SaveLastDocumentPath(Path.GetDirectoryName(savePath));
+        _localSettingsService.SetLastUsedDirectory(Path.GetDirectoryName(savePath));
 	}
 }

@@ -26,11 +26,11 @@ public sealed class NavigateToDocumentMenuItem : AbstractBaseMenuItemViewModel
         var currentDocument = _documentRepository.GetCurrent();
         _navigationService.NavigateTo(
             typeof(BrailleEditorViewModel),
-            parameters: new NavigationParameters()
+            navigationParameters: new NavigationParameters()
             {
                 { ResourceStringLoader.GetString(-1811927919), currentDocument },
             },
-            navigationType: NavigationType.OverrideTargetPortionsAccordingToTargetFunctionalities
+            navType: NavigationType.OverrideTargetPortionsAccordingToTargetFunctionalities
         );
     }
 }

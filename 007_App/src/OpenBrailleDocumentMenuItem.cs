@@ -2,7 +2,6 @@ using App.Shell;
 using CommonLib.Models;
 using CommonLib.Services.Interfaces;
 using CommonLib.ViewModels;
-using CommonLib.ViewModels.Notification;
 
 public sealed class OpenBrailleDocumentMenuItem : AbstractBaseMenuItemViewModel
 {

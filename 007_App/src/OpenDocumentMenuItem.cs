@@ -57,11 +57,11 @@ public sealed class OpenDocumentMenuItem : AbstractBaseMenuItemViewModel
         _currentDocumentRepository.SetCurrent(_document);
         _navigationService.NavigateTo(
             typeof(BrailleEditorViewModel),
-            parameters: new NavigationParameters()
+            navigationParameters: new NavigationParameters()
             {
                 { ResourceStringLoader.GetString(-1811927919), _document },
             },
-            navigationType: NavigationType.OverrideTargetPortionsAccordingToTargetFunctionalities
+            navType: NavigationType.OverrideTargetPortionsAccordingToTargetFunctionalities
         );
     }
 

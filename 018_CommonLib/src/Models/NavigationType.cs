@@ -9,6 +9,10 @@ namespace CommonLib.Models
         FORWARD,
         BACKWARD_INDEXED,
         NEW,
-        INITIAL
+        INITIAL,
+        // The editor's navigations show a new screen.
+        Back = NEW,
+        OpenFileFromExistingInstance = NEW,
+        OverrideTargetPortionsAccordingToTargetFunctionalities = NEW
     }
 }

@@ -47,7 +47,7 @@ public sealed partial class StartupApplication : BaseApplication
         mainWindow = new MainWindow();
         Host = Microsoft.Extensions.Hosting.Host
                 .CreateDefaultBuilder()
-                .ConfigureServices((context, services) => AppServiceRegistration.ConfigureServices(services))
+                .ConfigureServices((context, services) => services.RegisterAppServices())
                 .Build()
             ;
     }

@@ -289,6 +289,18 @@ namespace App.Shell{
                 return GetResourceManager().GetString(ResourceStringLoader.GetString(-1811928763), resourceCulture);
             }
         }
+
+        public static string MenuHeader() => GetResourceManager().GetString("MenuHeader", resourceCulture);
+
+        public static string FileChanged() => GetResourceManager().GetString("FileChanged", resourceCulture);
+
+        public static string CantLoadFile() => GetResourceManager().GetString("CantLoadFile", resourceCulture);
+
+        public static string ImportingBraille() => GetResourceManager().GetString("ImportingBraille", resourceCulture);
+
+        public static string BrailleReadyFormatDescription() => GetResourceManager().GetString("BrailleReadyFormatDescription", resourceCulture);
+
+        public static string DocumentListEmpty() => GetResourceManager().GetString("DocumentListEmpty", resourceCulture);
     }
     /// <summary>
     /// Menu list with a primary and a secondary content area.

@@ -7,7 +7,7 @@ using System.Windows.Threading;
 using BrailleReaderLib.Models;
 using BrailleReaderLib.Services.Interface;
 using BrailleReaderLib.ViewModels;
-using BrailleReaderLib.Markers;
+using BrailleReaderLib.DataTransferObjects;
 using BrailleReaderLib.Utils;
 using CommonLib.Models;
 using CommonLib.Models.Navigations.Regions;
@@ -337,16 +337,16 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
         var shouldAutoFillFindText = !string.IsNullOrEmpty(findSelectedText);
         var navigationParameters = new NavigationParameters
         {
-            { RESX_KEY_TITLE, BrailleReaderLib.Resources.Strings.Strings.Find },
-            { RESX_KEY_STATE, shouldAutoFillFindText ? FindReplaceState.Find : FindReplaceState.CollapsedFind },
-            { RESX_KEY_COMMAND, new DelegateCommand(FindNextCallback) },
-            { RESX_KEY_COMMAND1, new DelegateCommand(FindPreviousCallback) },
+            { WindowTitleParam, BrailleReaderLib.Resources.Strings.Strings.Find },
+            { StateParam, shouldAutoFillFindText ? FindReplaceState.Find : FindReplaceState.CollapsedFind },
+            { FindNextCommandParam, new DelegateCommand(FindNextCallback) },
+            { FindPreviousCommandParam, new DelegateCommand(FindPreviousCallback) },
         };
         if (shouldAutoFillFindText)
         {
             // The dialog opens expanded with the find box filled only when there is selected text;
             // otherwise it opens collapsed.
-            navigationParameters.Add(RESX_KEY_FIND_SELECTED_TEXT, findSelectedText!);
+            navigationParameters.Add(SelectionTextParam, findSelectedText!);
         }
 
         _fileManagerDialogService.ShowDialog(typeof(FindReplaceDialogViewModel), BrailleReaderLib.Resources.Strings.Strings.Find, navigationParameters);
@@ -585,23 +585,23 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
         var shouldAutoFillFindText = !string.IsNullOrEmpty(findSelectedText);
         var navigationParameters = new NavigationParameters
         {
-            { RESX_KEY_TITLE, BrailleReaderLib.Resources.Strings.Strings.Replace },
-            { RESX_KEY_STATE, shouldAutoFillFindText ? FindReplaceState.Replace : FindReplaceState.CollapsedReplace },
-            { RESX_KEY_COMMAND, new DelegateCommand(ReplaceNextCallback) },
-            { RESX_KEY_COMMAND1, new DelegateCommand(ReplacePreviousCallback) },
-            { RESX_KEY_COMMAND2, new DelegateCommand(ReplaceAndFindNextCallback) },
-            { RESX_KEY_COMMAND3, new DelegateCommand(ReplaceAndFindPreviousCallback) },
-            { RESX_KEY_COMMAND4, new DelegateCommand(ReplaceAllCallback) },
+            { WindowTitleParam, BrailleReaderLib.Resources.Strings.Strings.Replace },
+            { StateParam, shouldAutoFillFindText ? FindReplaceState.Replace : FindReplaceState.CollapsedReplace },
+            { FindNextCommandParam, new DelegateCommand(ReplaceNextCallback) },
+            { FindPreviousCommandParam, new DelegateCommand(ReplacePreviousCallback) },
+            { ReplaceAndFindNextCommandParam, new DelegateCommand(ReplaceAndFindNextCallback) },
+            { ReplaceAndFindPreviousCommandParam, new DelegateCommand(ReplaceAndFindPreviousCallback) },
+            { ReplaceAllCommandParam, new DelegateCommand(ReplaceAllCallback) },
         };
         if (shouldAutoFillFindText)
         {
-            navigationParameters.Add(RESX_KEY_FIND_SELECTED_TEXT, findSelectedText!);
+            navigationParameters.Add(SelectionTextParam, findSelectedText!);
         }
         if (!string.IsNullOrEmpty(replaceText))
         {
             // A replacement term is passed back in when the dialog is reopened after answering No,
             // so the user does not retype it.
-            navigationParameters.Add(RESX_KEY_REPLACE_TEXT, replaceText);
+            navigationParameters.Add(ReplaceTextParam, replaceText);
         }
 
         _fileManagerDialogService.ShowDialog(typeof(FindReplaceDialogViewModel), BrailleReaderLib.Resources.Strings.Strings.Replace, navigationParameters);

@@ -4,7 +4,6 @@ using CommonLib.Views;
 using Zaltaria.NLogger;
 using KeyBRF.Models;
 using KeyBRF.Properties;
-using BrailleReaderLib.Controls;
 using BrailleReaderLib.Resources.Shortcuts;
 using BrailleReaderLib.Resources.Strings;
 using BrailleReaderLib.Views;
@@ -73,7 +72,7 @@ namespace App.Shell
             if (ViewModel != null)
             {
                 ViewModel.PropertyChanged -= ViewModel_OnPropertyChanged;
-                ViewModel.SetSelection -= ViewModel_OnSetSelection;
+                ViewModel.FindMatchCallback -= ViewModel_OnSetSelection;
             }
 
             // Cleared so the next OnLoaded rebuilds the menu from scratch.
@@ -92,8 +91,8 @@ namespace App.Shell
             ViewModel.PropertyChanged += ViewModel_OnPropertyChanged;
             // Removing before adding keeps one SetSelection handler even if the same view model is
             // assigned again.
-            ViewModel.SetSelection -= ViewModel_OnSetSelection;
-            ViewModel.SetSelection += ViewModel_OnSetSelection;
+            ViewModel.FindMatchCallback -= ViewModel_OnSetSelection;
+            ViewModel.FindMatchCallback += ViewModel_OnSetSelection;
         }
 
         private void ViewModel_OnSetSelection(int selectionStart, int selectionLength)
@@ -154,7 +153,7 @@ namespace App.Shell
                     ContextMenuUtil.CreateContextMenuItem(
                         StringResources.ResourceString27(),
                         ContextMenuUtil.FormatInputGestureText(QwertyShortcutKeys.ResourceText2(), BrailleShortcutKeys.ResourceText2()),
-                        new DelegateCommand(async () => await ViewModel.NewDocumentAsync()), false, false),
+                        new DelegateCommand(async () => await ViewModel.SaveAndCreateNewAsync()), false, false),
                     ContextMenuUtil.CreateContextMenuItem(
                         StringResources.ResourceString29(),
                         ContextMenuUtil.FormatInputGestureText(QwertyShortcutKeys.ResourceText3(), BrailleShortcutKeys.ResourceText3()),
@@ -302,7 +301,7 @@ namespace App.Shell
                         if (Keyboard.Modifiers == ModifierKeys.Control)
                         {
                             UpdateCursorPosition();
-                            await ViewModel.NewDocumentAsync();
+                            await ViewModel.SaveAndCreateNewAsync();
                         }
                         break;
                     case Key.O:

@@ -45,8 +45,8 @@ public sealed class SettingMenuItemViewModel : CheckableMenuItemViewModel
     public override void TriggerItem()
     {
         IsItemChecked = !IsItemChecked;
-        // With a null command, only the check mark changes.
-        CheckboxCommand?.Execute(true);
+        // With a null command, only the check mark changes; otherwise the setting follows it.
+        CheckboxCommand?.Execute(IsItemChecked);
     }
 
     private void AskBeforeDeleting(object checkedState)

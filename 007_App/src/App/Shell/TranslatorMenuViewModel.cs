@@ -3,8 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using BrailleReaderLib;
-using BrailleReaderLib.Content;
-using BrailleReaderLib.Database;
 using BrailleTranslationLib;
 using CommonLib.Helpers;
 using CommonLib.Models;
@@ -12,7 +10,6 @@ using CommonLib.Services.Interfaces;
 using CommonLib.ViewModels;
 using CommonLib.Utils;
 using FileManagerLib.Services.Interface;
-using brftoximatranslator;
 using Zaltaria.NLogger;
 
 namespace App.Shell;
@@ -67,7 +64,7 @@ public sealed class TranslatorMenuViewModel : AbstractBaseMenuViewModel
             translatorManager = new TranslatorManager(true);
         }
 
-        SetItems(translatorManager.TranslatorNames.Select(translatorName => new TranslatorMenuItem(translatorName)));
+        SetItems(translatorManager.TranslatorNames.Select(translatorName => new TextMenuItemViewModel(translatorName)));
 
         // The display text is matched against the preferred id; if nothing matches, the first
         // entry is chosen, and an empty translator list makes First throw.
@@ -101,7 +98,7 @@ public sealed class TranslatorMenuViewModel : AbstractBaseMenuViewModel
     public override void TriggerSelectedItem()
     {
         // A selected item of any other type does nothing.
-        if (_selectedItem is TranslatorMenuItem submenuItem)
+        if (_selectedItem is TextMenuItemViewModel submenuItem)
         {
             TranslatorName = submenuItem.Title.DisplayString;
 

@@ -10,12 +10,8 @@ namespace KeyBRF.Properties;
 /// Provides wrapper around .NET's SettingsBase with strongly-typed property accessors.
 /// </summary>
 [GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.14.0.0")]
-internal sealed class Settings : ApplicationSettingsBase
+internal sealed partial class Settings : ApplicationSettingsBase
 {
-	
-	public Settings()
-	{
-	}
 	
 	private static Settings defaultInstance = (Settings)(Settings.Synchronized(new Settings()));
 	

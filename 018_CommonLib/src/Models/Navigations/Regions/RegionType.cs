@@ -6,6 +6,10 @@ namespace CommonLib.Models.Navigations.Regions
         /// Main is the default region for every INavigationService member.
         /// </summary>
         Main,
-        Dialog
+        Dialog,
+        // The editor's screens all show in the main window.
+        Right = Main,
+        ReaderZone = Main,
+        Content = Main
     }
 }

@@ -1,0 +1,14 @@
+/// <summary>
+/// Opens files in the running copy: the first copy listens for paths, a second one hands its
+/// path over and opens nothing itself.
+/// </summary>
+public interface IStorageService
+{
+    void Refresh();
+
+    void Open(string fullPath);
+
+    Task OpenAsync(string fullPath);
+
+    void Close();
+}

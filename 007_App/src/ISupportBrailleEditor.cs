@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a view model that edits a braille document.
+/// </summary>
+public interface ISupportBrailleEditor
+{
+}

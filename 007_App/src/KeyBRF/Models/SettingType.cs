@@ -1,0 +1,10 @@
+namespace KeyBRF.Models
+{
+	/// <summary>
+	/// The settings the menus can toggle.
+	/// </summary>
+	public enum SettingType
+	{
+		ConfirmDelete
+	}
+}

@@ -1,0 +1,177 @@
+using App.Shell;
+using BrailleReaderLib.Data;
+using BrailleReaderLib.DI;
+using CommonLib.DI;
+using LicensingLib.DI;
+using BrailleReaderLib.Models;
+using BrailleReaderLib.Services.Interface;
+using CommonLib.Models;
+using CommonLib.Services.Interfaces;
+using FileManagerLib.Services.Interface;
+using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Checksum = BrailleReaderLib.Services.BrailleDocumentService;
+
+namespace Program.Tests.KeyBRF;
+
+// DataContext keeps its options in a static field, so these tests share the document store's collection.
+[Collection(nameof(BrailleReaderLib.DocumentStoreTests))]
+public sealed class FileSideTests : IDisposable
+{
+    private readonly string _dir = Directory.CreateTempSubdirectory("keybrf-").FullName;
+    private readonly ServiceProvider _services;
+    private readonly List<NavigationContext> _shown = [];
+
+    public FileSideTests()
+    {
+        // The start's CreateDataBase, on a temp folder.
+        var options = new DbContextOptionsBuilder<DataContext>()
+            .UseSqlite("Data Source=" + Path.Combine(_dir, "brldata.db"))
+            .UseLazyLoadingProxies()
+            .Options;
+        using (var context = new DataContext(options))
+        {
+            context.Database.EnsureCreated();
+        }
+        DataContext.SetStaticOptions(options);
+        // AppServiceRegistration as it joins what these jobs use. The file manager's registration names its WPF
+        // dialogs and can't load here, so the tests take no dialog service and the paths that open none.
+        _services = new ServiceCollection()
+            .RegisterCommonLibServices()
+            .AddSingleton<IBrailleDocumentRepository2, BrailleDocumentService>()
+            .AddSingleton<ISettingsStore, AppPreferences>()
+            .AddSingleton<IStorageService, ExistingInstanceManager>()
+            .AddSingleton<BrailleEditorViewModel>()
+            .AddSingleton<BrailleDocumentMenuViewModel>()
+            .AddSingleton<TranslatorMenuViewModel>()
+            .RegisterLicensingLibService()
+            .AddSingleton<IFileManagerDialogService>(_ => null!)
+            .RegisterBrailleReaderLibServices()
+            .BuildServiceProvider();
+        Get<INavigationService>().OnNavigationEvent += (_, context) => _shown.Add(context);
+    }
+
+    public void Dispose()
+    {
+        _services.Dispose();
+        SqliteConnection.ClearAllPools();
+        Directory.Delete(_dir, true);
+    }
+
+    private T Get<T>() where T : notnull => _services.GetRequiredService<T>();
+
+    private string WriteFile(string name, string text)
+    {
+        string path = Path.Combine(_dir, name);
+        File.WriteAllText(path, text);
+        return path;
+    }
+
+    private BrailleDocument EditorDocument(NavigationContext context)
+    {
+        Assert.IsType<BrailleEditorViewModel>(context.ViewModel);
+        return Assert.IsType<BrailleDocument>(context.NavigationParameters![DocumentNavigationParameter.DOCUMENT]);
+    }
+
+    [Fact]
+    public async Task AFileHandedToTheStartAddsItsRecordAndOpensTheEditorWithIt()
+    {
+        string path = WriteFile("story.brf", "AB C\n");
+
+        await Get<IStorageService>().OpenAsync(path);
+
+        var document = EditorDocument(_shown.Single());
+        Assert.Equal(path, document.FilePath);
+        Assert.Equal(Checksum.GetDocumentChecksumByContent("⠁⠃ ⠉\n"), document.CheckSum);
+        Assert.Equal(document.DocumentId, Assert.Single(await Get<IBrailleDocumentRepository>().GetDocumentsByLastOpenedAsync(10)).DocumentId);
+
+        await Get<IStorageService>().OpenAsync(Path.Combine(_dir, "missing.brf"));
+        Assert.Single(_shown);
+    }
+
+    [Fact]
+    public void TheNewDocumentItemOpensTheEditorOnABlankDocument()
+    {
+        new NavigateToDocumentMenuItem(Get<IBrailleDocumentRepository2>(), Get<INavigationService>()).TriggerItem();
+
+        var document = EditorDocument(_shown.Single());
+        Assert.Equal(string.Empty, document.FilePath);
+        Assert.Equal(0, document.DocumentId);
+        Assert.Equal(string.Empty, Get<BrailleEditorViewModel>().NativeBrailleContent);
+    }
+
+    [Fact]
+    public async Task ARecentDocumentIsStampedAndOpenedAndTheLastOneChangedEmptiesTheList()
+    {
+        var navigation = Get<INavigationService>();
+        var documents = Get<IBrailleDocumentRepository2>();
+        var document = (await documents.OpenAsync(WriteFile("notes.brf", "A")))!;
+        document.LastOpened = new DateTime(2020, 1, 1);
+        await Get<IBrailleDocumentRepository>().UpdateDocumentAsync(document);
+        // The file menu fills its list through WPF's dispatcher: the translator picker stands for the screen before.
+        navigation.NavigateTo(typeof(TranslatorMenuViewModel));
+        var opened = new TaskCompletionSource<NavigationContext>();
+        navigation.OnNavigationEvent += (_, context) => opened.TrySetResult(context);
+        var item = new OpenDocumentMenuItem(document, navigation, Get<IBrailleDocumentRepository>(), documents, null);
+
+        item.TriggerItem();
+
+        Assert.Same(document, EditorDocument(await opened.Task.WaitAsync(TimeSpan.FromSeconds(30))));
+        Assert.Equal(2, _shown.Count);
+        var stored = Assert.Single(await documents.ListDocumentsAsync());
+        Assert.True(stored.LastOpened > new DateTime(2020, 1, 1));
+        Assert.Equal(Checksum.GetDocumentChecksumByContent("⠁"), document.CheckSum);
+
+        // A missing file's item deletes its record and then tells the menu, which goes back once its last entry goes.
+        var menu = Get<BrailleDocumentMenuViewModel>();
+        menu.AddItem(item);
+        documents.Register(document);
+        Assert.Empty(menu.ListItems);
+        Assert.IsType<TranslatorMenuViewModel>(_shown[^1].ViewModel);
+        Assert.Equal(NavigationType.BACKWARD, _shown[^1].NavigationType);
+    }
+
+    [Fact]
+    public async Task ABrfDocumentIsWrittenAsAsciiBrailleWithItsUnicodeChecksumAndItsRecordKeptUpToDate()
+    {
+        var documents = Get<IBrailleDocumentRepository2>();
+        var records = Get<IBrailleDocumentRepository>();
+        string path = WriteFile("new.brf", string.Empty);
+        var document = new BrailleDocument(path);
+
+        Assert.True(await documents.RenameAsync(document, "⠁⠃ ⠉"));
+        Assert.Equal("AB C", File.ReadAllText(path));
+        Assert.Equal(Checksum.GetDocumentChecksumByContent("⠁⠃ ⠉"), document.CheckSum);
+        Assert.NotEqual(0, document.DocumentId);
+
+        Assert.True(await documents.RenameAsync(document, "⠉"));
+        Assert.Equal("C", File.ReadAllText(path));
+        Assert.Equal(Checksum.GetDocumentChecksumByContent("⠉"), Assert.Single(await records.GetDocumentsByLastOpenedAsync(10)).CheckSum);
+
+        // Other files are written as they are and get no record.
+        string text = WriteFile("plain.txt", string.Empty);
+        Assert.True(await documents.RenameAsync(new BrailleDocument(text), "⠁b"));
+        Assert.Equal("⠁b", File.ReadAllText(text));
+        Assert.Single(await documents.ListDocumentsAsync());
+
+        Assert.True(await documents.DeleteAsync(document));
+        Assert.Empty(await documents.ListDocumentsAsync());
+    }
+
+    [Fact]
+    public async Task TheRecentListHoldsTheTenNewest()
+    {
+        var documents = Get<IBrailleDocumentRepository2>();
+        for (int i = 0; i < 12; i++)
+        {
+            var document = (await documents.OpenAsync(WriteFile($"{i:00}.brf", new string('A', i + 1))))!;
+            document.LastOpened = new DateTime(2020, 1, 1).AddDays(i);
+            await Get<IBrailleDocumentRepository>().UpdateDocumentAsync(document);
+        }
+
+        var recent = await documents.ListDocumentsAsync();
+
+        Assert.Equal(Enumerable.Range(2, 10).Reverse().Select(i => $"{i:00}.brf"), recent.Select(d => d.FileName));
+    }
+}

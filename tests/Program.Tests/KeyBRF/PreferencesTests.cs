@@ -1,0 +1,46 @@
+using App.Shell;
+using KeyBRF.Models;
+using Settings = KeyBRF.Properties.Settings;
+
+namespace Program.Tests.KeyBRF;
+
+// Both tests write the user settings, so they run one after the other.
+public sealed class PreferencesTests : IDisposable
+{
+    public void Dispose() => Settings.GetInstance().Reset();
+
+    [Fact]
+    public void PreferencesKeepTranslatorEncodingFolderAndConfirmDeleteAcrossANewInstance()
+    {
+        var preferences = new AppPreferences();
+        preferences.SetName("English UK grade 1");
+        preferences.Title = "iso-8859-1";
+        preferences.SetLastUsedDirectory("/books");
+        preferences.SetEnabled(false);
+        Settings.GetInstance().IsUpdate = false;
+        Settings.GetInstance().Save();
+
+        // A new instance reads what was saved, under the ids the accessors use.
+        var saved = new Settings();
+        Assert.Equal("English UK grade 1", saved.PreferredTranslatorId);
+        Assert.Equal("iso-8859-1", saved.PreferredEncoding);
+        Assert.Equal("/books", saved.LastUsedDirectory);
+        Assert.False(saved.ConfirmDelete);
+        Assert.False(saved.IsUpdate);
+        Assert.Equal("/books", preferences.LoadValue());
+    }
+
+    [Fact]
+    public void TheConfirmDeleteItemStoresTheStateItShows()
+    {
+        var item = new SettingMenuItemViewModel(SettingType.ConfirmDelete, new AppPreferences());
+        bool before = item.IsItemChecked;
+
+        item.TriggerItem();
+        Assert.Equal(!before, item.IsItemChecked);
+        Assert.Equal(!before, new Settings().ConfirmDelete);
+
+        item.TriggerItem();
+        Assert.Equal(before, new Settings().ConfirmDelete);
+    }
+}
