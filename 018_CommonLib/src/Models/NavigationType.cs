@@ -10,6 +10,14 @@ namespace CommonLib.Models
         BACKWARD_INDEXED,
         NEW,
         INITIAL,
+        /// <summary>
+        /// A navigation whose new view is laid over the previous one instead of replacing it.
+        /// </summary>
+        Boot,
+        /// <summary>
+        /// A screen opened from the current one: handled as NEW, so the current screen is kept to go back to.
+        /// </summary>
+        Child = NEW,
         // The editor's navigations show a new screen.
         Back = NEW,
         OpenFileFromExistingInstance = NEW,
