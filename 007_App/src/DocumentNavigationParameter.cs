@@ -8,5 +8,8 @@ public static class DocumentNavigationParameter
     /// </summary>
     public static readonly string DOCUMENT = ResourceStringLoader.GetString(-1811927919);
 
-    public const string TEXT = nameof(TEXT);
+    /// <summary>
+    /// Import sends its text under the document's key; the editor tells the two apart by type.
+    /// </summary>
+    public static readonly string TEXT = DOCUMENT;
 }

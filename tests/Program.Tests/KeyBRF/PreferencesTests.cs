@@ -1,5 +1,6 @@
 using App.Shell;
 using KeyBRF.Models;
+using LicensingLib.Services;
 using Settings = KeyBRF.Properties.Settings;
 
 namespace Program.Tests.KeyBRF;
@@ -42,5 +43,18 @@ public sealed class PreferencesTests : IDisposable
 
         item.TriggerItem();
         Assert.Equal(before, new Settings().ConfirmDelete);
+    }
+
+    [Fact]
+    public void TheEditorsSettingsMenuTogglesConfirmDeleteAndItsEncodingMenuSetsTheExportEncoding()
+    {
+        var editor = new BrailleEditorViewModel(null!, null!, null!, new LicensingManager(), new AppPreferences(), null!);
+        bool before = Settings.GetInstance().ConfirmDelete;
+
+        editor.ToggleSetting(SettingType.ConfirmDelete);
+        editor.SetTitle("utf-16");
+
+        Assert.Equal(!before, Settings.GetInstance().ConfirmDelete);
+        Assert.Equal("utf-16", new Settings().PreferredEncoding);
     }
 }

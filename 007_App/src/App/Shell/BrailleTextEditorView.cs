@@ -33,7 +33,7 @@ namespace App.Shell
 
         public BrailleTextEditorView()
         {
-            InitializeComponent();
+            // The base constructor has loaded the editor's view from BrailleReaderLib.
         }
 
         /// <summary>

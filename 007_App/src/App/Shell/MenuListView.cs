@@ -12,7 +12,7 @@ namespace App.Shell
 
 public MenuListView()
 {
-InitializeComponent();
+// The base constructor has loaded the list's view from CommonLib.
 Loaded += OnLoaded;
 Unloaded += OnUnloaded;
 }

@@ -84,13 +84,13 @@ public sealed class TranslatorMenuViewModel : AbstractBaseMenuViewModel
 
     public override void OnNavigatedTo(NavigationContext navigationContext)
     {
-        if (navigationContext.NavigationParameters?.TryGetValue(nameof(GetTranslatorNameCommand), out DelegateCommand? result) ?? false)
+        if (navigationContext.NavigationParameters?.TryGetValue(ResourceStringLoader.GetString(-1811928472), out DelegateCommand? result) ?? false)
         {
             GetTranslatorNameCommand = result;
         }
 
         // Without this parameter the list is never filled.
-        if (navigationContext.NavigationParameters?.TryGetValue(nameof(TranslatorManager), out TranslatorManager? translatorManager) ?? false)
+        if (navigationContext.NavigationParameters?.TryGetValue(ResourceStringLoader.GetString(-1811928504), out TranslatorManager? translatorManager) ?? false)
         {
             HandleTranslatorManager(translatorManager);
         }
