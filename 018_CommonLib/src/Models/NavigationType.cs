@@ -17,6 +17,10 @@ namespace CommonLib.Models
         /// <summary>
         /// A screen opened from the current one: handled as NEW, so the current screen is kept to go back to.
         /// </summary>
-        Child = NEW
+        Child = NEW,
+        // The editor's navigations show a new screen.
+        Back = NEW,
+        OpenFileFromExistingInstance = NEW,
+        OverrideTargetPortionsAccordingToTargetFunctionalities = NEW
     }
 }
