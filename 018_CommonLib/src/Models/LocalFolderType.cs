@@ -13,6 +13,10 @@ namespace CommonLib.Models
         CommonProgramFiles,
         Settings,
         Backup,
-        ConfigurationFolder
+        Logs,
+        App = Local,
+        DataFolder = Local,
+        LocalData = Local,
+        ConfigurationFolder = Local
     }
 }

@@ -166,7 +166,7 @@ namespace CommonLib.Services
                 LocalFolderType.LocalShared => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.LocalShared"),
                 LocalFolderType.Roaming => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Roaming"),
                 LocalFolderType.Temporary => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Temporary"),
-                LocalFolderType.ConfigurationFolder => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Local"),
+                LocalFolderType.Logs => System.IO.Path.Combine(_localApplicationFolderPath, "ODAC.Sample.Logs"),
                 _ => string.Empty,
             };
         }

@@ -192,10 +192,180 @@ public static class WindowsApi
     private static extern uint SHFormatDrive(IntPtr hwnd, uint drive, uint fmtID, uint options);
 
     [DllImport("user32")]
-    private static extern IntPtr GetForegroundWindow();
+    public static extern IntPtr GetForegroundWindow();
 
     /// <summary>
     /// Shows the Windows format dialog for a drive (0 is A:, 2 is C:), owned by the active window as the dialog needs a parent.
     /// </summary>
     public static uint OpenFormatDriveWindow(uint drive) => SHFormatDrive(GetForegroundWindow(), drive, 0xFFFF /* SHFMT_ID_DEFAULT */, 0);
+
+    /// <summary>
+    /// A low-level keyboard hook callback; lParam points to a KBDLLHOOKSTRUCT.
+    /// </summary>
+    public delegate IntPtr LowLevelKeyboardProc(int nCode, IntPtr wParam, IntPtr lParam);
+
+    [DllImport("user32", SetLastError = true)]
+    private static extern IntPtr SetWindowsHookEx(int idHook, LowLevelKeyboardProc lpfn, IntPtr hMod, uint dwThreadId);
+
+    [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
+    private static extern IntPtr GetModuleHandle(string lpModuleName);
+
+    /// <summary>
+    /// Installs a global low-level keyboard hook (WH_KEYBOARD_LL) owned by this process's main module.
+    /// </summary>
+    public static IntPtr SetHook(LowLevelKeyboardProc proc)
+    {
+        using var module = System.Diagnostics.Process.GetCurrentProcess().MainModule;
+        return SetWindowsHookEx(13 /* WH_KEYBOARD_LL */, proc, GetModuleHandle(module?.ModuleName), 0);
+    }
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool UnhookWindowsHookEx(IntPtr hhk);
+
+    [DllImport("user32")]
+    public static extern IntPtr CallNextHookEx(IntPtr hhk, int nCode, IntPtr wParam, IntPtr lParam);
+
+    [DllImport("user32", CharSet = CharSet.Unicode)]
+    public static extern int GetWindowTextLength(IntPtr hWnd);
+
+    [DllImport("user32", CharSet = CharSet.Unicode)]
+    public static extern int GetWindowText(IntPtr hWnd, System.Text.StringBuilder lpString, int nMaxCount);
+
+    [DllImport("user32")]
+    public static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint lpdwProcessId);
+
+    [DllImport("user32", EntryPoint = "keybd_event")]
+    public static extern void KeybdEvent(byte bVk, byte bScan, uint dwFlags, UIntPtr dwExtraInfo);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool LockWorkStation();
+
+    [DllImport("powrprof", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.U1)]
+    public static extern bool SetSuspendState(bool hibernate, bool forceCritical, bool disableWakeEvent);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool ExitWindowsEx(uint uFlags, uint dwReason);
+    public const int GwlExstyle = -20;
+    public const int GwOwner = 4;
+    public const int WsExToolwindow = 0x80;
+    public const int DwmWindowAttributeCloaked = 14;
+
+    public delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool EnumWindows(EnumWindowsProc lpEnumFunc, IntPtr lParam);
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool EnumThreadWindows(int dwThreadId, EnumWindowsProc lpfn, IntPtr lParam);
+
+    [DllImport("dwmapi")]
+    public static extern int DwmGetWindowAttribute(IntPtr hwnd, int dwAttribute, out int pvAttribute, int cbAttribute);
+
+    [DllImport("user32", SetLastError = true)]
+    public static extern IntPtr GetWindow(IntPtr hWnd, int uCmd);
+
+    [DllImport("user32")]
+    public static extern IntPtr GetShellWindow();
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool IsWindowVisible(IntPtr hWnd);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool PostThreadMessage(uint idThread, uint msg, IntPtr wParam, IntPtr lParam);
+
+    [DllImport("kernel32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool TerminateProcess(IntPtr hProcess, uint uExitCode);
+
+    [DllImport("user32")]
+    public static extern int GetSystemMetrics(int nIndex);
+
+    [DllImport("user32", CharSet = CharSet.Unicode, SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool ShutdownBlockReasonCreate(IntPtr hWnd, string pwszReason);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool ShutdownBlockReasonDestroy(IntPtr hWnd);
+
+    [DllImport("shell32", CharSet = CharSet.Unicode)]
+    public static extern int SetCurrentProcessExplicitAppUserModelID(string appId);
+
+    [DllImport("wtsapi32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool WTSQueryUserToken(uint sessionId, ref IntPtr phToken);
+
+    [DllImport("kernel32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool CloseHandle(IntPtr hObject);
+
+    [DllImport("msi", CharSet = CharSet.Unicode)]
+    private static extern uint MsiEnumRelatedProducts(string lpUpgradeCode, uint dwReserved, uint iProductIndex, System.Text.StringBuilder lpProductBuf);
+
+    /// <summary>
+    /// The product code of the first installed product with this upgrade code, or an empty string when there is none.
+    /// </summary>
+    public static string GetProductsFromUpgradeCode(string upgradeCode)
+    {
+        var productCode = new System.Text.StringBuilder(39);
+        return MsiEnumRelatedProducts(upgradeCode, 0, 0, productCode) == 0 /* ERROR_SUCCESS */ ? productCode.ToString() : string.Empty;
+    }
+
+    /// <summary>
+    /// The packed form of a GUID that Windows Installer names its product keys by: the hex digits of the first three
+    /// groups reversed, and the two digits of each of the last eight bytes swapped.
+    /// </summary>
+    public static string GetPackGuid(string guid)
+    {
+        string hex = Guid.Parse(guid).ToString("N").ToUpperInvariant();
+        var packed = new System.Text.StringBuilder(string.Concat(hex[..8].Reverse()) + string.Concat(hex[8..12].Reverse()) + string.Concat(hex[12..16].Reverse()));
+        for (int i = 16; i < hex.Length; i += 2)
+        {
+            packed.Append(hex[i + 1]).Append(hex[i]);
+        }
+        return packed.ToString();
+    }
+    [StructLayout(LayoutKind.Sequential)]
+    public struct MSG
+    {
+        public IntPtr hwnd;
+        public uint message;
+        public IntPtr wParam;
+        public IntPtr lParam;
+        public uint time;
+        public int ptX;
+        public int ptY;
+    }
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool GetMessage(ref MSG lpMsg, IntPtr hWnd, uint wMsgFilterMin, uint wMsgFilterMax);
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool TranslateMessage(ref MSG lpMsg);
+
+    [DllImport("user32")]
+    public static extern IntPtr DispatchMessage(ref MSG lpMsg);
+
+    [DllImport("user32")]
+    public static extern IntPtr ActivateKeyboardLayout(IntPtr hkl, uint flags);
+
+    [DllImport("user32")]
+    public static extern int GetKeyboardLayoutList(int nBuff, IntPtr[]? lpList);
+
+    [DllImport("shlwapi", CharSet = CharSet.Unicode)]
+    public static extern int SHLoadIndirectString(string pszSource, System.Text.StringBuilder pszOutBuf, int cchOutBuf, IntPtr ppvReserved);
 }

@@ -29,7 +29,9 @@ public class HelperTests
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        using var listener = new HttpListener();
+        // Not disposed: after Stop, disposing binds the port again to remove the prefix, which fails while the port's
+        // connections linger.
+        var listener = new HttpListener();
         listener.Prefixes.Add($"http://127.0.0.1:{port}/");
         listener.Start();
         _ = Task.Run(async () =>
