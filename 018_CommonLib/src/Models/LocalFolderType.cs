@@ -16,6 +16,7 @@ namespace CommonLib.Models
         Logs,
         App = Local,
         DataFolder = Local,
-        LocalData = Local
+        LocalData = Local,
+        ConfigurationFolder = Local
     }
 }
