@@ -104,4 +104,53 @@ internal abstract partial class ApiClientBase
 	}
 
 	#endregion
+
+	#region Requests
+
+	private Task<ServiceErrorResponse> ProcessRequestAsync(string url, NameValueCollection? queryStringParameters, NameValueCollection? httpHeaderCollection, NamePair request, CancellationToken cancellationToken)
+	{
+		HttpRequestMessage requestMessage = CreateRequest(HttpMethod.Get, url, queryStringParameters, request);
+		if (httpHeaderCollection != null)
+		{
+			foreach (string name in httpHeaderCollection.AllKeys)
+			{
+				requestMessage.Headers.TryAddWithoutValidation(name, httpHeaderCollection[name]);
+			}
+		}
+		return SendRequestAsync(requestMessage, cancellationToken);
+	}
+
+	private Task<ServiceErrorResponse> ProcessRequestAsync(string url, object jsonContent, NameValueCollection? queryStringParameters, NamePair request, CancellationToken cancellationToken)
+	{
+		return ProcessRequestAsync(url, new StringContent(JsonConvert.SerializeObject(jsonContent), System.Text.Encoding.UTF8, "application/json"), queryStringParameters, request, cancellationToken);
+	}
+
+	private Task<ServiceErrorResponse> ProcessRequestAsync(string url, HttpContent httpContent, NameValueCollection? queryStringParameters, NamePair request, CancellationToken cancellationToken)
+	{
+		HttpRequestMessage requestMessage = CreateRequest(HttpMethod.Post, url, queryStringParameters, request);
+		requestMessage.Content = httpContent;
+		return SendRequestAsync(requestMessage, cancellationToken);
+	}
+
+	/// <summary>
+	/// The query parameters are URL-encoded onto the address; the name pair, when given, is the
+	/// authorization header.
+	/// </summary>
+	private static HttpRequestMessage CreateRequest(HttpMethod method, string url, NameValueCollection? queryStringParameters, NamePair? request)
+	{
+		if (queryStringParameters != null && queryStringParameters.Count > 0)
+		{
+			NameValueCollection query = System.Web.HttpUtility.ParseQueryString(string.Empty);
+			query.Add(queryStringParameters);
+			url = string.Concat(url, url.Contains('?') ? "&" : "?", query.ToString());
+		}
+		HttpRequestMessage requestMessage = new(method, url);
+		if (request != null)
+		{
+			requestMessage.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(request.GetValue(), request.GetName());
+		}
+		return requestMessage;
+	}
+
+	#endregion
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
+using Newtonsoft.Json;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
@@ -14,7 +16,7 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
     /// <summary>
     /// Gets the login url
     /// </summary>
-    public async Task<AuthSession> GetLoginUrl(BookOpenOptions loginDto)
+    public async Task<AuthSession> ConvertContentAsync(BookOpenOptions loginDto)
     {
         // These defaults are returned when the dialog is not OK, the response type does not match,
         // or no code comes back.
@@ -63,5 +65,64 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
         result.Tokens = tokens;
         result.SetProvider(loginDto.ProviderName);
         return result;
+    }
+
+    /// <summary>
+    /// Exchanges a saved refresh token for new tokens, with no login window.
+    /// </summary>
+    public async Task<AuthSession> ConvertContentWithFormatAsync(BookOpenOptions loginDto, string refreshToken)
+    {
+        _connector = loginDto;
+        TokenResponse? token = await RequestTokenAsync(new Dictionary<string, string> { ["grant_type"] = "refresh_token", ["refresh_token"] = refreshToken }, true);
+        AuthenticationTokens tokens = new AuthenticationTokens(token);
+        string? key = loginDto.AuthenticationType == "[21303863]" ? tokens.GetAccessCookie() : tokens.GetAccessToken();
+
+        var result = new AuthSession();
+        result.Update(key ?? string.Empty);
+        result.Update(string.IsNullOrEmpty(key) ? ContentState.Failed : ContentState.Succeeded);
+        result.Tokens = tokens;
+        result.SetProvider(loginDto.ProviderName);
+        return result;
+    }
+
+    private WebViewForm CreateLoginWindow(Uri loginUrl)
+    {
+        WebViewForm loginPage = new WebViewForm(loginUrl, new ItemOptions());
+        loginPage.Shown += CreateLoginWindow;
+        return loginPage;
+    }
+
+    /// <summary>
+    /// Once the page shows, each navigation is watched: the window closes with OK when the
+    /// provider redirects with the authorization code.
+    /// </summary>
+    private void CreateLoginWindow(object? sender, EventArgs e)
+    {
+        WebViewForm loginPage = (WebViewForm)sender!;
+        loginPage.NavigationStarting += (_, args) =>
+        {
+            if (System.Web.HttpUtility.ParseQueryString(new Uri(args.Uri).Query)["code"] is not null)
+            {
+                loginPage.DialogResult = DialogResult.OK;
+            }
+        };
+    }
+
+    /// <summary>
+    /// Exchanges the authorization code for the provider's tokens.
+    /// </summary>
+    private Task<TokenResponse?> CreateLoginWindow(string authorizationCode, bool isJsonResponse)
+    {
+        return RequestTokenAsync(new Dictionary<string, string> { ["grant_type"] = "authorization_code", ["code"] = authorizationCode }, isJsonResponse);
+    }
+
+    /// <summary>
+    /// A JSON reply is read by TokenResponseConverter; a failed request gives null.
+    /// </summary>
+    private async Task<TokenResponse?> RequestTokenAsync(Dictionary<string, string> form, bool isJsonResponse)
+    {
+        JsonSerializerSettings? settings = isJsonResponse ? new JsonSerializerSettings { Converters = { new TokenResponseConverter() } } : null;
+        ReferenceBox<TokenResponse> reply = await PostRawAsync<TokenResponse>(_connector!.TokenURL, new FormUrlEncodedContent(form), null, null!, default, settings);
+        return reply.GetValue();
     }
 }

@@ -28,4 +28,23 @@ public sealed class AuthenticationTokens
         ExpirationDateUtc = response?.ExpirationDateUtc;
         RawResponse = response?.RawResponse;
     }
+
+    public string? GetAccessToken() => AccessToken;
+
+    public string? GetAuthToken() => AccessToken;
+
+    /// <summary>
+    /// Providers that answer with a cookie give its value as the access token.
+    /// </summary>
+    public string? GetAccessCookie() => AccessToken;
+
+    public string? GetIdToken() => IdToken;
+
+    public string? GetRefreshToken() => RefreshToken;
+
+    public DateTimeOffset? GetExpirationDateUtc() => ExpirationDateUtc;
+
+    public DateTimeOffset? GetExpiry() => ExpirationDateUtc;
+
+    public string? GetRawResponse() => RawResponse;
 }

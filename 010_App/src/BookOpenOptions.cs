@@ -101,4 +101,30 @@ public sealed partial class BookOpenOptions
     /// The only settable property; every other one is init-only or get-only.
     /// </summary>
     public string CacheKey { get; set; }
+
+    /// <summary>
+    /// The provider the options were built for.
+    /// </summary>
+    public string Id => Path;
+
+    public string ProviderName => Title;
+
+    /// <summary>
+    /// The provider's sign-in page; the providers' own sign-in settings are not in the
+    /// repository, so nothing sets it yet.
+    /// </summary>
+    public string CodeChallengeURL { get; init; }
+
+    public string TokenURL { get; init; }
+
+    public string AuthenticationType { get; init; }
+
+    /// <summary>
+    /// How the provider answers with its token: in a JSON reply or in a cookie.
+    /// </summary>
+    public NavigationState GetRequestTokenResponseType() => ReadingState ?? NavigationState.None;
+
+    public bool IsLastRefreshCookieResponse() => GetRequestTokenResponseType() == NavigationState.URL_AND_COOKIE;
+
+    private string BuildCacheKey() => string.Concat(Path, Version);
 }

@@ -42,7 +42,7 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
         return await _dolphinBookshelfService.GetBookInfoAsync(bookId, includeDetails);
     }
 
-    public async Task LoginAsync(string userName, string password, string serverUrl, bool rememberLogin = true)
+    public async Task LoginAsync(string providerId, string userName, string password, bool rememberLogin = true)
     {
 #pragma warning disable CS4014
         // Not awaited, so the login starts without waiting for the progress bar. CS4014 is
@@ -52,7 +52,7 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
 
         try
         {
-            await _dolphinBookshelfService.LoginAsync(userName, password, serverUrl, rememberLogin);
+            await _dolphinBookshelfService.LoginAsync(providerId, userName, password, rememberLogin);
         }
         catch (DolphinLoginFailedException ex)
         {
@@ -77,19 +77,19 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
         }
     }
 
-    public async Task<List<Book>> SearchAsync(string query, string author, string title, int pageIndex)
+    public async Task<List<Book>> GetBooksAsync(string query, string author, string title, int pageIndex)
     {
         await LoginAsync(query, false);
         return await _dolphinBookshelfService.SearchAsync(query, author, title, pageIndex);
     }
 
-    public async Task<List<Category>> GetUpdatedCategoriesAsync(string providerId, string lastUpdate)
+    public async Task<List<Category>> GetContent(string providerId, string lastUpdate)
     {
         await LoginAsync(providerId, false);
         return await _dolphinBookshelfService.GetUpdatedCategoriesAsync(providerId, lastUpdate);
     }
 
-    public async Task DownloadIssueAsync(string providerId, string issueId, uint issueNumber)
+    public async Task DownloadBookAsync(string providerId, string issueId, uint issueNumber)
     {
         try
         {
@@ -113,7 +113,7 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
         }
     }
 
-    public async Task DownloadBookAsync(uint bookId, bool includeDetails, string downloadPath, bool overwriteExisting)
+    public async Task DownloadBookAsync(uint bookId, string downloadPath, bool includeDetails, bool overwriteExisting)
     {
         try
         {
@@ -210,4 +210,65 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
             throw new BookshelfException(ex);
         }
     }
+
+    public event EventHandler<double>? SpeedChanged
+    {
+        add => _onDownloadProgress += value;
+        remove => _onDownloadProgress -= value;
+    }
+
+    public event EventHandler<Message>? MessageReceived
+    {
+        add => _onShowMessage += value;
+        remove => _onShowMessage -= value;
+    }
+
+    public event EventHandler<List<Category>>? CategoriesLoaded
+    {
+        add => _onCategoryUpdated += value;
+        remove => _onCategoryUpdated -= value;
+    }
+
+    public List<ContentProvider> GetContentProviders() => _dolphinBookshelfService.GetBooksProviders();
+
+    public Task DeleteBookAsync(uint bookId) => _dolphinBookshelfService.DeleteBookAsync(bookId);
+
+    public void AddFreeProviderToFavorites(string providerId) => _dolphinBookshelfService.AddFreeProviderToFavorites(providerId);
+
+    public void SetActiveProvider(string providerId) => _dolphinBookshelfService.RemoveFreeProviderFromFavorites(providerId);
+
+    public bool IsFreeProviderInFavorites(string providerId) => _dolphinBookshelfService.IsFreeProviderInFavorites(providerId);
+
+    public void Logout(string providerId) => _dolphinBookshelfService.Logout(providerId);
+
+    public void SetTokenProvider(Func<Task<string>> tokenProvider) => _dolphinBookshelfService.RegisterDynamicInputCallback(tokenProvider);
+
+    private void Dispose(bool disposing)
+    {
+        if (!disposedValue && disposing)
+        {
+            _dolphinBookshelfService.OnDownloadProgress -= _dolphinBookshelfService_OnDownloadProgress;
+            _dolphinBookshelfService.OnShowMessage -= _dolphinBookshelfService_OnShowMessage;
+            _dolphinBookshelfService.OnCategoryUpdated -= _dolphinBookshelfService_OnCategoryUpdated;
+        }
+        disposedValue = true;
+    }
+
+    private void _dolphinBookshelfService_OnDownloadProgress(object? sender, double progress) => _onDownloadProgress?.Invoke(this, progress);
+
+    private void _dolphinBookshelfService_OnShowMessage(object? sender, Message message) => _onShowMessage?.Invoke(this, message);
+
+    private void _dolphinBookshelfService_OnCategoryUpdated(object? sender, List<Category> categories) => _onCategoryUpdated?.Invoke(this, categories);
+
+    /// <summary>
+    /// A sign-in starts with no download under way, so the progress goes back to zero.
+    /// </summary>
+    private void HideProgressBar() => _onDownloadProgress?.Invoke(this, 0);
+
+    private ContentProvider? GetSelectedProvider(string providerId) => GetContentProviders()?.Find(provider => provider.Id == providerId);
+
+    /// <summary>
+    /// Providers that sign in through their own web page (OAuth2) keep tokens of their own.
+    /// </summary>
+    private static bool IsVpnUsing(ContentProvider provider) => Category.IsOAuth2Login(provider.Root?.FirstOrDefault());
 }

@@ -1,4 +1,6 @@
 using App.Bookshelf;
+using CommonLib.Helpers;
+using CommonLib.ViewModels;
 using CommonLib.Models;
 using CommonLib.Services.Interfaces;
 using FileManagerLib.Services.Interface;
@@ -73,4 +75,31 @@ public sealed partial class BookshelfInitViewModel : DialogMenuViewModel
     }
 
     #endregion
+
+    private void _bookshelfService_OnContentProvidersLoaded(object? sender, EventArgs e)
+    {
+        _bookshelfService_OnContentProvidersLoaded(true);
+    }
+
+    /// <summary>
+    /// The page lists the bookshelf and the settings and, once the content providers are loaded,
+    /// one sign-in entry per provider. While the page is not shown, nothing changes.
+    /// </summary>
+    private void _bookshelfService_OnContentProvidersLoaded(bool loaded)
+    {
+        if (_closed)
+        {
+            return;
+        }
+
+        DispatcherHelper.Dispatcher.InvokeAsync(() =>
+        {
+            List<AbstractBaseMenuItemViewModel> items = [new NavigationMenuItem(_navigationService), new SettingsMenuItem(_navigationService)];
+            if (loaded)
+            {
+                items.AddRange(_contentService.GetContentProviders().Select(provider => new LoginMenuItem(provider, _navigationService, DialogService, _contentService)));
+            }
+            SetItems(items);
+        });
+    }
 }

@@ -21,12 +21,12 @@ internal sealed class ContentDataService : IReaderSettingsStore, IDisposable
         GC.SuppressFinalize(this);
     }
 
-    public async Task ResetAsync()
+    public async Task ClearPreferencesAsync()
     {
         await _preferences.ResetPreferencesAsync();
     }
 
-    public async Task<LoadOptions> GetAsync(string key)
+    public async Task<LoadOptions> GetLoadOptionAsync(string key)
     {
         return await _preferences.GetPreferenceAsync(key);
     }
@@ -36,7 +36,7 @@ internal sealed class ContentDataService : IReaderSettingsStore, IDisposable
         await _preferences.RemovePreferenceAsync(key);
     }
 
-    public async Task SetAsync(string key, LoadOptions options)
+    public async Task SavePreferenceAsync(string key, LoadOptions options)
     {
         await _preferences.SetPreferenceAsync(key, options);
     }

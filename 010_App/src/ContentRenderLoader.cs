@@ -23,7 +23,7 @@ internal sealed class ContentRenderLoader : IContentLoader
         _messageSender = messageSender;
     }
 
-    public async Task<AuthSession> LoadAsync(ContentProvider provider)
+    public async Task<AuthSession> LoadProviderContentAsync(ContentProvider provider)
     {
         await LoadRenderInfoAsync(provider);
         if (CurrentOptions == null)
@@ -41,7 +41,7 @@ internal sealed class ContentRenderLoader : IContentLoader
         return session;
     }
 
-    public async Task<AuthSession> LoadAsync(ContentProvider provider, string key)
+    public async Task<AuthSession> LoadProviderContentWithKeyAsync(ContentProvider provider, string key)
     {
         await LoadRenderInfoAsync(provider);
         if (CurrentOptions == null)
@@ -62,5 +62,21 @@ internal sealed class ContentRenderLoader : IContentLoader
     private async Task LoadRenderInfoAsync(ContentProvider provider)
     {
         CurrentOptions = await _providerLoader.LoadContentAsync(provider);
+    }
+
+    /// <summary>
+    /// The tokens the last sign-in to this provider saved, or null when it saved none.
+    /// </summary>
+    public AuthenticationTokens? GetAuthenticationTokens(string providerId)
+    {
+        ProviderCredential? credential = Task.Run(() => LibraryDbContext.ExecuteAsync(database => database.ProviderTokens.FindAsync(providerId).AsTask())).Result;
+        return credential == null ? null : new AuthenticationTokens
+        {
+            AccessToken = credential.AuthToken,
+            IdToken = credential.IdToken,
+            RefreshToken = credential.RefreshToken,
+            ExpirationDateUtc = credential.ExpirationDateUtc,
+            RawResponse = credential.RawResponse
+        };
     }
 }

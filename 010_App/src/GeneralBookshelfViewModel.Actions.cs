@@ -51,4 +51,15 @@ public sealed partial class FormatMenuViewModel : DialogMenuViewModel
         // A fresh list is built on every visit to this page.
         SetItems(MenuItemSource, null);
     }//method end 
+
+    /// <summary>
+    /// A newly chosen format is checked by its item; the others are unchecked here.
+    /// </summary>
+    private void TriggerMenuItemAction()
+    {
+        foreach (FileFormatMenuItem item in _listItems.OfType<FileFormatMenuItem>())
+        {
+            item.RefreshChecked();
+        }
+    }
 }//class end

@@ -12,4 +12,5 @@ public interface IBookInfoSource
     string GetFilePath();
     string GetFormat();
     string GetDescription();
+    string GetMediaType();
 }

@@ -8,4 +8,6 @@ public interface IContentLoader
     /// Same as LoadProviderContentAsync, with an extra string key.
     /// </summary>
     Task<AuthSession> LoadProviderContentWithKeyAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider provider, string key);
+
+    AuthenticationTokens? GetAuthenticationTokens(string providerId);
 }

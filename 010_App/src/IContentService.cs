@@ -10,13 +10,13 @@ public interface IContentService : System.IDisposable
     event System.EventHandler<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Message> MessageReceived;
     event System.EventHandler<System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Category>> CategoriesLoaded;
 
-    Task AuthenticateAsync(string providerId, string userName, string password, bool remember);
+    Task LoginAsync(string providerId, string userName, string password, bool remember);
 
-    Task<ContentState> GetContentStateAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider provider);
+    Task<ContentState> GetProviderStateAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider provider);
 
     System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider> GetContentProviders();
 
-    Task<System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Category>> GetCategoriesAsync(string providerId, string categoryId);
+    Task<System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Category>> GetContent(string providerId, string categoryId);
 
     /// <summary>
     /// Provider and category ids are strings, while book ids elsewhere in this interface are uint.
@@ -31,14 +31,18 @@ public interface IContentService : System.IDisposable
 
     Task DeleteBookAsync(uint bookId);
 
-    Task UpdateBookAsync(string providerId, string categoryId, uint bookId);
+    Task DownloadBookAsync(string issueId, string edition, uint magazineHandleId);
 
     /// <summary>
     /// refresh asks for fresh data for the book.
     /// </summary>
-    Task<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Book> GetBookAsync(string providerId, uint bookId, bool refresh);
+    Task<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Book> GetBookInfoAsync(string providerId, uint bookId, bool refresh);
 
-    void SelectCategory(string categoryId);
+    void AddFreeProviderToFavorites(string providerId);
+
+    bool IsFreeProviderInFavorites(string providerId);
+
+    void Logout(string providerId);
 
     void SetActiveProvider(string providerId);
 

@@ -8,4 +8,8 @@ public interface IReaderPreferences
     Task SetPreferenceAsync(string key, LoadOptions options);
 
     Task ResetPreferencesAsync();
+
+    Task<LoadOptions> GetPreferenceAsync(string key);
+
+    Task RemovePreferenceAsync(string key);
 }

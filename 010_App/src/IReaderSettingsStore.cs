@@ -8,4 +8,8 @@ public interface IReaderSettingsStore
     Task SavePreferenceAsync(string key, LoadOptions options);
 
     Task ClearPreferencesAsync();
+
+    Task<LoadOptions> GetLoadOptionAsync(string key);
+
+    Task RemoveAsync(string key);
 }

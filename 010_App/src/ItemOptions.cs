@@ -7,4 +7,11 @@ public sealed class ItemOptions
     private bool _isVisible;
     private string? _text;
     private PageLayout? _layout;
+
+    /// <summary>
+    /// The window's background colour in HTML form; empty gives white.
+    /// </summary>
+    public string? GetBackgroundColor() => _text;
+
+    public PageLayout GetLayout() => _layout ?? PageLayout.Default;
 }

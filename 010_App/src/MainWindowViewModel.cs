@@ -20,4 +20,27 @@ public sealed partial class MainWindowViewModel : CommonLib.ViewModels.AbstractB
 		dolphinBookshelfService.OnLogging += OnErrorLoggingHandler;
 		dolphinReaderService.OnLogging += OnErrorLoggingHandler;
     }
+
+    /// <summary>
+    /// Shows the first menu: the bookshelf's start page.
+    /// </summary>
+    public void LoadTabs()
+    {
+        _navigationService.NavigateTo(typeof(BookshelfInitViewModel), null, null, CommonLib.Models.NavigationType.INITIAL);
+    }
+
+    /// <summary>
+    /// The reader keeps no search history, so there is nothing to suggest.
+    /// </summary>
+    public void LoadSearchSuggestions()
+    {
+    }
+
+    /// <summary>
+    /// The Dolphin services' messages go to the program's log at their own level.
+    /// </summary>
+    private void OnErrorLoggingHandler(object? sender, LoggingEventArgs e)
+    {
+        NLogger.Log(e.Level, e.Message, NLogTarget.DEFAULT, e.Exception, e.FilePath, e.LineNumber);
+    }
 }

@@ -29,12 +29,20 @@ public sealed partial class ManageLocationsMenuItem : AbstractBaseMenuItemViewMo
         _dialog.ShowDialog(
             typeof(FormatSelectionViewModel),
             UiStrings.ManageLocationsTitle(),
-            new NavigationParameters { { "[21320337]", _locations } },
+            new NavigationParameters { { StringResources.Get(21320337), _locations } },
             SizeToContent.Manual,
             WindowStartupLocation.CenterOwner,
             false,
             false);
         // Recomputed after the dialog call, so the title can follow the locations as they are now.
         UpdateTitle();
+    }
+
+    /// <summary>
+    /// The title counts the book's locations.
+    /// </summary>
+    private void UpdateTitle()
+    {
+        Title = new ReadableString($"{UiStrings.ManageLocationsTitle()} ({_locations.Count})");
     }
 }

@@ -11,4 +11,8 @@ public class NamePair
         _name = name;
         _value = value;
     }
+
+    public string GetName() => _name;
+
+    public string GetValue() => _value;
 }

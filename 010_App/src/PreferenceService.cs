@@ -11,7 +11,7 @@ internal sealed class PreferenceService : IReaderPreferences
     /// <summary>
     /// Failures are logged and swallowed, so callers cannot tell whether the table was cleared.
     /// </summary>
-    public async Task ClearAllPreferencesAsync()
+    public async Task ResetPreferencesAsync()
     {
         try
         {
@@ -32,7 +32,7 @@ internal sealed class PreferenceService : IReaderPreferences
     /// <summary>
     /// Updates the row if one exists, otherwise inserts it. Failures are only logged.
     /// </summary>
-    public async Task SetPreferredModeAsync(string bookId, LoadOptions mode)
+    public async Task SetPreferenceAsync(string bookId, LoadOptions mode)
     {
         try
         {
@@ -61,7 +61,7 @@ internal sealed class PreferenceService : IReaderPreferences
     /// This method has no try/catch, so database errors reach the caller. A book with no row yields
     /// LoadOptions.Default.
     /// </summary>
-    public async Task<LoadOptions> GetPreferredModeAsync(string bookId)
+    public async Task<LoadOptions> GetPreferenceAsync(string bookId)
     {
         return await LibraryDbContext.ExecuteAsync(async database =>
         {
@@ -70,7 +70,7 @@ internal sealed class PreferenceService : IReaderPreferences
         });
     }
 
-    public async Task DeletePreferenceAsync(string bookId)
+    public async Task RemovePreferenceAsync(string bookId)
     {
         try
         {

@@ -69,4 +69,12 @@ internal sealed class ProviderTokenService : IMessageSender
             await database.SaveChangesAsync();
         }
     }//method end
+
+    /// <summary>
+    /// Saves the tokens a sign-in brought back for the provider.
+    /// </summary>
+    public void SendMessage(string providerId, AuthenticationTokens tokens)
+    {
+        Task.Run(() => LibraryDbContext.ExecuteAsync(database => SaveTokenAsync(database, providerId, tokens))).Wait();
+    }
 }//class end

@@ -16,4 +16,35 @@ public class ServiceErrorResponse
 	public ServiceErrorResponse()
 	{
 	}
+
+	public string Content() => _errorMessage;
+
+	public void SetContent(string content) => _errorMessage = content;
+
+	public void SetErrorCode(HttpStatusCode statusCode) => _statusCode = statusCode;
+
+	public void SetExtendedErrorMessage(string message) => _errorDetails = message;
+
+	/// <summary>
+	/// Whether the reply was a success; IsOk(bool) records it.
+	/// </summary>
+	public bool AlsoOk() => _isSuccess;
+
+	public void IsOk(bool isSuccess) => _isSuccess = isSuccess;
+
+	public string qk() => _errorMessage;
+
+	public void qk(string message) => _errorMessage = message;
+
+	public HttpStatusCode crn() => _statusCode;
+
+	public void qk(HttpStatusCode statusCode) => _statusCode = statusCode;
+
+	public string? ql() => _errorDetails;
+
+	public void ql(string? details) => _errorDetails = details;
+
+	public bool cro() => _isSuccess;
+
+	public void qk(bool isSuccess) => _isSuccess = isSuccess;
 }

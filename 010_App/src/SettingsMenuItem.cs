@@ -21,6 +21,6 @@ public sealed class SettingsMenuItem : AbstractBaseMenuItemViewModel
     public override void TriggerItem()
     {
         // Replaces the content of the main region and passes no navigation parameters.
-        _navigation.NavigateTo(typeof(SettingsViewModel), null, null, NavigationType.Replace, RegionType.Main);
+        _navigation.NavigateTo(typeof(SettingsViewModel), null, null, NavigationType.NEW, RegionType.Main);
     }
 }

@@ -46,7 +46,15 @@ namespace BrailleReaderLib.Data
         {
             // This is skipped when the passed options already configure a provider, so the SQLite
             // file in the app's local folder is used only when nothing else was supplied.
-            if (!optionsBuilder.IsConfigured)
+            if (!optionsBuilder.IsConfigured && DbContextOptions != null)
+            {
+                // A context built before SetDbContextOptions runs takes the options handed over.
+                foreach (var extension in DbContextOptions.Extensions)
+                {
+                    ((Microsoft.EntityFrameworkCore.Infrastructure.IDbContextOptionsBuilderInfrastructure)optionsBuilder).AddOrUpdateExtension(extension);
+                }
+            }
+            else if (!optionsBuilder.IsConfigured)
             {
                 // Setup the SQLite Connection
                 optionsBuilder.UseSqlite($"Data Source=" + Path.Combine(Windows.Storage.ApplicationData.Current.LocalFolder.Path, DbName));

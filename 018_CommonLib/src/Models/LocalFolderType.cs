@@ -11,6 +11,7 @@ namespace CommonLib.Models
         Roaming,
         Temporary,
         CommonProgramFiles,
-        Settings
+        Settings,
+        Config
     }
 }

@@ -90,7 +90,7 @@ DialogMenuViewModel(INavigationService navigationService, IFileManagerDialogServ
     {
         // Navigation from another kind of view starts at the first item; other navigation keeps
         // the last position.
-        if (context.NavigationType is NavigationType.Heterogeneous)
+        if (context.NavigationType is NavigationType.NEW)
         {
             SelectedIndex = 0;
         }

@@ -2,7 +2,6 @@ using System.Windows.Threading;
 using CommonLib.Helpers;
 using CommonLib.Models;
 using CommonLib.Models.Navigations.Regions;
-using CommonLib.Properties;
 using CommonLib.Resources;
 using CommonLib.Services.Interfaces;
 using CommonLib.Utils;
@@ -49,12 +48,12 @@ namespace App.Bookshelf
 		/// </summary>
 		public virtual void OnOk()
 		{
-			_navigationService.NavigateBack(RegionType.MenuPane);
+			_navigationService.NavigateBack(RegionType.Main);
 		}
 
 		public virtual void OnCancel()
 		{
-			_navigationService.NavigateBack(RegionType.MenuPane);
+			_navigationService.NavigateBack(RegionType.Main);
 		}
 
 		protected static void DispatchOnUiThread()

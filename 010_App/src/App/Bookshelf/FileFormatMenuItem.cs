@@ -4,6 +4,7 @@ using CommonLib.ViewModels;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums;
 using Zaltaria.NLogger;
 using CommonLib.Utils;
+using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Helpers;
 
 namespace App.Bookshelf;
 
@@ -66,14 +67,14 @@ FileFormatMenuItem(FileFormatType format, Action onFormatChanged) :
         // by this class, and the callback runs last.
         IsItemChecked = true;
         NLogger.Info($"FileFormatType Format Changed {format}", "AVSettingsTabDownload.cs", 44);
-        FormatSettings.re(format);
+        DefaultFileFormatHelper.SetDefaultFileFormat(format);
         onFormatChanged.Invoke();
     }
 
     private bool
     IsCurrentFormat()
     {
-        return FormatSettings.re().Equals(format);
+        return DefaultFileFormatHelper.GetDefaultFileFormat().Equals(format);
     }
 
     private void

@@ -122,7 +122,7 @@ public sealed class FormatSelectionViewModel : DialogViewModelBase
         // OnNavigatedTo translating back.
         DownloadFileFormatHelper.SetDownloadFileFormat(FileFormatNames.Translate(text));
 
-        _fileManagerDialogService!.CloseDialog(isSaved: false);
+        _fileManagerDialogService!.CloseDialog(false);
     }
 
     /// <summary>
@@ -130,7 +130,7 @@ public sealed class FormatSelectionViewModel : DialogViewModelBase
     /// </summary>
     public override void OnCancel()
     {
-        _fileManagerDialogService!.CloseDialog(isSaved: false);
+        _fileManagerDialogService!.CloseDialog(false);
     }
 
     /// <summary>
@@ -139,6 +139,6 @@ public sealed class FormatSelectionViewModel : DialogViewModelBase
     /// <param name="parameter">Command parameter (not used)</param>
     private async void OnOkButtonClicked(object? parameter)
     {
-        await _fileManagerDialogService!.CloseDialog(isSaved: false);
+        await _fileManagerDialogService!.CloseDialog(false);
     }
 }

@@ -86,7 +86,7 @@ namespace App.Bookshelf
                 // soit c'est une source pas loginstatus
                 if (Provider.LoginStatus == Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.LoginStatus.NA)
                 {
-                    contentService.__n936f1e801c22f96aecfeed0e(Provider.Id);
+                    contentService.AddFreeProviderToFavorites(Provider.Id);
 
                     IsItemChecked = true;
                 }
@@ -98,7 +98,7 @@ namespace App.Bookshelf
                 else
                 {
                     // on ouvre la page de login avec le provider
-                    navigationService.NavigateTo(typeof(LoginViewModel), new CommonLib.Models.NavigationParameters { { StringDecoder.bfz(21317251), this } }, null, CommonLib.Models.NavigationType.Centered, CommonLib.Models.Navigations.Regions.RegionType.Popup);
+                    navigationService.NavigateTo(typeof(LoginViewModel), new CommonLib.Models.NavigationParameters { { StringDecoder.bfz(21317251), this } }, null, CommonLib.Models.NavigationType.NEW, CommonLib.Models.Navigations.Regions.RegionType.Main);
                 }
             }
             else
@@ -131,7 +131,7 @@ namespace App.Bookshelf
             try
             {
                 lastMessage = null;
-                ContentState state = await contentService.__n050c839edeb5caeb3e3cbce1(Provider);
+                ContentState state = await contentService.GetProviderStateAsync(Provider);
                 switch (state)
                 {
                     case ContentState.Ok:
@@ -178,7 +178,7 @@ namespace App.Bookshelf
         private bool IsProviderActive()
         {
             if (Provider.LoginStatus == Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.LoginStatus.NA &&
-                contentService.__n050c839edeb5caeb3e3cbce1(Provider.Id))
+                contentService.IsFreeProviderInFavorites(Provider.Id))
                 return true;
 
             return Provider.LoginStatus == Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.LoginStatus.OK ||
@@ -208,7 +208,7 @@ namespace App.Bookshelf
         private void ConfirmLogout()
         {
             Zaltaria.NLogger.NLogger.Info(String.Concat(StringDecoder.bfz(21331844), Provider.Name, StringDecoder.bfz(21331897)));
-            contentService.__n050c839edeb5caeb3e3cbce1(Provider.Id);
+            contentService.Logout(Provider.Id);
             // NODATA makes IsProviderActive return false for this provider from now on.
             Provider.LoginStatus = Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.LoginStatus.NODATA;
             IsItemChecked = false;

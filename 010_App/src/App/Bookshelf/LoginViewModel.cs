@@ -143,7 +143,7 @@ namespace App.Bookshelf
         private void onCancel(object x)
         {
             onCancel(false);
-            _navigationService.NavigateBack(RegionType.RightContentRegion);
+            _navigationService.NavigateBack(RegionType.Main);
         }
         #endregion
 
@@ -156,7 +156,7 @@ namespace App.Bookshelf
         {
             base.OnNavigatedTo(navigationContext);
 
-            var navParam = navigationContext.NavigationParameters?[nameof(LoginMenuItem)] as LoginMenuItem;
+            var navParam = navigationContext.NavigationParameters?[StringDecoder.bfz(21317251)] as LoginMenuItem;
            
             if (navParam != null)
             {
@@ -191,7 +191,7 @@ namespace App.Bookshelf
 
         public void GoBack()
         {
-            _navigationService.NavigateBack(RegionType.RightContentRegion);
+            _navigationService.NavigateBack(RegionType.Main);
         }
 
         private async Task CloseDialogAndNotify()
@@ -225,7 +225,7 @@ namespace App.Bookshelf
             }
             catch (DolphinLoginFailedException ex)
             {
-                NLogger.Error(FileManagerLib.Resources.strings.ErrorMessage, ex, nameof(LoginViewModel));
+                NLogger.Error(UiStrings.GetLoginErrorMessage(), ex, nameof(LoginViewModel));
                 isTral = true;
             }
             if (isTral)

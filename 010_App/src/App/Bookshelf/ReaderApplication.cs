@@ -5,10 +5,8 @@ using CommonLib.Models;
 using CommonLib.Services.Interfaces;
 using CommonLib.Views;
 
-using FileManagerLib.Messages;
-
+using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Helpers;
-using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Messages;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Services;
 using Zaltaria.NLogger;
 
@@ -66,7 +64,7 @@ ReaderApplication()
                 _ = services.AddSingleton<ShellWindow>();
                 _ = services.AddSingleton<ViewModelContext>();
                 _ = services.AddSingleton<MainWindowViewModel>();
-                _ = services.AddSingleton<IDolphinBookshelfService, DolphinBookshelfService>();
+                ServiceRegistration.ConfigureServices(services);
             })
             .Build();
   
@@ -81,7 +79,7 @@ ReaderApplication()
         new SplashScreen("DisplayBanner.jpg").Show(true);
 
         ReaderApplication application = new();
-        application.LoadComponent();
+        application.InitializeComponent();
         application.Run();
     }
 
@@ -119,9 +117,9 @@ ReaderApplication()
     InitializeInBackground()
     {
         // When this returns true, the rest of startup, including the licence check, is skipped.
-        if (InstanceGuard.ahc())
+        if (ProcessHelper.IsAlreadyRunning())
         {
-            _ = InstanceGuard.csr();
+            ProcessHelper.KillCurrentProcess();
             return;
         }
 
@@ -184,24 +182,24 @@ ReaderApplication()
     private static string
     GetSettingsBackupPath()
     {
-        return Path.Combine(Host.Services.GetRequiredService<ILocalDataService>().GetFolderPath(LocalFolderType.SETTINGS_BACKUP), "av_settings_backup.xml");
+        return Path.Combine(Host.Services.GetRequiredService<ILocalDataService>().GetFolderPath(LocalFolderType.Settings), "av_settings_backup.xml");
     }
 
     private static void
     ApplySettings(VictorReader.Properties.Settings settings)
     {
-        FormatSettings.re(settings.DefaultFileFormat);
+        DefaultFileFormatHelper.SetDefaultFileFormat(Enum.Parse<FileFormatType>(settings.DefaultFileFormat));
 
         IDolphinBookshelfService bookshelfService = Host.Services.GetRequiredService<IDolphinBookshelfService>();
         // This provider is removed first, then favourites are re-added from settings; null entries
         // are skipped.
-        _ = bookshelfService.RemoveFreeProviderFromFavorites("<FREE_PROVIDER_ID>");
+        bookshelfService.RemoveFreeProviderFromFavorites("<FREE_PROVIDER_ID>");
 
-        foreach (string? providerId in settings.FreeProviderIdFavorites)
+        foreach (string? providerId in settings.FreeProviderIdFavorites ?? new System.Collections.Specialized.StringCollection())
         {
             if (providerId != null)
             {
-                _ = bookshelfService.AddFreeProviderToFavorites(providerId);
+                bookshelfService.AddFreeProviderToFavorites(providerId);
             }
         }
     }

@@ -800,5 +800,79 @@ namespace App.Bookshelf {
         public static string GetText186() {
             return GetResourceManager().GetString(StringDecoder.Decode(21305509), resourceCulture);
         }
+        
+        public static string DownloadFormatTitle() {
+            return GetResourceManager().GetString("DownloadFormatTitle", resourceCulture);
+        }
+        
+        public static string cfe() {
+            return GetResourceManager().GetString("cfe", resourceCulture);
+        }
+        
+        public static string cff() {
+            return GetResourceManager().GetString("cff", resourceCulture);
+        }
+        
+        public static string cfc() {
+            return GetResourceManager().GetString("cfc", resourceCulture);
+        }
+        
+        public static string chb() {
+            return GetResourceManager().GetString("chb", resourceCulture);
+        }
+        
+        public static string GetLoginHint() {
+            return GetResourceManager().GetString("GetLoginHint", resourceCulture);
+        }
+        
+        public static string GetPleaseWaitMessage() {
+            return GetResourceManager().GetString("GetPleaseWaitMessage", resourceCulture);
+        }
+        
+        public static string GetLoginErrorMessage() {
+            return GetResourceManager().GetString("GetLoginErrorMessage", resourceCulture);
+        }
+        
+        public static string GetWelcomeMessage() {
+            return GetResourceManager().GetString("GetWelcomeMessage", resourceCulture);
+        }
+        
+        public static string settings {
+            get {
+                return GetResourceManager().GetString("settings", resourceCulture);
+            }
+        }
+        
+        public static string e_error_message_generic {
+            get {
+                return GetResourceManager().GetString("e_error_message_generic", resourceCulture);
+            }
+        }
+        
+        public static string main_menu_bookshelf {
+            get {
+                return GetResourceManager().GetString("main_menu_bookshelf", resourceCulture);
+            }
+        }
+        
+        public static string FormatMenuTitle() {
+            return GetResourceManager().GetString("FormatMenuTitle", resourceCulture);
+        }
+        
+        public static string ManageLocationsTitle() {
+            return GetResourceManager().GetString("ManageLocationsTitle", resourceCulture);
+        }
+        
+        public static string BookshelfTitle {
+            get {
+                return GetResourceManager().GetString("BookshelfTitle", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_MENUITEM_TITLE_BOOKS {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_MENUITEM_TITLE_BOOKS", resourceCulture);
+            }
+        }
     }
 }

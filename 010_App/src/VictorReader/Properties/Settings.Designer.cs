@@ -1,12 +1,8 @@
 namespace VictorReader.Properties;
 
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.14.0.0")]
-public sealed class Settings : global::System.Configuration.ApplicationSettingsBase
+public sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
 {
-    public Settings()
-    {
-    }
-
     private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 
     public static Settings GetInstance()

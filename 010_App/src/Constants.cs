@@ -1,0 +1,9 @@
+/// <summary>
+/// Header every provider request carries: replies come uncompressed.
+/// </summary>
+internal static class Constants
+{
+    public const string HEADER_CHARLES_COMPRESSION = "Accept-Encoding";
+
+    public const string HEADER_VALUE_IDENTITY = "identity";
+}

@@ -1,0 +1,6 @@
+public sealed class DefaultView: IBookInfoSource
+{
+    public DefaultView()
+    {
+    }
+}

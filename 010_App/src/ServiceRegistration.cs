@@ -1,0 +1,51 @@
+using App.Bookshelf;
+using BrailleReaderLib.DI;
+using CommonLib.DI;
+using FileManagerLib.DI;
+using LicensingLib.DI;
+using Microsoft.Extensions.DependencyInjection;
+using Zaltaria.Platforms.Windows.Dolphin.Wrapper.DI;
+
+/// <summary>
+/// What the reader and its screens resolve: CommonLib's navigation and local data, the file
+/// manager's dialogs (its dialog service is also the IDialogService), the braille documents, the
+/// Dolphin bookshelf and reader (with the HTTP client factory), the licence service, the local
+/// database, the provider sign-in chain and each screen it navigates to.
+/// </summary>
+public static class ServiceRegistration
+{
+    public static void ConfigureServices(IServiceCollection services)
+    {
+        services.RegisterFileManagerLibServices();
+        AddReaderServices(services);
+    }
+
+    /// <summary>
+    /// All but the file manager's dialogs, whose service is a window's: what the reader's own
+    /// services resolve.
+    /// </summary>
+    internal static void AddReaderServices(IServiceCollection services)
+    {
+        services.RegisterCommonLibServices();
+        services.RegisterBrailleReaderLibServices();
+        services.AddDolphin();
+        services.RegisterLicensingLibService();
+        services.AddDbContext<LibraryDbContext>();
+
+        services.AddSingleton<IReaderPreferences, PreferenceService>();
+        services.AddSingleton<IReaderSettingsStore, ContentDataService>();
+        services.AddSingleton<IMessageSender, ProviderTokenService>();
+        services.AddSingleton<IProviderFactory, DefaultItem>();
+        services.AddSingleton<IContentProviderLoader, RenderInfoProvider>();
+        services.AddSingleton<IContentConverter, AuthenticationService>();
+        services.AddSingleton<IContentLoader, ContentRenderLoader>();
+        services.AddSingleton<IContentService, BookshelfClient>();
+
+        services.AddSingleton<BookshelfInitViewModel>();
+        services.AddSingleton<BookshelfPageViewModel>();
+        services.AddSingleton<SettingsViewModel>();
+        services.AddSingleton<FormatMenuViewModel>();
+        services.AddSingleton<FormatSelectionViewModel>();
+        services.AddSingleton<LoginViewModel>();
+    }
+}
