@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Threading.Tasks;
-using CommonLib.DisposableTypes;
 using CommonLib.Views;
 
 using Microsoft.Web.WebView2.Core;
@@ -29,9 +28,9 @@ namespace App.GraphSettings
         }
 
         /// <summary>
-        /// DataContext로 바인딩 된 GraphSettingsViewModel 참조 객체
+        /// DataContext로 바인딩 된 KEYMAPEditViewModel 참조 객체
         /// </summary>
-        private GraphSettingsViewModel? _viewModel => DataContext as GraphSettingsViewModel;
+        private KEYMAPEditViewModel? _viewModel => DataContext as KEYMAPEditViewModel;
 
         #region Override Methods
         /// <summary>
@@ -46,7 +45,7 @@ namespace App.GraphSettings
                 return;
             }
 
-            // If no GraphSettingsViewModel is bound at load time, the command is never assigned.
+            // If no KEYMAPEditViewModel is bound at load time, the command is never assigned.
             _viewModel.ExecuteScriptCommand = new DelegateCommand(ExecutePageScript);
         }
 
@@ -100,6 +99,12 @@ namespace App.GraphSettings
             // focusable, IsEnabled false를 설정하여 webview2 focus된 로그 출력 방지
             this._webView.Focusable = false;
             this._webView.IsEnabled = false;
+
+            // The graph page the view model names; OnNavigationCompleted then initializes the view model.
+            if (_viewModel?.SourceUrl != null)
+            {
+                _webView.CoreWebView2.Navigate(new Uri(_viewModel.SourceUrl).AbsoluteUri);
+            }
         }
 
         protected override async Task EnsureCoreWebView2Async()
