@@ -692,13 +692,14 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     public Task ImportBookAsync(string unzippedPath)
     {
         // The task source is created before the background call. The SUCCESS, ABORTED, FAILED and
-        // already-imported updates complete it.
-        _importBookTaskCompletionSource = new TaskCompletionSource();
+        // already-imported updates complete it. The task is taken from a local, since the import can
+        // finish, and clear the field, before this returns.
+        TaskCompletionSource importBook = _importBookTaskCompletionSource = new TaskCompletionSource();
         Task.Run(() =>
         {
             _dolphinBookshelfWrapper.ImportBook(unzippedPath);
         });
-        return _importBookTaskCompletionSource.Task;
+        return importBook.Task;
      }
 
     ///<inheritdoc/>

@@ -1,19 +1,14 @@
-using CommonLib.Attributes.Bookmarks;
-using CommonLib.Models.Feedbacks.Hints;
-using CommonLib.Models.Keyboards.Interactions;
-using CommonLib.Models.Keyboards.Interactions.Commands;
 using CommonLib.Models.Navigations.Regions;
 using CommonLib.ViewModels;
 using FileManagerLib.Services.Interface;
 using Zaltaria.NLogger;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums;
-using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Interactive.Keyboards.Interactions.Commands;
-using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Models.Enums;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using CommonLib.Services.Interfaces;
-using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Extenders;
+using CommonLib.Helpers;
+using System.Windows;
 
 /// <summary>
 /// Base class for book screens. It starts with no book or issue, an empty title and path, and the
@@ -65,4 +60,21 @@ public abstract class BaseBookViewModel : NavigationAwareViewModel
     }
 
     #endregion
+
+    /// <summary>
+    /// The title of the book open on screen, which the program's window takes as its own; empty
+    /// once the book closes.
+    /// </summary>
+    public static void SetActiveBookTitle(string bookTitle)
+    {
+        DispatcherHelper.Dispatcher.Invoke(() =>
+        {
+            if (Application.Current?.MainWindow != null)
+            {
+                Application.Current.MainWindow.Title = bookTitle;
+            }
+        });
+    }
+
+    protected static void SetTitle(string bookTitle) => SetActiveBookTitle(bookTitle);
 }

@@ -33,4 +33,16 @@ public sealed class BookDetails
         get => _title;
         set => _title = value;
     }
+
+    public string ato() => _author;
+
+    public string atp() => _publisher;
+
+    public string atq() => _language;
+
+    public string atr() => _description;
+
+    public uint? csz() => _year;
+
+    public FileFormatType cta() => _format;
 }

@@ -48,4 +48,15 @@ internal sealed class BookNavigationCommands : ContextMenuHandlerBase
     {
         await host.NavigateBookAsync(BookNavigationType.GoToBookmark);
     }
+
+    public override void Initialize()
+    {
+        AddItem(UiStrings.GoToBeginningLabel(), GoToBeginning);
+        AddItem(UiStrings.GoToPage(), GoToPage);
+        AddItem(UiStrings.GoToPercentageLabel(), GoToPercentage);
+        AddItem(UiStrings.GoToEndLabel(), GoToEnd);
+        AddItem(UiStrings.GoToHeadingLabel(), GoToHeading);
+        AddItem(UiStrings.GoToBookmarkLabel(), GoToBookmark);
+        AddItem(UiStrings.SwitchTextAndAudioLabel(), OpenAndFocusBook);
+    }
 }

@@ -14,4 +14,8 @@ public sealed class BookNavigationEventArgs : EventArgs
         _navigationType = navigationType;
         _isUserInitiated = isUserInitiated;
     }
+
+    public bool Succeeded() => _isUserInitiated;
+
+    public BookNavigationType GetNavigationType() => _navigationType;
 }

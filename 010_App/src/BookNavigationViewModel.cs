@@ -47,4 +47,14 @@ internal sealed class BookNavigationViewModel : ContextMenuHandlerBase
     {
         await host.NavigateBookAsync(BookNavigationType.CurPage);
     }
+
+    public override void Initialize()
+    {
+        AddItem(UiStrings.GoToPage(), NavigateToSpecifiedPage);
+        AddItem(UiStrings.CurrentPositionLabel(), NavigateToCurrentPosition);
+        AddItem(UiStrings.NextLabel(), NavigateToNext);
+        AddItem(UiStrings.CurrentTitleLabel(), NavigateToCurrentTitle);
+        AddItem(UiStrings.LastLabel(), NavigateToLast);
+        AddItem(UiStrings.CurrentPageLabel(), NavigateToCurrentPage);
+    }
 }

@@ -142,4 +142,19 @@ internal sealed partial class BookNavigator : IBookNavigator, IDisposable
             await _navigationPerformed.Invoke(this, new BookNavigationEventArgs(navigationType, result));
         }//if end
     }//method end
+
+    public event NavigationHandler<BookNavigationEventArgs>? BookNavigated
+    {
+        add => _navigationPerformed += value;
+        remove => _navigationPerformed -= value;
+    }
+
+    private void Dispose(bool disposing)
+    {
+        if (!_isDisposed && disposing)
+        {
+            _navigationPerformed = null;
+        }
+        _isDisposed = true;
+    }
 }//class end

@@ -18,4 +18,20 @@ internal abstract class ContextMenuHandlerBase
         // still unset at that point.
         Initialize();
     }
+
+    public void Subscribe(global::System.EventHandler handler) => closeRequested += handler;
+
+    public void Unsubscribe(global::System.EventHandler handler) => closeRequested -= handler;
+
+    public void Subscribe(global::System.EventHandler<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.BookNavigationType> handler) => navigationRequested += handler;
+
+    public void Unsubscribe(global::System.EventHandler<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.BookNavigationType> handler) => navigationRequested -= handler;
+
+    /// <summary>
+    /// A menu entry: its label, and the command it runs.
+    /// </summary>
+    protected void AddItem(string label, global::System.Action action)
+    {
+        menuItems.Add(CommonLib.Utils.ContextMenuUtil.CreateContextMenuItem(label, string.Empty, new CommonLib.Utils.DelegateCommand(_ => action())));
+    }
 }

@@ -8,4 +8,11 @@ internal sealed class ErrorMenuItemViewModel : ContextMenuHandlerBase
     public ErrorMenuItemViewModel(BookReaderViewModel owner) : base(owner)
     {
     }
+
+    /// <summary>
+    /// A book that failed to load offers no entries.
+    /// </summary>
+    public override void Initialize()
+    {
+    }
 }

@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 
 internal interface IBookNavigator : System.IDisposable
 {
-    event BookNavigator.NavigationHandler<BookNavigationEventArgs> NavigationChanged;
+    event BookNavigator.NavigationHandler<BookNavigationEventArgs> BookNavigated;
 
     Task<bool> NavigateAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.BookNavigationType navigationType);
 

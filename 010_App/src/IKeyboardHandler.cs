@@ -7,11 +7,11 @@ public interface IKeyboardHandler
     /// </summary>
     void AddKeyDownHandler(System.EventHandler handler);
 
-    void AddKeyUpHandler(System.EventHandler handler);
+    void RemoveKeyDownHandler(System.EventHandler handler);
 
     void AddKeyDownHandler(System.EventHandler<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.BookNavigationType> handler);
 
-    void AddKeyUpHandler(System.EventHandler<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.BookNavigationType> handler);
+    void RemoveKeyDownHandler(System.EventHandler<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.BookNavigationType> handler);
 
     void RegisterKeyHandler(System.EventHandler handler);
 
@@ -22,5 +22,5 @@ public interface IKeyboardHandler
     /// </summary>
     Task<bool> HandleKeyDownAsync(System.Windows.Input.KeyEventArgs e);
 
-    Task<bool> HandleKeyUpAsync(System.Windows.Input.KeyEventArgs e);
+    Task<bool> HandleMenuKeysAsync(System.Windows.Input.KeyEventArgs e);
 }

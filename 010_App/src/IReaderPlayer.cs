@@ -2,8 +2,8 @@ using System.Threading.Tasks;
 
 internal interface IReaderPlayer : System.IDisposable
 {
-    event BookNavigator.NavigationHandler<ReaderNavigationEventArgs> BookChanged;
-    event System.EventHandler<StateChangedEventArgs> ReaderStateChanged;
+    event BookNavigator.NavigationHandler<ReaderNavigationEventArgs> ModeNavigated;
+    event System.EventHandler<StateChangedEventArgs> PlayerStateChanged;
 
     bool IsNavigationEnabled();
 

@@ -8,4 +8,16 @@ public interface IReaderSession : System.IDisposable
     bool TryOpenBook(string path);
 
     int GetPageCount();
+
+    int GetResultCount();
+
+    bool FindNext();
+
+    bool FindPrevious();
+
+    void ClearSearch();
+
+    string CurrentSearchText();
+
+    string LastSearchText();
 }

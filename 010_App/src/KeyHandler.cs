@@ -15,7 +15,7 @@ internal sealed partial class KeyHandler : NavigationKeyHandler
     /// The first handler that returns true consumes the key, and later handlers never see it. This
     /// returns false when there is no navigator.
     /// </summary>
-    public async Task<bool> HandleKeyAsync(KeyEventArgs args)
+    public override async Task<bool> HandleKeyDownAsync(KeyEventArgs args)
     {
         if (navigator is null)
         {

@@ -9,7 +9,7 @@ internal sealed class KeyPressHandler: NavigationKeyHandler
     /// Handlers are tried in a fixed order (navigation, shortcut, menu, default) and the first that
     /// returns true consumes the key; with no navigator, nothing runs and false is returned.
     /// </summary>
-    public override async global::System.Threading.Tasks.Task<bool> HandleKeyAsync(global::System.Windows.Input.KeyEventArgs args)
+    public override async global::System.Threading.Tasks.Task<bool> HandleKeyDownAsync(global::System.Windows.Input.KeyEventArgs args)
     {
         if (navigator == null)
         {

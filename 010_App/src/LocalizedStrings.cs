@@ -9,4 +9,14 @@ internal sealed class LocalizedStrings
     internal LocalizedStrings()
     {
     }
+
+    /// <summary>
+    /// The keyboard gestures of the editor's find commands, as the braille documents library gives
+    /// them.
+    /// </summary>
+    internal static string FindReplaceGesture() => BrailleReaderLib.Resources.Shortcuts.QwertyShortcuts.FindReplaceShortcut;
+
+    internal static string FindNextGesture() => BrailleReaderLib.Resources.Shortcuts.QwertyShortcuts.FindNextShortcut;
+
+    internal static string FindPreviousGesture() => BrailleReaderLib.Resources.Shortcuts.QwertyShortcuts.FindPreviousShortcut;
 }

@@ -9,7 +9,6 @@ using CommonLib;
 using CommonLib.Helpers;
 using App.Bookshelf;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums;
-using Zaltaria.Platforms.Windows.Dolphin.Wrapper.DataTypes;
 using NLog;
 
 /// <summary>
@@ -31,7 +30,14 @@ internal abstract class NavigationKeyHandler : IKeyboardHandler
 		this.navigator = navigator;
 	}
 
-	public abstract Task<bool> HandleKeyDownAsync(KeyEventArgs e);
+	/// <summary>
+	/// Tries navigation, then the accessibility keys, the menus and the media keys; a subclass
+	/// sets an order of its own.
+	/// </summary>
+	public virtual async Task<bool> HandleKeyDownAsync(KeyEventArgs e)
+	{
+		return await HandleNavigationKeyAsync(e) || HandleShortcutKey(e) || await HandleMenuKeyAsync(e) || HandleDefaultKey(e);
+	}
 
 	public async Task<bool> HandleKeyDown(KeyEventArgs e)
 	{
@@ -317,4 +323,44 @@ internal abstract class NavigationKeyHandler : IKeyboardHandler
 		}
 		return false;
 	}
+
+	public void AddKeyDownHandler(EventHandler handler) => _back += handler;
+
+	public void RemoveKeyDownHandler(EventHandler handler) => _back -= handler;
+
+	public void AddKeyDownHandler(EventHandler<BookNavigationType> handler) => _nav += handler;
+
+	public void RemoveKeyDownHandler(EventHandler<BookNavigationType> handler) => _nav -= handler;
+
+	public void RegisterKeyHandler(EventHandler handler) => _open += handler;
+
+	public void UnregisterKeyHandler(EventHandler handler) => _open -= handler;
+
+	public Task<bool> HandleMenuKeysAsync(KeyEventArgs e) => HandleMenuKeyAsync(e);
+
+	/// <summary>
+	/// The handlers read the modifiers from the keyboard when they need them, so nothing is kept.
+	/// </summary>
+	protected void TrackModifiers(KeyEventArgs e)
+	{
+	}
+
+	protected void PrepareKey(KeyEventArgs e) => TrackModifiers(e);
+
+	protected Task<bool> HandleNavigationKeyAsync(KeyEventArgs e) => HandleDefaultKeyActions(e);
+
+	protected Task<bool> HandleMenuKeyAsync(KeyEventArgs e) => HandleSystemKeyDown(e);
+
+	protected Task<bool> HandleBookmarkKeyAsync(KeyEventArgs e) => HandleSystemKeyDown(e);
+
+	protected bool HandleShortcutKey(KeyEventArgs e) => IsHandled(HandleAccessibilityKeyActions(e));
+
+	protected bool HandleDefaultKey(KeyEventArgs e) => IsHandled(HandleKeyDown(e));
+
+	protected bool HandleRemainingKey(KeyEventArgs e) => HandleDefaultKey(e);
+
+	/// <summary>
+	/// A key whose action is still running counts as handled; the action goes on by itself.
+	/// </summary>
+	private static bool IsHandled(Task<bool> action) => !action.IsCompleted || action.Result;
 }

@@ -73,4 +73,35 @@ internal sealed class NavigationModeCatalog : INavigationModeConverter, IDisposa
     {
         GC.SuppressFinalize(this);
     }
+
+    /// <summary>
+    /// Text and audio books move by all the primary modes; the others have no text to move by
+    /// paragraph, sentence or word.
+    /// </summary>
+    public List<ReaderNavigationMode> GetNavigationModes(FileFormatType format)
+    {
+        return format == FileFormatType.TextAndAudioFormat ? PrimaryNavigationModes : PrimaryNavigationModes.Except(SecondaryNavigationModes).ToList();
+    }
+
+    public string GetNavigationModeName(ReaderNavigationMode mode) => NavigationModeLabels[mode];
+
+    public ReaderNavigationMode GetNavigationModeByIndex(int index, FileFormatType format) => SelectNavigationMode(index, GetNavigationModes(format));
+
+    /// <summary>
+    /// A mode the format doesn't offer gives the first.
+    /// </summary>
+    public int GetNavigationModeIndex(ReaderNavigationMode mode, FileFormatType format) => Math.Max(GetNavigationModes(format).IndexOf(mode), 0);
+
+    /// <summary>
+    /// An index outside the list gives its first mode.
+    /// </summary>
+    public ReaderNavigationMode SelectNavigationMode(int index, List<ReaderNavigationMode> modes) => index >= 0 && index < modes.Count ? modes[index] : modes[0];
+
+    /// <summary>
+    /// The time jumps, from ten seconds to ten minutes, take the places of the six entries the
+    /// time-jump menu lists.
+    /// </summary>
+    public ReaderNavigationMode GetTimeJumpMode(int index) => ReaderNavigationMode.TenSeconds + Math.Clamp(index, 0, AllNavigationModes.Count - 1);
+
+    public static int GetTimeJumpIndex(ReaderNavigationMode mode) => Math.Clamp(mode - ReaderNavigationMode.TenSeconds, 0, AllNavigationModes.Count - 1);
 }

@@ -15,4 +15,8 @@ public sealed class NotificationEventArgs : EventArgs
 		_source = source;
 		_message = message;
 	}
+
+	public int GetPosition() => _code;
+
+	public string GetMessage() => _message;
 }

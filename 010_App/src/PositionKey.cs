@@ -43,4 +43,22 @@ public sealed partial class PositionKey
         // buckets and dictionary lookups miss.
         return global::System.HashCode.Combine<string, string, int, int>(BookId, ItemId, Start, End);
     }
+
+    public string BookId { get => bookId; set => bookId = value; }
+
+    public string ItemId { get => itemId; set => itemId = value; }
+
+    public int Start { get => start; set => start = value; }
+
+    public int End { get => end; set => end = value; }
+
+    public int Length => End - Start;
+
+    public string GetId() => ItemId;
+
+    public int GetStart() => Start;
+
+    public int GetEnd() => End;
+
+    public string GetText() => ToString();
 }

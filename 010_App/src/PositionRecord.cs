@@ -13,4 +13,10 @@ public sealed class PositionRecord
         // Progress is stored as text formatted with the current culture, not kept as a double.
         _progress = progress.ToString(StringDecoder.Decode(21304111));
     }
+
+    public string Book => _location;
+
+    public int? DocumentPage => _page;
+
+    public string Position => _progress;
 }

@@ -15,4 +15,8 @@ public sealed class ReaderNavigationEventArgs : EventArgs
         NavigationMode = navigationMode;
         IsInternal = isInternal;
     }
+
+    public bool Succeeded() => IsInternal;
+
+    public ReaderNavigationMode GetNavigationMode() => NavigationMode;
 }

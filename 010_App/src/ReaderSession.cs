@@ -26,4 +26,68 @@ internal sealed partial class ReaderSession : IReaderSession, IDisposable
         // Cleanup has already run through Dispose(true), so the finalizer is skipped.
         GC.SuppressFinalize(this);
     }
+
+    public event EventHandler<NotificationEventArgs>? SessionClosed
+    {
+        add => _notificationReceived += value;
+        remove => _notificationReceived -= value;
+    }
+
+    /// <summary>
+    /// Starts a search of the open book for the text; false when the reader refuses it.
+    /// </summary>
+    public bool TryOpenBook(string searchText)
+    {
+        ClearSearch();
+        if (!_readerService.SearchIgnoreCase(searchText))
+        {
+            return false;
+        }
+        _currentId = searchText;
+        return true;
+    }
+
+    public int GetPageCount() => (int)(_readerService.GetBookInformation()?.PageCount ?? 0);
+
+    public int GetResultCount() => _readerService.GetSearchResultsCount();
+
+    /// <summary>
+    /// Moves to the next search result; false past the last one.
+    /// </summary>
+    public bool FindNext() => MoveToResult(_currentIndex + 1);
+
+    /// <summary>
+    /// Moves to the previous search result; before any, the search goes back from the last one.
+    /// </summary>
+    public bool FindPrevious() => MoveToResult(_currentIndex < 0 ? GetResultCount() - 1 : _currentIndex - 1);
+
+    public void ClearSearch()
+    {
+        _currentIndex = -1;
+        _currentId = string.Empty;
+    }
+
+    public string CurrentSearchText() => _currentId;
+
+    public string LastSearchText() => _currentId;
+
+    private bool MoveToResult(int index)
+    {
+        if (index < 0 || index >= GetResultCount() || !_readerService.NavigateToSearchResult(index))
+        {
+            return false;
+        }
+        _currentIndex = index;
+        return true;
+    }
+
+    private void Dispose(bool disposing)
+    {
+        if (!_disposed && disposing)
+        {
+            _notificationReceived = null;
+            ClearSearch();
+        }
+        _disposed = true;
+    }
 }

@@ -32,9 +32,9 @@ internal sealed partial class ReaderSpeedController : IReaderPlayer, IDisposable
     private double _speed;
     private bool _isDisposed;
 
-    public event BookNavigator.NavigationHandler<ReaderNavigationEventArgs>? NavigationRequested;
+    public event BookNavigator.NavigationHandler<ReaderNavigationEventArgs>? ModeNavigated;
 
-    public event EventHandler<StateChangedEventArgs>? StateChanged;
+    public event EventHandler<StateChangedEventArgs>? PlayerStateChanged;
 
     public ReaderSpeedController(IDolphinReaderService readerService)
     {
@@ -79,7 +79,7 @@ internal sealed partial class ReaderSpeedController : IReaderPlayer, IDisposable
     {
         // Copied to a local so that an unsubscribe between the check and the call cannot leave a
         // null handler.
-        BookNavigator.NavigationHandler<ReaderNavigationEventArgs>? handler = NavigationRequested;
+        BookNavigator.NavigationHandler<ReaderNavigationEventArgs>? handler = ModeNavigated;
         if (handler != null)
         {
             await handler.Invoke(this, new ReaderNavigationEventArgs(mode, includeHidden));
@@ -95,5 +95,62 @@ internal sealed partial class ReaderSpeedController : IReaderPlayer, IDisposable
         await RaiseNavigationAsync(mode, includeHidden);
         // Runs only after all awaited navigation handlers have finished.
         RefreshState();
+    }
+
+    public bool IsAudioPlaying() => _readerService.IsPlaying();
+
+    /// <summary>
+    /// Pauses the audio, so the reader moves by text; true when the audio stopped.
+    /// </summary>
+    public bool IsNavigationEnabled()
+    {
+        bool stopped = _readerService.Stop();
+        RefreshState();
+        return stopped;
+    }
+
+    /// <summary>
+    /// Plays when the audio is stopped and pauses it when it plays; true when that worked.
+    /// </summary>
+    public bool Play()
+    {
+        bool done = _readerService.IsPlaying() ? _readerService.Stop() : _readerService.Play();
+        RefreshState();
+        return done;
+    }
+
+    public bool SeekToPosition(double position) => _readerService.RelativePositionNavigateTo(position);
+
+    /// <summary>
+    /// Jumps back by the time-jump mode.
+    /// </summary>
+    public void ApplyNavigationMode(ReaderNavigationMode mode) => _readerService.NavigationOfMode(mode, false);
+
+    /// <summary>
+    /// Jumps ahead by the time-jump mode.
+    /// </summary>
+    public void SetNavigationMode(ReaderNavigationMode mode) => _readerService.NavigationOfMode(mode, true);
+
+    /// <summary>
+    /// The new speed plays at once and is kept in the settings.
+    /// </summary>
+    private void SetSpeed(double speed)
+    {
+        _speed = speed;
+        _readerService.SetAudioSpeed(speed);
+        Settings.GetInstance().AudioSpeed = speed;
+        Settings.GetInstance().Save();
+    }
+
+    private void RefreshState() => PlayerStateChanged?.Invoke(this, new StateChangedEventArgs(_readerService.IsPlaying()));
+
+    private void Dispose(bool disposing)
+    {
+        if (!_isDisposed && disposing)
+        {
+            ModeNavigated = null;
+            PlayerStateChanged = null;
+        }
+        _isDisposed = true;
     }
 }

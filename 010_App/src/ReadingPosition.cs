@@ -67,4 +67,34 @@ public partial class ReadingPosition
 	{
 		return HashCode.Combine(GetBookId(), GetPageIndex(), GetSectionIndex(), GetItemIndex());
 	}
+
+	public string GetBookId() => _bookId;
+
+	public void SetBookId(string bookId) => _bookId = bookId;
+
+	public List<PositionKey> GetPositionKeys() => _positionKeys;
+
+	public void SetPositionKeys(List<PositionKey> keys) => _positionKeys = keys;
+
+	public List<PositionKey> GetAlternateKeys() => _alternateKeys;
+
+	public void SetAlternateKeys(List<PositionKey> keys) => _alternateKeys = keys;
+
+	public int GetSectionIndex() => _sectionIndex;
+
+	public void SetSectionIndex(int index) => _sectionIndex = index;
+
+	public int GetPageIndex() => _pageIndex;
+
+	public void SetPageIndex(int index) => _pageIndex = index;
+
+	public int GetItemIndex() => _itemIndex;
+
+	public void SetItemIndex(int index) => _itemIndex = index;
+
+	public string GetReference() => _reference;
+
+	public void SetReference(string reference) => _reference = reference;
+
+	public string GetDescription() => _reference;
 }

@@ -5,4 +5,10 @@ public sealed class SelectionState
 {
     public bool IsSelected;
     public bool IsExpanded;
+
+    public void Reset()
+    {
+        IsSelected = false;
+        IsExpanded = false;
+    }
 }

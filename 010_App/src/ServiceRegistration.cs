@@ -18,11 +18,24 @@ public static class ServiceRegistration
     {
         services.RegisterFileManagerLibServices();
         AddReaderServices(services);
+
+        services.AddSingleton<BookshelfInitViewModel>();
+        services.AddSingleton<BookshelfPageViewModel>();
+        services.AddSingleton<SettingsViewModel>();
+        services.AddSingleton<FormatMenuViewModel>();
+        services.AddSingleton<FormatSelectionViewModel>();
+        services.AddSingleton<LoginViewModel>();
+        services.AddTransient<BookReaderViewModel>();
+        services.AddSingleton<HeadingSelectionViewModel>();
+        services.AddSingleton<ReaderModeMenuViewModel>();
+        services.AddSingleton<WhereAmIDialogViewModel>();
+        services.AddSingleton<FileInfoDialogViewModel>();
+        services.AddTransient<BrailleEditorViewModel>();
     }
 
     /// <summary>
-    /// All but the file manager's dialogs, whose service is a window's: what the reader's own
-    /// services resolve.
+    /// The services, without the file manager's dialogs and the screens, which are windows' and
+    /// views' own.
     /// </summary>
     internal static void AddReaderServices(IServiceCollection services)
     {
@@ -40,12 +53,7 @@ public static class ServiceRegistration
         services.AddSingleton<IContentConverter, AuthenticationService>();
         services.AddSingleton<IContentLoader, ContentRenderLoader>();
         services.AddSingleton<IContentService, BookshelfClient>();
-
-        services.AddSingleton<BookshelfInitViewModel>();
-        services.AddSingleton<BookshelfPageViewModel>();
-        services.AddSingleton<SettingsViewModel>();
-        services.AddSingleton<FormatMenuViewModel>();
-        services.AddSingleton<FormatSelectionViewModel>();
-        services.AddSingleton<LoginViewModel>();
+        services.AddTransient<IReaderSession, ReaderSession>();
+        services.AddSingleton<IReaderThemeProvider, EmptyNavigationViewModel>();
     }
 }

@@ -32,4 +32,27 @@ internal sealed partial class SoundPlayer: global::System.IDisposable
             global::System.GC.SuppressFinalize(this);
         }
     }
+
+    public static SoundPlayer GetInstance() => lazyInstance.Value;
+
+    /// <summary>
+    /// The cue that the audio is back at normal speed.
+    /// </summary>
+    public void PlayNormalSpeedSound()
+    {
+        player.Open(new global::System.Uri(soundFilePath));
+        player.Play();
+    }
+
+    private void OnPlaybackStopped(object sender, global::System.EventArgs e)
+    {
+        player.Close();
+    }
+
+    private void ReleasePlayer()
+    {
+        player.MediaEnded -= OnPlaybackStopped;
+        player.MediaFailed -= OnPlaybackStopped;
+        player.Close();
+    }
 }

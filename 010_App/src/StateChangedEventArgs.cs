@@ -6,4 +6,6 @@ public sealed class StateChangedEventArgs: global::System.EventArgs
     {
         this.state = state;
     }
+
+    public bool IsPlaying() => state;
 }

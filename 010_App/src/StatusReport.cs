@@ -13,4 +13,19 @@ public sealed class StatusReport : ReadingPosition
     {
         return $"{StringDecoder.bfz(21299654)}{crj()}{StringDecoder.bfz(21299662)}{crh()}{StringDecoder.bfz(21299701)}{crm()}{StringDecoder.bfz(21299683)}{pf()}{StringDecoder.bfz(21299662)}{crg().Count}{StringDecoder.bfz(21299587)}{notes}";
     }
+
+    public int crj() => GetPageIndex();
+
+    public int crh() => GetSectionIndex();
+
+    public int crm() => GetItemIndex();
+
+    public string pf() => GetBookId();
+
+    public global::System.Collections.Generic.List<PositionKey> crg() => GetPositionKeys();
+
+    /// <summary>
+    /// The name the embedded resource is saved under: the last part of its reference.
+    /// </summary>
+    public string GetFileName() => global::System.IO.Path.GetFileName(GetReference());
 }

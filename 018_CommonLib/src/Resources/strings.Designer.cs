@@ -314,5 +314,11 @@ namespace CommonLib.Resources {
                 return ResourceManager.GetString("PercentageSign", resourceCulture);
             }
         }
+        
+        public static string Gesture {
+            get {
+                return ResourceManager.GetString("Gesture", resourceCulture);
+            }
+        }
     }
 }

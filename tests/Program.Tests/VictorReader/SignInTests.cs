@@ -26,6 +26,8 @@ using StringDecoder = VictorReader::StringDecoder;
 
 namespace Program.Tests.VictorReader;
 
+// The bookshelf reads DolphinSdk.Name, which every test on it sets: these run beside no other.
+[Collection(nameof(ReaderTests))]
 public sealed class SignInTests
 {
     private sealed class Reply(HttpStatusCode status, string body) : HttpMessageHandler, IHttpClientFactory

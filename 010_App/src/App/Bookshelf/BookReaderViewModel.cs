@@ -120,6 +120,8 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		player = new ReaderSpeedController(dolphinReader);
 		bookNavigator = new BookNavigator(dolphinReader);
 		navigationModeCatalog = new NavigationModeCatalog();
+		CurrentContextMenu = new BookNavigationCommands(this);
+		MenusVM = new KeyPressHandler(this);
 		SubscribeToWrapperEvents();
 		dolphinReader.InitializeUstReaderAsync(themeProvider.GetReaderTheme());
 		((IDialogService)fileManagerDialogService).ShowPleaseWaitDialog(UiStrings.LoadingBook(), WaitForContentWithTimeoutAsync);
@@ -492,7 +494,11 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		viewState.IsSelected = true;
 		DispatcherHelper.Dispatcher.BeginInvoke(new Action(() =>
 		{
-			NLogger.Debug($"BookReaderViewModel::{args.Uri}");
+			NLogger.Debug($"BookReaderViewModel::{args.Html}");
+			// The page goes to the text view, which reads its plain text, and to the web view.
+			htmlDocument.Load(args.Html);
+			BookContent = htmlDocument.outputBuilder.ToString();
+			LoadHtmlCommand?.Execute(args.Html);
 		}), DispatcherPriority.Background);
 	}
 
@@ -1482,6 +1488,92 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 	private void OnSearchDown(object value)
 	{
 		RunSearch(value as string, false);
+	}
+
+	/// <summary>
+	/// Where each book read since the program started was closed, by book id.
+	/// </summary>
+	private static readonly Dictionary<string, double> savedPositions = [];
+
+	/// <summary>
+	/// The commands the book's context menu offers.
+	/// </summary>
+	internal ContextMenuHandlerBase CurrentContextMenu { get; }
+
+	/// <summary>
+	/// What the book's keys do.
+	/// </summary>
+	public IKeyboardHandler MenusVM { get; }
+
+	/// <summary>
+	/// The start position passed in, as a relative position; otherwise where the book was last
+	/// closed, or its start.
+	/// </summary>
+	private double GetStartPosition()
+	{
+		if (double.TryParse(initialPosition, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double start))
+		{
+			return start;
+		}
+		return savedPositions.TryGetValue(path, out double saved) ? saved : 0.0;
+	}
+
+	private void SaveReadingPosition(double position)
+	{
+		savedPositions[path] = position;
+	}
+
+	private uint? GetSavedHeadingIndex()
+	{
+		return dolphinReader.GetBookPositionInfo()?.CurrentHeading;
+	}
+
+	private void ShowHeadings(List<HeadingInformation> headings, uint currentHeading)
+	{
+		ShowMenuDialog(typeof(HeadingSelectionViewModel), UiStrings.IlilI1i111lI, new NavigationParameters
+		{
+			{ StringDecoder.bfz(21327881), headings },
+			{ StringDecoder.bfz(21327913), (int)currentHeading },
+			{ StringDecoder.bfz(21319777), new DelegateCommand(NavigateToHeading) }
+		});
+	}
+
+	private void ShowNavigationModes(List<ReaderNavigationMode> modes, int selectedModeIndex)
+	{
+		ShowModeMenu(UiStrings.NavigationModesTitle(), modes, selectedModeIndex, OnNavigationModeSelected);
+	}
+
+	private void ShowTimeJumpModes(List<ReaderNavigationMode> modes, int selectedModeIndex)
+	{
+		ShowModeMenu(UiStrings.TimeJumpModesTitle(), modes, selectedModeIndex, OnTimeJumpModeSelected);
+	}
+
+	private void ShowPositionInfo(PositionRecord positionRecord)
+	{
+		ShowMenuDialog(typeof(WhereAmIDialogViewModel), strings.WhereAmI, new NavigationParameters { { WhereAmIDialogViewModel.SPECIAL_PARAMETER_BOOKMARK, positionRecord } });
+	}
+
+	private void ShowBookDetails(BookDetails bookDetails)
+	{
+		ShowMenuDialog(typeof(FileInfoDialogViewModel), UiStrings.cdu(), new NavigationParameters { { "data", bookDetails } });
+	}
+
+	/// <summary>
+	/// The mode menu runs the command with the index of the mode chosen.
+	/// </summary>
+	private void ShowModeMenu(string menuTitle, List<ReaderNavigationMode> modes, int selectedModeIndex, Action<object> onSelected)
+	{
+		ShowMenuDialog(typeof(ReaderModeMenuViewModel), menuTitle, new NavigationParameters
+		{
+			{ NavigationParameter.AvailableReaders, modes },
+			{ NavigationParameter.SelectedReadbackIndex, selectedModeIndex },
+			{ NavigationParameter.ActionToTake, new DelegateCommand(onSelected) }
+		});
+	}
+
+	private void ShowMenuDialog(Type viewModelType, string dialogTitle, NavigationParameters parameters)
+	{
+		((IDialogService)fileManagerDialogService).ShowDialog(viewModelType, dialogTitle, parameters, SizeToContent.WidthAndHeight, WindowStartupLocation.CenterOwner, false, false);
 	}
 }
 }

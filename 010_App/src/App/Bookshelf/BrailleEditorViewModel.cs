@@ -5,20 +5,20 @@ using System.Media;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using BrailleReaderLib.Markers;
 using BrailleReaderLib.Models;
 using BrailleReaderLib.Services.Interface;
 using BrailleReaderLib.Utils;
 using BrailleReaderLib.ViewModels;
 using CommonLib.Models;
 using CommonLib.Models.Navigations.Regions;
-using CommonLib.Properties;
 using CommonLib.Services.Interfaces;
 using CommonLib.Utils;
 using FileManagerLib.Services.Interface;
 using Zaltaria.NLogger;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models;
 using CommonLib.Helpers;
+using CommonLib.Resources;
+using BrailleReaderLib.DataTransferObjects;
 
 namespace App.Bookshelf
 {
@@ -29,6 +29,24 @@ namespace App.Bookshelf
 		IFindService findService)
 		: BaseBookViewModel(navigationService, dialogService), ISupportBrailleEditor
 	{
+		/// <summary>
+		/// The parameters the editor is opened with: the book, and the file to open in place of
+		/// its own.
+		/// </summary>
+		public const string SpecialParameterBookmark = nameof(SpecialParameterBookmark);
+
+		public const string SPECIAL_REQUEST_RELOAD_DOCUMENT_PATH = nameof(SPECIAL_REQUEST_RELOAD_DOCUMENT_PATH);
+
+		private const string SPECIAL_PARAMETER_ACTIVE_MODE = FindReplaceDialogViewModel.WindowTitleParam;
+
+		private const string SPECIAL_PARAMETER_FIND_REPLACE_STATE = FindReplaceDialogViewModel.StateParam;
+
+		private const string SPECIAL_PARAMETER_FIND_STRING = FindReplaceDialogViewModel.SelectionTextParam;
+
+		private const string SPECIAL_DELEGATE_PARAMETER_FIND_NEXT = FindReplaceDialogViewModel.FindNextCommandParam;
+
+		private const string SPECIAL_DELEGATE_PARAMETER_FIND_PREVIOUS = FindReplaceDialogViewModel.FindPreviousCommandParam;
+
 		private readonly IBrailleDocumentService _brailleDocumentService = brailleDocumentService;
 		private readonly IFileManagerDialogService _fileManagerDialogService = dialogService;
 		private readonly IFindService _findService = findService;
@@ -84,7 +102,7 @@ namespace App.Bookshelf
 			{
 				NLogger.Error("Cannot open document - no bookmark available", null, "OnNavigatedTo", 96);
 				SystemSounds.Beep.Play();
-				_navigationService.NavigateBack(RegionType.MenuPane);
+				_navigationService.NavigateBack(RegionType.Main);
 				return;
 			}
 
@@ -151,7 +169,7 @@ namespace App.Bookshelf
 
 			OpenWhereAmIDialog();
 			SetTitle(string.Empty);
-			_navigationService.NavigateBack(RegionType.MenuPane);
+			_navigationService.NavigateBack(RegionType.Main);
 		}
 
 		public void NoOperation()
@@ -237,7 +255,7 @@ namespace App.Bookshelf
 			if (!match.HasValue)
 			{
 				_findOperationState = FindOperationState.None;
-				_ = _fileManagerDialogService.ShowGenericMessageBox(string.Format(BrailleReaderLib.Resources.Strings.Strings.FindNoMatch, findText));
+				_fileManagerDialogService.ShowGenericMessageBox(string.Format(BrailleReaderLib.Resources.Strings.Strings.FindNoMatch, findText));
 				return false;
 			}
 
@@ -314,6 +332,18 @@ namespace App.Bookshelf
 			None,
 			WrappedToEnd,
 			WrappedToStart
+		}
+
+		/// <summary>
+		/// Shows where the editor's cursor was: the book and the cursor's place.
+		/// </summary>
+		private void ShowWhereAmIDialog(double position)
+		{
+			NavigationParameters parameters = new NavigationParameters
+			{
+				{ WhereAmIDialogViewModel.SPECIAL_PARAMETER_BOOKMARK, new PositionRecord(CurrentBook?.Title, null, position) }
+			};
+			_fileManagerDialogService.ShowDialog(typeof(WhereAmIDialogViewModel), strings.WhereAmI, parameters, SizeToContent.WidthAndHeight, WindowStartupLocation.CenterOwner, false, false);
 		}
 	}
 }

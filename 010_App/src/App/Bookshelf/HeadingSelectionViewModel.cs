@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Threading;
 using CommonLib.Helpers;
 using CommonLib.Utils;
-using CommonLib.Interfaces;
 using CommonLib.Models;
 using CommonLib.Services.Interfaces;
 using CommonLib.ViewModels;
@@ -102,5 +101,10 @@ namespace App.Bookshelf
             this.dialogService = dialogService;
             HeaderTitle = UiStrings.IlilI1i111lI;
         }
+
+        /// <summary>
+        /// One entry per heading, showing its name.
+        /// </summary>
+        private static ReaderModeMenuItem CreateHeadingItem(HeadingInformation heading) => new ReaderModeMenuItem(heading.Name);
     }
 }

@@ -874,5 +874,261 @@ namespace App.Bookshelf {
                 return GetResourceManager().GetString("FILE_MANAGER_MENUITEM_TITLE_BOOKS", resourceCulture);
             }
         }
+        
+        public static string GoToBeginningLabel() {
+            return GetResourceManager().GetString("GoToBeginningLabel", resourceCulture);
+        }
+        
+        public static string GoToPercentageLabel() {
+            return GetResourceManager().GetString("GoToPercentageLabel", resourceCulture);
+        }
+        
+        public static string GoToEndLabel() {
+            return GetResourceManager().GetString("GoToEndLabel", resourceCulture);
+        }
+        
+        public static string GoToHeadingLabel() {
+            return GetResourceManager().GetString("GoToHeadingLabel", resourceCulture);
+        }
+        
+        public static string GoToBookmarkLabel() {
+            return GetResourceManager().GetString("GoToBookmarkLabel", resourceCulture);
+        }
+        
+        public static string SwitchTextAndAudioLabel() {
+            return GetResourceManager().GetString("SwitchTextAndAudioLabel", resourceCulture);
+        }
+        
+        public static string CurrentPositionLabel() {
+            return GetResourceManager().GetString("CurrentPositionLabel", resourceCulture);
+        }
+        
+        public static string NextLabel() {
+            return GetResourceManager().GetString("NextLabel", resourceCulture);
+        }
+        
+        public static string CurrentTitleLabel() {
+            return GetResourceManager().GetString("CurrentTitleLabel", resourceCulture);
+        }
+        
+        public static string LastLabel() {
+            return GetResourceManager().GetString("LastLabel", resourceCulture);
+        }
+        
+        public static string CurrentPageLabel() {
+            return GetResourceManager().GetString("CurrentPageLabel", resourceCulture);
+        }
+        
+        public static string NavigationModesTitle() {
+            return GetResourceManager().GetString("NavigationModesTitle", resourceCulture);
+        }
+        
+        public static string TimeJumpModesTitle() {
+            return GetResourceManager().GetString("TimeJumpModesTitle", resourceCulture);
+        }
+        
+        public static string BookLoadFailed() {
+            return GetResourceManager().GetString("BookLoadFailed", resourceCulture);
+        }
+        
+        public static string CloseLabel() {
+            return GetResourceManager().GetString("CloseLabel", resourceCulture);
+        }
+        
+        public static string DefaultFileType() {
+            return GetResourceManager().GetString("DefaultFileType", resourceCulture);
+        }
+        
+        public static string DocumentEditionMode() {
+            return GetResourceManager().GetString("DocumentEditionMode", resourceCulture);
+        }
+        
+        public static string FindReplaceLabel() {
+            return GetResourceManager().GetString("FindReplaceLabel", resourceCulture);
+        }
+        
+        public static string GoToPage() {
+            return GetResourceManager().GetString("GoToPage", resourceCulture);
+        }
+        
+        public static string IlilI1i111lI {
+            get {
+                return GetResourceManager().GetString("IlilI1i111lI", resourceCulture);
+            }
+        }
+        
+        public static string InvalidSearchText() {
+            return GetResourceManager().GetString("InvalidSearchText", resourceCulture);
+        }
+        
+        public static string LoadingBook() {
+            return GetResourceManager().GetString("LoadingBook", resourceCulture);
+        }
+        
+        public static string NavigationBookmark {
+            get {
+                return GetResourceManager().GetString("NavigationBookmark", resourceCulture);
+            }
+        }
+        
+        public static string NavigationCharacter {
+            get {
+                return GetResourceManager().GetString("NavigationCharacter", resourceCulture);
+            }
+        }
+        
+        public static string NavigationHeading {
+            get {
+                return GetResourceManager().GetString("NavigationHeading", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel1 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel1", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel2 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel2", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel3 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel3", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel4 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel4", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel5 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel5", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel6 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel6", resourceCulture);
+            }
+        }
+        
+        public static string NavigationPage {
+            get {
+                return GetResourceManager().GetString("NavigationPage", resourceCulture);
+            }
+        }
+        
+        public static string NavigationParagraph {
+            get {
+                return GetResourceManager().GetString("NavigationParagraph", resourceCulture);
+            }
+        }
+        
+        public static string NavigationSentence {
+            get {
+                return GetResourceManager().GetString("NavigationSentence", resourceCulture);
+            }
+        }
+        
+        public static string NavigationWord {
+            get {
+                return GetResourceManager().GetString("NavigationWord", resourceCulture);
+            }
+        }
+        
+        public static string NoMoreResults() {
+            return GetResourceManager().GetString("NoMoreResults", resourceCulture);
+        }
+        
+        public static string NoPagesFound() {
+            return GetResourceManager().GetString("NoPagesFound", resourceCulture);
+        }
+        
+        public static string PageNotFound() {
+            return GetResourceManager().GetString("PageNotFound", resourceCulture);
+        }
+        
+        public static string PageXOfY() {
+            return GetResourceManager().GetString("PageXOfY", resourceCulture);
+        }
+        
+        public static string TextName_Paragraph() {
+            return GetResourceManager().GetString("TextName_Paragraph", resourceCulture);
+        }
+        
+        public static string TextName_Sentence() {
+            return GetResourceManager().GetString("TextName_Sentence", resourceCulture);
+        }
+        
+        public static string WhereAmIBookInfo() {
+            return GetResourceManager().GetString("WhereAmIBookInfo", resourceCulture);
+        }
+        
+        public static string WhereAmIPageInfo() {
+            return GetResourceManager().GetString("WhereAmIPageInfo", resourceCulture);
+        }
+        
+        public static string WhereAmIPositionInfo() {
+            return GetResourceManager().GetString("WhereAmIPositionInfo", resourceCulture);
+        }
+        
+        public static string cdu() {
+            return GetResourceManager().GetString("cdu", resourceCulture);
+        }
+        
+        public static string cez() {
+            return GetResourceManager().GetString("cez", resourceCulture);
+        }
+        
+        public static string cdb() {
+            return GetResourceManager().GetString("cdb", resourceCulture);
+        }
+        
+        public static string ccc() {
+            return GetResourceManager().GetString("ccc", resourceCulture);
+        }
+        
+        public static string cco() {
+            return GetResourceManager().GetString("cco", resourceCulture);
+        }
+        
+        public static string ccm() {
+            return GetResourceManager().GetString("ccm", resourceCulture);
+        }
+        
+        public static string ccp() {
+            return GetResourceManager().GetString("ccp", resourceCulture);
+        }
+        
+        public static string cch() {
+            return GetResourceManager().GetString("cch", resourceCulture);
+        }
+        
+        public static string ccj() {
+            return GetResourceManager().GetString("ccj", resourceCulture);
+        }
+        
+        public static string cdc() {
+            return GetResourceManager().GetString("cdc", resourceCulture);
+        }
+        
+        public static string cfa() {
+            return GetResourceManager().GetString("cfa", resourceCulture);
+        }
+        
+        public static string cfi() {
+            return GetResourceManager().GetString("cfi", resourceCulture);
+        }
+        
+        public static string ceo() {
+            return GetResourceManager().GetString("ceo", resourceCulture);
+        }
     }
 }

@@ -4,8 +4,6 @@ using CommonLib.ViewModels;
 using FileManagerLib.Services.Interface;
 using CommonLib.Helpers;
 using CommonLib.Models;
-using CommonLib.Models.Menus;
-using CommonLib.Properties;
 using CommonLib.Resources;
 using CommonLib.Services.Interfaces;
 using CommonLib.Utils;
@@ -19,6 +17,11 @@ namespace App.Bookshelf
 	/// </summary>
 	public sealed class WhereAmIDialogViewModel : DialogViewModelBase
 	{
+		/// <summary>
+		/// The parameter the dialog reads its PositionRecord from.
+		/// </summary>
+		public const string SPECIAL_PARAMETER_BOOKMARK = nameof(SPECIAL_PARAMETER_BOOKMARK);
+
 		private readonly IFileManagerDialogService _fileManagerDialogService;
 		private PositionRecord? _currentPageMark;
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a view model the braille text editor shows.
+/// </summary>
+public interface ISupportBrailleEditor
+{
+}
