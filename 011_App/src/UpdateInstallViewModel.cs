@@ -77,7 +77,7 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 			{
 				assets = await AskToCheckForUpdatesAsync();
 			}
-			// Returns before any shutdown block or monitor unpause when the check finds nothing.
+			// Returns before any shutdown block or monitor close when the check finds nothing.
 			if (!assets.Any())
 			{
 				_dialogService.ShowGenericMessageBox(ResourceStrings.GetText077());
@@ -93,7 +93,7 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 			if (hasFirmware)
 			{
 				windowHandle = BlockShutdown();
-				SessionState.SetSessionEndRequested(true);
+				ControlCenterApp.SetSessionEndRequested(true);
 			}
 			_cancellationTokenSource = new CancellationTokenSource();
 			await _updateService.DownloadAndInstallAsync(assets, OnInstallProgress, OnRestart, _statusCommand, _cancellationTokenSource.Token, _updateMonitor.SendAsync, forceInstall, false);
@@ -104,11 +104,11 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 				await _updateMonitor.HandleAsync(new UpdateMonitorPayload
 				{
 					DownloadMessage = UpdateLib.Resources.strings.UpdateCompleted,
-					State = UpdateMonitorState.Completed,
+					State = UpdateMonitorState.UpdateCompleted,
 					IsRestartRequired = _updateService.IsComputerRestartRequired
 				});
 				// Waits three seconds after the Completed report, before the shutdown block is
-				// released and the monitor is unpaused.
+				// released and the monitor is closed.
 				await Task.Delay(3000);
 			}
 		}
@@ -121,12 +121,12 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 		if (hasFirmware)
 		{
 			UnblockShutdown(windowHandle);
-			SessionState.SetSessionEndRequested(false);
+			ControlCenterApp.SetSessionEndRequested(false);
 		}
 		_cancellationTokenSource?.Dispose();
 		_cancellationTokenSource = null;
-		// Unpauses the monitor on success, cancellation and failure alike.
-		await _updateMonitor.SetPausedAsync(false);
+		// Closes the monitor on success, cancellation and failure alike.
+		await _updateMonitor.SetPausedAsync(true);
 		if (ex != null)
 		{
 			// Rethrows after cleanup, keeping the original stack trace.

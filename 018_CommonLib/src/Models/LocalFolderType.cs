@@ -13,6 +13,10 @@ namespace CommonLib.Models
         CommonProgramFiles,
         Settings,
         Backup,
-        Config
+        Logs,
+        Config,
+        App = Local,
+        DataFolder = Local,
+        LocalData = Local
     }
 }

@@ -249,7 +249,123 @@ public static class WindowsApi
     [DllImport("user32", SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
     public static extern bool ExitWindowsEx(uint uFlags, uint dwReason);
+    public const int GwlExstyle = -20;
+    public const int GwOwner = 4;
+    public const int WsExToolwindow = 0x80;
+    public const int DwmWindowAttributeCloaked = 14;
+
+    public delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool EnumWindows(EnumWindowsProc lpEnumFunc, IntPtr lParam);
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool EnumThreadWindows(int dwThreadId, EnumWindowsProc lpfn, IntPtr lParam);
+
+    [DllImport("dwmapi")]
+    public static extern int DwmGetWindowAttribute(IntPtr hwnd, int dwAttribute, out int pvAttribute, int cbAttribute);
+
+    [DllImport("user32", SetLastError = true)]
+    public static extern IntPtr GetWindow(IntPtr hWnd, int uCmd);
+
+    [DllImport("user32")]
+    public static extern IntPtr GetShellWindow();
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool IsWindowVisible(IntPtr hWnd);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool PostThreadMessage(uint idThread, uint msg, IntPtr wParam, IntPtr lParam);
+
+    [DllImport("kernel32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool TerminateProcess(IntPtr hProcess, uint uExitCode);
+
+    [DllImport("user32")]
+    public static extern int GetSystemMetrics(int nIndex);
+
+    [DllImport("user32", CharSet = CharSet.Unicode, SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool ShutdownBlockReasonCreate(IntPtr hWnd, string pwszReason);
+
+    [DllImport("user32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool ShutdownBlockReasonDestroy(IntPtr hWnd);
 
     [DllImport("shell32", CharSet = CharSet.Unicode)]
     public static extern int SetCurrentProcessExplicitAppUserModelID(string appId);
+
+    [DllImport("wtsapi32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool WTSQueryUserToken(uint sessionId, ref IntPtr phToken);
+
+    [DllImport("kernel32", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool CloseHandle(IntPtr hObject);
+
+    [DllImport("msi", CharSet = CharSet.Unicode)]
+    private static extern uint MsiEnumRelatedProducts(string lpUpgradeCode, uint dwReserved, uint iProductIndex, System.Text.StringBuilder lpProductBuf);
+
+    /// <summary>
+    /// The product code of the first installed product with this upgrade code, or an empty string when there is none.
+    /// </summary>
+    public static string GetProductsFromUpgradeCode(string upgradeCode)
+    {
+        var productCode = new System.Text.StringBuilder(39);
+        return MsiEnumRelatedProducts(upgradeCode, 0, 0, productCode) == 0 /* ERROR_SUCCESS */ ? productCode.ToString() : string.Empty;
+    }
+
+    /// <summary>
+    /// The packed form of a GUID that Windows Installer names its product keys by: the hex digits of the first three
+    /// groups reversed, and the two digits of each of the last eight bytes swapped.
+    /// </summary>
+    public static string GetPackGuid(string guid)
+    {
+        string hex = Guid.Parse(guid).ToString("N").ToUpperInvariant();
+        var packed = new System.Text.StringBuilder(string.Concat(hex[..8].Reverse()) + string.Concat(hex[8..12].Reverse()) + string.Concat(hex[12..16].Reverse()));
+        for (int i = 16; i < hex.Length; i += 2)
+        {
+            packed.Append(hex[i + 1]).Append(hex[i]);
+        }
+        return packed.ToString();
+    }
+    [StructLayout(LayoutKind.Sequential)]
+    public struct MSG
+    {
+        public IntPtr hwnd;
+        public uint message;
+        public IntPtr wParam;
+        public IntPtr lParam;
+        public uint time;
+        public int ptX;
+        public int ptY;
+    }
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool GetMessage(ref MSG lpMsg, IntPtr hWnd, uint wMsgFilterMin, uint wMsgFilterMax);
+
+    [DllImport("user32")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool TranslateMessage(ref MSG lpMsg);
+
+    [DllImport("user32")]
+    public static extern IntPtr DispatchMessage(ref MSG lpMsg);
+
+    [DllImport("user32")]
+    public static extern IntPtr ActivateKeyboardLayout(IntPtr hkl, uint flags);
+
+    [DllImport("user32")]
+    public static extern int GetKeyboardLayoutList(int nBuff, IntPtr[]? lpList);
+
+    [DllImport("shlwapi", CharSet = CharSet.Unicode)]
+    public static extern int SHLoadIndirectString(string pszSource, System.Text.StringBuilder pszOutBuf, int cchOutBuf, IntPtr ppvReserved);
 }

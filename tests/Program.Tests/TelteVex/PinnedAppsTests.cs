@@ -1,3 +1,5 @@
+extern alias TelteVexApp;
+
 using System.Text.Json;
 using Settings = TelteVex.Properties.Settings;
 
@@ -27,7 +29,7 @@ public sealed class PinnedAppsTests : IDisposable
         Assert.False(word == new MenuEntry(word.FullPath, word.Name.ToUpperInvariant(), word.DisplayName));
 
         // The app list's reset reads the default under its hidden name.
-        Assert.Equal(defaultList, settings.Properties[StringLookup.GetString(668614255)].DefaultValue);
+        Assert.Equal(defaultList, settings.Properties[TelteVexApp::StringLookup.GetString(668614255)].DefaultValue);
     }
 
     [Fact]
