@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using App.Bookshelf;
@@ -92,4 +93,24 @@ public sealed partial class BookInfoViewModel : DialogMenuViewModel
             NLogger.Error("加載書籍信息失敗", ex, _logTag);
         }
     }//method end
+
+    /// <summary>
+    /// What can be done with the book: read it when it is on this machine, download it, return
+    /// it when it was borrowed, and manage its locations.
+    /// </summary>
+    private void ShowBookInfo(Book book)
+    {
+        _book = book ?? _book;
+        List<CommonLib.ViewModels.AbstractBaseMenuItemViewModel> items = [new OpenBookMenuItemViewModel(_book, _navigationService, DialogService, () => _ = LoadBookInfoAsync())];
+        if (_book.AvailableLocally)
+        {
+            items.Insert(0, new global::BookMenuItem(_book, _navigationService, _bookshelfService, _settingsStore));
+        }
+        if (Book.CanReturn(_book))
+        {
+            items.Add(new ReturnBookMenuItem(_book, DialogService, _bookshelfService, () => _navigationService.NavigateBack()));
+        }
+        items.Add(new ManageLocationsMenuItem(DialogService, _book.LocationsList));
+        SetItems(items);
+    }
 }//class end

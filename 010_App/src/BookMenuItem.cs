@@ -73,7 +73,7 @@ public partial class BookMenuItem : AbstractBaseMenuItemViewModel
                 parameters.Add(StringDecoder.Decode(21330863), format);
                 parameters.Add(StringDecoder.Decode(21329991), providerName);
                 // Replaces the main region's content rather than stacking on top of it.
-                NavigationService.NavigateTo(typeof(BookReaderViewModel), parameters, null, NavigationType.Replace, RegionType.Main);
+                NavigationService.NavigateTo(typeof(BookReaderViewModel), parameters, null, NavigationType.NEW, RegionType.Main);
                 return;
             case FileFormatType.Audio:
                 OpenExternalBook(location);
@@ -82,4 +82,16 @@ public partial class BookMenuItem : AbstractBaseMenuItemViewModel
                 return;
         }
     }
+
+    /// <summary>
+    /// A location the book can be read from: one on this machine.
+    /// </summary>
+    private static bool IsReadableLocation(Location location) => !string.IsNullOrEmpty(location.Url) && location.AvailableLocally;
+
+    private bool IsBookProvider(ContentProvider provider) => provider.Id == TargetBook.ContentProviderId;
+
+    /// <summary>
+    /// Audio books play in the program the system gives them.
+    /// </summary>
+    private void OpenExternalBook(Location location) => LinkLauncher.Open(location.Url, TargetBook.Id);
 }

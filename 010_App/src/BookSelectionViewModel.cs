@@ -7,6 +7,7 @@ using CommonLib.Extensions;
 using CommonLib.Models;
 using CommonLib.Models.Navigations.Regions;
 using CommonLib.Services.Interfaces;
+using CommonLib.ViewModels;
 using FileManagerLib.Services.Interface;
 using Zaltaria.NLogger;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models;
@@ -145,5 +146,47 @@ public sealed partial class BookSelectionViewModel : DialogMenuViewModel
         AddPageItems();
         SelectedIndex = 0;
         ViewModelFocus();
+    }
+
+    /// <summary>
+    /// Asks for a text and lists the provider's books that match it.
+    /// </summary>
+    public void StartSearch()
+    {
+        if (_category == null)
+        {
+            return;
+        }
+        DialogService.ShowDialog(typeof(GenericTextEntryItemViewModel), CommonLib.Resources.strings.Search, new NavigationParameters
+        {
+            { GenericTextEntryItemViewModel.ConfirmParam, new CommonLib.Utils.DelegateCommand(OnSearchEntered) }
+        }, System.Windows.SizeToContent.WidthAndHeight, System.Windows.WindowStartupLocation.CenterOwner, false, false);
+    }
+
+    private void OnSearchEntered(object text)
+    {
+        if (text is string query && !string.IsNullOrWhiteSpace(query))
+        {
+            _category = new CategoryEntry(query, _category.ProviderId, _category.Category, 1, query);
+            HeaderTitle = query;
+            ReloadItemsAsync();
+        }
+    }
+
+    private AbstractBaseMenuItemViewModel CreateBookMenuItem(Book book) => new App.Bookshelf.BookMenuItem(book, _navigationService);
+
+    private void UpdateItemCount(int count) => HeaderTitle = $"{_category?.Title} ({count})";
+
+    /// <summary>
+    /// The entries to the page before (back to the categories from the first) and the page after.
+    /// </summary>
+    private void AddPageItems()
+    {
+        if (_category == null)
+        {
+            return;
+        }
+        _listItems.Add(new PageMenuItemViewModel(_category, _category.GetPageIndex() - 1));
+        _listItems.Add(new PageMenuItemViewModel(_category, _category.GetPageIndex() + 1));
     }
 }

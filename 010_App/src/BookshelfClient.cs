@@ -241,7 +241,27 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
 
     public void Logout(string providerId) => _dolphinBookshelfService.Logout(providerId);
 
-    public void SetTokenProvider(Func<Task<string>> tokenProvider) => _dolphinBookshelfService.RegisterDynamicInputCallback(tokenProvider);
+    public void SetCredentialsCallback(Func<Task<string>> tokenProvider) => _dolphinBookshelfService.RegisterDynamicInputCallback(tokenProvider);
+
+    /// <summary>
+    /// Drops the credentials callback a request set.
+    /// </summary>
+    public void ResetSession() => _dolphinBookshelfService.UnregisterDynamicInputCallback();
+
+    /// <summary>
+    /// Signs in to the provider again, refreshing its tokens where it keeps some.
+    /// </summary>
+    public Task RefreshToken(string providerId) => LoginAsync(providerId, true);
+
+    /// <summary>
+    /// The book and magazine providers.
+    /// </summary>
+    public List<ContentProvider> GetProviders() => [.. GetContentProviders(), .. _dolphinBookshelfService.GetMagazinesProviders()];
+
+    /// <summary>
+    /// The providers signed in to.
+    /// </summary>
+    public List<ContentProvider> GetLoadedProviders() => _dolphinBookshelfService.GetLoggedInProviders();
 
     private void Dispose(bool disposing)
     {

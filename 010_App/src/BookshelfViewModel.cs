@@ -95,4 +95,30 @@ public sealed partial class BookshelfViewModel : DialogMenuViewModel
             DialogService.ShowGenericMessageBox(string.Format(UiStrings.FILE_MANAGER_CONFIRMATION_DELETE_BOOK_UNSUCCESSFUL, item.TargetBook.Title));
         }
     }
+
+    private string NameOfManagedClass() => nameof(BookshelfViewModel);
+
+    private AbstractBaseMenuItemViewModel CreateBookItem(Book book) => new BookListItem(book, _navigationService, _dolphinBookshelfService, _settingsStore);
+
+    /// <summary>
+    /// Deletes the selected book from the bookshelf.
+    /// </summary>
+    public void DeleteSelectedItem()
+    {
+        if (_selectedItem is BookListItem item)
+        {
+            RemoveBook(item);
+        }
+    }
+
+    /// <summary>
+    /// Opens the selected book's first location.
+    /// </summary>
+    public void OpenPageInBrowser()
+    {
+        if (_selectedItem is BookListItem item && item.TargetBook.LocationsList.FirstOrDefault() is Location location)
+        {
+            LinkLauncher.Open(location.Url, item.TargetBook.Id);
+        }
+    }
 }

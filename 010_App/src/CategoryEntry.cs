@@ -34,4 +34,41 @@ public sealed partial class CategoryEntry
     {
         return $"{StringDecoder.Decode(21304283)}{Title}{StringDecoder.Decode(21304308)}{ProviderId}{StringDecoder.Decode(21304296)}{Category}{StringDecoder.Decode(21304222)}{Type}{StringDecoder.Decode(21304200)}{RequestId}";
     }
+
+    public string ProviderId => _providerId;
+
+    public Category Category => _category;
+
+    /// <summary>
+    /// The category whose magazines the magazine list shows.
+    /// </summary>
+    public Category BookshelfSetting => _category;
+
+    public int Type => _type;
+
+    public string RequestId => _requestId;
+
+    /// <summary>
+    /// The provider the books and magazines are asked from.
+    /// </summary>
+    public string GetCategoryId() => _providerId;
+
+    public string GetFilterUrl() => _providerId;
+
+    /// <summary>
+    /// The text the books are searched for; empty when the category is browsed.
+    /// </summary>
+    public string GetPageSize() => _requestId;
+
+    /// <summary>
+    /// The page of books shown, from 1; the entry is built on page 1.
+    /// </summary>
+    public int GetPageIndex() => _type;
+
+    public void SetPageIndex(int pageIndex) => _type = pageIndex;
+
+    /// <summary>
+    /// The page shown: the pages after it are further on, the others back.
+    /// </summary>
+    public int MaxCount() => _type;
 }

@@ -5,9 +5,11 @@ using System.Threading.Tasks;
 using System.Windows.Threading;
 using App.Bookshelf;
 using CommonLib.Constants;
+using CommonLib.Extensions;
 using CommonLib.Helpers;
 using CommonLib.Models;
 using CommonLib.Services.Interfaces;
+using CommonLib.ViewModels;
 using FileManagerLib.Services.Interface;
 using Zaltaria.NLogger;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models;
@@ -49,7 +51,7 @@ public sealed partial class CategoryListViewModel : DialogMenuViewModel
         base.OnNavigatedTo(navigationContext);
 
         // Handle page posision history
-        if (navigationContext.NavigationType == NavigationType.GoBack)
+        if (navigationContext.NavigationType == NavigationType.BACKWARD)
         {
             // The saved row is restored before the refresh-on-return check, so both return paths
             // start at the last position.
@@ -87,17 +89,17 @@ public sealed partial class CategoryListViewModel : DialogMenuViewModel
             _id = GetHandleId(_provider, category);
 
             // Handle page posision history
-            if (navigationContext.NavigationType == NavigationType.GoBack)
+            if (navigationContext.NavigationType == NavigationType.BACKWARD)
             {
                 if (SAVED_INDENT_DIC?.ContainsKey(_id) ?? false)
                 {
                     SelectedIndex = SAVED_INDENT_DIC[_id];
                 }
             }
-            else if (navigationContext.NavigationType != NavigationType.GoBack)
+            else if (navigationContext.NavigationType != NavigationType.BACKWARD)
             {
                 // Reset position
-                if (!NP.Utilities.CollectionUtils.IsNullOrEmpty(SAVED_INDENT_DIC))
+                if (!SAVED_INDENT_DIC.IsNullOrEmpty())
                 {
                     // Forward navigation starts this category at the top row.
                     SAVED_INDENT_DIC[_id] = 0;
@@ -234,6 +236,100 @@ public sealed partial class CategoryListViewModel : DialogMenuViewModel
         if (!string.IsNullOrEmpty(_id))
         {
             SAVED_INDENT_DIC[_id] = SelectedIndex;
+        }
+    }
+
+    /// <summary>
+    /// Asks for a text and lists the provider's books that match it in this category.
+    /// </summary>
+    public void StartSearch()
+    {
+        if (_provider == null)
+        {
+            return;
+        }
+        DialogService.ShowDialog(typeof(CommonLib.ViewModels.GenericTextEntryItemViewModel), CommonLib.Resources.strings.Search, new NavigationParameters
+        {
+            { CommonLib.ViewModels.GenericTextEntryItemViewModel.ConfirmParam, new CommonLib.Utils.DelegateCommand(OnSearchEntered) }
+        }, System.Windows.SizeToContent.WidthAndHeight, System.Windows.WindowStartupLocation.CenterOwner, false, false);
+    }
+
+    private void OnSearchEntered(object text)
+    {
+        if (text is string query && !string.IsNullOrWhiteSpace(query))
+        {
+            ShowBooks(new CategoryEntry(query, _provider.Id, _category, 1, query));
+        }
+    }
+
+    /// <summary>
+    /// The books of the category selected.
+    /// </summary>
+    private void DisplayResults()
+    {
+        Category selected = ((CategoryMenuItemViewModel)_selectedItem).SelectedCategory;
+        ShowBooks(new CategoryEntry(selected.Name, _provider.Id, selected, 1, string.Empty));
+    }
+
+    private void ShowBooks(CategoryEntry categoryEntry)
+    {
+        _navigationService.NavigateTo(typeof(BookSelectionViewModel), new NavigationParameters
+        {
+            { ParamConstants.ContentProviderNavigationContext, categoryEntry },
+        });
+    }
+
+    /// <summary>
+    /// Search results need a provider signed in to.
+    /// </summary>
+    private static bool IsValidProvider(ContentProvider provider)
+    {
+        return provider != null && provider.LoginStatus is Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.LoginStatus.OK or Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.LoginStatus.OKOAuth2;
+    }
+
+    private static string GetHandleId(ContentProvider provider, Category category) => $"{provider.Id}/{category.Name}";
+
+    private AbstractBaseMenuItemViewModel CreateMenuItem(Category category) => new CategoryMenuItemViewModel(_provider, category, _navigationService);
+
+    private AbstractBaseMenuItemViewModel CreateDynamicMenuItem(Category category) => CreateMenuItem(category);
+
+    /// <summary>
+    /// A dynamic category's children are asked again; a static one's are shown again.
+    /// </summary>
+    private void RefreshItems()
+    {
+        if (_category == null || _provider == null)
+        {
+            return;
+        }
+        if (Category.IsDynamic(_category))
+        {
+            DialogService.ShowPleaseWaitDialog(UiStrings.ProvidersDynamicOakLoading, LoadDynamicCategoriesAsync);
+        }
+        else
+        {
+            SetItems(_category.Childs.Select(CreateMenuItem));
+        }
+    }
+
+    /// <summary>
+    /// A provider's message is shown to the user.
+    /// </summary>
+    private void OnMessageReceived(object sender, Message message)
+    {
+        DispatcherHelper.Dispatcher.InvokeAsync(() => DialogService.ShowGenericMessageBox(message.Msg));
+    }
+
+    /// <summary>
+    /// Updated categories are shown when this page lists one of them.
+    /// </summary>
+    private void OnCategoriesLoaded(object sender, List<Category> categories)
+    {
+        Category updated = categories?.FirstOrDefault(category => category.Name == _category?.Name);
+        if (updated != null)
+        {
+            _category = updated;
+            DispatcherHelper.Dispatcher.InvokeAsync(RefreshItems);
         }
     }
 }

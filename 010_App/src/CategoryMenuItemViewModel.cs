@@ -6,8 +6,6 @@ using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Services;
 using CommonLib.Models.Navigations.Regions;
 using CommonLib.ViewModels;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums;
-using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Extenders;
-using CommonLib.Models.Extenders;
 
 public sealed class CategoryMenuItemViewModel : AbstractBaseMenuItemViewModel
 {
@@ -40,7 +38,7 @@ public sealed class CategoryMenuItemViewModel : AbstractBaseMenuItemViewModel
 		  String.Empty);
 
 		// Any other provider type matches no case, so nothing happens.
-		switch (_contentProvider.Type)
+		switch ((ProviderType)_contentProvider.Type)
 		{
 			case ProviderType.VictorCentral:
 				// A category with children or dynamic content opens a category list. Any other
@@ -50,8 +48,8 @@ public sealed class CategoryMenuItemViewModel : AbstractBaseMenuItemViewModel
 					_navigationService.NavigateTo(typeof(CategoryListViewModel),
 					  new NavigationParameters
 					  {
-						  { "ContentProvider", _contentProvider },
-						  { "Category", SelectedCategory }
+						  { ParamConstants.Provider, _contentProvider },
+						  { ParamConstants.Category, SelectedCategory }
 					  });
 				}
 				else
@@ -59,7 +57,7 @@ public sealed class CategoryMenuItemViewModel : AbstractBaseMenuItemViewModel
 					_navigationService.NavigateTo(typeof(BookSelectionViewModel),
 					  new NavigationParameters
 					  {
-						  { "GridViewNavigationParameter", categoryEntry },
+						  { ParamConstants.ContentProviderNavigationContext, categoryEntry },
 					  });
 				}
 				break;
@@ -71,8 +69,8 @@ public sealed class CategoryMenuItemViewModel : AbstractBaseMenuItemViewModel
 					_navigationService.NavigateTo(typeof(CategoryMenuViewModel),
 					  new NavigationParameters
 					  {
-						  { "ContentProvider", _contentProvider },
-						  { "Category", SelectedCategory }
+						  { ParamConstants.Provider, _contentProvider },
+						  { ParamConstants.Category, SelectedCategory }
 					  });
 				}
 				else
@@ -80,7 +78,7 @@ public sealed class CategoryMenuItemViewModel : AbstractBaseMenuItemViewModel
 					_navigationService.NavigateTo(typeof(MagazineListViewModel2),
 					  new NavigationParameters
 					  {
-						  { "GridViewNavigationParameter", categoryEntry },
+						  { DolphinPageNavigationParams.CurrentLibrary, categoryEntry },
 					  });
 				}
 				break;

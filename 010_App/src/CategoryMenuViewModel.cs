@@ -47,7 +47,7 @@ public sealed class CategoryMenuViewModel : DialogMenuViewModel
             List<Category>? childs;
             // A category parameter shows that category's children. Otherwise the children of the
             // provider's first root entry are shown under the provider's name.
-            if (context.NavigationParameters?[ "category_key"] is Category category)
+            if (context.NavigationParameters?[ParamConstants.Category] is Category category)
             {
                 childs = category.Childs;
                 HeaderTitle = category.Name;
@@ -59,7 +59,7 @@ public sealed class CategoryMenuViewModel : DialogMenuViewModel
                 HeaderTitle = _contentProvider.Name;
             }
             // Childs may be null, and Select on null throws ArgumentNullException.
-            SetItems(childs.Select(cat => new CategoryMenuItemViewModel(cat)), null);
+            SetItems(childs.Select(cat => new CategoryMenuItemViewModel(_contentProvider, cat, _navigationService)), null);
         }
     }//method end
 }//class end

@@ -47,4 +47,12 @@ public sealed class ContentProviderListViewModel : PresenterViewModelBase
             NLogger.Error(StringDecoder.Decode(21329836), ex);
         }
     }
+
+    /// <summary>
+    /// The providers of this kind, each an entry to its categories.
+    /// </summary>
+    private void LoadProviderItems(System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider> providers, ContentProviderType type)
+    {
+        SetItems(providers.Where(provider => (ContentProviderType)provider.Type == type).Select(provider => new ContentProviderMenuItemViewModel(provider, _navigationService, DialogService, pageStore)));
+    }
 }

@@ -57,7 +57,7 @@ public sealed class ContentProviderMenuItemViewModel : AbstractBaseMenuItemViewM
             return;
         }
 
-        if (Provider == null || Provider.Type == ContentProviderType.Unknown)
+        if (Provider == null || (ContentProviderType)Provider.Type == ContentProviderType.Unknown)
         {
             _dialogService.ShowGenericMessageBox(UiStrings.UnableToAccessContent);
             return;
@@ -79,7 +79,7 @@ public sealed class ContentProviderMenuItemViewModel : AbstractBaseMenuItemViewM
         var rootCategory = Provider.Root.First();
         var mainCategory = rootCategory.Childs.FirstOrDefault();
 
-        switch (Provider.Type)
+        switch ((ContentProviderType)Provider.Type)
         {
             case ContentProviderType.Unknown:
                 NLogger.Error("wrong llok", null);

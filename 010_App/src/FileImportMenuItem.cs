@@ -42,7 +42,7 @@ public sealed partial class FileImportMenuItem : CommonLib.ViewModels.AbstractBa
     public override async void TriggerItem()
     {
         var initialDirectory = GetInitialDirectory();
-        var path = await ((IDialogService)_fileManagerDialogservice).ShowFilePickerDialog(GetFileFilter(), initialDirectory, 0, Title.DisplayString);
+        var path = await ((IDialogService)_fileManagerDialogservice).ShowFilePickerDialog(initialDirectory, GetFileFilter(), 0, Title.DisplayString);
         // A cancelled picker returns null or empty. In that case nothing is logged and no folder
         // is saved.
         if (string.IsNullOrEmpty(path))
@@ -71,11 +71,31 @@ public sealed partial class FileImportMenuItem : CommonLib.ViewModels.AbstractBa
         {
             var parameters = new NavigationParameters();
             parameters.Add(StringDecoder.Decode(21318449), path);
-            _navigationService.NavigateTo(typeof(ImportBookViewModel), parameters, null, NavigationType.Dialog, default(RegionType));
+            _navigationService.NavigateTo(typeof(ImportBookViewModel), parameters, null, NavigationType.NEW, default(RegionType));
             return;
         }
 
         NLogger.Info(StringDecoder.Decode(21331093));
         ((IDialogService)_fileManagerDialogservice).ShowGenericMessageBox(UiStrings.InvalidBookFile);
     }
+
+    /// <summary>
+    /// The folder a book was last imported from, or the documents folder.
+    /// </summary>
+    private static string GetInitialDirectory()
+    {
+        string lastUsedDirectory = VictorReader.Properties.Settings.GetInstance().LastUsedDirectory;
+        return Directory.Exists(lastUsedDirectory) ? lastUsedDirectory : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+    }
+
+    private static void SaveInitialDirectory(string path)
+    {
+        VictorReader.Properties.Settings.GetInstance().LastUsedDirectory = Path.GetDirectoryName(path);
+        VictorReader.Properties.Settings.GetInstance().Save();
+    }
+
+    /// <summary>
+    /// The book files the import takes, by their extensions.
+    /// </summary>
+    private string GetFileFilter() => $"{UiStrings.ImportTitle}|{string.Join(";", _supportedExtensions.Select(extension => "*" + extension))}";
 }

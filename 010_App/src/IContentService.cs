@@ -49,5 +49,13 @@ public interface IContentService : System.IDisposable
     /// <summary>
     /// Tokens are fetched through an async callback on demand, not passed in as a fixed value.
     /// </summary>
-    void SetTokenProvider(System.Func<Task<string>> tokenProvider);
+    void SetCredentialsCallback(System.Func<Task<string>> tokenProvider);
+
+    void ResetSession();
+
+    Task RefreshToken(string providerId);
+
+    System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider> GetProviders();
+
+    System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider> GetLoadedProviders();
 }

@@ -19,4 +19,9 @@ internal sealed class LocalizedStrings
     internal static string FindNextGesture() => BrailleReaderLib.Resources.Shortcuts.QwertyShortcuts.FindNextShortcut;
 
     internal static string FindPreviousGesture() => BrailleReaderLib.Resources.Shortcuts.QwertyShortcuts.FindPreviousShortcut;
+
+    /// <summary>
+    /// Opening a page in the browser has no keyboard gesture of its own.
+    /// </summary>
+    internal static string OpenPageInBrowserGesture() => string.Empty;
 }

@@ -1,10 +1,12 @@
 /// <summary>
 /// The braille keystrokes of the editor's commands, as the braille documents library gives them;
-/// closing has no keystroke of its own.
+/// closing and opening a page in the browser have no keystroke of their own.
 /// </summary>
 internal static class LocalizedStrings2
 {
     public static string KeystrokeClose() => string.Empty;
+
+    public static string KeystrokeOpenPageInBrowser() => string.Empty;
 
     public static string KeystrokeFindReplace() => BrailleReaderLib.Resources.Shortcuts.BrailleShortcuts.FindReplaceShortcut;
 

@@ -47,7 +47,7 @@ public sealed partial class MagazineDetailViewModel(
             CurrentMagazine = magazineFromNav;
             // For example, a magazine named "News" with 5 issues gives the header "News 5 Issues".
             HeaderTitle = CurrentMagazine.Name + " " + magazineFromNav.Issues.Count + " Issues";
-            NLogger.Debug($"Search Magazine: {CurrentMagazine.Name}, Issues: {CurrentMagazine.Issues.Count}", tag: nameof(MagazineDetailViewModel));
+            NLogger.Debug($"Search Magazine: {CurrentMagazine.Name}, Issues: {CurrentMagazine.Issues.Count}", nameof(MagazineDetailViewModel));
         }
         if (context.NavigationParameters?["Refresh"] is bool refreshFromNav)
         {
@@ -93,7 +93,7 @@ public sealed partial class MagazineDetailViewModel(
     private async Task FetchDataFilesAsync()
     {
         _listItems.Clear();
-        NLogger.Debug("FetchDataFilesAsync fetching magazine issues", tag: nameof(MagazineDetailViewModel));
+        NLogger.Debug("FetchDataFilesAsync fetching magazine issues", nameof(MagazineDetailViewModel));
         try
         {
             var magazines = await _book.GetSubscribedMagazinesAsync();
@@ -101,14 +101,56 @@ public sealed partial class MagazineDetailViewModel(
             // magazine is kept.
             CurrentMagazine = magazines.FirstOrDefault(MatchesSelectedMagazine);
             SelectedIndex = 0;
-            NLogger.Debug("FetchDataFilesAsync magazine fetch completed", tag: nameof(MagazineDetailViewModel));
+            NLogger.Debug("FetchDataFilesAsync magazine fetch completed", nameof(MagazineDetailViewModel));
         }
         catch (Exception ex)
         {
-            NLogger.Error("Error fetching Magazine issues", ex, tag: nameof(MagazineDetailViewModel));
+            NLogger.Error("Error fetching Magazine issues", ex, nameof(MagazineDetailViewModel));
         }
 
         // Runs after the catch as well, so the list is rebuilt even when the fetch failed.
         UpdateMagazineList();
+    }
+
+    private bool MatchesSelectedMagazine(Magazine magazine) => magazine.Handle.Id == CurrentMagazine?.Handle.Id;
+
+    /// <summary>
+    /// The magazine's issues, each an entry to read it or download it.
+    /// </summary>
+    private void UpdateMagazineList()
+    {
+        if (CurrentMagazine == null)
+        {
+            return;
+        }
+        SetItems(CurrentMagazine.Issues.Select(issue => new IssueMenuItemViewModel(issue, CurrentMagazine, _navigationService, DialogService, _book, FetchDataFilesAsync)));
+    }
+
+    private void ShowLoadingView()
+    {
+        DialogService.ShowPleaseWaitDialog(UiStrings.loading_dots, FetchDataFilesAsync);
+    }
+
+    /// <summary>
+    /// Returns the selected issue; the list is then fetched again.
+    /// </summary>
+    public async void DeleteSelectedItem()
+    {
+        if (_selectedItem is IssueMenuItemViewModel issueItem)
+        {
+            await issueItem.TriggerItemAsync();
+            await FetchDataFilesAsync();
+        }
+    }
+
+    /// <summary>
+    /// Opens the selected issue's location.
+    /// </summary>
+    public void OpenPageInBrowser()
+    {
+        if (_selectedItem is IssueMenuItemViewModel issueItem && issueItem.Issue.Locations.FirstOrDefault() is Location location)
+        {
+            LinkLauncher.Open(location.Url, issueItem.Issue.Id);
+        }
     }
 }

@@ -67,7 +67,7 @@ public sealed partial class MagazineListViewModel : DialogMenuViewModel
             bool loggedInAny = false;
             foreach (var magazine in _magazines)
             {
-                if (!loggedInProviders.Any(m => m.BookshelfId == magazine.ContentProviderId))
+                if (!loggedInProviders.Any(m => m.Id == magazine.ContentProviderId))
                     continue;
 
                 // A failed cached login is logged and the loop goes on to the next magazine. One
@@ -80,7 +80,7 @@ public sealed partial class MagazineListViewModel : DialogMenuViewModel
 
                     // Marks the matching provider entry as signed in. Later code reads this
                     // entry's LoginStatus.
-                    var loggedIn = loggedInProviders.FirstOrDefault(m => m.BookshelfId == magazine.ContentProviderId);
+                    var loggedIn = loggedInProviders.FirstOrDefault(m => m.Id == magazine.ContentProviderId);
                     if (loggedIn != null)
                         loggedIn.LoginStatus = LoginStatus.Yes;
                 }
@@ -106,6 +106,26 @@ public sealed partial class MagazineListViewModel : DialogMenuViewModel
         catch (Exception ex)
         {
             NLogger.Error("StartLoadingBooksSearch : Error loading data : ", ex);
+        }
+    }
+
+    /// <summary>
+    /// The subscribed magazines, each an entry to its issues.
+    /// </summary>
+    private void LoadSubscribedBooksIntoListItems()
+    {
+        SetItems(_magazines.Select(magazine => new MagazineMenuItem(magazine, _navigationService, DialogService, _bookshelfService)));
+    }
+
+    /// <summary>
+    /// Saves the names of the subscribed magazines, one a line, to a file the user picks.
+    /// </summary>
+    public async void SaveTemporaryFile()
+    {
+        string fileName = await DialogService.ShowSaveFileDialogAsync(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), HeaderTitle, TextPatterns.BuildFileFilter("txt"));
+        if (!string.IsNullOrEmpty(fileName))
+        {
+            await System.IO.File.WriteAllLinesAsync(fileName, _magazines.Select(magazine => magazine.Name));
         }
     }
 }

@@ -4,7 +4,6 @@ using CommonLib.Services.Interfaces;
 using FileManagerLib.Services.Interface;
 using Zaltaria.NLogger;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Services;
-using VictorReader.Resources;
 
 /// <summary>
 ///     电子杂志列表
@@ -52,5 +51,15 @@ public sealed class MagazineListViewModel2(
                 // completes without a fault.
                 NLogger.Error("GetMagazineDataAsync", e, DefaultLogTag);
             }
+    }
+
+    private const string DefaultLogTag = nameof(MagazineListViewModel2);
+
+    /// <summary>
+    /// The shelf's magazines, each an entry to subscribe to it or not.
+    /// </summary>
+    private void HandleData(System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Magazine> magazines)
+    {
+        SetItems(magazines.Select(magazine => new MagazineSubscriptionItem(magazine, DialogService, _dolphinApi)));
     }
 }

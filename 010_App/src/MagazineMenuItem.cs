@@ -30,6 +30,6 @@ public sealed class MagazineMenuItem : AbstractBaseMenuItemViewModel
     {
         // The detail view gets the magazine under the key "bookshelf", with
         // "inBookshelfManagement" set to true.
-        _navigationService.NavigateTo(typeof(MagazineDetailViewModel), new NavigationParameters { { "bookshelf", _bookshelf }, { "inBookshelfManagement", true } });
+        _navigationService.NavigateTo(typeof(MagazineDetailViewModel), new NavigationParameters { { "Magazine", _bookshelf }, { "inBookshelfManagement", true } });
     }
 }

@@ -38,4 +38,11 @@ public abstract partial class ProgressDialogBase : CommonLib.ViewModels.Progress
     {
         await RunProgressAsync();
     }
+
+    private void OnCancelLoading(object parameter) => OnCancelRequested();
+
+    /// <summary>
+    /// The download's progress shows on the bar.
+    /// </summary>
+    protected void OnProgressBarChanged(object sender, double progress) => ProgressBarValue = progress;
 }

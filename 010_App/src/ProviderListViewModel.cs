@@ -25,4 +25,12 @@ public sealed class ProviderListViewModel: PresenterViewModelBase
             Zaltaria.NLogger.NLogger.Error(StringDecoder.Decode(21329677), ex, StringDecoder.Decode(21329874), 42);
         }
     }
+
+    /// <summary>
+    /// The providers of this kind, each an entry to sign in to it.
+    /// </summary>
+    private void ShowProviders(global::System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider> providers, Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ContentProviderType type)
+    {
+        SetItems(global::System.Linq.Enumerable.ToList(global::System.Linq.Enumerable.Select(global::System.Linq.Enumerable.Where(providers, provider => (Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ContentProviderType)provider.Type == type), provider => (CommonLib.ViewModels.AbstractBaseMenuItemViewModel)new global::App.Bookshelf.LoginMenuItem(provider, _navigationService, DialogService, pageStore))));
+    }
 }

@@ -65,4 +65,10 @@ public sealed partial class ReturnBookMenuItem: CommonLib.ViewModels.AbstractBas
                 break;
         }
     }
+
+    private CommonLib.Models.ReadableString CreateTitle() => new CommonLib.Models.ReadableString(string.Concat(global::App.Bookshelf.UiStrings.ReturnBookLabel(), " ", book.Title));
+
+    private bool IsSameBook(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Book storedBook) => storedBook.Id == book.Id;
+
+    private static string GetErrorMessage() => global::App.Bookshelf.UiStrings.AN_ERROR_OCCURRED_WHILE_OPERATION;
 }

@@ -1,6 +1,7 @@
 using App.Bookshelf;
 using BrailleReaderLib.DI;
 using CommonLib.DI;
+using CommonLib.ViewModels;
 using FileManagerLib.DI;
 using LicensingLib.DI;
 using Microsoft.Extensions.DependencyInjection;
@@ -31,6 +32,21 @@ public static class ServiceRegistration
         services.AddSingleton<WhereAmIDialogViewModel>();
         services.AddSingleton<FileInfoDialogViewModel>();
         services.AddTransient<BrailleEditorViewModel>();
+        services.AddSingleton<ProviderListViewModel>();
+        services.AddSingleton<ContentProviderListViewModel>();
+        services.AddSingleton<CategoryListViewModel>();
+        services.AddSingleton<CategoryMenuViewModel>();
+        services.AddSingleton<BookSelectionViewModel>();
+        services.AddSingleton<BookInfoViewModel>();
+        services.AddSingleton<BookshelfViewModel>();
+        services.AddTransient<BookDownloadViewModel>();
+        services.AddTransient<ImportBookViewModel>();
+        services.AddSingleton<MagazineListViewModel>();
+        services.AddSingleton<MagazineListViewModel2>();
+        services.AddSingleton<MagazineDetailViewModel>();
+        services.AddTransient<IssueDownloadViewModel>();
+        services.AddTransient<GenericTextEntryItemViewModel>();
+        services.AddTransient<SearchNavigateItemViewModel>();
     }
 
     /// <summary>

@@ -111,11 +111,11 @@ public sealed class BookDownloadViewModel : DialogViewModelBase2
 
             // Close dialog after download complete
             NLogger.Info(StringResources.Get(21319521), StringResources.Get(21319199), 78);
-            await _dialogService!.CloseDialog(isSaved: true);
+            await _dialogService!.CloseDialog(true);
         }
         catch (DownloadOperationException)
         {
-            await _dialogService!.CloseDialog(isSaved: false);
+            await _dialogService!.CloseDialog(false);
         }
         catch (DolphinDownloadBookAbortedException aborted)
         {
@@ -134,7 +134,7 @@ public sealed class BookDownloadViewModel : DialogViewModelBase2
                 NLogger.Error(StringResources.Get(21319644), ex, StringResources.Get(21319199), 98);
                 _dialogService!.ShowGenericMessageBox(UiStrings.DownloadFailed());
             }
-            await _dialogService!.CloseDialog(isSaved: false);
+            await _dialogService!.CloseDialog(false);
         }
         catch (DolphinDownloadBookInvalidUrlException ex3)
         {

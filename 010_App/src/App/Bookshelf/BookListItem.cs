@@ -12,7 +12,7 @@ using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Services;
 
 namespace App.Bookshelf
 {
-    public sealed partial class BookListItem : BookMenuItem
+    public sealed partial class BookListItem : global::BookMenuItem
     {
         private ImageSource icon;
 
@@ -37,7 +37,7 @@ namespace App.Bookshelf
         {
             try
             {
-                await FormatResolver.__n6388fd3ea4a3374bfc86e0d5(TargetBook.Id);
+                await FormatResolver.RemoveAsync(TargetBook.Id);
 
                 await BookshelfService.DeleteBookAsync(TargetBook);
 
@@ -73,6 +73,17 @@ namespace App.Bookshelf
                 ActionHelper.SafeInvoke(() => LoadThumbnail(thumbnail));
             }
             icon = thumbnail;
+        }
+    
+
+        /// <summary>
+        /// The book's thumbnail picture.
+        /// </summary>
+        private void LoadThumbnail(BitmapImage thumbnail)
+        {
+            thumbnail.BeginInit();
+            thumbnail.UriSource = new Uri(TargetBook.Thumbnail);
+            thumbnail.EndInit();
         }
     }
 }

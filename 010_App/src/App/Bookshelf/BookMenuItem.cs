@@ -66,7 +66,7 @@ BookMenuItem(Book book, INavigationService navigationService) :
         navigationService.NavigateTo(typeof(BookInfoViewModel), new()
         {
             { "book", book }
-        }, null, NavigationType.Heterogeneous, default);
+        }, null, NavigationType.NEW, default);
     }
 
     /// <summary>

@@ -360,7 +360,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 	public override void OnNavigatedTo(NavigationContext context)
 	{
 		BookContent = string.Empty;
-		Book book = context.NavigationParameters?["Book"] as Book;
+		Book book = context.NavigationParameters?[StringDecoder.Decode(21320966)] as Book;
 		// A Book takes precedence over an Issue. With neither, this beeps and navigates back
 		// before any other state is set.
 		if (book != null)
@@ -385,7 +385,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		// An explicit InitFileFormatType parameter wins. Otherwise the first EPUB or HTML location
 		// of a Book sets the format. For an Issue without the parameter, the format is left as it
 		// was.
-		object obj = context.NavigationParameters?["InitFileFormatType"];
+		object obj = context.NavigationParameters?[StringDecoder.Decode(21330863)];
 		if (obj is FileFormatType fileFormatType)
 		{
 			FileFormat = fileFormatType;
@@ -1250,8 +1250,8 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		string dialogTitle = strings.Search;
 		NavigationParameters parameters = new NavigationParameters
 		{
-			{ "SearchUp", new DelegateCommand(OnSearchUp) },
-			{ "SearchDown", new DelegateCommand(OnSearchDown) }
+			{ SearchNavigateItemViewModel.SearchPreviousParam, new DelegateCommand(OnSearchUp) },
+			{ SearchNavigateItemViewModel.SearchNextParam, new DelegateCommand(OnSearchDown) }
 		};
 		((IDialogService)dialogService).ShowDialog(viewItemModelType, dialogTitle, parameters, SizeToContent.WidthAndHeight, WindowStartupLocation.CenterOwner, false, false);
 	}
@@ -1473,7 +1473,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		NavigationParameters parameters = new NavigationParameters
 		{
 			{
-				"NotebookButton",
+				GenericTextEntryItemViewModel.ConfirmParam,
 				new DelegateCommand(OnPageNumberEntered)
 			}
 		};

@@ -85,14 +85,14 @@ namespace App.Bookshelf
 
                 NLogger.Info(StringDecoder.bfz(21318304));
                 dialogService.ShowGenericMessageBox(UiStrings.ces());
-                _navigationService.NavigateBack(CommonLib.Models.Navigations.Regions.RegionType.Popup);
+                _navigationService.NavigateBack(CommonLib.Models.Navigations.Regions.RegionType.Main);
             }
             catch (DolphinAlreadyImportedException alreadyImported)
             {
                 string message = StringDecoder.bfz(21318468) + alreadyImported.Message;
                 NLogger.Info(message, StringDecoder.bfz(21318186), 111);
                 dialogService.ShowGenericMessageBox(UiStrings.cbz());
-                _navigationService.NavigateBack(CommonLib.Models.Navigations.Regions.RegionType.Popup);
+                _navigationService.NavigateBack(CommonLib.Models.Navigations.Regions.RegionType.Main);
             }
             catch (DolphinImportBookAbortedException aborted)
             {
@@ -103,7 +103,7 @@ namespace App.Bookshelf
             {
                 NLogger.Error(StringDecoder.bfz(21318430), failed, StringDecoder.bfz(21318186), 121);
                 dialogService.ShowGenericMessageBox(UiStrings.cet());
-                _navigationService.NavigateBack(CommonLib.Models.Navigations.Regions.RegionType.Popup);
+                _navigationService.NavigateBack(CommonLib.Models.Navigations.Regions.RegionType.Main);
             }
         }
 
@@ -115,7 +115,7 @@ namespace App.Bookshelf
         {
             NLogger.Info(StringDecoder.bfz(21318641), StringDecoder.bfz(21318186), 77);
             AbortImport();
-            _navigationService.NavigateBack(CommonLib.Models.Navigations.Regions.RegionType.Popup);
+            _navigationService.NavigateBack(CommonLib.Models.Navigations.Regions.RegionType.Main);
         }
 
         public void RequestCancel()

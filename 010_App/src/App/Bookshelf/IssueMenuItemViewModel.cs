@@ -54,7 +54,7 @@ namespace App.Bookshelf
 			{
 				NLogger.Debug($"Issue {Issue.Name} is available. Lets lend it first.", nameof(IssueMenuItemViewModel));
 				IsItemChecked = true;
-				_navigationService.NavigateTo(typeof(BookReaderViewModel), new NavigationParameters() { { nameof(Issue), Issue } }, null, NavigationType.ReplaceLatest);
+				_navigationService.NavigateTo(typeof(BookReaderViewModel), new NavigationParameters() { { nameof(Issue), Issue } }, null, NavigationType.NEW);
 			}
 			else
 			{

@@ -44,7 +44,7 @@ namespace App.Bookshelf
             // "LstView"; anything else makes the cast throw. Up and Down handled on the list are
             // marked handled, so the control's own KeyUp handler does not repeat
             // UpdateSelectedIndex.
-            _lstView = (ListView)((BaseMenuListView)DetailContainer.Content).FindName("LstView");
+            _lstView = (ListView)((BaseMenuListView)DetailContainer.Content).FindName("ListViewItems");
             _lstView.KeyUp += OnUserControlKeyUp;
             if (ContextualListViewModel is BookSelectionViewModel || ContextualListViewModel is BookshelfViewModel)
             {

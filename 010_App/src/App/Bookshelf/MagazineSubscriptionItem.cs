@@ -83,5 +83,13 @@ public sealed partial class MagazineSubscriptionItem : CheckableMenuItemViewMode
     {
         public string message;
         public MagazineSubscriptionItem owner;
+
+        /// <summary>
+        /// Subscribes to the magazine; a refusal keeps it unsubscribed.
+        /// </summary>
+        public void Confirm()
+        {
+            owner.SetSubscribed(owner.bookshelfService.SubscribeToMagazine(owner.magazine));
+        }
     }
 }

@@ -1130,5 +1130,237 @@ namespace App.Bookshelf {
         public static string ceo() {
             return GetResourceManager().GetString("ceo", resourceCulture);
         }
+        
+        public static string AN_ERROR_OCCURRED_WHILE_OPERATION {
+            get {
+                return GetResourceManager().GetString("AN_ERROR_OCCURRED_WHILE_OPERATION", resourceCulture);
+            }
+        }
+        
+        public static string BookAlreadyDownloaded {
+            get {
+                return GetResourceManager().GetString("BookAlreadyDownloaded", resourceCulture);
+            }
+        }
+        
+        public static string BooksTitle() {
+            return GetResourceManager().GetString("BooksTitle", resourceCulture);
+        }
+        
+        public static string CommonEmptyText() {
+            return GetResourceManager().GetString("CommonEmptyText", resourceCulture);
+        }
+        
+        public static string CommonFullText() {
+            return GetResourceManager().GetString("CommonFullText", resourceCulture);
+        }
+        
+        public static string DOWNLOADING_CONTENT {
+            get {
+                return GetResourceManager().GetString("DOWNLOADING_CONTENT", resourceCulture);
+            }
+        }
+        
+        public static string DownloadFailed() {
+            return GetResourceManager().GetString("DownloadFailed", resourceCulture);
+        }
+        
+        public static string DownloadInProgress() {
+            return GetResourceManager().GetString("DownloadInProgress", resourceCulture);
+        }
+        
+        public static string FILE_MANAGER_ALERT_NO_BOOKS_FOUND {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_ALERT_NO_BOOKS_FOUND", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_CONFIRMATION_DELETE_BOOK_SUCCESSFUL {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_CONFIRMATION_DELETE_BOOK_SUCCESSFUL", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_CONFIRMATION_DELETE_BOOK_UNSUCCESSFUL {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_CONFIRMATION_DELETE_BOOK_UNSUCCESSFUL", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_LABEL_DELETE_BOOK {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_LABEL_DELETE_BOOK", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_LABEL_DELETE_NR_OF_BOOKS_MENU {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_LABEL_DELETE_NR_OF_BOOKS_MENU", resourceCulture);
+            }
+        }
+        
+        public static string GetIssueDownloadTitle() {
+            return GetResourceManager().GetString("GetIssueDownloadTitle", resourceCulture);
+        }
+        
+        public static string ImportTitle {
+            get {
+                return GetResourceManager().GetString("ImportTitle", resourceCulture);
+            }
+        }
+        
+        public static string InvalidBookFile {
+            get {
+                return GetResourceManager().GetString("InvalidBookFile", resourceCulture);
+            }
+        }
+        
+        public static string LoadingProgress {
+            get {
+                return GetResourceManager().GetString("LoadingProgress", resourceCulture);
+            }
+        }
+        
+        public static string LoadingWithEllipsis {
+            get {
+                return GetResourceManager().GetString("LoadingWithEllipsis", resourceCulture);
+            }
+        }
+        
+        public static string MagazinesAutoSubscribeMessage {
+            get {
+                return GetResourceManager().GetString("MagazinesAutoSubscribeMessage", resourceCulture);
+            }
+        }
+        
+        public static string MagazinesTitle() {
+            return GetResourceManager().GetString("MagazinesTitle", resourceCulture);
+        }
+        
+        public static string Menu_Category_Audio_Title {
+            get {
+                return GetResourceManager().GetString("Menu_Category_Audio_Title", resourceCulture);
+            }
+        }
+        
+        public static string Menu_Category_Publication_Title {
+            get {
+                return GetResourceManager().GetString("Menu_Category_Publication_Title", resourceCulture);
+            }
+        }
+        
+        public static string NoBooksFound() {
+            return GetResourceManager().GetString("NoBooksFound", resourceCulture);
+        }
+        
+        public static string OpenDetailInBrowserLabel() {
+            return GetResourceManager().GetString("OpenDetailInBrowserLabel", resourceCulture);
+        }
+        
+        public static string OpenPageInBrowserLabel() {
+            return GetResourceManager().GetString("OpenPageInBrowserLabel", resourceCulture);
+        }
+        
+        public static string PLEASE_WAIT {
+            get {
+                return GetResourceManager().GetString("PLEASE_WAIT", resourceCulture);
+            }
+        }
+        
+        public static string ProvidersDynamicOakLoading {
+            get {
+                return GetResourceManager().GetString("ProvidersDynamicOakLoading", resourceCulture);
+            }
+        }
+        
+        public static string ProvidersPageTitle {
+            get {
+                return GetResourceManager().GetString("ProvidersPageTitle", resourceCulture);
+            }
+        }
+        
+        public static string ProvidersTitle {
+            get {
+                return GetResourceManager().GetString("ProvidersTitle", resourceCulture);
+            }
+        }
+        
+        public static string ReadBook {
+            get {
+                return GetResourceManager().GetString("ReadBook", resourceCulture);
+            }
+        }
+        
+        public static string ReturningBook {
+            get {
+                return GetResourceManager().GetString("ReturningBook", resourceCulture);
+            }
+        }
+        
+        public static string SaveLabel() {
+            return GetResourceManager().GetString("SaveLabel", resourceCulture);
+        }
+        
+        public static string UnableToAccessContent {
+            get {
+                return GetResourceManager().GetString("UnableToAccessContent", resourceCulture);
+            }
+        }
+        
+        public static string UnsupportedFileFormat {
+            get {
+                return GetResourceManager().GetString("UnsupportedFileFormat", resourceCulture);
+            }
+        }
+        
+        public static string bookshelf {
+            get {
+                return GetResourceManager().GetString("bookshelf", resourceCulture);
+            }
+        }
+        
+        public static string cbz() {
+            return GetResourceManager().GetString("cbz", resourceCulture);
+        }
+        
+        public static string ces() {
+            return GetResourceManager().GetString("ces", resourceCulture);
+        }
+        
+        public static string cet() {
+            return GetResourceManager().GetString("cet", resourceCulture);
+        }
+        
+        public static string ceu() {
+            return GetResourceManager().GetString("ceu", resourceCulture);
+        }
+        
+        public static string download_book {
+            get {
+                return GetResourceManager().GetString("download_book", resourceCulture);
+            }
+        }
+        
+        public static string loading_dots {
+            get {
+                return GetResourceManager().GetString("loading_dots", resourceCulture);
+            }
+        }
+        
+        public static string open_book {
+            get {
+                return GetResourceManager().GetString("open_book", resourceCulture);
+            }
+        }
+        
+        public static string select_format {
+            get {
+                return GetResourceManager().GetString("select_format", resourceCulture);
+            }
+        }
+        
+        public static string ReturnBookLabel() {
+            return GetResourceManager().GetString("ReturnBookLabel", resourceCulture);
+        }
     }
 }
