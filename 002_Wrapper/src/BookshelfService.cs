@@ -366,27 +366,31 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     {
         // The task source is created before the background call, so a callback arriving right
         // after Login still finds it. LOGIN_SUCCESS, LOGOUT_SUCCESS and LOGIN_FAILED complete it.
-        _loginTaskCompletionSource = new TaskCompletionSource();
+        // The task is taken from a local: the callback can complete it, and clear the field, first;
+        // its awaiter resumes off the callback, after the field is cleared.
+        TaskCompletionSource pending = _loginTaskCompletionSource = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
 
         //Put the call to C++ in a thread, because it could block for more than 200ms.
         Task.Run(() =>
         {
             _dolphinBookshelfWrapper.Login(contentProviderId, email, password, keepMeLoggedIn);
         });
-        return _loginTaskCompletionSource.Task;
+        return pending.Task;
     }
 
     ///<inheritdoc/>
     public Task LoginCachedAsync(string contentProviderId)
     {
-        _loginTaskCompletionSource = new TaskCompletionSource();
+        // The task is taken from a local: the callback can complete it, and clear the field, first;
+        // its awaiter resumes off the callback, after the field is cleared.
+        TaskCompletionSource pending = _loginTaskCompletionSource = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
 
         //Put the call to C++ in a thread, because it could block for more than 200ms.
         Task.Run(() =>
         {
             _dolphinBookshelfWrapper.LoginCached(contentProviderId);
         });
-        return _loginTaskCompletionSource.Task;
+        return pending.Task;
     }
 
     /// <inheritdoc />
@@ -423,7 +427,9 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
 
     public Task DeleteBookAsync(uint id)
     {
-        _deleteBookTaskCompletionSource = new TaskCompletionSource();
+        // The task is taken from a local: the callback can complete it, and clear the field, first;
+        // its awaiter resumes off the callback, after the field is cleared.
+        TaskCompletionSource pending = _deleteBookTaskCompletionSource = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
 
         //Put the call to C++ in a thread, because it could block for more than 200ms.
         Task.Run(() =>
@@ -431,7 +437,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
             _dolphinBookshelfWrapper.DeleteBook(id);
         });
 
-        return _deleteBookTaskCompletionSource.Task;
+        return pending.Task;
     }
 
     /// <inheritdoc />
@@ -693,8 +699,9 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     {
         // The task source is created before the background call. The SUCCESS, ABORTED, FAILED and
         // already-imported updates complete it. The task is taken from a local, since the import can
-        // finish, and clear the field, before this returns.
-        TaskCompletionSource importBook = _importBookTaskCompletionSource = new TaskCompletionSource();
+        // finish, and clear the field, before this returns; its awaiter resumes off the callback,
+        // after the field is cleared, so a next import's source is not cleared with it.
+        TaskCompletionSource importBook = _importBookTaskCompletionSource = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
         Task.Run(() =>
         {
             _dolphinBookshelfWrapper.ImportBook(unzippedPath);

@@ -1,6 +1,7 @@
 extern alias VictorReader;
 
 using Microsoft.Extensions.DependencyInjection;
+using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Exceptions;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums;
 using Zaltaria.Platforms.Windows.Dolphin.Wrapper.DI;
@@ -10,11 +11,13 @@ using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Services;
 using BookNavigationEventArgs = VictorReader::BookNavigationEventArgs;
 using BookNavigator = VictorReader::BookNavigator;
 using HtmlDocumentWrapper = VictorReader::HtmlDocumentWrapper;
+using LinkLauncher = VictorReader::LinkLauncher;
 using NavigationModeCatalog = VictorReader::NavigationModeCatalog;
 using PositionKey = VictorReader::PositionKey;
 using ReaderSession = VictorReader::ReaderSession;
 using ReadingPosition = VictorReader::ReadingPosition;
 using StatusReport = VictorReader::StatusReport;
+using ViewModelContext = VictorReader::ViewModelContext;
 
 namespace Program.Tests.VictorReader;
 
@@ -44,14 +47,23 @@ public sealed class ReaderTests : IDisposable
             Directory.Delete(programFolder, true);
     }
 
-    // As BookReaderViewModel.LoadBookAsync opens a book: the reader loads the bookshelf's copy.
-    private async Task<IDolphinReaderService> OpenAsync(string text)
+    private async Task<IDolphinBookshelfService> ImportAsync(params (string Name, string Text)[] books)
     {
         var bookshelf = _services.GetRequiredService<IDolphinBookshelfService>();
         await bookshelf.InitializeBookshelfAsync().WaitAsync(Wait);
-        string file = Path.Combine(_source, "book.txt");
-        File.WriteAllText(file, text);
-        await bookshelf.ImportBookAsync(file).WaitAsync(Wait);
+        foreach (var (name, text) in books)
+        {
+            string file = Path.Combine(_source, name);
+            File.WriteAllText(file, text);
+            await bookshelf.ImportBookAsync(file).WaitAsync(Wait);
+        }
+        return bookshelf;
+    }
+
+    // As BookReaderViewModel.LoadBookAsync opens a book: the reader loads the bookshelf's copy.
+    private async Task<IDolphinReaderService> OpenAsync(string text)
+    {
+        var bookshelf = await ImportAsync(("book.txt", text));
         Book book = Assert.Single(await bookshelf.GetBooksAsync());
         var reader = _services.GetRequiredService<IDolphinReaderService>();
         reader.InitializeUstReaderAsync(new ReaderTheme("#000000", "#FFFFFF", "#FFFF00", "#00FFFF", "#FF00FF"));
@@ -179,6 +191,34 @@ public sealed class ReaderTests : IDisposable
 
         page.Clear();
         Assert.Null(page.parser.GetKeyAt(8));
+    }
+
+    [Fact]
+    public async Task ImportedBooksAreListedByTitleAndADeletedOneIsGoneWithItsFile()
+    {
+        var bookshelf = await ImportAsync(("Whales.txt", "call me"), ("Ahab.txt", "the captain"));
+
+        // As BookshelfViewModel.LoadBooks lists them, then BookListItem.DeleteAsync deletes one.
+        List<Book> books = await bookshelf.GetBooksAsync();
+        books.Sort((x, y) => x.Title.CompareTo(y.Title));
+        Assert.Equal(["Ahab", "Whales"], books.Select(book => book.Title));
+        Book ahab = books[0];
+        await bookshelf.DeleteBookAsync(ahab).WaitAsync(Wait);
+        ahab.LocationsList.ForEach(location => LinkLauncher.csw(location.Url, ahab.Id));
+
+        Assert.Equal(["Whales"], (await bookshelf.GetBooksAsync()).Select(book => book.Title));
+        Assert.All(ahab.LocationsList, location => Assert.False(File.Exists(location.Url)));
+    }
+
+    [Fact]
+    public async Task ADownloadThatCannotReachItsProviderFailsWithTheMessageTheDownloadDialogShows()
+    {
+        var bookshelf = await ImportAsync(("book.txt", "text"));
+        Book book = Assert.Single(await bookshelf.GetBooksAsync());
+        using var downloads = new ViewModelContext(bookshelf);
+
+        var failure = await Assert.ThrowsAsync<DolphinDownloadBookFailedException>(() => downloads.HandleDownload(book.Handle.Id, "text/plain", true, false).WaitAsync(Wait));
+        Assert.False(string.IsNullOrEmpty(failure.DolphinMessage));
     }
 }
 

@@ -115,6 +115,9 @@ public sealed class SignInTests
         {
             var content = provider.GetRequiredService<IContentService>();
             Assert.IsType<BookshelfClient>(content);
+            // The stand-in lists no provider, so the provider screens list none.
+            Assert.Empty(content.GetContentProviders());
+            Assert.Empty(content.GetProviders());
 
             await Assert.ThrowsAsync<DolphinLoginFailedException>(() => content.LoginAsync("provider", "user", "password", false).WaitAsync(TimeSpan.FromSeconds(10)));
             // The providers' own sign-in settings are not in the repository, so a web sign-in gives no session.
