@@ -65,7 +65,7 @@ BookMenuItem(Book book, INavigationService navigationService) :
         RefreshAvailability();
         navigationService.NavigateTo(typeof(BookInfoViewModel), new()
         {
-            { "book", book }
+            { "book_key", book }
         }, null, NavigationType.NEW, default);
     }
 
