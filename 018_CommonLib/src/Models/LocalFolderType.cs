@@ -14,6 +14,7 @@ namespace CommonLib.Models
         Settings,
         Backup,
         Logs,
+        Config,
         App = Local,
         DataFolder = Local,
         LocalData = Local,

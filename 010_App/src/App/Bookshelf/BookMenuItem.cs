@@ -65,8 +65,8 @@ BookMenuItem(Book book, INavigationService navigationService) :
         RefreshAvailability();
         navigationService.NavigateTo(typeof(BookInfoViewModel), new()
         {
-            { "book", book }
-        }, null, NavigationType.Heterogeneous, default);
+            { "book_key", book }
+        }, null, NavigationType.NEW, default);
     }
 
     /// <summary>

@@ -800,5 +800,567 @@ namespace App.Bookshelf {
         public static string GetText186() {
             return GetResourceManager().GetString(StringDecoder.Decode(21305509), resourceCulture);
         }
+        
+        public static string DownloadFormatTitle() {
+            return GetResourceManager().GetString("DownloadFormatTitle", resourceCulture);
+        }
+        
+        public static string cfe() {
+            return GetResourceManager().GetString("cfe", resourceCulture);
+        }
+        
+        public static string cff() {
+            return GetResourceManager().GetString("cff", resourceCulture);
+        }
+        
+        public static string cfc() {
+            return GetResourceManager().GetString("cfc", resourceCulture);
+        }
+        
+        public static string chb() {
+            return GetResourceManager().GetString("chb", resourceCulture);
+        }
+        
+        public static string GetLoginHint() {
+            return GetResourceManager().GetString("GetLoginHint", resourceCulture);
+        }
+        
+        public static string GetPleaseWaitMessage() {
+            return GetResourceManager().GetString("GetPleaseWaitMessage", resourceCulture);
+        }
+        
+        public static string GetLoginErrorMessage() {
+            return GetResourceManager().GetString("GetLoginErrorMessage", resourceCulture);
+        }
+        
+        public static string GetWelcomeMessage() {
+            return GetResourceManager().GetString("GetWelcomeMessage", resourceCulture);
+        }
+        
+        public static string settings {
+            get {
+                return GetResourceManager().GetString("settings", resourceCulture);
+            }
+        }
+        
+        public static string e_error_message_generic {
+            get {
+                return GetResourceManager().GetString("e_error_message_generic", resourceCulture);
+            }
+        }
+        
+        public static string main_menu_bookshelf {
+            get {
+                return GetResourceManager().GetString("main_menu_bookshelf", resourceCulture);
+            }
+        }
+        
+        public static string FormatMenuTitle() {
+            return GetResourceManager().GetString("FormatMenuTitle", resourceCulture);
+        }
+        
+        public static string ManageLocationsTitle() {
+            return GetResourceManager().GetString("ManageLocationsTitle", resourceCulture);
+        }
+        
+        public static string BookshelfTitle {
+            get {
+                return GetResourceManager().GetString("BookshelfTitle", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_MENUITEM_TITLE_BOOKS {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_MENUITEM_TITLE_BOOKS", resourceCulture);
+            }
+        }
+        
+        public static string GoToBeginningLabel() {
+            return GetResourceManager().GetString("GoToBeginningLabel", resourceCulture);
+        }
+        
+        public static string GoToPercentageLabel() {
+            return GetResourceManager().GetString("GoToPercentageLabel", resourceCulture);
+        }
+        
+        public static string GoToEndLabel() {
+            return GetResourceManager().GetString("GoToEndLabel", resourceCulture);
+        }
+        
+        public static string GoToHeadingLabel() {
+            return GetResourceManager().GetString("GoToHeadingLabel", resourceCulture);
+        }
+        
+        public static string GoToBookmarkLabel() {
+            return GetResourceManager().GetString("GoToBookmarkLabel", resourceCulture);
+        }
+        
+        public static string SwitchTextAndAudioLabel() {
+            return GetResourceManager().GetString("SwitchTextAndAudioLabel", resourceCulture);
+        }
+        
+        public static string CurrentPositionLabel() {
+            return GetResourceManager().GetString("CurrentPositionLabel", resourceCulture);
+        }
+        
+        public static string NextLabel() {
+            return GetResourceManager().GetString("NextLabel", resourceCulture);
+        }
+        
+        public static string CurrentTitleLabel() {
+            return GetResourceManager().GetString("CurrentTitleLabel", resourceCulture);
+        }
+        
+        public static string LastLabel() {
+            return GetResourceManager().GetString("LastLabel", resourceCulture);
+        }
+        
+        public static string CurrentPageLabel() {
+            return GetResourceManager().GetString("CurrentPageLabel", resourceCulture);
+        }
+        
+        public static string NavigationModesTitle() {
+            return GetResourceManager().GetString("NavigationModesTitle", resourceCulture);
+        }
+        
+        public static string TimeJumpModesTitle() {
+            return GetResourceManager().GetString("TimeJumpModesTitle", resourceCulture);
+        }
+        
+        public static string BookLoadFailed() {
+            return GetResourceManager().GetString("BookLoadFailed", resourceCulture);
+        }
+        
+        public static string CloseLabel() {
+            return GetResourceManager().GetString("CloseLabel", resourceCulture);
+        }
+        
+        public static string DefaultFileType() {
+            return GetResourceManager().GetString("DefaultFileType", resourceCulture);
+        }
+        
+        public static string DocumentEditionMode() {
+            return GetResourceManager().GetString("DocumentEditionMode", resourceCulture);
+        }
+        
+        public static string FindReplaceLabel() {
+            return GetResourceManager().GetString("FindReplaceLabel", resourceCulture);
+        }
+        
+        public static string GoToPage() {
+            return GetResourceManager().GetString("GoToPage", resourceCulture);
+        }
+        
+        public static string IlilI1i111lI {
+            get {
+                return GetResourceManager().GetString("IlilI1i111lI", resourceCulture);
+            }
+        }
+        
+        public static string InvalidSearchText() {
+            return GetResourceManager().GetString("InvalidSearchText", resourceCulture);
+        }
+        
+        public static string LoadingBook() {
+            return GetResourceManager().GetString("LoadingBook", resourceCulture);
+        }
+        
+        public static string NavigationBookmark {
+            get {
+                return GetResourceManager().GetString("NavigationBookmark", resourceCulture);
+            }
+        }
+        
+        public static string NavigationCharacter {
+            get {
+                return GetResourceManager().GetString("NavigationCharacter", resourceCulture);
+            }
+        }
+        
+        public static string NavigationHeading {
+            get {
+                return GetResourceManager().GetString("NavigationHeading", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel1 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel1", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel2 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel2", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel3 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel3", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel4 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel4", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel5 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel5", resourceCulture);
+            }
+        }
+        
+        public static string NavigationLevel6 {
+            get {
+                return GetResourceManager().GetString("NavigationLevel6", resourceCulture);
+            }
+        }
+        
+        public static string NavigationPage {
+            get {
+                return GetResourceManager().GetString("NavigationPage", resourceCulture);
+            }
+        }
+        
+        public static string NavigationParagraph {
+            get {
+                return GetResourceManager().GetString("NavigationParagraph", resourceCulture);
+            }
+        }
+        
+        public static string NavigationSentence {
+            get {
+                return GetResourceManager().GetString("NavigationSentence", resourceCulture);
+            }
+        }
+        
+        public static string NavigationWord {
+            get {
+                return GetResourceManager().GetString("NavigationWord", resourceCulture);
+            }
+        }
+        
+        public static string NoMoreResults() {
+            return GetResourceManager().GetString("NoMoreResults", resourceCulture);
+        }
+        
+        public static string NoPagesFound() {
+            return GetResourceManager().GetString("NoPagesFound", resourceCulture);
+        }
+        
+        public static string PageNotFound() {
+            return GetResourceManager().GetString("PageNotFound", resourceCulture);
+        }
+        
+        public static string PageXOfY() {
+            return GetResourceManager().GetString("PageXOfY", resourceCulture);
+        }
+        
+        public static string TextName_Paragraph() {
+            return GetResourceManager().GetString("TextName_Paragraph", resourceCulture);
+        }
+        
+        public static string TextName_Sentence() {
+            return GetResourceManager().GetString("TextName_Sentence", resourceCulture);
+        }
+        
+        public static string WhereAmIBookInfo() {
+            return GetResourceManager().GetString("WhereAmIBookInfo", resourceCulture);
+        }
+        
+        public static string WhereAmIPageInfo() {
+            return GetResourceManager().GetString("WhereAmIPageInfo", resourceCulture);
+        }
+        
+        public static string WhereAmIPositionInfo() {
+            return GetResourceManager().GetString("WhereAmIPositionInfo", resourceCulture);
+        }
+        
+        public static string cdu() {
+            return GetResourceManager().GetString("cdu", resourceCulture);
+        }
+        
+        public static string cez() {
+            return GetResourceManager().GetString("cez", resourceCulture);
+        }
+        
+        public static string cdb() {
+            return GetResourceManager().GetString("cdb", resourceCulture);
+        }
+        
+        public static string ccc() {
+            return GetResourceManager().GetString("ccc", resourceCulture);
+        }
+        
+        public static string cco() {
+            return GetResourceManager().GetString("cco", resourceCulture);
+        }
+        
+        public static string ccm() {
+            return GetResourceManager().GetString("ccm", resourceCulture);
+        }
+        
+        public static string ccp() {
+            return GetResourceManager().GetString("ccp", resourceCulture);
+        }
+        
+        public static string cch() {
+            return GetResourceManager().GetString("cch", resourceCulture);
+        }
+        
+        public static string ccj() {
+            return GetResourceManager().GetString("ccj", resourceCulture);
+        }
+        
+        public static string cdc() {
+            return GetResourceManager().GetString("cdc", resourceCulture);
+        }
+        
+        public static string cfa() {
+            return GetResourceManager().GetString("cfa", resourceCulture);
+        }
+        
+        public static string cfi() {
+            return GetResourceManager().GetString("cfi", resourceCulture);
+        }
+        
+        public static string ceo() {
+            return GetResourceManager().GetString("ceo", resourceCulture);
+        }
+        
+        public static string AN_ERROR_OCCURRED_WHILE_OPERATION {
+            get {
+                return GetResourceManager().GetString("AN_ERROR_OCCURRED_WHILE_OPERATION", resourceCulture);
+            }
+        }
+        
+        public static string BookAlreadyDownloaded {
+            get {
+                return GetResourceManager().GetString("BookAlreadyDownloaded", resourceCulture);
+            }
+        }
+        
+        public static string BooksTitle() {
+            return GetResourceManager().GetString("BooksTitle", resourceCulture);
+        }
+        
+        public static string CommonEmptyText() {
+            return GetResourceManager().GetString("CommonEmptyText", resourceCulture);
+        }
+        
+        public static string CommonFullText() {
+            return GetResourceManager().GetString("CommonFullText", resourceCulture);
+        }
+        
+        public static string DOWNLOADING_CONTENT {
+            get {
+                return GetResourceManager().GetString("DOWNLOADING_CONTENT", resourceCulture);
+            }
+        }
+        
+        public static string DownloadFailed() {
+            return GetResourceManager().GetString("DownloadFailed", resourceCulture);
+        }
+        
+        public static string DownloadInProgress() {
+            return GetResourceManager().GetString("DownloadInProgress", resourceCulture);
+        }
+        
+        public static string FILE_MANAGER_ALERT_NO_BOOKS_FOUND {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_ALERT_NO_BOOKS_FOUND", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_CONFIRMATION_DELETE_BOOK_SUCCESSFUL {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_CONFIRMATION_DELETE_BOOK_SUCCESSFUL", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_CONFIRMATION_DELETE_BOOK_UNSUCCESSFUL {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_CONFIRMATION_DELETE_BOOK_UNSUCCESSFUL", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_LABEL_DELETE_BOOK {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_LABEL_DELETE_BOOK", resourceCulture);
+            }
+        }
+        
+        public static string FILE_MANAGER_LABEL_DELETE_NR_OF_BOOKS_MENU {
+            get {
+                return GetResourceManager().GetString("FILE_MANAGER_LABEL_DELETE_NR_OF_BOOKS_MENU", resourceCulture);
+            }
+        }
+        
+        public static string GetIssueDownloadTitle() {
+            return GetResourceManager().GetString("GetIssueDownloadTitle", resourceCulture);
+        }
+        
+        public static string ImportTitle {
+            get {
+                return GetResourceManager().GetString("ImportTitle", resourceCulture);
+            }
+        }
+        
+        public static string InvalidBookFile {
+            get {
+                return GetResourceManager().GetString("InvalidBookFile", resourceCulture);
+            }
+        }
+        
+        public static string LoadingProgress {
+            get {
+                return GetResourceManager().GetString("LoadingProgress", resourceCulture);
+            }
+        }
+        
+        public static string LoadingWithEllipsis {
+            get {
+                return GetResourceManager().GetString("LoadingWithEllipsis", resourceCulture);
+            }
+        }
+        
+        public static string MagazinesAutoSubscribeMessage {
+            get {
+                return GetResourceManager().GetString("MagazinesAutoSubscribeMessage", resourceCulture);
+            }
+        }
+        
+        public static string MagazinesTitle() {
+            return GetResourceManager().GetString("MagazinesTitle", resourceCulture);
+        }
+        
+        public static string Menu_Category_Audio_Title {
+            get {
+                return GetResourceManager().GetString("Menu_Category_Audio_Title", resourceCulture);
+            }
+        }
+        
+        public static string Menu_Category_Publication_Title {
+            get {
+                return GetResourceManager().GetString("Menu_Category_Publication_Title", resourceCulture);
+            }
+        }
+        
+        public static string NoBooksFound() {
+            return GetResourceManager().GetString("NoBooksFound", resourceCulture);
+        }
+        
+        public static string OpenDetailInBrowserLabel() {
+            return GetResourceManager().GetString("OpenDetailInBrowserLabel", resourceCulture);
+        }
+        
+        public static string OpenPageInBrowserLabel() {
+            return GetResourceManager().GetString("OpenPageInBrowserLabel", resourceCulture);
+        }
+        
+        public static string PLEASE_WAIT {
+            get {
+                return GetResourceManager().GetString("PLEASE_WAIT", resourceCulture);
+            }
+        }
+        
+        public static string ProvidersDynamicOakLoading {
+            get {
+                return GetResourceManager().GetString("ProvidersDynamicOakLoading", resourceCulture);
+            }
+        }
+        
+        public static string ProvidersPageTitle {
+            get {
+                return GetResourceManager().GetString("ProvidersPageTitle", resourceCulture);
+            }
+        }
+        
+        public static string ProvidersTitle {
+            get {
+                return GetResourceManager().GetString("ProvidersTitle", resourceCulture);
+            }
+        }
+        
+        public static string ReadBook {
+            get {
+                return GetResourceManager().GetString("ReadBook", resourceCulture);
+            }
+        }
+        
+        public static string ReturningBook {
+            get {
+                return GetResourceManager().GetString("ReturningBook", resourceCulture);
+            }
+        }
+        
+        public static string SaveLabel() {
+            return GetResourceManager().GetString("SaveLabel", resourceCulture);
+        }
+        
+        public static string UnableToAccessContent {
+            get {
+                return GetResourceManager().GetString("UnableToAccessContent", resourceCulture);
+            }
+        }
+        
+        public static string UnsupportedFileFormat {
+            get {
+                return GetResourceManager().GetString("UnsupportedFileFormat", resourceCulture);
+            }
+        }
+        
+        public static string bookshelf {
+            get {
+                return GetResourceManager().GetString("bookshelf", resourceCulture);
+            }
+        }
+        
+        public static string cbz() {
+            return GetResourceManager().GetString("cbz", resourceCulture);
+        }
+        
+        public static string ces() {
+            return GetResourceManager().GetString("ces", resourceCulture);
+        }
+        
+        public static string cet() {
+            return GetResourceManager().GetString("cet", resourceCulture);
+        }
+        
+        public static string ceu() {
+            return GetResourceManager().GetString("ceu", resourceCulture);
+        }
+        
+        public static string download_book {
+            get {
+                return GetResourceManager().GetString("download_book", resourceCulture);
+            }
+        }
+        
+        public static string loading_dots {
+            get {
+                return GetResourceManager().GetString("loading_dots", resourceCulture);
+            }
+        }
+        
+        public static string open_book {
+            get {
+                return GetResourceManager().GetString("open_book", resourceCulture);
+            }
+        }
+        
+        public static string select_format {
+            get {
+                return GetResourceManager().GetString("select_format", resourceCulture);
+            }
+        }
+        
+        public static string ReturnBookLabel() {
+            return GetResourceManager().GetString("ReturnBookLabel", resourceCulture);
+        }
     }
 }
