@@ -243,12 +243,13 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
 
         // The state and task source are set before the native call starts, so a
         // BOOKSHELF_INITIALIZED callback finds them.
+        // The task is taken from a local: the callback can complete it, and clear the field, first.
         _bookshelfState = BookshelfState.Initializing;
-        _initializeBookshelfTaskCompletionSource = new TaskCompletionSource();
+        TaskCompletionSource pending = _initializeBookshelfTaskCompletionSource = new TaskCompletionSource();
         
         // Invoke in a background thread to prevent from locking the UI thread
         Task.Run(_dolphinBookshelfWrapper.InitializeBookshelf);
-        return _initializeBookshelfTaskCompletionSource.Task;
+        return pending.Task;
     }
 
     ///<inheritdoc/>

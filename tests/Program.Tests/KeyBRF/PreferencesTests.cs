@@ -5,7 +5,8 @@ using Settings = KeyBRF.Properties.Settings;
 
 namespace Program.Tests.KeyBRF;
 
-// Both tests write the user settings, so they run one after the other.
+// They write the test host's user settings file, as the other parts' settings tests do: they share one collection.
+[Collection(nameof(UpdateLib.UpdateFeed))]
 public sealed class PreferencesTests : IDisposable
 {
     public void Dispose() => Settings.GetInstance().Reset();

@@ -2,6 +2,9 @@ using KeyMath.Properties;
 
 namespace Program.Tests.KeyMath;
 
+// The settings test writes the test host's user settings file, as the other parts' settings tests do: they share one
+// collection.
+[Collection(nameof(UpdateLib.UpdateFeed))]
 public class StartAndTranslationTests
 {
     /// <summary>

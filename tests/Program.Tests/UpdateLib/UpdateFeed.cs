@@ -14,7 +14,8 @@ namespace Program.Tests.UpdateLib;
 
 /// <summary>
 /// Serves stubs/UpdateFeed on a loopback port and points UpdateLib's settings at it, with a fresh
-/// data folder. The settings are the library's own, so the tests that use them share a collection.
+/// data folder. The settings are the library's own, so the tests that use them share a collection, with the other
+/// tests that write the test host's user settings file.
 /// Installers run through Installers, which records each one and lets it exit with 0.
 /// </summary>
 public sealed class UpdateFeed : IDisposable
