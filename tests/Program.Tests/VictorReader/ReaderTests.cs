@@ -24,29 +24,8 @@ namespace Program.Tests.VictorReader;
 // The reader's helpers on the DolphinNative stand-in, which reads a book as plain text: a form feed starts a page and
 // '#' a heading.
 [Collection(nameof(ReaderTests))]
-public sealed class ReaderTests : IDisposable
+public sealed class ReaderTests : ZaltariaPlatformsWindowsDolphinWrapper.DolphinStandInTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-    private readonly ServiceProvider _services = new ServiceCollection().AddDolphin().BuildServiceProvider();
-    private readonly string _program = "Tests-" + Guid.NewGuid().ToString("N");
-    private readonly string _source = Directory.CreateTempSubdirectory().FullName;
-
-    public ReaderTests()
-    {
-        DolphinSdk.Name = _program;
-        DolphinSdk.Username = "user";
-        DolphinSdk.Password = "password";
-    }
-
-    public void Dispose()
-    {
-        _services.Dispose();
-        Directory.Delete(_source, true);
-        string programFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), _program);
-        if (Directory.Exists(programFolder))
-            Directory.Delete(programFolder, true);
-    }
-
     private async Task<IDolphinBookshelfService> ImportAsync(params (string Name, string Text)[] books)
     {
         var bookshelf = _services.GetRequiredService<IDolphinBookshelfService>();

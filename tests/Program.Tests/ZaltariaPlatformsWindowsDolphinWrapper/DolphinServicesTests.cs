@@ -8,15 +8,16 @@ using Zaltaria.Platforms.Windows.Dolphin.Wrapper.Services;
 
 namespace Program.Tests.ZaltariaPlatformsWindowsDolphinWrapper;
 
-// The services run on the DolphinNative stand-in, which keeps its books folder under the program name DolphinSdk gives.
-public sealed class DolphinServicesTests : IDisposable
+// The services run on the DolphinNative stand-in, which keeps its books folder under the program name DolphinSdk gives:
+// each test gets its own program name, source folder and services, and its folders go with it.
+public abstract class DolphinStandInTests : IDisposable
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-    private readonly ServiceProvider _services = new ServiceCollection().AddDolphin().BuildServiceProvider();
-    private readonly string _program = "Tests-" + Guid.NewGuid().ToString("N");
-    private readonly string _source = Directory.CreateTempSubdirectory().FullName;
+    protected static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+    protected readonly ServiceProvider _services = new ServiceCollection().AddDolphin().BuildServiceProvider();
+    protected readonly string _program = "Tests-" + Guid.NewGuid().ToString("N");
+    protected readonly string _source = Directory.CreateTempSubdirectory().FullName;
 
-    public DolphinServicesTests()
+    protected DolphinStandInTests()
     {
         DolphinSdk.Name = _program;
         DolphinSdk.Username = "user";
@@ -31,7 +32,10 @@ public sealed class DolphinServicesTests : IDisposable
         if (Directory.Exists(programFolder))
             Directory.Delete(programFolder, true);
     }
+}
 
+public sealed class DolphinServicesTests : DolphinStandInTests
+{
     private async Task<(IDolphinBookshelfService Bookshelf, Book Book, string File)> ImportAsync(string name, string text)
     {
         var bookshelf = _services.GetRequiredService<IDolphinBookshelfService>();
