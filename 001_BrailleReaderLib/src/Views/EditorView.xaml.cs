@@ -20,7 +20,7 @@ namespace BrailleReaderLib.Views
         {
             // The markup is parsed here so that NativeBrlTextBox exists by the time OnLoaded runs
             // and uses it.
-            LoadComponent("/Views/EditorView.xaml");
+            LoadComponent("/BrailleReaderLib;component/Views/EditorView.xaml");
             Loaded += OnLoaded;
             Unloaded += OnUnloaded;
             DataContextChanged += OnDataContextChanged;
@@ -107,25 +107,25 @@ namespace BrailleReaderLib.Views
         /// <summary>
         /// Loads the component from XAML resources without relying on System.Windows.Application.LoadComponent.
         /// </summary>
-        /// <param name="path">Pack URI of the XAML resource, e.g. "/Views/EditorView.xaml".</param>
+        /// <param name="path">Pack URI of the XAML resource, e.g. "/BrailleReaderLib;component/Views/EditorView.xaml".</param>
         private void LoadComponent(string path)
         {
             try
             {
                 Uri resourceLocator = new Uri(path, UriKind.Relative);
-                // Application.GetStream is non-public and is found by name. If the lookup returns
+                // Application.GetResourceOrContentPart is non-public and is found by name. If the lookup returns
                 // null, Invoke throws and the catch below handles it.
-                var getStream = typeof(Application).GetMethod("GetStream", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+                var getStream = typeof(Application).GetMethod("GetResourceOrContentPart", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
                 System.IO.Stream stream = ((System.IO.Packaging.PackagePart)getStream.Invoke(null, new object[]{resourceLocator})).GetStream();
-                var baseUriProperty = typeof(System.Windows.Navigation.BaseUriHelper).GetProperty("BaseUri", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-                // The relative resource path is resolved against the assembly's base URI, so
+                var baseUriProperty = typeof(System.Windows.Navigation.BaseUriHelper).GetProperty("PackAppBaseUri", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+                // The relative resource path is resolved against the pack application base URI, so
                 // relative references inside the markup resolve from the same place.
                 Uri baseUri = new Uri((Uri)baseUriProperty.GetValue(null), resourceLocator);
                 System.Windows.Markup.ParserContext pc = new System.Windows.Markup.ParserContext { BaseUri = baseUri };
-                var loadAsync = typeof(System.Windows.Markup.XamlReader).GetMethod("LoadAsync", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+                var loadBaml = typeof(System.Windows.Markup.XamlReader).GetMethod("LoadBaml", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
                 // This instance is passed in, so the parsed markup populates this control and its
                 // named fields rather than building a separate object.
-                loadAsync.Invoke(null, new object[]{stream, pc, this, true});
+                loadBaml.Invoke(null, new object[]{stream, pc, this, true});
             }
             catch (Exception ex)
             {

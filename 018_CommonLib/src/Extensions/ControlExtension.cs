@@ -21,7 +21,7 @@ namespace CommonLib.Extensions
             {
                 var uri = new Uri(baseUri, UriKind.Relative);
 
-                var resourceStream = (System.IO.Packaging.PackagePart)typeof(Application).GetMethod("GetResourcePart", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { uri });
+                var resourceStream = (System.IO.Packaging.PackagePart)typeof(Application).GetMethod("GetResourceOrContentPart", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { uri });
                 var stream = resourceStream.GetStream();
 
 

@@ -13,11 +13,10 @@ namespace CommonLib.Views
 
         public AbstractExpressionEditor()
         {
-            InitializeComponent();
             Unloaded += OnUnloaded;
             _contextMenu = new BaseContextMenu();
             DataContextChanged += OnDataContextChanged;
-            // Must follow InitializeComponent, because NativeBrlTextBox only exists after it.
+            // Must follow the base constructor, because NativeBrlTextBox only exists once it has loaded the markup.
             this.ConfigureNativeBrlDialogSettings();
         }
 

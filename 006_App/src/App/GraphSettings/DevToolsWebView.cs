@@ -23,7 +23,6 @@ namespace App.GraphSettings
         private DevToolsProtocolHelper? _devToolsProtocol;
         public DevToolsWebView()
         {
-            InitializeComponent();
             DataContextChanged += OnDataContextChanged;
         }
 

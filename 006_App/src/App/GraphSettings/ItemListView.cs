@@ -199,9 +199,9 @@ public sealed partial class ItemListView : UserControl
 			return;
 		}
 
-		// This relies on the XAML hosting a BaseMenuListView that contains an element named
-		// "lvBaseFlatList". Any other content makes the cast throw.
-		_searchResultsListBox = (ListView)((BaseMenuListView)ContentHost.Content).FindName("lvBaseFlatList");
+		// This relies on the XAML hosting a BaseMenuListView, whose list is named "ListViewItems".
+		// Any other content makes the cast throw.
+		_searchResultsListBox = (ListView)((BaseMenuListView)ContentHost.Content).FindName("ListViewItems");
 		// Each new view model gets its own command so that it can move focus to the title text
 		// block.
 		ViewModel.InitMessageFocusCommand = new DelegateCommand(ViewModel_InitMessageFocusCommand);

@@ -22,7 +22,6 @@ namespace App.Bookshelf
 
         public BrailleTextEditorView()
         {
-            InitializeComponent();
         }
 
         #endregion

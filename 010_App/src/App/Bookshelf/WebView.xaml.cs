@@ -15,7 +15,6 @@ public sealed class ScriptWebView : CommonLib.Views.WebView
 {
 	public ScriptWebView()
 	{
-		InitializeComponent();
 		// Subscribed here so that the WebView2 core starts once a view model is assigned. The
 		// handler is removed again in OnUnloaded.
 		DataContextChanged += OnDataContextChanged;

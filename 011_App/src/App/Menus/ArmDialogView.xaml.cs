@@ -17,7 +17,6 @@ namespace App.Menus
         private bool isFirstVisibilityChange = true;
         public ArmDialogView()
         {
-            InitializeComponent();
             IsVisibleChanged += OnIsVisibleChanged;
             ContainerHorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
         }

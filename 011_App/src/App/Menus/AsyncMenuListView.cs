@@ -11,7 +11,6 @@ namespace App.Menus
     {
         public AsyncMenuListView()
         {
-            InitializeComponent();
         }
         private TelteVexMenuViewModel? ViewModel => DataContext as TelteVexMenuViewModel;
         /// <summary>

@@ -21,7 +21,6 @@ namespace App.Menus
         private readonly HashSet<Key> _pressedKeys = new HashSet<Key>();
         public DropDownMenuListView()
         {
-            InitializeComponent();
             Loaded += OnListViewLoaded;
             Unloaded += OnListViewUnloaded;
         }

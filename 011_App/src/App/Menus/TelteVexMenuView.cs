@@ -9,7 +9,6 @@ namespace App.Menus
 		public TelteVexMenuView()
 			: base()
 		{
-			InitializeComponent();
 		}
 
 		private GlobalMenuPanelViewModel ViewModel => DataContext as GlobalMenuPanelViewModel;

@@ -6,7 +6,6 @@ public sealed class VoiceListKeyboardView : CommonLib.Views.BaseMenuListView
 {
     public VoiceListKeyboardView() : base()
     {
-        this.InitializeComponent();
     }
     private SignInMenuViewModel? GetViewModel()
     {

@@ -6,7 +6,6 @@ public sealed class VoiceMenuView : CommonLib.Views.BaseMenuListView
 
     public VoiceMenuView()
     {
-        InitializeComponent();
 
         Loaded += OnLoaded;
         Unloaded += OnUnloaded;

@@ -7,7 +7,6 @@ namespace App.Menus
     {
         public VoiceSelectorView()
         {
-            InitializeComponent();
         }
         /// <summary>
         /// Null when the DataContext is not a AddInCheckMenuViewModel, hence the null-conditional
