@@ -11,13 +11,13 @@ namespace CommonLib.Models
         Roaming,
         Temporary,
         CommonProgramFiles,
-        Settings,
-        Backup,
         Logs,
-        Config,
         App = Local,
         DataFolder = Local,
         LocalData = Local,
-        ConfigurationFolder = Local
+        ConfigurationFolder = Local,
+        Settings = Local,
+        Backup = Local,
+        Config = Local
     }
 }

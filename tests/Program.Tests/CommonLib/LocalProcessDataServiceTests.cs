@@ -24,6 +24,17 @@ public class LocalProcessDataServiceTests
     }
 
     [Fact]
+    public void TheConfigSettingsAndBackupFoldersAreTheLocalFolder()
+    {
+        // 010 puts its databases in Config and its settings backup in Settings; 006 its backup in Backup.
+        string local = _data.GetFolderPath(LocalFolderType.Local);
+        Assert.NotEqual(string.Empty, local);
+        Assert.Equal(local, _data.GetFolderPath(LocalFolderType.Config));
+        Assert.Equal(local, _data.GetFolderPath(LocalFolderType.Settings));
+        Assert.Equal(local, _data.GetFolderPath(LocalFolderType.Backup));
+    }
+
+    [Fact]
     public async Task FilesAreWrittenReadAndDeletedInTheirFolder()
     {
         string name = Guid.NewGuid() + ".txt";
