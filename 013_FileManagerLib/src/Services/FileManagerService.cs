@@ -252,7 +252,7 @@ internal partial class FileManagerService : IFileManagerService
             // ".zip" items become files and everything else becomes folders. The cast throws if an
             // item has no deletion date.
             result.Add(new DeletedSystemEntry(Path.GetFileName(name), originalPath,
-                item.Properties.System.ItemType.Value == ".zip" ? SystemEntryType.File : SystemEntryType.Directory, (DateTime)item.Properties.GetProperty("System.DateDeleted").ValueAsObject,name));
+                item.Properties.System.ItemType.Value == ".zip" ? SystemEntryType.File : SystemEntryType.Directory, (DateTime)item.Properties.GetProperty("System.Recycle.DateDeleted").ValueAsObject,name));
         }
 
         // With a customPath only the entries whose original path equals it are returned; with

@@ -16,7 +16,7 @@ public class ShellProperties
 
     /// <summary>
     /// Type, modified and created dates come from the file system; a property only the shell keeps (such as
-    /// System.DateDeleted) gives null.
+    /// System.Recycle.DateDeleted) gives null.
     /// </summary>
     public IShellProperty GetProperty(string canonicalName)
     {
