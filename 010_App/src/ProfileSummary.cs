@@ -15,6 +15,12 @@ public sealed partial class ProfileSummary
 	{
 	}
 
+	public string? GetIdToken() => _idToken;
+
+	public string? GetAccessToken() => _accessToken;
+
+	public string? GetRefreshToken() => _refreshToken;
+
 	public override string ToString()
 	{
 		return $"{"AccessToken"}: {GetAccessToken()}, {"IdToken"}: {GetIdToken()}, {"RefreshToken"}: {GetRefreshToken()}, ";
