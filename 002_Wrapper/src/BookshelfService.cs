@@ -67,9 +67,10 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
 
     /// <summary>
     /// Dispatches native callbacks to the pending task of the matching kind. Each completing case
-    /// sets the result and then clears the field, so a repeated callback of the same type finds
+    /// sets the result and clears the field, so a repeated callback of the same type finds
     /// null and does nothing. Calling SetResult twice on one TaskCompletionSource would throw
-    /// InvalidOperationException.
+    /// InvalidOperationException. The books, categories and magazines cases clear the field first,
+    /// so a request made as their task completes keeps its own.
     /// </summary>
     internal void OnBookshelfCallback(HwCallbackInfo callbackInfo)
     {
@@ -110,8 +111,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
             case CallbackType.GET_BOOKS_SUCCESS:
                 // The callback carries no payload. The result is read back from the wrapper when
                 // the callback arrives.
-                _getBooksTaskCompletionSource?.SetResult(GetBookSearchList());
-                _getBooksTaskCompletionSource = null;
+                Interlocked.Exchange(ref _getBooksTaskCompletionSource, null)?.SetResult(GetBookSearchList());
                 break;
 
             case CallbackType.GET_BOOK_INFO_SUCCESS:
@@ -141,8 +141,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
                 // event is raised on the thread pool, so subscriber work does not hold up the
                 // return of this callback.
                 var updatedCategories = CLIMapper.Convert(_dolphinBookshelfWrapper.GetUpdatedCategoriesResult());
-                _getUpdatedCategoriesTaskCompletionSource?.SetResult(updatedCategories);
-                _getUpdatedCategoriesTaskCompletionSource = null;
+                Interlocked.Exchange(ref _getUpdatedCategoriesTaskCompletionSource, null)?.SetResult(updatedCategories);
                 Task.Run(() =>
                 {
                     OnCategoryUpdated?.Invoke(this, updatedCategories);
@@ -150,8 +149,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
                 break;
 
             case CallbackType.GET_ALL_MAGAZINES_SUCCESS:
-                _getAllMagazinesTaskCompletionSource?.SetResult(CLIMapper.Convert(_dolphinBookshelfWrapper.GetMagazinesResult()));
-                _getAllMagazinesTaskCompletionSource = null;
+                Interlocked.Exchange(ref _getAllMagazinesTaskCompletionSource, null)?.SetResult(CLIMapper.Convert(_dolphinBookshelfWrapper.GetMagazinesResult()));
                 break;
 
             case CallbackType.GET_ISSUE_INFO_SUCCESS:
@@ -286,14 +284,15 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     /// <inheritdoc />
     public Task<List<Category>> GetUpdatedCategoriesAsync(string contentProviderId, string contentType)
     {
-        _getUpdatedCategoriesTaskCompletionSource = new TaskCompletionSource<List<Category>>();
+        // The task is taken from a local: the callback can complete it, and clear the field, first.
+        TaskCompletionSource<List<Category>> pending = _getUpdatedCategoriesTaskCompletionSource = new TaskCompletionSource<List<Category>>();
 
         //Put the call to C++ in a thread, because it could block for more than 200ms.
         Task.Run(() =>
         {
             _dolphinBookshelfWrapper.GetUpdatedCategories(contentProviderId, contentType);
         });
-        return _getUpdatedCategoriesTaskCompletionSource.Task;
+        return pending.Task;
     }
 
     /// <inheritdoc />
@@ -410,7 +409,8 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     /// <inheritdoc />
     public Task<List<Book>> SearchAsync(string contentProviderId, string contentTypeId, string nameSearchTerm, int nameSearchStrategy)
     {
-        _getBooksTaskCompletionSource = new TaskCompletionSource<List<Book>>();
+        // The task is taken from a local: the callback can complete it, and clear the field, first.
+        TaskCompletionSource<List<Book>> pending = _getBooksTaskCompletionSource = new TaskCompletionSource<List<Book>>();
 
         //Put the call to C++ in a thread, because it could block for more than 200ms.
         Task.Run(() =>
@@ -418,7 +418,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
             _dolphinBookshelfWrapper.Search(contentProviderId, contentTypeId, nameSearchTerm, nameSearchStrategy);
         });
 
-        return _getBooksTaskCompletionSource.Task;
+        return pending.Task;
     }
 
     public Task DeleteBookAsync(Book book)
@@ -444,7 +444,8 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     /// <inheritdoc />
     public Task<List<Magazine>> GetAllMagazinesAsync( string contentProviderId, string contentTypeId )
     {
-        _getAllMagazinesTaskCompletionSource = new TaskCompletionSource<List<Magazine>>();
+        // The task is taken from a local: the callback can complete it, and clear the field, first.
+        TaskCompletionSource<List<Magazine>> pending = _getAllMagazinesTaskCompletionSource = new TaskCompletionSource<List<Magazine>>();
 
         //Put the call to C++ in a thread, because it could block for more than 200ms.
         Task.Run(() =>
@@ -452,7 +453,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
             _dolphinBookshelfWrapper.GetAllMagazines(contentProviderId, contentTypeId);
         });
 
-        return _getAllMagazinesTaskCompletionSource.Task;
+        return pending.Task;
     }
 
     /// <inheritdoc />
@@ -558,9 +559,10 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
 
         // Subscribed magazines reuse the all-magazines task source, so GET_ALL_MAGAZINES_SUCCESS
         // completes this request too.
-        _getAllMagazinesTaskCompletionSource = new TaskCompletionSource<List<Magazine>>();
+        // The task is taken from a local: the callback can complete it, and clear the field, first.
+        TaskCompletionSource<List<Magazine>> pending = _getAllMagazinesTaskCompletionSource = new TaskCompletionSource<List<Magazine>>();
         Task.Run(_dolphinBookshelfWrapper.GetSubscribedMagazines);
-        return _getAllMagazinesTaskCompletionSource.Task;
+        return pending.Task;
     }
 
 

@@ -90,8 +90,9 @@ internal sealed class DolphinReaderService : IDolphinReaderService
         // Cancel any existing task
         _readerTaskProcess?.TrySetResult(OperationStatus.Cancel);
 
-        // Create a new task to track the loading process
-        _readerTaskProcess = new();
+        // Create a new task to track the loading process. The task is taken from a local: the
+        // OnDocumentLoaded callback can complete it, and clear the field, before this returns.
+        TaskCompletionSource<OperationStatus> pending = _readerTaskProcess = new();
 
         // Relative paths are resolved against the current directory of the process before the work
         // leaves the caller's thread.
@@ -110,7 +111,7 @@ internal sealed class DolphinReaderService : IDolphinReaderService
                 _readerTaskProcess?.TrySetResult(OperationStatus.Failure);
         });
 
-        return _readerTaskProcess.Task;
+        return pending.Task;
     }
 
     // Method to get book information from the native library
@@ -415,10 +416,9 @@ internal sealed class DolphinReaderService : IDolphinReaderService
         {
             case RendererCallbackType.OnDocumentLoaded:
                 OnLogging?.Invoke(this, new LoggingEventArgs(LogLevel.Debug, $"OnDocumentLoaded called"));
-                // Completes the task returned by LoadBookAsync. The field is then cleared, so
-                // later calls find no pending load.
-                _readerTaskProcess?.SetResult(OperationStatus.Success);
-                _readerTaskProcess = null;
+                // Completes the task returned by LoadBookAsync. The field is cleared first, so
+                // later calls find no pending load, and a load started as the task completes keeps its own.
+                Interlocked.Exchange(ref _readerTaskProcess, null)?.SetResult(OperationStatus.Success);
                 DocumentLoaded?.Invoke(this, EventArgs.Empty);
                 break;
             case RendererCallbackType.OnPositionChanged:

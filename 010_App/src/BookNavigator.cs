@@ -88,6 +88,10 @@ internal sealed partial class BookNavigator : IBookNavigator, IDisposable
         {
             BookNavigationType.FirstPage => _dolphinReaderService.GoToBeginningOfBook(),
             BookNavigationType.LastPage => _dolphinReaderService.GoToEndOfBook(),
+            BookNavigationType.NextPage =>
+            _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.Page, true),
+            BookNavigationType.PreviousPage =>
+            _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.Page, false),
             BookNavigationType.NextRegion =>
             _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.VisualRegion, true),
             BookNavigationType.PrevRegion =>

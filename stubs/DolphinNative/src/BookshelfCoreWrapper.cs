@@ -1,14 +1,16 @@
 // Stand-in for DolphinNative.BookshelfCoreWrapper, the bookshelf engine of the C++/CLI DolphinNative assembly. It keeps
 // a books folder of its own (under the local application data, named after the program that initializes it), imports
-// book files into it and lists them back. What needs the content providers' servers (login, providers and catalogue,
-// magazines, download, book actions) answers as an unreachable server does.
+// book files into it and lists them back. It holds no catalogue and no magazines, so searches, categories and magazine
+// lists answer empty. What needs the content providers' servers (login, providers, a book or issue it does not hold,
+// download, book actions) answers as an unreachable server does.
 namespace DolphinNative;
 
 public class BookshelfCoreWrapper
 {
     // The numbers of the callbacks, statuses and handle kinds, as the wrapper's enums (Core.Models.Enums) read them.
-    private const int BOOKSHELF_INITIALIZED = 28, LOGIN_FAILED = 30, LOGOUT_SUCCESS = 31, GET_BOOK_INFO_SUCCESS = 33,
-        DELETE_BOOK_SUCCESS = 35, DELETE_BOOK_FAILED = 36, SHOW_MESSAGE = 40;
+    private const int BOOKSHELF_INITIALIZED = 28, LOGIN_FAILED = 30, LOGOUT_SUCCESS = 31, GET_BOOKS_SUCCESS = 32,
+        GET_BOOK_INFO_SUCCESS = 33, DELETE_BOOK_SUCCESS = 35, DELETE_BOOK_FAILED = 36, GET_UPDATED_CATEGORIES_SUCCESS = 37,
+        GET_ALL_MAGAZINES_SUCCESS = 38, SHOW_MESSAGE = 40;
     private const int DOWNLOAD_FAILED = 13;
     private const int IMPORT_IN_PROGRESS = 7, IMPORT_STEP_DIRECTORY_ROUGH = 9, IMPORT_SUCCESS = 11, IMPORT_ABORTED = 12,
         IMPORT_FAILED = 13;
@@ -176,17 +178,17 @@ public class BookshelfCoreWrapper
 
     public List<CliContentProvider> getLoggedInProviders() => new();
 
-    public void search(string providerId, string categoryFilter, string searchTerm, int page) => ShowUnreachable();
+    public void search(string providerId, string categoryFilter, string searchTerm, int page) => Raise(GET_BOOKS_SUCCESS);
 
     public List<CliBook> getBookSearchList() => new();
 
-    public void getUpdatedCategories(string providerId, string dynamicMenuId) => ShowUnreachable();
+    public void getUpdatedCategories(string providerId, string dynamicMenuId) => Raise(GET_UPDATED_CATEGORIES_SUCCESS);
 
     public List<CliCategory> getUpdatedCategoriesResult() => new();
 
-    public void getAllMagazines(string providerId, string categoryFilter) => ShowUnreachable();
+    public void getAllMagazines(string providerId, string categoryFilter) => Raise(GET_ALL_MAGAZINES_SUCCESS);
 
-    public void getSubscribedMagazines() => ShowUnreachable();
+    public void getSubscribedMagazines() => Raise(GET_ALL_MAGAZINES_SUCCESS);
 
     public List<CliMagazine> getMagazinesResult() => new();
 

@@ -80,6 +80,23 @@ public sealed class ReaderTests : ZaltariaPlatformsWindowsDolphinWrapper.Dolphin
     }
 
     [Fact]
+    public async Task AnOpenBookMovesByPageAndBackByHeadingUnderTheNamesItsKeysSend()
+    {
+        var reader = await OpenAsync("# One\nfirst page\f## Two\nsecond page\f# Three\nthird page");
+        using var navigator = new BookNavigator(reader);
+
+        // PageDown and PageUp, the web view's page messages and Ctrl+Up send these names.
+        Assert.True(await navigator.NavigateAsync(BookNavigationType.NextPage));
+        Assert.True(await navigator.NavigateAsync(BookNavigationType.PAGE_NEXT));
+        Assert.Equal(2, reader.GetBookPositionInfo().CurrentPage);
+        Assert.False(await navigator.NavigateAsync(BookNavigationType.NextPage));
+        Assert.True(await navigator.NavigateAsync(BookNavigationType.PreviousPage));
+        Assert.Equal(1, reader.GetBookPositionInfo().CurrentPage);
+        Assert.True(await navigator.NavigateAsync(BookNavigationType.PreviousHeading));
+        Assert.Equal((0, 0u), (reader.GetBookPositionInfo().CurrentPage, reader.GetBookPositionInfo().CurrentHeading));
+    }
+
+    [Fact]
     public async Task ASearchCountsItsResultsAndMovesToTheNextAndPreviousOnes()
     {
         var reader = await OpenAsync("# One\na word\fno match here\f# Two\nanother word");
@@ -187,6 +204,16 @@ public sealed class ReaderTests : ZaltariaPlatformsWindowsDolphinWrapper.Dolphin
 
         Assert.Equal(["Whales"], (await bookshelf.GetBooksAsync()).Select(book => book.Title));
         Assert.All(ahab.LocationsList, location => Assert.False(File.Exists(location.Url)));
+    }
+
+    [Fact]
+    public async Task TheMagazineListsAnswerEmptyWithNoMagazineHeld()
+    {
+        var bookshelf = await ImportAsync();
+
+        // As MagazineListViewModel and MagazineListViewModel2 ask for their magazines.
+        Assert.Empty(await bookshelf.GetSubscribedMagazinesAsync().WaitAsync(Wait));
+        Assert.Empty(await bookshelf.GetAllMagazinesAsync("provider", string.Empty).WaitAsync(Wait));
     }
 
     [Fact]

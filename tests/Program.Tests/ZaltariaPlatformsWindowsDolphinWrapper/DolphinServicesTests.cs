@@ -72,6 +72,18 @@ public sealed class DolphinServicesTests : DolphinStandInTests
     }
 
     [Fact]
+    public async Task ABookTheEngineLoadsAtOnceAnswersSuccessOnEveryLoad()
+    {
+        var (_, book, _) = await ImportAsync("book.txt", "# One\ntext");
+        var reader = _services.GetRequiredService<IDolphinReaderService>();
+        reader.InitializeUstReaderAsync(new ReaderTheme("#000000", "#FFFFFF", "#FFFF00", "#00FFFF", "#FF00FF"));
+
+        // The stand-in raises OnDocumentLoaded inside LoadBook, so the answer can come before LoadBookAsync returns.
+        for (int load = 0; load < 50; load++)
+            Assert.Equal(OperationStatus.Success, await reader.LoadBookAsync(book.LocationsList[0].Url, string.Empty, false).WaitAsync(Wait));
+    }
+
+    [Fact]
     public async Task TheReaderLoadsTheImportedBookAndMovesByPageHeadingAndBookmark()
     {
         var (_, book, _) = await ImportAsync("book.txt", "# One\nfirst page\f## Two\nsecond page\f# Three\nthird page");
