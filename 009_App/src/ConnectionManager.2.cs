@@ -271,10 +271,11 @@ public sealed partial class ConnectionManager : IConnectionManager
     /// </summary>
     private void StartDiscovery()
     {
-        _hasDiscoveryStarted = true;
         _scanTimeoutSource = new CancellationTokenSource(ScanTimeout);
         _scanTimeoutSource.Token.Register(() => _ = StopScanAsync());
         _ = ResetDiscoveryAsync();
+        // Set after the reset has begun, which tells the start's discovery by it.
+        _hasDiscoveryStarted = true;
         LoadStoredDevices();
     }
 

@@ -309,8 +309,10 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
             // found again are added again.
             _discoveredDevices.Clear();
             // Set before the reset call, so StartScanAsync refuses and FinishDiscoveryAsync
-            // proceeds even if the reset fails.
-            _isDiscoveryActive = true;
+            // proceeds even if the reset fails. The start's discovery (none has started before it)
+            // with auto-connect off is never active: InitializeAsync reports it finished, and its
+            // end reconnects nothing, however early it comes.
+            _isDiscoveryActive = _hasDiscoveryStarted || !_settings.IsAutoConnectDisabled();
             _seenDeviceNames.Clear();
             await _discoveryManager.ResetDiscoveryAsync();
             UpdateConnectionStatus();

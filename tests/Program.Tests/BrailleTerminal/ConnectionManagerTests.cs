@@ -34,20 +34,24 @@ public sealed class ConnectionManagerTests : IDisposable
         }
     }
 
-    private ServiceProvider Services(BrailleDevice? device)
+    private ServiceProvider Services(BrailleDevice? device, bool slowHistory = false)
     {
         var services = new ServiceCollection();
         ServiceRegistration.ConfigureTerminalServices(services);
         services.AddSingleton<IHidProtobufDeviceFactory>(new BrailleDeviceFactory(device));
         services.AddSingleton<ILocalDataService>(new ConfigurationFolder(_folder));
         services.AddSingleton<IDialogService>(_ => null!);
+        if (slowHistory)
+        {
+            services.AddSingleton<DeviceStore>(provider => new SlowHistory(Store(), provider.GetRequiredService<BluetoothDiscoveryManager>()));
+        }
         return _services = services.BuildServiceProvider();
     }
 
     /// <summary>
     /// Stores the hosts first (host 1 first in the history), then starts the manager.
     /// </summary>
-    private ConnectionManager Start(bool autoConnect, int stored, bool connectedBefore = false)
+    private ConnectionManager Start(bool autoConnect, int stored, bool connectedBefore = false, bool slowHistory = false)
     {
         BLEDevicePersistence store = Store();
         for (int number = 1; number <= stored; number++)
@@ -63,7 +67,7 @@ public sealed class ConnectionManagerTests : IDisposable
             File.WriteAllText(Path.Combine(_folder, "-1893624881", "AutoConnectDisabled"), "");
         }
 
-        ConnectionManager manager = Services(_device).GetRequiredService<ConnectionManager>();
+        ConnectionManager manager = Services(_device, slowHistory).GetRequiredService<ConnectionManager>();
         manager.DeviceConnectionChanged += (_, e) =>
         {
             lock (_changes)
@@ -179,6 +183,25 @@ public sealed class ConnectionManagerTests : IDisposable
     }
 
     [Fact]
+    public async Task WithAutoConnectOffNoStartReconnectsTheStoredHostsThoughItsDiscoveryEndsFirst()
+    {
+        InRange(1, 2, 3);
+        for (int start = 1; start <= 3; start++)
+        {
+            IConnectionManager connections = Start(autoConnect: false, stored: 3, connectedBefore: true, slowHistory: true);
+            IBluetoothDevice host = connections.GetDevices().Single(device => device.Name == "Host 3");
+
+            // The device answers the user's connection after what the start asked of it before.
+            Assert.True(await connections.ConnectAsync(host));
+            await Changed(DeviceDescriptor.Connected, start);
+
+            Assert.Equal([Convert.ToHexString(Host(3))], _device.ConnectedHosts);
+            // The manager lets go of its connection.
+            _services!.Dispose();
+        }
+    }
+
+    [Fact]
     public async Task AHostPairedWhileScanningIsStoredAndThe21stRecordEvictsTheOldestOther()
     {
         ConnectionManager manager = Start(autoConnect: false, stored: 20);
@@ -267,6 +290,39 @@ public sealed class ConnectionManagerTests : IDisposable
         watcher.Stop();
 
         Assert.Equal([true, false], states);
+    }
+
+    /// <summary>
+    /// The history, whose first read (the start's, once its discovery has begun) returns only when
+    /// the manager has heard the device answer that discovery (it listens after the manager): the
+    /// order a busy machine gave the start now and then.
+    /// </summary>
+    private sealed class SlowHistory(DeviceStore store, BluetoothDiscoveryManager discovery) : DeviceStore
+    {
+        private bool _read;
+
+        public List<MacAddress> GetAll()
+        {
+            if (!_read)
+            {
+                _read = true;
+                var answered = new TaskCompletionSource();
+                discovery.DiscoveryFinished += (_, _) => answered.TrySetResult();
+                answered.Task.Wait(TimeSpan.FromSeconds(10));
+            }
+            return store.GetAll();
+        }
+
+        public bool Add(List<MacAddress> addresses) => store.Add(addresses);
+        public bool Add(MacAddress address) => store.Add(address);
+        public bool Add(byte[] address) => store.Add(address);
+        public bool Remove(byte[] address) => store.Remove(address);
+        public bool SetActive(byte[] address) => store.SetActive(address);
+        public bool SetConnected(byte[] address) => store.SetConnected(address);
+        public void ProcessDevicesRecord(byte[] address) => store.ProcessDevicesRecord(address);
+        public void MarkAsRecent(byte[] address) => store.MarkAsRecent(address);
+        public int GetDeviceCount() => store.GetDeviceCount();
+        public List<MacAddress> GetReconnectCandidates() => store.GetReconnectCandidates();
     }
 
     /// <summary>The device as the USB port gives it: plugged in or not.</summary>
