@@ -41,7 +41,7 @@ public class ExpressionEditorViewModel : NativeBrailleDialogViewModel
         _dialogService.ShowDialog(
             viewModelType is not null ? viewModelType : typeof(SymbolBrowserViewModel),
                 Resources.strings.SymbolTableBrowser,
-            new NavigationParameters { { "close-dialog-action", new DelegateCommand(arg => result = arg) } });
+            new NavigationParameters { { SymbolBrowserViewModel.GetBrailleSymbolParam, new DelegateCommand(arg => result = arg) } });
 
         // Null means nothing was chosen, so the content and the cursor stay unchanged.
         if (result is null) return;

@@ -70,18 +70,6 @@ public class FindTests
         Assert.Equal("The document does not contain matches for ⠿.", string.Format(Strings.FindNoMatch, "⠿"));
     }
 
-    /// <summary>
-    /// Records what an async void command posts back, as the WPF dispatcher would.
-    /// </summary>
-    private sealed class PostedErrors : SynchronizationContext
-    {
-        public readonly List<Exception> Errors = [];
-        public override void Post(SendOrPostCallback d, object? state)
-        {
-            try { d(state); } catch (Exception e) { Errors.Add(e); }
-        }
-    }
-
     [Fact]
     public void DialogCommandsHandTheTermsToTheEditorsCommandsThatRunTheSearch()
     {
