@@ -62,10 +62,16 @@ namespace BrailleReaderLib.Data
             }
         }
 
-        public static Task<T> With<T>(Func<DataContext, Task<T>> callback)
+        public static async Task<T> With<T>(Func<DataContext, Task<T>> callback)
         {
             using var dbContext = new DataContext(DbContextOptions!);
-            return callback(dbContext);
+            return await callback(dbContext);
+        }
+
+        public static async Task With(Func<DataContext, Task> callback)
+        {
+            using var dbContext = new DataContext(DbContextOptions!);
+            await callback(dbContext);
         }
 
         /// <summary>
