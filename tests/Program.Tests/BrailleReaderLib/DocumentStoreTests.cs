@@ -95,6 +95,8 @@ public sealed class DocumentStoreTests : IDisposable
     {
         var bookmarks = Get<IBookmarkRepository>();
         await Assert.ThrowsAsync<NullReferenceException>(() => bookmarks.CreateBookmark("none", 1));
+        await Get<IBrailleDocumentService>().OpenDocument(WriteFile("other.brf", "ABCD"));
+        await bookmarks.CreateBookmark("other", 0);
 
         await Get<IBrailleDocumentService>().OpenDocument(WriteFile("book.brf", "ABCDEFGH"));
         await bookmarks.CreateBookmark("start", 0);
@@ -104,7 +106,7 @@ public sealed class DocumentStoreTests : IDisposable
 
         await bookmarks.DeleteBookmark(0);
 
-        Assert.Equal([4], (await bookmarks.GetBookmarks()).Select(b => b.Position));
+        Assert.Equal(["other", "centre"], (await bookmarks.GetBookmarks()).Select(b => b.Name));
         await Assert.ThrowsAsync<InvalidOperationException>(() => bookmarks.DeleteBookmark(0));
     }
 

@@ -47,9 +47,9 @@ namespace BrailleReaderLib.Services.Implementations
             }
             await DataContext.With(async dbContext =>
             {
-                // FirstAsync throws when no bookmark has this position. The first match is taken
-                // whichever document it belongs to.
-                Bookmark bookmark = await dbContext.Bookmarks.FirstAsync(b => b.Position == position);
+                // FirstAsync throws when no bookmark has this position. Only bookmarks of the open
+                // document are matched.
+                Bookmark bookmark = await dbContext.Bookmarks.FirstAsync(b => b.Position == position && b.Document == currentDocument);
                 dbContext.Bookmarks.Remove(bookmark);
                 await dbContext.SaveChangesAsync();
             });
@@ -83,7 +83,7 @@ namespace BrailleReaderLib.Services.Implementations
             }
             await DataContext.With(async dbContext =>
             {
-                Bookmark bookmark = await dbContext.Bookmarks.FirstAsync(b => b.Position == position);
+                Bookmark bookmark = await dbContext.Bookmarks.FirstAsync(b => b.Position == position && b.Document == currentDocument);
                 bookmark.Name = value;
                 await dbContext.SaveChangesAsync();
             });
