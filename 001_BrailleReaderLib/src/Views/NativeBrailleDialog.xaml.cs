@@ -15,6 +15,7 @@ namespace BrailleReaderLib.Views
         /// </summary>
         public NativeBrailleDialog()
         {
+            this.InitializeComponent();
             // Loaded can fire more than once per instance, so Window_Loaded may run on every
             // reload.
             this.Loaded += this.Window_Loaded;
