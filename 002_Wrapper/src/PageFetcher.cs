@@ -16,7 +16,7 @@ internal sealed class PageFetcher : ILookupService
             var client = httpClientFactory.CreateClient();
             // Completes once the headers arrive. Only the status is used, so the body is never
             // read.
-            var response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
+            using var response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
 
             // Any non-2xx status throws here, so the success path only ever reports a 2xx status.
             response.EnsureSuccessStatusCode();
