@@ -219,7 +219,9 @@ namespace WebDriverLib.Services
 
                 return true;
             }
-            catch (Exception ex)
+            // A plain WebDriverException means the browser or its driver is gone; it reaches the
+            // callers' retry. Its subtypes come from the content and still give false.
+            catch (Exception ex) when (ex.GetType() != typeof(OpenQA.Selenium.WebDriverException))
             {
                 NLogger.Error("Failed to setup MathJax snippet", ex);
                 return false;
@@ -238,6 +240,7 @@ namespace WebDriverLib.Services
             options.AddArgument("allow-file-access-from-files");
             options.AddArgument("lang=" + uiLanguageISOCode);
 
+            _chromeDriver?.Quit();
             _chromeDriver = new ChromeDriver(chromeDriverService, options);
         }
 

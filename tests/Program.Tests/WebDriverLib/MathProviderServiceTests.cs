@@ -86,6 +86,26 @@ public class MathProviderServiceTests(MathProviderServiceFixture fixture) : ICla
         Assert.True(Eventually(() => !DriverProcessIds().Contains(started[0])));
     }
 
+    [Fact]
+    public void ALostDriverIsStartedAgainAndTheAnswerStillComes()
+    {
+        var before = DriverProcessIds();
+        var service = new MathProviderService();
+        try
+        {
+            WaitUntilStarted(service);
+            using var driver = Process.GetProcessById(DriverProcessIds().Except(before).Single());
+            driver.Kill(true);
+            driver.WaitForExit();
+
+            Assert.Equal("StartFraction a Over b EndFraction", service.GetSpeechFromLatex(@"\frac{a}{b}"));
+        }
+        finally
+        {
+            service.CloseAndDisposeChromeDriver();
+        }
+    }
+
     private static int[] DriverProcessIds() =>
         Process.GetProcesses().Where(p => p.ProcessName == "chromedriver.exe").Select(p => p.Id).ToArray();
 }
