@@ -46,7 +46,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
       case MessageType.NRF_BLE_CONN:
         // The "as" cast gives null when the payload is of another type, so subscribers can receive
         // a null message alongside the success flag and error.
-        this.BroadcastMessageReceived?.Invoke((object) this, new NRFBLEConnectionMessageEventArgs(e.Message.Payload as NRFBLEConnectionMessage, e.Message.IsSuccess, e.Message.Error));
+        this.BroadcastMessageReceived?.Invoke((object) this, new NRFBLEConnectionMessageEventArgs(e.Message.Payload as NRFBLEConnectionMessage, !e.Message.IsSuccess, e.Message.Error));
         break;
       case MessageType.STM_STATE:
         this.STMStateMessageReceived?.Invoke((object) this, new STMStateMessageEventArgs(e.Message.Payload as STMStateMessage, !e.Message.IsSuccess, e.Message.Error));

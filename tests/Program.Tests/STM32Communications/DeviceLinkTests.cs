@@ -131,6 +131,7 @@ public class DeviceLinkTests
         var paired = await broadcast.Task.WaitAsync(TimeSpan.FromSeconds(5));
         Assert.Equal(NRFBleConnCommands.PAIRING_SUCCESSFUL, paired.Message.CommandID);
         Assert.Equal("0A:0B:0C:0D:0E:0F", paired.Message.MacAddressString);
+        Assert.False(paired.IsError);
         Assert.Null(await bluetooth.ConnectDeviceAsync([1, 2, 3, 4, 5, 6]));
     }
 
