@@ -101,15 +101,16 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker, IDisposable
                 return new ProtobufMessageResponse { Type = request.Type, IsSuccess = false };
             }
 
+            // The pending type is what OnMessageReceived matches replies against, and it is also
+            // handed to the channel's ExchangeRaw.
+            ReceivingForMessageType = new() { MessageType = request.Type, CommandId = message.Value.CommandID };
             if (!SendWaitRcvLoop(message.Value))
             {
+                ReceivingForMessageType = null;
                 NLogger.Warn($"Was not able to send message for {request.Type}");
                 return new ProtobufMessageResponse { Type = request.Type, IsSuccess = false };
             }
 
-            // The pending type is what OnMessageReceived matches replies against, and it is also
-            // handed to the channel's ExchangeRaw.
-            ReceivingForMessageType = new() { MessageType = request.Type, CommandId = message.Value.CommandID };
             if (receiveExpectedResponse)
             {
                 // When request.Timeout elapses the wait is canceled, and the TaskCanceledException
