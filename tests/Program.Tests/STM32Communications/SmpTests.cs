@@ -48,6 +48,15 @@ public class SmpTests
         Assert.Equal("\u0006\t", frames[0][..2]);
         Assert.All(frames[1..], f => Assert.Equal("\u0004\u0014", f[..2]));
         Assert.Equal(304, frames.Sum(f => Convert.FromBase64String(f[2..]).Length));
+
+        // A body that just fills the first frame, or leaves a whole frame's worth at the end, still ends with its CRC.
+        foreach (int length in new[] { 90, 184 })
+        {
+            byte[] edge = Enumerable.Range(0, length).Select(i => (byte)i).ToArray();
+            string[] parts = Encoding.ASCII.GetString(new SMPPacketizer().CreateFrames(edge).SelectMany(s => s).ToArray()).Split('\n')[..^1];
+            ushort edgeCrc = CRC16.Compute(edge, edge.Length);
+            Assert.Equal([.. edge, (byte)(edgeCrc >> 8), (byte)edgeCrc], parts.SelectMany(f => Convert.FromBase64String(f[2..])).ToArray()[2..]);
+        }
     }
 
     [Fact]

@@ -62,7 +62,7 @@ public class SMPPacketizer
             WrapFrame(frameList, 0x06, 0x09, b64First);
             offset += firstChunk;
 
-            while (offset < body.Length)
+            while (offset <= body.Length)
             {
                 int remaining = body.Length - offset;
                 // The CRC is added to a continuation frame only when the remainder plus the CRC
