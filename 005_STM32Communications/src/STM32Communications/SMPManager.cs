@@ -82,6 +82,8 @@ public class SMPManager : IDisposable
     public void UpdateNRF52(string binFilePath, TaskCompletionSource<bool> updateTCS)
     {
         _updateTCS = updateTCS;
+        _abortRequested = false;
+        _currentProgressPercentage = 0;
 
         // On failure the task is completed with false here; otherwise it completes later from
         // incoming messages.
@@ -178,12 +180,13 @@ public class SMPManager : IDisposable
         SMPPacketizer packetizer = new SMPPacketizer(127, 56);
         byte[][] packets = packetizer.CreateFrames(messageBytes).ToArray();
 
-        // A failed packet raises a frame error but the remaining packets are still sent.
+        // A failed packet raises a frame error and the remaining packets are not sent.
         foreach (var packet in packets)
         {
             if (!SendNRFUpdateMessage(NRFUpdateCommands.SMP_DATA_PACKET, packet))
             {
                 OnFrameError(this, "Failed to send message.");
+                return;
             }
         }
 
@@ -388,11 +391,17 @@ public class SMPManager : IDisposable
 
     private void OnResponseTimeout(object? sender, ElapsedEventArgs e)
     {
-        HandleError("Response Timeout.");
+        lock (_lock)
+        {
+            HandleError("Response Timeout.");
+        }
     }
 
     private void OnTotalTimeout(object? sender, ElapsedEventArgs e)
     {
-        HandleError("Total Timeout.");
+        lock (_lock)
+        {
+            HandleError("Total Timeout.");
+        }
     }
 }

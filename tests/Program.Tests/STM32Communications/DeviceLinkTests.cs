@@ -152,8 +152,15 @@ public class DeviceLinkTests
         smp.UpdateNRF52(file, done);
 
         Assert.True(await done.Task.WaitAsync(TimeSpan.FromSeconds(20)));
-        File.Delete(file);
         Assert.Equal(image, device.NrfImage);
+        Assert.Equal([512 * 100.0 / 1300, 1024 * 100.0 / 1300, 100.0], progress);
+
+        // A second update through the same manager reports its progress from the start again.
+        progress.Clear();
+        var again = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+        smp.UpdateNRF52(file, again);
+        Assert.True(await again.Task.WaitAsync(TimeSpan.FromSeconds(20)));
+        File.Delete(file);
         Assert.Equal([512 * 100.0 / 1300, 1024 * 100.0 / 1300, 100.0], progress);
     }
 
