@@ -48,6 +48,9 @@ public sealed partial class ItemListView : UserControl
 
 	private void OnLoaded(object sender, RoutedEventArgs e)
 	{
+		DataContextChanged -= OnDataContextChanged;
+		DataContextChanged += OnDataContextChanged;
+
 		// With no view model at load time, no key, mouse or title handlers are attached for this
 		// load.
 		if(ViewModel == null)
@@ -113,6 +116,11 @@ public sealed partial class ItemListView : UserControl
 		if(item is MathEquationMenuItemViewModel selectedItem && selectedItem.Title.DisplayString == propertyNew)
 		{
 			var container = _searchResultsListBox.ItemContainerGenerator.ContainerFromItem(item) as ListBoxItem;
+			if(container == null)
+			{
+				return;
+			}
+
 			// The automation name is set before the change is raised, so the screen reader reads
 			// the new title.
 			AutomationProperties.SetName(container, propertyNew);
@@ -286,6 +294,7 @@ public sealed partial class ItemListView : UserControl
 				false),
 		};
 
+		_contextMenu?.Items.Clear();
 		foreach(var item in items)
 		{
 			_contextMenu?.Items.Add(item);
