@@ -64,7 +64,7 @@ namespace App.GraphSettings
             set
             {
                 _brailleConversion = value;
-                OnPropertyChanged("BrailleConversion");
+                OnPropertyChanged(nameof(BrailleExpression));
             }
         }
 
