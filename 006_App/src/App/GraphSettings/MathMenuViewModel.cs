@@ -499,13 +499,13 @@ namespace App.GraphSettings
 			}
 		}
 
-		public void ReplaceWithFile(string path)
+		public async void ReplaceWithFile(string path)
 		{
 			if (Enumerable.Any<AbstractBaseMenuItemViewModel>(this._listItems) && this.FileDialogService.ShowYesNoDialog(MessageResources.GetText47(), MessageResources.GetText38(), null, null, MessageBoxImage.None, MessageBoxResult.Yes))
 			{
 				// The export has to finish before ClearAll below, because it reads the list that
 				// ClearAll empties. The list is cleared whether or not anything was saved.
-				this.ExportAllAsync().Wait();
+				await this.ExportAllAsync();
 			}
 			this.ClearAll();
 			this.QueueImport(path);
