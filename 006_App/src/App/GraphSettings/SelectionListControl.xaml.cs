@@ -31,8 +31,6 @@ public sealed partial class
 
     private void OnUnloaded(object sender, RoutedEventArgs e)
     {
-        Loaded -= OnLoaded;
-        Unloaded -= OnUnloaded;
         KeyDown -= OnKeyDown;
         PreviewKeyDown -= OnPreviewKeyDown;
     }
