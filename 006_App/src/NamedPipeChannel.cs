@@ -91,6 +91,7 @@ internal sealed class NamedPipeChannel : IGraphPanel
         {
             _cancelTokenSource?.Cancel();
             _cancelTokenSource?.Dispose();
+            _cancelTokenSource = null;
         }
     }
 
