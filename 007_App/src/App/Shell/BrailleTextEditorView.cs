@@ -48,6 +48,10 @@ namespace App.Shell
             if (ViewModel == null) return;
 
             NativeBrlTextBox.TextChanged += FormattedBrlTextBox_TextChanged;
+            ViewModel.PropertyChanged -= ViewModel_OnPropertyChanged;
+            ViewModel.PropertyChanged += ViewModel_OnPropertyChanged;
+            ViewModel.FindMatchCallback -= ViewModel_OnSetSelection;
+            ViewModel.FindMatchCallback += ViewModel_OnSetSelection;
             // A new menu is built on every load because OnUnloaded drops the previous one.
             _editorViewContextMenu = new BaseContextMenu();
             CreateEditorViewMenu();
