@@ -169,16 +169,14 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
         // An empty path from a cancelled dialog leaves the stored default folder unchanged.
         UpdateDefaultFolderPath(filePath);
 
-        brailleDocument.FilePath = filePath;
-
         var result = !string.IsNullOrEmpty(filePath);
 
         if (result)
         {
+            brailleDocument.FilePath = filePath;
             result = await UpdateCrc(brailleDocument, content);
         }
 
-        brailleDocument.CheckSum = GetDocumentChecksumByContent(content);
         var fileName = Path.GetFileName(brailleDocument.FilePath);
 
         return (result, fileName);
