@@ -143,10 +143,13 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
 
         try
         {
-            // Each load gets a fresh completion source, so getters called after this point wait
+            // A load after a completed one gets a fresh completion source, so getters called after this point wait
             // for this load's result. Callers already holding the previous task keep that task's
             // result.
-            _loadingLaunchItemsTaskCompletionSource = new TaskCompletionSource<(IEnumerable<ShellItem>, IEnumerable<ShellItem>)>();
+            if (_loadingLaunchItemsTaskCompletionSource.Task.IsCompleted)
+            {
+                _loadingLaunchItemsTaskCompletionSource = new TaskCompletionSource<(IEnumerable<ShellItem>, IEnumerable<ShellItem>)>();
+            }
 
             NLogger.Debug("LaunchItemsTask Start");
             // 并行处理获取开始菜单启动项目和系统安装应用的任务
@@ -177,6 +180,11 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
             }
 
             cachedLaunchItemModels = list; // 更新缓存的启动项目
+        }
+        catch (Exception ex)
+        {
+            NLogger.Error("LoadingLaunchItems", ex);
+            _loadingLaunchItemsTaskCompletionSource.TrySetResult((Enumerable.Empty<ShellItem>(), Enumerable.Empty<ShellItem>()));
         }
         finally
         {
