@@ -293,10 +293,10 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
         }
 
         // The check is strict, so the store briefly holds 21 records and one removal brings it
-        // back to 20. With no exclusion, the record just added can itself be the one removed.
+        // back to 20. The record just added is excluded, so it cannot be the one removed.
         if (_deviceHistory.GetDeviceCount() > MAX_STORED_DEVICES)
         {
-            await RemoveExcessStoredDeviceAsync(null);
+            await RemoveExcessStoredDeviceAsync(args.GetAddressBytes());
         }
     }
 
