@@ -32,6 +32,7 @@ namespace App.Bookshelf
         /// </summary>
         private HashSet<Key> _pressedKeys = [];
         private bool isProcessingCaretChange;
+        private bool caretOnEdgeLineAtKeyDown;
         private int oldIndex;
 
         // HotKeyHandler instances for the media keys
@@ -84,6 +85,8 @@ namespace App.Bookshelf
                 // set only if a BookReaderViewModel is the DataContext at load time.
                 VM.FocusCommand = new DelegateCommand(HandleFocus, null);
                 VM.HighlightingCommand = new DelegateCommand(HandleHighlighting, null);
+                UpdateContextMenu();
+                UpdateKeyboardHandler();
             }
         }
 
@@ -96,10 +99,6 @@ namespace App.Bookshelf
                 // view was loaded.
                 window.SourceInitialized -= OnWindowSourceInitialized;
             }
-
-            Loaded -= OnLoaded;
-            Unloaded -= OnUnloaded;
-            DataContextChanged -= OnDataContextChanged;
 
             // Clearing the commands stops the view model from calling into this view after it is
             // unloaded.
@@ -408,9 +407,9 @@ namespace App.Bookshelf
                     if (VM != null)
                     {
                         NLogger.Info("Escape key detected shutdown");
+                        e.Handled = true;
                         await VM.RecoverFromLoadFailureAsync();
                         Application.Current.Shutdown();
-                        e.Handled = true;
                     }
                     break;
                 // Tab, Escape, Alt+F4 and unmodified arrows, Home and End keep their default
@@ -449,6 +448,15 @@ namespace App.Bookshelf
             }
 
             _ = _pressedKeys.Add(e.Key);
+
+            if (e.Key == Key.Up)
+            {
+                caretOnEdgeLineAtKeyDown = IsCaretOnFirstLine();
+            }
+            else if (e.Key == Key.Down)
+            {
+                caretOnEdgeLineAtKeyDown = IsCaretOnLastLine();
+            }
 
             switch (e.Key)
             {
@@ -505,14 +513,14 @@ namespace App.Bookshelf
                 case Key.Up when (Keyboard.Modifiers & ModifierKeys.Control) == 0:
                     // Up moves to the previous paragraph only from the first wrapped line. On any
                     // other line the TextBox moves the caret up one line.
-                    if (IsCaretOnFirstLine())
+                    if (caretOnEdgeLineAtKeyDown)
                     {
                         await VM.NavigateBookAsync(BookNavigationType.PreviousParagraph);
                         e.Handled = true;
                     }
                     break;
                 case Key.Down when (Keyboard.Modifiers & ModifierKeys.Control) == 0:
-                    if (IsCaretOnLastLine())
+                    if (caretOnEdgeLineAtKeyDown)
                     {
                         await VM.NavigateBookAsync(BookNavigationType.NextParagraph);
                         e.Handled = true;
