@@ -211,6 +211,7 @@ namespace App.Bookshelf
         }
         private async void CloseEditor()
         {
+            UpdateTextFromEditor();
             await EditorContext.CloseAsync();
         }
 
