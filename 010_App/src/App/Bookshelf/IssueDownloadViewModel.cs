@@ -105,9 +105,8 @@ namespace App.Bookshelf
                 await this.presenter.DownloadBookAsync(this._issue.Id, this._issue.Edition, this._magazine.Handle.Id);
 
                 NLogger.Info("\uE03a[space]Download success", "ViewModels/Library/Dialogs/DownloadIssueViewModel.cs");
-                // Only success (true) and BookshelfException (false) close the dialog here. The
-                // other handled exceptions are only logged, and a failed download also shows a
-                // generic message.
+                // Success closes the dialog with true. Each handled exception closes it with
+                // false, and a failed download also shows a generic message.
                 await this._dialogService.CloseDialog(true);
             }
             catch (BookshelfException)
@@ -118,15 +117,18 @@ namespace App.Bookshelf
             catch (DolphinDownloadBookAbortedException downloadEx)
             {
                 NLogger.Error("\uE02d[space]Download aborted!", downloadEx, "ViewModels/Library/Dialogs/DownloadIssueViewModel.cs");
+                await this._dialogService.CloseDialog(false);
             }
             catch (DolphinDownloadBookFailedException downloadEx)
             {
                 NLogger.Error("\uE02d[space]Download failed!", downloadEx, "ViewModels/Library/Dialogs/DownloadIssueViewModel.cs");
                 _dialogService.ShowGenericMessageBox(UiStrings.AN_ERROR_OCCURRED_WHILE_OPERATION);
+                await this._dialogService.CloseDialog(false);
             }
             catch (DolphinDownloadBookInvalidUrlException ex)
             {
                 NLogger.Error("\uE02d[space]Unable to download!", ex, "ViewModels/Library/Dialogs/DownloadIssueViewModel.cs");
+                await this._dialogService.CloseDialog(false);
             }
             finally
             {
