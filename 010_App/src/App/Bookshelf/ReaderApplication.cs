@@ -88,14 +88,16 @@ ReaderApplication()
     {
         NLogger.Info("StartUp", "AV.xaml.cs", 65);
 
-        // This work runs off the UI thread while the window shows. It is not awaited, so anything
-        // it throws stays in the discarded task.
-        _ = Task.Run(InitializeInBackground);
+        // This work runs off the UI thread while the window shows. It is awaited once the window is
+        // shown, so anything it throws is rethrown on the UI thread.
+        Task initialization = Task.Run(InitializeInBackground);
 
         shellWindow.DataContext = Host.Services.GetRequiredService<MainWindowViewModel>();
         shellWindow.Show();
 
         base.OnStartup(e);
+
+        await initialization;
     }
 
     protected override void
