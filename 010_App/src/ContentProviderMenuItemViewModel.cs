@@ -159,7 +159,13 @@ public sealed class ContentProviderMenuItemViewModel : AbstractBaseMenuItemViewM
             await _model.RefreshToken(Provider.Id);
             ForceLoginCached = false;
             var contentProviders = _model.GetLoadedProviders();
-            Provider = contentProviders.FirstOrDefault(p => p.Id == Provider.Id);
+            var reloaded = contentProviders.FirstOrDefault(p => p.Id == Provider.Id);
+            if (reloaded == null)
+            {
+                return false;
+            }
+
+            Provider = reloaded;
             return true;
         }
         catch (Exception exception)
