@@ -92,16 +92,14 @@ public sealed partial class MagazineListViewModel : DialogMenuViewModel
 
             if (loggedInAny)
             {
-                await StartLoadingBooksSearch();
+                _magazines = await _bookshelfService.GetSubscribedMagazinesAsync();
             }
-            else
-            {
-                // The please-wait dialog is closed before the list is filled. The fill is queued
-                // at Background priority so it runs after the close.
-                await DialogService.CloseDialog(false);
 
-                DispatcherHelper.Dispatcher.Invoke(LoadSubscribedBooksIntoListItems, DispatcherPriority.Background);
-            }
+            // The please-wait dialog is closed before the list is filled. The fill is queued
+            // at Background priority so it runs after the close.
+            await DialogService.CloseDialog(false);
+
+            DispatcherHelper.Dispatcher.Invoke(LoadSubscribedBooksIntoListItems, DispatcherPriority.Background);
         }
         catch (Exception ex)
         {
