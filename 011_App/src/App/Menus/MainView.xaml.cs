@@ -91,6 +91,8 @@ public sealed partial class ControlCenterWindow
     if (WindowState == WindowState.Minimized || !GetHideOnClose()) return;
     NLogger.Info("Init tabControl on activated...");
     SetHideOnClose(false);
+    _source?.RemoveHook(WindowMessageCallback);
+    _source?.AddHook(WindowMessageCallback);
     FocusTab(0);
 
     if (ViewModel?.IsControlCenterUpdate is false)
