@@ -37,6 +37,7 @@ namespace App.Menus
             if (await IsUrlAvailableAsync(installerPath))
             {
                 await FileDownloadHelper.DownloadFileAsync(installerPath, GetLocalInstallerPath());
+                installerPath = GetLocalInstallerPath();
             }
             else
             {
