@@ -104,9 +104,18 @@ internal sealed partial class CrashMonitor : IEventSource
     
     public DeviceDescriptor GetDevice()
     {
-        var batteryInfo = new ManagementObjectSearcher("SELECT Chemistry, DeviceID, EstimatedChargeRemaining, DesignCapacity, FullChargeCapacity, CycleCount FROM BatteryStatus").Get().Cast<ManagementObject>().First();
+        var batteryInfo = new ManagementObjectSearcher("SELECT Chemistry, DeviceID, EstimatedChargeRemaining, DesignCapacity, FullChargeCapacity FROM Win32_Battery").Get().Cast<ManagementObject>().FirstOrDefault();
+        ManagementObject? cycleInfo = null;
+        try
+        {
+            cycleInfo = new ManagementObjectSearcher("root\\WMI", "SELECT CycleCount FROM BatteryCycleCount").Get().Cast<ManagementObject>().FirstOrDefault();
+        }
+        catch (ManagementException)
+        {
+            // no battery cycle data on this machine
+        }
         // Each "as" cast yields null when the property is null or of another type.
-        return new DeviceDescriptor(batteryInfo["Chemistry"] as string, batteryInfo["DeviceID"] as string, batteryInfo["EstimatedChargeRemaining"] as ushort?, batteryInfo["DesignCapacity"] as uint?, batteryInfo["FullChargeCapacity"] as uint?, batteryInfo["CycleCount"] as uint?);
+        return new DeviceDescriptor(batteryInfo?["Chemistry"]?.ToString(), batteryInfo?["DeviceID"] as string, batteryInfo?["EstimatedChargeRemaining"] as ushort?, batteryInfo?["DesignCapacity"] as uint?, batteryInfo?["FullChargeCapacity"] as uint?, cycleInfo?["CycleCount"] as uint?);
     }
     
     public Measurement GetHistory()
