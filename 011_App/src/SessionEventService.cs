@@ -185,7 +185,7 @@ internal sealed class SessionEventService : BackgroundService
                 if (!pendingEvent.HasValue)
                 {
                     // With no stored value, the metric alone chooses between shutdown and unknown.
-                    if (ShutdownMetricIsZero())
+                    if (!ShutdownMetricIsZero())
                     {
                         NLogger.Debug(StringLookup.Get(-611982306),
                             StringLookup.Get(-611981602), 195);
