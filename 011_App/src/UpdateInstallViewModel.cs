@@ -49,8 +49,15 @@ internal sealed class UpdateInstallViewModel : IAssetPublisher
 		TaskCompletionSource<IEnumerable<IVersionableAsset>> completion = new TaskCompletionSource<IEnumerable<IVersionableAsset>>();
 		_dialogService.ShowYesNoDialog(ResourceStrings.GetText029(), ResourceStrings.GetText030(), async delegate
 		{
-			IEnumerable<IVersionableAsset> result = await _updateService.CheckForUpdatesAsync(promptUser: false);
-			completion.SetResult(result);
+			try
+			{
+				IEnumerable<IVersionableAsset> result = await _updateService.CheckForUpdatesAsync(promptUser: false);
+				completion.SetResult(result);
+			}
+			catch (Exception ex)
+			{
+				completion.SetException(ex);
+			}
 		}, delegate
 		{
 			completion.SetResult(Array.Empty<IVersionableAsset>());
