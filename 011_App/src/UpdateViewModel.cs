@@ -155,9 +155,12 @@ internal sealed class UpdateViewModel : ISettingsStore
                     }
                 });
 
-            // This runs whenever SendMailAsync returns without throwing, even if it returned
-            // false. Later checks then ignore entries up to now.
-            this.updateSettings.SetNextCheck(DateTime.Now);
+            // This runs only when SendMailAsync reported that the mail was sent. Later checks
+            // then ignore entries up to now.
+            if (sent)
+            {
+                this.updateSettings.SetNextCheck(DateTime.Now);
+            }
         }
         catch (Exception ex)
         {
@@ -290,13 +293,13 @@ internal sealed class UpdateViewModel : ISettingsStore
             {
                 if (file != null && file.Exists)
                 {
-                    // Clears read-only and other flags on the source so the copy does not inherit
-                    // them. Otherwise the recursive Directory.Delete of the staging folder would
-                    // fail on a read-only copy.
-                    System.IO.File.SetAttributes(file.FullName, FileAttributes.Normal);
                     // The running index keeps same-named files from different subfolders apart. It
                     // restarts at 0 for each log name, and existing copies are overwritten.
-                    file.CopyTo(Path.Combine(targetFolder, $"{index++}{StringLookup.Get(-611984314)}{file.Name}"), true);
+                    string copyPath = Path.Combine(targetFolder, $"{index++}{StringLookup.Get(-611984314)}{file.Name}");
+                    file.CopyTo(copyPath, true);
+                    // Clears read-only and other flags on the copy. Otherwise the recursive
+                    // Directory.Delete of the staging folder would fail on a read-only copy.
+                    System.IO.File.SetAttributes(copyPath, FileAttributes.Normal);
                 }
             }
         }
@@ -315,7 +318,7 @@ internal sealed class UpdateViewModel : ISettingsStore
         // Of the files matching the pattern, only the most recently written one is added. MaxBy
         // yields null when none match. A file matching both rules is listed, and copied, twice.
         FileInfo? latest = files
-            .Where(file => Regex.IsMatch(file.Name, logName + StringLookup.Get(-611983538), RegexOptions.IgnoreCase))
+            .Where(file => Regex.IsMatch(file.Name, Regex.Escape(logName) + StringLookup.Get(-611983538), RegexOptions.IgnoreCase))
             .MaxBy(file => file.LastWriteTime);
         if (latest != null)
         {
@@ -364,7 +367,14 @@ internal sealed class UpdateViewModel : ISettingsStore
 
     private async void OnUpdateRequested()
     {
-        await this.CheckEnabledAsync();
+        try
+        {
+            await this.CheckEnabledAsync();
+        }
+        catch (Exception ex)
+        {
+            NLogger.Error("Checking the log entries failed.", ex);
+        }
     }
 
     private void ShowReportDialog()
