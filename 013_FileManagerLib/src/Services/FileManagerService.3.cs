@@ -93,6 +93,7 @@ internal partial class FileManagerService : IFileManagerService
             foreach (var entry in GetDirectoryContent(directoryFullName,
                          DirectoryContentSearchOptions.ShowDirectories | DirectoryContentSearchOptions.ShowFiles))
             {
+                cancellationToken.ThrowIfCancellationRequested();
                 // Entries that no longer exist on disk are skipped rather than treated as errors.
                 if (entry is { Type: SystemEntryType.File } && File.Exists(entry.FullPath))
                 {
@@ -116,6 +117,7 @@ internal partial class FileManagerService : IFileManagerService
 
             // Children are deleted first, because a non-recursive Directory.Delete throws
             // IOException on a directory that is not empty.
+            cancellationToken.ThrowIfCancellationRequested();
             Directory.Delete(directoryFullName, false);
         }
         catch (Win32Exception ex)
@@ -208,7 +210,8 @@ internal partial class FileManagerService : IFileManagerService
         foreach (var file in EnumerateFilesAsync(directoryInfo,
                      new EnumerationOptions { RecurseSubdirectories = true }, cancellationToken))
         {
-            var newDestPath = CreateDirectoryAndSubdirectoriesHierarchy(destinationRootPath,
+            var newDestPath = CreateDirectoryAndSubdirectoriesHierarchy(
+                Path.Combine(destinationRootPath, Path.GetRelativePath(directoryInfo.FullName, file.DirectoryName!)),
                 file.Name,
                 Path.DirectorySeparatorChar);
 
