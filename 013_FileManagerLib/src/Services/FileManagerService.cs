@@ -349,6 +349,7 @@ internal partial class FileManagerService : IFileManagerService
                 catch (OperationCanceledException)
                 {
                     errors.Add($"Copy operation canceled while copying {entry.Name}.");
+                    _cancellationTokenSource = new CancellationTokenSource();
                     break;
                 }
                 catch (Exception ex)
@@ -479,11 +480,11 @@ internal partial class FileManagerService : IFileManagerService
                 catch (OperationCanceledException)
                 {
                     errors.Add($"Move operation canceled while copying {entry.Name}.");
+                    _cancellationTokenSource = new CancellationTokenSource();
                     break;
                 }
             }
 
-            HideFileProgressWindow();
             return errors.Count == 0 ? "Move operation completed successfully." :
                 "Move operation completed with errors:\n" + string.Join("\n", errors);
 
@@ -494,6 +495,7 @@ internal partial class FileManagerService : IFileManagerService
         }
         finally
         {
+            HideFileProgressWindow();
             _semaphoreSlim.Release();
         }
 
