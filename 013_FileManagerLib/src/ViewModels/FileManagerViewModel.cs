@@ -608,12 +608,14 @@ namespace FileManagerLib.ViewModels
                 _dialogService.ShowGenericMessageBox(string.Format(Strings.FolderNoAccessible, _currentPath));
                 parentFolder.Entry.FullPath = _currentPath;
                 UpdateDirectory(true, true);
+                _fileManagerService.UpdateFileWatcherPath(_currentPath);
             }
             else
             {
                 _currentPath = previousPath;
                 parentFolder.Entry.FullPath = _fileManagerService.GetParentPath(_currentPath);
                 UpdateDirectory(true, true);
+                _fileManagerService.UpdateFileWatcherPath(_currentPath);
             }
         }
 
