@@ -113,7 +113,11 @@ namespace FileManagerLib.ViewModels {
 
                 FilterValue(filterList);
 
-                if(navigationContext.NavigationParameters?.TryGetValue(FileFilterIndexParam, out selectedFilterIndex) ?? false) {
+                if(filterList.Count == 0) {
+                    UpdateDirectory(true, _fileManagerMode != FileManagerMode.SaveDialog);
+                }
+
+                if(filterList.Count > 0 && (navigationContext.NavigationParameters?.TryGetValue(FileFilterIndexParam, out selectedFilterIndex) ?? false)) {
                     // An out-of-range index falls back to the first filter.
                     selectedFilterIndex = selectedFilterIndex < 0 || selectedFilterIndex >= filterList.Count ? 0 : selectedFilterIndex;
 
