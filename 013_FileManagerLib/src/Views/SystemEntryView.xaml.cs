@@ -46,6 +46,8 @@ public partial class SystemEntryView : UserControl
         // Subscribe to events
         EntryRenameBox.LostFocus += EntryRenameBoxLostFocus;
         PreviewKeyDown += PreviewKeyDownHandler;
+        IconImage.IsVisibleChanged -= OnIconImageVisibleChanged;
+        IconImage.IsVisibleChanged += OnIconImageVisibleChanged;
     }
 
     private void OnUnloaded(object sender, RoutedEventArgs e)
@@ -57,13 +59,12 @@ public partial class SystemEntryView : UserControl
         if (IconImage is not null)
         {
             IconImage.IsVisibleChanged -= OnIconImageVisibleChanged;
-            IconImage = null;  // prevent holding onto the visual tree
         }
     }
 
     /// <summary>
-    /// Icons load only when the image becomes visible. IconImage is copied first so that clearing
-    /// it on unload cannot affect this call.
+    /// Icons load only when the image becomes visible. IconImage is copied first so that the same
+    /// image is used throughout this call.
     /// </summary>
     private async void OnIconImageVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
@@ -205,6 +206,7 @@ public partial class SystemEntryView : UserControl
         // Setup
         if (SystemEntryViewModel != null)
         {
+            IconImage.IsVisibleChanged -= OnIconImageVisibleChanged;
             IconImage.IsVisibleChanged += OnIconImageVisibleChanged;
             // A new directory is switched to Directory first, so it enters rename mode only on
             // this first pass.
