@@ -75,8 +75,8 @@ public partial class YesNoDialogView : UserControl
         }
 
         focusedButton.Focus();
-        YesButton.Content = $"'{strings.Yes}";
-        NoButton.Content = $"'{strings.No}";
+        YesButton.Content = $"_{strings.Yes}";
+        NoButton.Content = $"_{strings.No}";
         // The accelerator is the first letter of the localized text, so an empty string would
         // throw here.
         AutomationProperties.SetAcceleratorKey(YesButton, strings.Yes.Substring(0, 1));
