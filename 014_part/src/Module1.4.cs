@@ -33,7 +33,7 @@ internal partial class Module1
 
     internal static unsafe int IntAdd(int* ptResult, int tLeft, int tRight)
     {
-        if (int.MaxValue - tLeft < tRight)
+        if ((long)tLeft + tRight > int.MaxValue || (long)tLeft + tRight < int.MinValue)
         {
             return IntsafeArithmeticOverflow;
         }
