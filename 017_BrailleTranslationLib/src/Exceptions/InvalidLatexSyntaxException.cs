@@ -10,10 +10,10 @@ namespace BrailleTranslationLib.Exceptions
         public InvalidLatexSyntaxException(string message)
           : base(message) { }
         /// <summary>
-        /// The message is used as a format string, and {0} receives the inner exception's
-        /// ToString() text.
+        /// The message is used as given, and the inner exception is kept as
+        /// InnerException.
         /// </summary>
         public InvalidLatexSyntaxException(string message, System.Exception innerException)
-          : base(string.Format(message, innerException)) { }
+          : base(message, innerException) { }
     }
 }
