@@ -98,7 +98,7 @@ namespace BrailleTranslationLib.Models.Translators
             }
 
             // Secondary tables are added only after the handle has been created and mapped.
-            if (translatorTable != string.Empty || scanningControlTable != string.Empty)
+            if (!string.IsNullOrEmpty(config.SecondaryBrailleTable) || !string.IsNullOrEmpty(config.SecondaryScanningControlTable))
             {
                 if (Environment.Is64BitProcess)
                 {
@@ -117,7 +117,7 @@ namespace BrailleTranslationLib.Models.Translators
                 }
             }
 
-            if (srubTable != string.Empty)
+            if (!string.IsNullOrEmpty(config.ScrubTable))
             {
                 var ignoreCase = 0x02; // In Duxbury: BRLTRN_SCRUB_IGNORE_CASE
 
