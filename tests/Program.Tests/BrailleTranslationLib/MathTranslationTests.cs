@@ -26,6 +26,7 @@ public class MathTranslationTests
         var service = new MathService(new DuxburyMathBrailleTranslator(
             new MathTranslatorConfig("UEB maths Duxbury", TranslatorType.Duxbury, null, "ueb-math-back.tbl", ""), () => false));
         Assert.Equal("ab", service.BackTranslateToLatex("⠁⠃"));
+        Assert.Equal("f((x))", service.BackTranslateToLatex("⠋⠷⠷⠭⠾⠾"));
         // "\frac}{x" is cut from its third character up to "}{".
         Assert.Equal("rac", service.BackTranslateToLatex("⠳⠋⠗⠁⠉⠻⠪⠭"));
         Assert.Throws<InvalidLatexSyntaxException>(() => service.BackTranslateToLatex("⠳⠋⠗⠁⠉"));

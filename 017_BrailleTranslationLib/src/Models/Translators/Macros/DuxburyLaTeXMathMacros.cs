@@ -31,7 +31,7 @@ namespace BrailleTranslationLib.Models.Translators.Macros
             @"",
             @"",
             @"\big$1$2", // 2->4 : braille Duxbury pour \big(, y compris entre parenthèses.
-            @"((" // 2->5 
+            @"$1$2" // 2->5 
         };
 
         /// <summary>
