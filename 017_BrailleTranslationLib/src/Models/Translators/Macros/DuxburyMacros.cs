@@ -41,7 +41,7 @@ public class DuxburyMacros {
 		new(@"1&l1\b"),
 		new(@"   "),
 		new(@"  "),
-		new(@"(\d)(,|.)(\d)")
+		new(@"(?<=\d)(,|\.)(?=\d)")
 	};
 
 	/// <summary>
