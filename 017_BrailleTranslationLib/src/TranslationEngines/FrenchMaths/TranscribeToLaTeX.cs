@@ -407,7 +407,7 @@ public class TranscribeToLaTeX
                         // point in the first piece.
                         foreach (Match match in matches)
                         {
-                            if (match.Groups[1] is { })
+                            if (match.Groups[1].Success)
                             {
                                 index_end = match.Groups[1].Index + match.Groups[1].Length;
                                 // The tiered thresholds keep every look-back window starting at
@@ -485,7 +485,7 @@ public class TranscribeToLaTeX
                                     break;
                                 }
 
-                                if (match.Groups[1] is { })
+                                if (match.Groups[1].Success)
                                 {
                                     if (match.Groups[1].Index != 0)
                                     {
@@ -549,7 +549,7 @@ public class TranscribeToLaTeX
                                     break;
                                 }
 
-                                if (match.Groups[1] is { })
+                                if (match.Groups[1].Success)
                                 {
                                     if (match.Groups[1].Index != 0)
                                     {
@@ -594,7 +594,7 @@ public class TranscribeToLaTeX
                                 .Matches(toConvertString);
                             foreach (Match match in matches2)
                             {
-                                if (match.Groups[1] is { })
+                                if (match.Groups[1].Success)
                                 {
                                     index_end = match.Groups[1].Index + match.Groups[1].Length;
                                     if (index_end >= 10)
@@ -793,7 +793,7 @@ public class TranscribeToLaTeX
 
                                 // A match at index 0 or right after either of the two markers does
                                 // not end the operand.
-                                if (match.Groups[1] is { })
+                                if (match.Groups[1].Success)
                                 {
                                     if (match.Groups[1].Index != 0)
                                     {
@@ -809,7 +809,7 @@ public class TranscribeToLaTeX
                                         }
                                     }
                                 }
-                                else if (match.Groups[2] is { })
+                                else if (match.Groups[2].Success)
                                 {
                                     index = match.Groups[2].Index;
                                     isValid = false;
@@ -926,7 +926,7 @@ public class TranscribeToLaTeX
                                     break;
                                 }
 
-                                if (match.Groups[1] is { })
+                                if (match.Groups[1].Success)
                                 {
                                     if (match.Groups[1].Index != 0)
                                     {
@@ -957,12 +957,12 @@ public class TranscribeToLaTeX
                                         }
                                     }
                                 }
-                                else if (match.Groups[2] is { })
+                                else if (match.Groups[2].Success)
                                 {
                                     index = match.Groups[2].Index;
                                     isValid = false;
                                 }
-                                else if (match.Groups[3] is { })
+                                else if (match.Groups[3].Success)
                                 {
                                     if (match.Groups[3].Index != 0)
                                     {
@@ -1068,7 +1068,7 @@ public class TranscribeToLaTeX
                                 break;
                             }
 
-                            if (match.Groups[1] is { })
+                            if (match.Groups[1].Success)
                             {
                                 if (match.Groups[1].Index != 0)
                                 {
@@ -1084,7 +1084,7 @@ public class TranscribeToLaTeX
                                     }
                                 }
                             }
-                            else if (match.Groups[2] is { })
+                            else if (match.Groups[2].Success)
                             {
                                 index = match.Groups[2].Index;
                                 isValid = false;
@@ -1176,6 +1176,7 @@ public class TranscribeToLaTeX
         catch (Exception e)
         {
             Trace.TraceError(e.ToString());
+            _stackCount = 0;
             s = Constants.GetString(1572441749);
             return s;
         }
@@ -1189,6 +1190,7 @@ public class TranscribeToLaTeX
         catch (Exception e)
         {
             Trace.TraceError(e.ToString());
+            _stackCount = 0;
             s = Constants.GetString(1572438392);
             return s;
         }
