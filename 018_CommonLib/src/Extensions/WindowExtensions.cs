@@ -16,7 +16,14 @@ public static class WindowExtensions
             // An existing DialogResult is kept. WPF throws InvalidOperationException when
             // DialogResult is set on a window not shown with ShowDialog, and that case is logged
             // only at Debug.
-            window.DialogResult ??= dialogResultIfNotSet;
+            try
+            {
+                window.DialogResult ??= dialogResultIfNotSet;
+            }
+            catch (InvalidOperationException ex)
+            {
+                NLogger.Debug($"Set DialogResult of Window[{window?.Title}] is not successful! " + ex.Message, nameof(WindowExtensions));
+            }
             window.Close();
         }
         catch (InvalidOperationException ex)
