@@ -93,8 +93,7 @@ namespace CommonLib.Helpers
             {
                 "/i",
                 $"\"{msiFilePath}\"",
-                "/qn",
-                "/unattended"
+                "/qn"
             };
             var installProcess = processService.CreateProcess("msiexec.exe", arguments);
             return installProcess;
@@ -109,8 +108,7 @@ namespace CommonLib.Helpers
             {
                 "/f",
                 $"\"{msiFilePath}\"",
-                "/qn",
-                "/unattended"
+                "/qn"
             };
             var installProcess = processService.CreateProcess("msiexec.exe", arguments);
             return installProcess;

@@ -70,7 +70,7 @@ public class UpdateServiceTests
             steps.Where(step => step.Item3 is 0 or 100));
         string package = Path.Combine(UpdateConstants.TempUpdatesDir, "firmware-1.3.0.0.msi");
         Assert.Equal(File.ReadAllBytes(Path.Combine(UpdateFeed.Folder, "Firmware.msi")), File.ReadAllBytes(package));
-        Assert.Equal($"msiexec.exe /i \"{package}\" /qn /unattended", Assert.Single(feed.Installers.Started));
+        Assert.Equal($"msiexec.exe /i \"{package}\" /qn", Assert.Single(feed.Installers.Started));
         Assert.False(service.IsUpdating);
         Assert.Equal(["firmware", "voice-alice"], (await service.GetCurrentBuildsAsync()).Select(asset => asset.Id));
 
