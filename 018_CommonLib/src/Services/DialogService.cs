@@ -145,7 +145,7 @@ public class DialogService : IDialogService
 		PleaseWaitDialogWindow dialog = new PleaseWaitDialogWindow(content);
 		_windows.Add(dialog);
 		// The task starts on Loaded so the dialog is on screen first. The finally block closes
-		// every tracked dialog, not just this one. If the task throws, the exception surfaces in
+		// only this dialog. If the task throws, the exception surfaces in
 		// the async handler on the dispatcher, not to this caller.
 		dialog.Loaded += async delegate
 		{
@@ -155,7 +155,7 @@ public class DialogService : IDialogService
 			}
 			finally
 			{
-				await CloseDialog();
+				await CloseWindow(dialog);
 			}
 		};
 		bool? dialogResult = dialog.ShowDialog();
@@ -176,7 +176,7 @@ public class DialogService : IDialogService
 			}
 			finally
 			{
-				await CloseDialog(closeResult);
+				await CloseWindow(dialog, closeResult);
 			}
 		};
 		bool? dialogResult = dialog.ShowDialog();
@@ -209,7 +209,7 @@ public class DialogService : IDialogService
 				// and false on cancellation. Any exception other than a cancellation still yields
 				// true before it propagates.
 				dialog.DialogResult = !wasCancelled;
-				await CloseDialog();
+				await CloseWindow(dialog);
 			}
 		};
 		bool? dialogResult = dialog.ShowDialog();
@@ -318,6 +318,19 @@ public class DialogService : IDialogService
 				_windows.Remove(window);
 				window.SafelyClose(dialogResultIfNotSet);
 			}
+		});
+	}
+
+	private async Task CloseWindow(Window window, bool dialogResultIfNotSet = false)
+	{
+		await DispatcherHelper.Dispatcher.InvokeAsync(delegate
+		{
+			_windows.Remove(window);
+			if (window.DataContext is IDisposable dataContext)
+			{
+				dataContext.Dispose();
+			}
+			window.SafelyClose(dialogResultIfNotSet);
 		});
 	}
 
