@@ -60,16 +60,27 @@ namespace CommonLib.Services
                     if (TryGetAbsoluteItemPath(targetFolderName, folderType, out var filePath))
                     {
                         var directoryInfo = new System.IO.DirectoryInfo(filePath);
+                        var excludedItems = new HashSet<string>(itemsToExclude ?? Array.Empty<string>());
 
                         // Files go first, then subfolders with their contents. A failure part way
                         // through stops the loop and leaves the rest in place.
                         foreach (var file in directoryInfo.GetFiles())
                         {
+                            if (excludedItems.Contains(file.Name))
+                            {
+                                continue;
+                            }
+
                             file.Delete();
                         }
 
                         foreach (var directory in directoryInfo.GetDirectories())
                         {
+                            if (excludedItems.Contains(directory.Name))
+                            {
+                                continue;
+                            }
+
                             directory.Delete(recursive: true);
                         }
                     }
