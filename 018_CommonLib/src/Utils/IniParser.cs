@@ -77,7 +77,7 @@ public class IniParser
         var fileContents = File.ReadAllText(this.path);
         // Prepending a header lets the profile API read a file that has none.
         fileContents = $"[default]\n{fileContents}";
-        using (var writer = new StreamWriter(tempPath))
+        using (var writer = new StreamWriter(tempPath, false, Encoding.Unicode))
         {
             writer.Write(fileContents);
         }
