@@ -102,7 +102,7 @@ namespace CommonLib.ViewModels
 
             if (navigationContext.NavigationParameters?[TexContentParam] is string contentParam)
             {
-                _textContent = contentParam;
+                TextContent = contentParam;
             }
         }
 
