@@ -69,7 +69,7 @@ namespace CommonLib.ViewModels
 
             if (navigationContext.NavigationParameters?[BrailleContentParam] is string brailleContent)
             {
-                _nativeBrailleContent = brailleContent;
+                NativeBrailleContent = brailleContent;
             }
 
         }
