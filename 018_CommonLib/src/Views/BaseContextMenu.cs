@@ -159,7 +159,8 @@ namespace CommonLib.Views
 					}
 
 					// The key is marked handled only when focus actually moves.
-					if (Items[0] is MenuItem firstMenuItem)
+					var itemList = _currentSubmenu != null ? _currentSubmenu.Items : this.Items;
+					if (!itemList.IsEmpty && itemList[0] is MenuItem firstMenuItem)
 					{
 						_keyNeedsReset = true;
 						_key = string.Empty;
@@ -176,7 +177,8 @@ namespace CommonLib.Views
 						break;
 					}
 
-					if (Items[Items.Count - 1] is MenuItem lastMenuItem)
+					var itemList = _currentSubmenu != null ? _currentSubmenu.Items : this.Items;
+					if (!itemList.IsEmpty && itemList[itemList.Count - 1] is MenuItem lastMenuItem)
 					{
 						_keyNeedsReset = true;
 						_key = string.Empty;
