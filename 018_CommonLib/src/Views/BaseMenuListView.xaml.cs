@@ -250,7 +250,7 @@ namespace CommonLib.Views
             {
                 // Lets the view model move focus back into this list.
                 this.ContextModel.ListItemsFocusCommand = new CommonLib.Utils.DelegateCommand(this.FocusListViewItems);
-                await DispatcherHelper.Dispatcher.BeginInvoke(new Func<Action<object>>(CallBackFocusOnListViewItems), System.Windows.Threading.DispatcherPriority.Loaded);
+                await DispatcherHelper.Dispatcher.BeginInvoke(new Action(() => CallBackFocusOnListViewItems().Invoke(null)), System.Windows.Threading.DispatcherPriority.Loaded);
             }
         }
         private Action<object> CallBackFocusOnListViewItems()
@@ -312,6 +312,10 @@ namespace CommonLib.Views
         {
             object selectedItem = ListViewItems.SelectedItem;
             var selectedContainer = (this.ListViewItems.ItemContainerGenerator.ContainerFromItem(selectedItem)) as ListBoxItem;
+            if (selectedContainer == null)
+            {
+                return;
+            }
             string newName = viewModel.GetCheckableName(toggleValue: true);
             // The container name is changed and a UI Automation property change is raised so
             // screen readers pick up the new name.
