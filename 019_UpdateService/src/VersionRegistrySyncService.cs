@@ -72,29 +72,36 @@ public sealed class VersionRegistrySyncService : BackgroundService
 
 #pragma warning disable VSTHRD100
     /// <summary>
-    /// An unknown message type, or a payload that deserializes to null, throws.
+    /// An unknown message type, or a payload that deserializes to null, is logged as an error.
     /// </summary>
     private async void OnMessageReceived(object? sender, IncomingUpdateMessage message)
 #pragma warning restore VSTHRD100
     {
-        switch (message.Type)
+        try
         {
-            case "msi":
+            switch (message.Type)
             {
-                var storeMessage = message.Deserialize<MsiMessage>(MsiJsonContext.Default.MsiMessage) 
-                                   ?? throw new InvalidOperationException("Failed to deserialize store message.");
-                await _gitHubReleaseService.GetHandler<MsiMessage>().HandleAsync(storeMessage, _stoppingToken);
-                break;
+                case "msi":
+                {
+                    var storeMessage = message.Deserialize<MsiMessage>(MsiJsonContext.Default.MsiMessage) 
+                                       ?? throw new InvalidOperationException("Failed to deserialize store message.");
+                    await _gitHubReleaseService.GetHandler<MsiMessage>().HandleAsync(storeMessage, _stoppingToken);
+                    break;
+                }
+                case "nvda":
+                {
+                    var productMessage = message.Deserialize<NvdaUpdateMessage>(NvdaUpdateJsonContext.GetInstance().GetNvdaUpdateMessageTypeInfo())
+                                         ?? throw new InvalidOperationException("Failed to deserialize product message.");
+                    await _gitHubReleaseService.GetHandler<NvdaUpdateMessage>().HandleAsync(productMessage, _stoppingToken);
+                    break;
+                }
+                default:
+                    throw new InvalidOperationException($"Unknown message type: {message.Type}");
             }
-            case "nvda":
-            {
-                var productMessage = message.Deserialize<NvdaUpdateMessage>(NvdaUpdateJsonContext.GetInstance().GetNvdaUpdateMessageTypeInfo())
-                                     ?? throw new InvalidOperationException("Failed to deserialize product message.");
-                await _gitHubReleaseService.GetHandler<NvdaUpdateMessage>().HandleAsync(productMessage, _stoppingToken);
-                break;
-            }
-            default:
-                throw new InvalidOperationException($"Unknown message type: {message.Type}");
+        }
+        catch (Exception ex)
+        {
+            NLogger.Error("Failed to handle incoming update message.", ex);
         }
     }
 

@@ -62,6 +62,8 @@ public class UpdateServiceTests : IDisposable
         using IHost host = BuildService();
         host.Services.GetRequiredService<VersionRegistrySyncService>();
 
+        // A message of a type the service doesn't know is logged; the service goes on to the next.
+        _listener.Raise(new IncomingUpdateMessage { Type = "unknown", SerializedMessage = "{}" });
         _listener.Raise(new NvdaUpdateMessage { NvdaUpdatePath = Path.Combine(_folder, "nvda_update.exe") }.ToIncomingMessage());
         Assert.Equal([1619], _listener.Results);
     }
