@@ -91,9 +91,9 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
             NLogger.Info(StringTable.qw(-1893625002));
         }
 
-        // Runs without being awaited. Settings upgrade and the assembly check may still be running
-        // when the main window appears.
-        Task.Run(InitializeInBackground);
+        // Settings upgrade and the assembly check may still be running when the main window
+        // appears. The work is awaited at the end, so anything it throws is rethrown on the UI thread.
+        Task initialization = Task.Run(InitializeInBackground);
         hotKeyHandler = new CommonLib.Helpers.HotKeyHandler(windowHandle, 7, 72, null);
         hotKeyHandler.OnHotKeyPressed += HotKeyPressed;
 
@@ -108,6 +108,8 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
         base.OnStartup(e);
 
         AppInstanceManager.pg(ShowMainWindow);
+
+        await initialization;
     }
 
     protected override void OnExit(ExitEventArgs e)
