@@ -248,10 +248,10 @@ internal partial class FileManagerService : IFileManagerService
             // LPPROGRESS_ROUTINE handle each chunk being copied
             bool success = copy ?
                 //Documentation -> https://learn.microsoft.com/en-us/windows/win32/api/winbase/nf-winbase-copyfileexw
-                WindowsApi.CopyFileExA(entry.FullPath, destinationPath, callback, IntPtr.Zero, ref cancel,
+                WindowsApi.CopyFileEx(entry.FullPath, destinationPath, callback, IntPtr.Zero, ref cancel,
                     WindowsApi.CopyFileFlags.COPY_FILE_RESTARTABLE) :
                 //Documentation -> https://learn.microsoft.com/en-us/windows/win32/api/winbase/nf-winbase-movefilewithprogressw
-                WindowsApi.MoveFileWithProgressA(entry.FullPath, destinationPath, callback, IntPtr.Zero,
+                WindowsApi.MoveFileWithProgress(entry.FullPath, destinationPath, callback, IntPtr.Zero,
                     WindowsApi.CopyFileFlags.COPY_FILE_RESTARTABLE);
 
             if (!success)

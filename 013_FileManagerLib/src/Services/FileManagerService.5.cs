@@ -48,7 +48,7 @@ internal partial class FileManagerService : IFileManagerService
                 // CopyFileEx does not create missing parent directories.
                 Directory.CreateDirectory(Path.GetDirectoryName(dstPath)!);
 
-                bool ok = WindowsApi.CopyFileExA(path, dstPath, callback,
+                bool ok = WindowsApi.CopyFileEx(path, dstPath, callback,
                     IntPtr.Zero, ref cancel,
                     WindowsApi.CopyFileFlags.CopyFileRestartable);
 

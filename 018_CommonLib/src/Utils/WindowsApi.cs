@@ -81,18 +81,18 @@ public static class WindowsApi
         long StreamSize, long StreamBytesTransferred, uint dwStreamNumber, CopyCallbackReason dwCallbackReason,
         IntPtr hSourceFile, IntPtr hDestinationFile, IntPtr lpData);
 
-    [DllImport("kernel32", CharSet = CharSet.Ansi, SetLastError = true)]
+    [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
-    public static extern bool CopyFileExA(string lpExistingFileName, string lpNewFileName, IOProgressResultCallback lpProgressRoutine,
+    public static extern bool CopyFileEx(string lpExistingFileName, string lpNewFileName, IOProgressResultCallback lpProgressRoutine,
         IntPtr lpData, ref bool pbCancel, CopyFileFlags dwCopyFlags);
 
     /// <summary>
     /// The flags go to dwFlags as they are: COPY_FILE_RESTARTABLE has the value of MOVEFILE_COPY_ALLOWED, so a move to
     /// another volume is done as a copy and delete.
     /// </summary>
-    [DllImport("kernel32", CharSet = CharSet.Ansi, SetLastError = true)]
+    [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
-    public static extern bool MoveFileWithProgressA(string lpExistingFileName, string lpNewFileName, IOProgressResultCallback lpProgressRoutine,
+    public static extern bool MoveFileWithProgress(string lpExistingFileName, string lpNewFileName, IOProgressResultCallback lpProgressRoutine,
         IntPtr lpData, CopyFileFlags dwFlags);
 
     [DllImport("user32")]
