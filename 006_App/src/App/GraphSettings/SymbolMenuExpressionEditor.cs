@@ -18,6 +18,7 @@ public  sealed  class  SymbolMenuExpressionEditor : AbstractExpressionEditor
 
     protected override void SetContextMenu()
     {
+        _contextMenu?.Items.Clear();
         foreach (var item in new SingleItemList<object>(
                      ContextMenuUtil.CreateContextMenuItem(strings.InsertSymbol,
                          ContextMenuUtil.FormatInputGestureText(ModifierKeyStrings.GetText11(),
