@@ -38,7 +38,7 @@ internal sealed class NvdaUpdateHandler : IAsyncMessageHandler<NvdaUpdateMessage
             _requestSuccess = false;
             _processCompletionSource = new TaskCompletionSource();
 
-            List<string> args = ["-nvda-update", "-a", "<option>", "<log-option>" + request.GetLogPath()];
+            List<string> args = ["-nvda-update", "-a", "<option>", "<log-option>\"" + request.GetLogPath() + "\""];
             NLogger.Debug($"Starting process {request.NvdaUpdatePath} with args {string.Join(" ", args)}");
 
             process = _processService.StartProcess(request.NvdaUpdatePath, args);
