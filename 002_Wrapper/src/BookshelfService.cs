@@ -318,7 +318,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     ///<inheritdoc/>
     public List<ContentProvider> GetLoggedInMagazinesProviders()
     {
-        return GetLoggedInProviders().Where(c => c.Type == 2).ToList();
+        return GetLoggedInProviders().Where(c => c.Type == (int)ContentProviderType.typeMagazine).ToList();
     }
 
     ///<inheritdoc/>
@@ -457,46 +457,46 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     }
 
     /// <inheritdoc />
-    public Task<Issue> GetIssueInfoAsync( string contentProviderId, string contentTypeId, uint issueId)
+    public Task<Issue> GetIssueInfoAsync( string issueId, string edition, uint magazineHandleId)
     {
         _getIssueInfoTaskCompletionSource = new TaskCompletionSource<Issue>();
 
         //Put the call to C++ in a thread, because it could block for more than 200ms.
         Task.Run(() =>
         {
-            _dolphinBookshelfWrapper.GetIssueInfo(contentProviderId, contentTypeId, issueId);
+            _dolphinBookshelfWrapper.GetIssueInfo(issueId, edition, magazineHandleId);
         });
 
         return _getIssueInfoTaskCompletionSource.Task;
     }
 
     /// <inheritdoc />
-    public Task<Book> GetBookInfoAsync(uint id, bool isPreview = false)
+    public Task<Book> GetBookInfoAsync(uint id, bool isUsingCache = false)
     {
         _getBookInfoTaskCompletionSource = new TaskCompletionSource<Book>();
 
         //Put the call to C++ in a thread, because it could block for more than 200ms.
         Task.Run(() =>
         {
-            _dolphinBookshelfWrapper.GetBookInfo(id, isPreview);
+            _dolphinBookshelfWrapper.GetBookInfo(id, isUsingCache);
         });
 
         return _getBookInfoTaskCompletionSource.Task;
     }
 
     ///<inheritdoc/>
-    public Task DownloadBookAsync( Book book, Location downloadLocation, bool isPreview = false )
+    public Task DownloadBookAsync( Book book, Location downloadLocation, bool pingUrl = false )
     {
-        return DownloadBookAsync(book.Handle.Id, downloadLocation.ContentType, isPreview: isPreview);
+        return DownloadBookAsync(book.Handle.Id, downloadLocation.ContentType, pingUrl: pingUrl);
     }
 
     ///<inheritdoc/>
-    public async Task DownloadBookAsync(uint id, string contentType, bool isEncrypted = false, bool isPreview = false)
+    public async Task DownloadBookAsync(uint id, string contentType, bool isCached = false, bool pingUrl = false)
     {
         // If the book info or a current location is missing, this throws and the native Download
         // is never called.
         _downloadBookTaskCompletionSource = new TaskCompletionSource();
-        Book book = await GetBookInfoAsync(id, isEncrypted);
+        Book book = await GetBookInfoAsync(id, isCached);
         if (book == null)
         {
             throw new DolphinDownloadBookFailedException();
@@ -508,7 +508,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
             throw new DolphinDownloadBookFailedException();
         }
 
-        if( isPreview && currentDownloadLocation.Url.StartsWith("http"))
+        if( pingUrl && currentDownloadLocation.Url.StartsWith("http"))
         {
             if (!(await _httpService.LookupAsync(currentDownloadLocation.Url, default)).IsSuccess())
                 throw new DolphinDownloadBookInvalidUrlException();
@@ -530,11 +530,11 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     }
 
     /// <inheritdoc />
-    public async Task DownloadIssueAsync(string contentProviderId, string contentTypeId, uint issueId)
+    public async Task DownloadIssueAsync(string issueId, string edition, uint magazineHandleId)
     {
         // Unlike DownloadBookAsync, the download task source is created only after the issue info
         // has arrived.
-        Issue issue = await GetIssueInfoAsync(contentProviderId, contentTypeId, issueId);
+        Issue issue = await GetIssueInfoAsync(issueId, edition, magazineHandleId);
         if (issue == null)
         {
             throw new DolphinDownloadBookFailedException();
@@ -546,7 +546,7 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
             // Progress is reset to 0 before the native download starts, so listeners do not keep
             // the last reported value.
             OnDownloadProgress?.Invoke(this, 0);
-            _dolphinBookshelfWrapper.DownloadIssue(issueId);
+            _dolphinBookshelfWrapper.DownloadIssue(magazineHandleId);
         });
         
         await _downloadBookTaskCompletionSource.Task;
@@ -567,16 +567,16 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
 
 
     /// <inheritdoc />
-    public Task DeleteIssueAsync(Issue issue, uint issueId)
+    public Task DeleteIssueAsync(Issue issue, uint magazineHandleId)
     {
-        OnLogging?.Invoke(this, new LoggingEventArgs(LogLevel.Debug,"Deleting issue " + issue.Name + " with ID: " + issueId));
+        OnLogging?.Invoke(this, new LoggingEventArgs(LogLevel.Debug,"Deleting issue " + issue.Name + " with ID: " + magazineHandleId));
 
         // The model deletion and file removal run on the thread pool. The returned task completes
         // without waiting for them.
         Task.Run(() =>
         {
             // Call wrapper to delete the model
-            _dolphinBookshelfWrapper.DeleteIssue(issue.Id, issue.Edition, issueId);
+            _dolphinBookshelfWrapper.DeleteIssue(issue.Id, issue.Edition, magazineHandleId);
 
             // Delete the files aswell available locations
             foreach (Location location in issue.Locations)
@@ -604,14 +604,14 @@ internal sealed class BookshelfService : IDolphinBookshelfService, IDisposable
     }
 
     ///<inheritdoc/>
-    public void DeleteIssues(List<Issue> issueCandidates, uint issueId)
+    public void DeleteIssues(List<Issue> issueCandidates, uint magazineHandleId)
     {
         foreach (Issue issue in issueCandidates)
         {
             // Only issues that are available locally are deleted, and every one is deleted with
-            // the same issueId.
+            // the same magazineHandleId.
             if (issue.AvailableLocally)
-                DeleteIssueAsync( issue, issueId );
+                DeleteIssueAsync( issue, magazineHandleId );
         }
     }
 

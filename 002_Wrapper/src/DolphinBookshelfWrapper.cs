@@ -29,15 +29,15 @@ internal sealed class DolphinBookshelfWrapper : IDolphinBookshelfWrapper
 
     public void AbortDownload() => bookshelfWrapper.abortDownload();
 
-    public void Download(uint bookId, string downloadFolder) => bookshelfWrapper.download(bookId, downloadFolder);
+    public void Download(uint bookHandleId, string contentType) => bookshelfWrapper.download(bookHandleId, contentType);
 
-    public void DownloadIssue(uint issueId) => bookshelfWrapper.downloadIssue(issueId);
+    public void DownloadIssue(uint magazineHandleId) => bookshelfWrapper.downloadIssue(magazineHandleId);
 
-    public List<CliMagazine> GetAllMagazines(string providerName, string username)
+    public List<CliMagazine> GetAllMagazines(string providerId, string categoryFilter)
     {
         // GetSubscribedMagazines reads the same getMagazinesResult slot, so each returns whatever
         // the preceding magazine call left there.
-        bookshelfWrapper.getAllMagazines(providerName, username);
+        bookshelfWrapper.getAllMagazines(providerId, categoryFilter);
 
         return bookshelfWrapper.getMagazinesResult();
     }
@@ -52,7 +52,7 @@ internal sealed class DolphinBookshelfWrapper : IDolphinBookshelfWrapper
 
     public List<CliContentProvider> GetBooksProviders() => bookshelfWrapper.getBooksProviders();
 
-    public void GetIssueInfo(string providerName, string username, uint bookId) => bookshelfWrapper.getIssueInfo(providerName, username, bookId);
+    public void GetIssueInfo(string issueId, string edition, uint magazineHandleId) => bookshelfWrapper.getIssueInfo(issueId, edition, magazineHandleId);
 
     public CliIssue GetIssueInfoResult() => bookshelfWrapper.getIssueInfoResult();
 
@@ -62,7 +62,7 @@ internal sealed class DolphinBookshelfWrapper : IDolphinBookshelfWrapper
 
     public List<CliContentProvider> GetMagazinesProviders() => bookshelfWrapper.getMagazinesProviders();
 
-    public void GetUpdatedCategories(string providerName, string username) => bookshelfWrapper.getUpdatedCategories(providerName, username);
+    public void GetUpdatedCategories(string providerId, string dynamicMenuId) => bookshelfWrapper.getUpdatedCategories(providerId, dynamicMenuId);
 
     public List<CliCategory> GetUpdatedCategoriesResult() => bookshelfWrapper.getUpdatedCategoriesResult();
 
@@ -73,19 +73,19 @@ internal sealed class DolphinBookshelfWrapper : IDolphinBookshelfWrapper
         return bookshelfWrapper.getMagazinesResult();
     }
 
-    public void DeleteIssue(string providerName, string username, uint bookId) => bookshelfWrapper.deleteIssue(providerName, username, bookId);
+    public void DeleteIssue(string issueId, string edition, uint magazineHandleId) => bookshelfWrapper.deleteIssue(issueId, edition, magazineHandleId);
 
     public void LoadLocalBooks() => bookshelfWrapper.loadLocalBooks();
 
-    public void Login(string providerName, string username, string password, bool cacheData) => bookshelfWrapper.login(providerName, username, password, cacheData);
+    public void Login(string providerId, string username, string password, bool cacheData) => bookshelfWrapper.login(providerId, username, password, cacheData);
 
-    public void LoginCached(string providerName) => bookshelfWrapper.loginCached(providerName);
+    public void LoginCached(string providerId) => bookshelfWrapper.loginCached(providerId);
 
-    public void Logout(string providerName) => bookshelfWrapper.logout(providerName);
+    public void Logout(string providerId) => bookshelfWrapper.logout(providerId);
 
     public void OnDestroy() => bookshelfWrapper.onDestroy();
 
-    public void Search(string providerName, string username, string searchTerm, int page) => bookshelfWrapper.search(providerName, username, searchTerm, page);
+    public void Search(string providerId, string categoryFilter, string searchTerm, int page) => bookshelfWrapper.search(providerId, categoryFilter, searchTerm, page);
 
     public void DeleteBook(uint bookId) => bookshelfWrapper.deleteBook(bookId);
 
@@ -123,9 +123,9 @@ internal sealed class DolphinBookshelfWrapper : IDolphinBookshelfWrapper
         return result;
     }
 
-    public bool Subscribe(uint bookId) => bookshelfWrapper.subscribe(bookId);
+    public bool Subscribe(uint magazineHandleId) => bookshelfWrapper.subscribe(magazineHandleId);
 
-    public bool Unsubscribe(uint bookId) => bookshelfWrapper.unsubscribe(bookId);
+    public bool Unsubscribe(uint magazineHandleId) => bookshelfWrapper.unsubscribe(magazineHandleId);
 
     /// <summary>
     /// Only the enum's integer value reaches the native side, so BookActionType values must match

@@ -14,7 +14,7 @@ internal static class BluetoothDeviceExtensions
         }
         // The MAC address must be exactly six bytes; a null or other-length address is logged and
         // yields no device.
-        if(nRFBLEConnectionMessage.MacAddress == null || nRFBLEConnectionMessage.MacAddress.Length != 6)
+        if(nRFBLEConnectionMessage.MacAddress == null || nRFBLEConnectionMessage.MacAddress.Length != BluetoothDevice.MacAddressLength)
         {
             NLogger.Warn($"Wrong mac address format: {nRFBLEConnectionMessage.MacAddress?.Length}, expected {6}{GetString2(-1804185290)}", GetString2(-1804185298), 18);
             return null;

@@ -46,10 +46,10 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
       case MessageType.NRF_BLE_CONN:
         // The "as" cast gives null when the payload is of another type, so subscribers can receive
         // a null message alongside the success flag and error.
-        this.BroadcastMessageReceived?.Invoke((object) this, new NRFBLEConnectionMessageEventArgs(e.Message.Payload as NRFBLEConnectionMessage, !e.Message.IsSuccess, e.Message.Error));
+        this.BroadcastMessageReceived?.Invoke(this, new NRFBLEConnectionMessageEventArgs(e.Message.Payload as NRFBLEConnectionMessage, !e.Message.IsSuccess, e.Message.Error));
         break;
       case MessageType.STM_STATE:
-        this.STMStateMessageReceived?.Invoke((object) this, new STMStateMessageEventArgs(e.Message.Payload as STMStateMessage, !e.Message.IsSuccess, e.Message.Error));
+        this.STMStateMessageReceived?.Invoke(this, new STMStateMessageEventArgs(e.Message.Payload as STMStateMessage, !e.Message.IsSuccess, e.Message.Error));
         break;
       default:
         Zaltaria.NLogger.NLogger.Debug($"{StringTable.GetString2(-1804184623)}{e.Message.Type}{StringTable.GetString2(-1804182481)}", StringTable.GetString2(-1804184855), 44);
@@ -60,7 +60,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<NRFUpdateMessage> ResetNRFAsync()
   {
-    NRFUpdate request = new NRFUpdate { CommandID = 2u, Data = ByteString.Empty };
+    NRFUpdate request = new NRFUpdate { CommandID = (uint)NRFUpdateCommands.RESET_NRF, Data = ByteString.Empty };
     // The second argument is false here and on several calls below. The connect, activate,
     // disconnect, remove and reconnect calls use the broker's default instead.
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_UPDATE, request, null), false);
@@ -100,7 +100,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<bool> ExecuteFirstScanAsync()
   {
-    NRFBleConn request = new NRFBleConn { CommandID = 20u };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.START_FIRST_SCAN };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null));
     if (response == null || !response.IsSuccess)
     {
@@ -116,14 +116,14 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   {
     // A MAC address must be exactly 6 bytes. Other lengths are logged and nothing is sent. A null
     // array throws on Length before this check can log.
-    if (6 != macAddress.Length)
+    if (BluetoothDevice.MacAddressLength != macAddress.Length)
     {
       Zaltaria.NLogger.NLogger.Warn($"{StringTable.GetString2(-1804185355)}{macAddress.Length}{StringTable.GetString2(-1804185400)}{6}{StringTable.GetString2(-1804185290)}", StringTable.GetString2(-1804184855), 104);
       return null!;
     }
     // ByteString.CopyFrom copies the bytes, so later changes to the caller's array do not alter
     // the request.
-    NRFBleConn request = new NRFBleConn { CommandID = 0u, MacAddress = ByteString.CopyFrom(macAddress) };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.CONNECT, MacAddress = ByteString.CopyFrom(macAddress) };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null));
     if (response == null || !response.IsSuccess)
     {
@@ -139,12 +139,12 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<BluetoothDevice> ActivateDeviceAsync(byte[] macAddress)
   {
-    if (6 != macAddress.Length)
+    if (BluetoothDevice.MacAddressLength != macAddress.Length)
     {
       Zaltaria.NLogger.NLogger.Warn($"{StringTable.GetString2(-1804185355)}{macAddress.Length}{StringTable.GetString2(-1804185400)}{6}{StringTable.GetString2(-1804185290)}", StringTable.GetString2(-1804184855), 128);
       return null!;
     }
-    NRFBleConn request = new NRFBleConn { CommandID = 6u, MacAddress = ByteString.CopyFrom(macAddress) };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.ACTIVATE_CONN, MacAddress = ByteString.CopyFrom(macAddress) };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null));
     if (response == null || !response.IsSuccess)
     {
@@ -158,7 +158,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<bool> ReconnectDevicesAsync()
   {
-    NRFBleConn request = new NRFBleConn { CommandID = 18u };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.RECONNECT_DEVICES };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null));
     if (response == null || !response.IsSuccess)
     {
@@ -171,12 +171,12 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<BluetoothDevice> DisconnectDeviceAsync(byte[] macAddress)
   {
-    if (6 != macAddress.Length)
+    if (BluetoothDevice.MacAddressLength != macAddress.Length)
     {
       Zaltaria.NLogger.NLogger.Warn($"{StringTable.GetString2(-1804185355)}{macAddress.Length}{StringTable.GetString2(-1804185400)}{6}{StringTable.GetString2(-1804185290)}", StringTable.GetString2(-1804184855), 169);
       return null!;
     }
-    NRFBleConn request = new NRFBleConn { CommandID = 2u, MacAddress = ByteString.CopyFrom(macAddress) };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.DISCONNECT, MacAddress = ByteString.CopyFrom(macAddress) };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null));
     if (response == null || !response.IsSuccess)
     {
@@ -190,12 +190,12 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<BluetoothDevice> PermanentlyRemoveDeviceAsync(byte[] macAddress)
   {
-    if (6 != macAddress.Length)
+    if (BluetoothDevice.MacAddressLength != macAddress.Length)
     {
       Zaltaria.NLogger.NLogger.Warn($"{StringTable.GetString2(-1804185355)}{macAddress.Length}{StringTable.GetString2(-1804185400)}{6}{StringTable.GetString2(-1804185290)}", StringTable.GetString2(-1804184855), 193);
       return null!;
     }
-    NRFBleConn request = new NRFBleConn { CommandID = 11u, MacAddress = ByteString.CopyFrom(macAddress) };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.PERMANENTLY_REMOVE, MacAddress = ByteString.CopyFrom(macAddress) };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null));
     if (response == null || !response.IsSuccess)
     {
@@ -209,7 +209,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<string> GetAdvertisingNameAsync()
   {
-    NRFBleConn request = new NRFBleConn { CommandID = 15u };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.GET_ADVERTISING_NAME };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null));
     if (response == null || !response.IsSuccess)
     {
@@ -225,7 +225,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<bool> StartAdvertisingAsync()
   {
-    NRFBleConn request = new NRFBleConn { CommandID = 4u };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.ADD_DEVICE };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null), false);
     if (response == null || !response.IsSuccess)
     {
@@ -238,7 +238,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<bool> StopAdvertisingAsync()
   {
-    NRFBleConn request = new NRFBleConn { CommandID = 5u };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.CANCEL_ADD_DEVICE };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null), false);
     if (response == null || !response.IsSuccess)
     {
@@ -251,7 +251,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<bool> GetPairedDevicesListAsync()
   {
-    NRFBleConn request = new NRFBleConn { CommandID = 27u };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.GET_PAIRED_DEVICES_LIST };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null), false);
     if (response == null || !response.IsSuccess)
     {
@@ -264,7 +264,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<bool> UnpairAllDevicesAsync()
   {
-    NRFBleConn request = new NRFBleConn { CommandID = 22u };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.UNPAIR_ALL };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null), false);
     if (response == null || !response.IsSuccess)
     {
@@ -278,12 +278,12 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   public async Task<bool> SetComMacAddressAsync(byte[] macAddress)
   {
     // Same 6-byte rule as the connect calls, but here a wrong length yields false instead of null.
-    if (6 != macAddress.Length)
+    if (BluetoothDevice.MacAddressLength != macAddress.Length)
     {
       Zaltaria.NLogger.NLogger.Warn($"{StringTable.GetString2(-1804185355)}{macAddress.Length}{StringTable.GetString2(-1804185400)}{6}{StringTable.GetString2(-1804185290)}", StringTable.GetString2(-1804184855), 302);
       return false;
     }
-    NRFBleConn request = new NRFBleConn { CommandID = 14u, MacAddress = ByteString.CopyFrom(macAddress) };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.SET_COM_MAC_ADDR, MacAddress = ByteString.CopyFrom(macAddress) };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null), false);
     if (response == null || !response.IsSuccess)
     {
@@ -296,7 +296,7 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public async Task<string> GetDeviceNameAsync(byte[] macAddress)
   {
-    NRFBleConn request = new NRFBleConn { CommandID = 24u, MacAddress = ByteString.CopyFrom(macAddress) };
+    NRFBleConn request = new NRFBleConn { CommandID = (uint)NRFBleConnCommands.GET_DEVICE_NAME, MacAddress = ByteString.CopyFrom(macAddress) };
     ProtobufMessageResponse response = await this.messageBroker.SendAsync(new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, request, null), false);
     if (response == null || !response.IsSuccess)
     {
@@ -309,16 +309,16 @@ internal sealed class BluetoothHidBridge : IBluetoothHidProtobuf, IDisposable
   /// <inheritdoc />
   public void Dispose()
   {
-    this.Dispose2(true);
+    this.Dispose(true);
     // Tells the GC not to run a finalizer for this object, because cleanup has already happened
     // here.
-    GC.SuppressFinalize((object) this);
+    GC.SuppressFinalize(this);
   }
 
   /// <summary>
   /// Safe to call repeatedly. After the first call the flag makes later calls do nothing.
   /// </summary>
-  protected void Dispose2(bool disposing)
+  protected void Dispose(bool disposing)
   {
     if (this.disposed)
       return;

@@ -15,7 +15,7 @@ internal sealed class Braille2QwertyHandler :
 
     MessageType IMessageHandler.GetMessageType() => HandledMessageType;
     ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => HandleRequest(request);
-    ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => ParseMask(data, request);
+    ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => ParseResponse(data, request);
 
     public ProtobufMessage? HandleRequest(ProtobufMessageRequest requestData)
     {
@@ -38,9 +38,9 @@ internal sealed class Braille2QwertyHandler :
         return CreateMessage(requestData.Type, (uint)message.Command, message);
     }
 
-    public ProtobufMessageResponse ParseMask(
-        byte[] trueMask,
-        MessageKey? Request)
+    public ProtobufMessageResponse ParseResponse(
+        byte[] data,
+        MessageKey? request)
     {
         // Every reply is reported as skipped, whatever the mask holds.
         return ProtobufMessageResponse.CreateSkippedResponse(HandledMessageType);

@@ -14,7 +14,7 @@ internal abstract class Communication_GetSerialNumber :
 
     MessageType IMessageHandler.GetMessageType() => HandledMessageType;
     ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => HandleRequest(request);
-    ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => ParseMask(data, request);
+    ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => ParseResponse(data, request);
 
     public ProtobufMessage? HandleRequest(ProtobufMessageRequest requestData)
     {
@@ -35,7 +35,7 @@ internal abstract class Communication_GetSerialNumber :
         // CommandID serves as the message id.
         return CreateMessage(HandledMessageType, message.CommandID, message);
     }
-    public abstract ProtobufMessageResponse ParseMask(
-        byte[] trueMask,
-        MessageKey? Request);
+    public abstract ProtobufMessageResponse ParseResponse(
+        byte[] data,
+        MessageKey? request);
 }

@@ -23,10 +23,9 @@ WorkerFromDevice
   {
     try
     {
-      MessageType? nullable1 = lastCommand.HasValue ? new MessageType?(lastCommand.GetValueOrDefault().Type) : new MessageType?();
-      MessageType? nullable2 = nullable1;
+      MessageType? lastCommandType = lastCommand.HasValue ? new MessageType?(lastCommand.GetValueOrDefault().Type) : new MessageType?();
       MessageType messageType = this.HandledMessageType();
-      if (!(nullable2.GetValueOrDefault() == messageType & nullable2.HasValue))
+      if (!(lastCommandType.GetValueOrDefault() == messageType & lastCommandType.HasValue))
       {
         NLogger.Warn($"{StringTable.GetString2(-1804188368)}{this.HandledMessageType()}{StringTable.GetString2(-1804187806)}{this.HandledMessageType()}{StringTable.GetString2(-1804187839)}", StringTable.GetString2(-1804187729), 19);
         return ProtobufMessageResponse.CreateSkippedResponse(this.HandledMessageType());
@@ -45,6 +44,6 @@ WorkerFromDevice
     {
       NLogger.Error($"{StringTable.GetString2(-1804181826)}{this.HandledMessageType()}{StringTable.GetString2(-1804182204)}", ex, StringTable.GetString2(-1804187729), 36);
     }
-    return ProtobufMessageResponse.CreateFailureResponse(this.HandledMessageType(), (Exception) new InvalidOperationException($"{StringTable.GetString2(-1804181858)}{this.HandledMessageType()}{StringTable.GetString2(-1804182204)}"), false);
+    return ProtobufMessageResponse.CreateFailureResponse(this.HandledMessageType(), new InvalidOperationException($"{StringTable.GetString2(-1804181858)}{this.HandledMessageType()}{StringTable.GetString2(-1804182204)}"), false);
   }
 }

@@ -104,7 +104,7 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker, IDisposable
             // The pending type is what OnMessageReceived matches replies against, and it is also
             // handed to the channel's ExchangeRaw.
             ReceivingForMessageType = new() { MessageType = request.Type, CommandId = message.Value.CommandID };
-            if (!SendWaitRcvLoop(message.Value))
+            if (!WriteToDevice(message.Value))
             {
                 ReceivingForMessageType = null;
                 NLogger.Warn($"Was not able to send message for {request.Type}");
@@ -115,8 +115,7 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker, IDisposable
             {
                 // When request.Timeout elapses the wait is canceled, and the TaskCanceledException
                 // handler below logs a timeout and returns a failed response.
-                ProtobufMessageResponse protobufMessageResponse = await TcsFromSendOperation.Task.WaitAsync(new CancellationTokenSource(request.Timeout).Token);
-                return protobufMessageResponse;
+                return await TcsFromSendOperation.Task.WaitAsync(new CancellationTokenSource(request.Timeout).Token);
             }
 
             // Without waiting, success means only that the write to the stream did not throw.
@@ -148,7 +147,7 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker, IDisposable
     /// Releases the unmanaged resources used by the object and optionally releases the managed resources.
     /// </summary>
     /// <param name="disposing">true to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
-    protected void Dispose2(bool disposing)
+    protected void Dispose(bool disposing)
     {
         if (!disposedValue)
         {
@@ -169,8 +168,8 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker, IDisposable
 
     public void Dispose()
     {
-        // Ne changez pas ce code. Placez le code de nettoyage dans la méthode 'Dispose2(bool disposing)'
-        Dispose2(disposing: true);
+        // Ne changez pas ce code. Placez le code de nettoyage dans la méthode 'Dispose(bool disposing)'
+        Dispose(disposing: true);
         GC.SuppressFinalize(this);
     }
     #endregion
@@ -199,7 +198,7 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker, IDisposable
         HidInputReceiver.Received += OnDataReceived;
     }
 
-    private bool SendWaitRcvLoop(ProtobufMessage message)
+    private bool WriteToDevice(ProtobufMessage message)
     {
         if (MyHidStream == null)
         {

@@ -118,8 +118,7 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker
             {
                 // The token cancels after message.Timeout. The caught TaskCanceledException then
                 // yields an unsuccessful response instead of an exception.
-                var r = await _tcs.Task.WaitAsync(new CancellationTokenSource(message.Timeout).Token);
-                return r;
+                return await _tcs.Task.WaitAsync(new CancellationTokenSource(message.Timeout).Token);
             }
             else
             {
@@ -301,35 +300,35 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker
 
             string message = BitConverter.ToString(_buffer).Replace('-', ' ');
 
-            if (_buffer.Length < 3)
+            if (_buffer.Length < ProtobufMessage.HeaderSize)
             {
                 NLogger.Warn("Invalid message received");
                 return;
             }
 
             byte group = _buffer[0];
-            byte commandId = _buffer[1];
+            byte messageTypeByte = _buffer[1];
             byte length = _buffer[2];
 
             // The payload starts at offset 3. With a 64-byte buffer, length may be 1 to 61.
-            if (length == 0 || length > _buffer.Length - 3)
+            if (length == 0 || length > _buffer.Length - ProtobufMessage.HeaderSize)
             {
                 NLogger.Warn($"Invalid length received [{length}]");
                 return;
             }
 
             // The command byte must map to a defined MessageType before it is cast.
-            if(!Enum.IsDefined(typeof(MessageType), commandId))
+            if(!Enum.IsDefined(typeof(MessageType), messageTypeByte))
             {
-                NLogger.Warn($"Invalid command received [{commandId}]");
+                NLogger.Warn($"Invalid command received [{messageTypeByte}]");
                 return;
             }
 
             byte[] data = new byte[length];
 
-            Array.Copy(_buffer, 3, data, 0, length);
+            Array.Copy(_buffer, ProtobufMessage.HeaderSize, data, 0, length);
 
-            OnCommandReceived((MessageType)commandId, data);
+            OnCommandReceived((MessageType)messageTypeByte, data);
         }
     }
 

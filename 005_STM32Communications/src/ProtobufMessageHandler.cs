@@ -40,8 +40,8 @@ internal abstract class ProtobufMessageHandler
     {
         Type = pType,
         CommandID = pCommandID,
-        Data = pData.Take(60).ToArray(),
-        DataLength = (byte)Math.Min(pData.Length, 60)
+        Data = pData.Take(ProtobufMessage.MaxDataLength).ToArray(),
+        DataLength = (byte)Math.Min(pData.Length, ProtobufMessage.MaxDataLength)
     };
 
     /// <summary>
@@ -98,7 +98,7 @@ internal abstract class ProtobufMessageHandler
         // A stream over a fixed array cannot grow. A message encoding to more than 60 bytes makes
         // WriteTo throw NotSupportedException instead of being truncated. This is the same 60-byte
         // cap that the byte-array overload truncates to.
-        byte[] lBuffer = new byte[60];
+        byte[] lBuffer = new byte[ProtobufMessage.MaxDataLength];
         int lDataLength;
 
         // Disposing the stream leaves lBuffer intact, so the written bytes remain available after

@@ -15,7 +15,7 @@ internal abstract class ReceivedMessageHandlerBase : ProtobufMessageHandler, IMe
 
     ProtobufMessage? IMessageHandler.Serialize(ProtobufMessageRequest request) => HandledMessageType != request.Type
         ? throw new ArgumentException($"Invalid message type. Expected {HandledMessageType} but got {request.Type}")
-        : CreateMessage(HandledMessageType, 0, new byte[60], 0);
+        : CreateMessage(HandledMessageType, 0, new byte[ProtobufMessage.MaxDataLength], 0);
 
     ProtobufMessageResponse IMessageHandler.Deserialize(byte[] data, MessageKey? request) => HandleReceivedMessage(data, request);
 }

@@ -37,9 +37,9 @@ internal sealed class STM32Interface : ISTM32Manager
 	{
 		// The uploads run in sequence and each checks the link on its own. If the first throws,
 		// the second never runs.
-		await RunCleanUpdate(() => hidProtobufHandler.UpdateSTMBrailleToQwertyAsync(brailleTableCompressedBytes));
+		await RunIfConnected(() => hidProtobufHandler.UpdateSTMBrailleToQwertyAsync(brailleTableCompressedBytes));
 
-		await RunCleanUpdate(() => hidProtobufHandler.UpdateSTMFnBrailleToQwertyAsync(fnBrailleTablecompressedBytes));
+		await RunIfConnected(() => hidProtobufHandler.UpdateSTMFnBrailleToQwertyAsync(fnBrailleTablecompressedBytes));
 	}
 
 	public async Task<VersionInfoModel?> GetSTMVersionInfoAsync()
@@ -55,7 +55,7 @@ internal sealed class STM32Interface : ISTM32Manager
 			}
 
 			// When the link is down this yields null and the existing cache is left untouched.
-			var versionModel = await RunCleanUpdate<VersionInfoModel?>(GetSTMVersionInfo, null);
+			var versionModel = await RunIfConnected<VersionInfoModel?>(GetSTMVersionInfo, null);
 			if (versionModel is not null)
 			{
 				// The cache object is created once and then reused; later results overwrite it
@@ -88,56 +88,56 @@ internal sealed class STM32Interface : ISTM32Manager
 	/// <returns></returns>
 	public async Task<VersionInfoModel?> GetNRFVersionInfoAsync()
 	{
-		return await RunCleanUpdate<VersionInfoModel?>(GetNRFVersionInfo, null);
+		return await RunIfConnected<VersionInfoModel?>(GetNRFVersionInfo, null);
 	}
 
 	public async Task<string?> GetStmSerialNumberInfoAsync()
 	{
 		// Both a skipped call and a null reply from the device come back as an empty string.
-		return await RunCleanUpdate<string?>(GetStmSerialNumberInfo, string.Empty) ?? string.Empty;
+		return await RunIfConnected<string?>(GetStmSerialNumberInfo, string.Empty) ?? string.Empty;
 	}
 
 	public async Task<bool?> GetModifierKeysStatusAsync()
 	{
 		// A skipped call returns null, which callers can tell apart from the device reporting
 		// false.
-		return await RunCleanUpdate<bool?>(hidProtobufHandler.RequestModifierKeysStatusAsync, default);
+		return await RunIfConnected<bool?>(hidProtobufHandler.RequestModifierKeysStatusAsync, default);
 	}
 
 	public async Task SetModifierKeysAsync(bool enable)
 	{
-		await RunCleanUpdate(() => hidProtobufHandler.SendModifierKeysMessageAsync(enable));
+		await RunIfConnected(() => hidProtobufHandler.SendModifierKeysMessageAsync(enable));
 	}
 
 	public async Task SendShutdownSystemEventAsync()
 	{
-		await RunCleanUpdate(SendShutDown);
+		await RunIfConnected(SendShutDown);
 	}
 
 	public async Task SendRestartSystemEventAsync()
 	{
-		await RunCleanUpdate(SendRestart);
+		await RunIfConnected(SendRestart);
 	}
 
 	public async Task SendLogoutSystemEventAsync()
 	{
-		await RunCleanUpdate(SendLogout);
+		await RunIfConnected(SendLogout);
 	}
 
 	public async Task SendLockSystemEventAsync()
 	{
-		await RunCleanUpdate(SendLock);
+		await RunIfConnected(SendLock);
 	}
 
 	public async Task SendUnknownSystemEventAsync()
 	{
-		await RunCleanUpdate(SendUnknown);
+		await RunIfConnected(SendUnknown);
 	}
 
 	/// <summary>
 	/// Only a down link is handled here. Exceptions from the delegate reach the caller.
 	/// </summary>
-	private async Task<T> RunCleanUpdate<T>(Func<Task<T>> stmUpdateFunc, T defaultValue)
+	private async Task<T> RunIfConnected<T>(Func<Task<T>> stmUpdateFunc, T defaultValue)
 	{
 		if (!hidProtobufHandler.IsValid)
 		{
@@ -148,7 +148,7 @@ internal sealed class STM32Interface : ISTM32Manager
 		return await stmUpdateFunc();
 	}
 
-	private async Task RunCleanUpdate(Func<Task> stmUpdateFunc)
+	private async Task RunIfConnected(Func<Task> stmUpdateFunc)
 	{
 		if (!hidProtobufHandler.IsValid)
 		{

@@ -10,18 +10,18 @@ internal sealed class SerialNumberMessageHandler : Communication_GetSerialNumber
 {
     public override MessageType HandledMessageType => MessageType.STM_SERIAL_NUMBER;
 
-    public override ProtobufMessageResponse ParseMask(byte[] trueMask, MessageKey? Request)
+    public override ProtobufMessageResponse ParseResponse(byte[] data, MessageKey? request)
     {
         try
         {
-            SerialNumberInfo info = SerialNumberInfo.Parser.ParseFrom(trueMask);
+            SerialNumberInfo info = SerialNumberInfo.Parser.ParseFrom(data);
             if (info.CommandID == 255)
             {
                 return ProtobufMessageResponse.CreateFailureResponse(HandledMessageType, new InvalidOperationException($"{HandledMessageType} error reply"));
             }
-            if (info.CommandID != Request?.Id || Request?.Type != HandledMessageType)
+            if (info.CommandID != request?.Id || request?.Type != HandledMessageType)
             {
-                NLogger.Warn($"Response ({info.CommandID}) does not match request ({Request?.Id}), response will be ignored");
+                NLogger.Warn($"Response ({info.CommandID}) does not match request ({request?.Id}), response will be ignored");
                 return ProtobufMessageResponse.CreateSkippedResponse(HandledMessageType);
             }
             return ProtobufMessageResponse.CreateSuccessResponse(HandledMessageType, info.SerialNumber);

@@ -12,7 +12,7 @@ internal sealed class SerialNumberHandler : Communication_GetSerialNumber
 
 		public override MessageType HandledMessageType => MessageType.NRF_SERIAL_NUMBER;
 
-		public override ProtobufMessageResponse ParseMask(byte[] data, MessageKey? request)
+		public override ProtobufMessageResponse ParseResponse(byte[] data, MessageKey? request)
 		{
 			try
 			{

@@ -32,5 +32,5 @@ internal abstract class WorkerFromDevice : ProtobufMessageHandler, IMessageHandl
     /// <inheritdoc/>
     public ProtobufMessage? Process(ProtobufMessageRequest pProtobufMessage) => HandledMessageType() != pProtobufMessage.Type
         ? throw new ArgumentException($"Invalid message type. Expected {HandledMessageType()} but got {pProtobufMessage.Type}")
-        : CreateMessage(HandledMessageType(), 0, new byte[60], 0);
+        : CreateMessage(HandledMessageType(), 0, new byte[ProtobufMessage.MaxDataLength], 0);
 }

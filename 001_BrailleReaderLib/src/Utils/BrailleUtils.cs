@@ -43,7 +43,7 @@ namespace BrailleReaderLib.Utils
         /// Same indexing as brailleTable for the German ANSI form; it holds lowercase letters and
         /// lookups are case-sensitive.
         /// </summary>
-        public static char[] german_bits_to_unicode =
+        public static char[] germanBrailleTable =
            {' ', 'a', ',', 'b', '.', 'k',
            ';', 'l', '"', 'c', 'i', 'f',
            '|', 'm', 's', 'p', '!', 'e',
@@ -306,9 +306,9 @@ namespace BrailleReaderLib.Utils
                 {
                     // Same 64-entry limit as brailleTable: dots 7 or 8 throw.
                     unicodeChar &= (char)0xff;
-                    if (unicodeChar < german_bits_to_unicode.Length)
+                    if (unicodeChar < germanBrailleTable.Length)
                     {
-                        char c_asciiChar = german_bits_to_unicode[unicodeChar];
+                        char c_asciiChar = germanBrailleTable[unicodeChar];
                         asciiChars[i] = c_asciiChar;
                     }
                     else
@@ -383,9 +383,9 @@ namespace BrailleReaderLib.Utils
         public static byte GermanUnicodeToBits(char uc)
         {
             byte bits = 0;
-            for (int i = 0; i < german_bits_to_unicode.Length; i++)
+            for (int i = 0; i < germanBrailleTable.Length; i++)
             {
-                if (german_bits_to_unicode[i] == uc)
+                if (germanBrailleTable[i] == uc)
                 {
                     bits = (byte)i;
                     break;

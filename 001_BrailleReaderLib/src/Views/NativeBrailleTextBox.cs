@@ -49,8 +49,7 @@ namespace BrailleReaderLib.Views
         {
             get
             {
-                int carPosition = (int)this.GetValue(CursorPositionProperty);
-                return carPosition;
+                return (int)this.GetValue(CursorPositionProperty);
             }
 
             set

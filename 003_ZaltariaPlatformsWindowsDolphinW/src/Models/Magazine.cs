@@ -104,7 +104,7 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models
         public override int GetHashCode()
         {
             var hashCode = new HashCode();
-            MetaNvpList.ForEach(mlnvp => hashCode.Add(mlnvp));
+            MetaNvpList.ForEach(metaNvp => hashCode.Add(metaNvp));
             Issues.ForEach(issue => hashCode.Add(issue));
 
             return HashCode.Combine(Id, Name, Language, ContentProviderId, UserId, IsSubscribed, CanUnsubscribe, hashCode.ToHashCode());

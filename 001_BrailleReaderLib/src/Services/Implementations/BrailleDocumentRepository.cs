@@ -309,16 +309,14 @@ namespace BrailleReaderLib.Services.Implementations
         {
             string encodedSegment = await GetBraille(startPos, endPos);
             byte[] stringbytes = Encoding.UTF8.GetBytes(encodedSegment);
-            var decodedSegment = Encoding.UTF8.GetString(stringbytes);
-            return decodedSegment;
+            return Encoding.UTF8.GetString(stringbytes);
         }
 
         public async Task<string> GetAllFileEncodedText()
         {
             var document = await this.GetLastOpenDocument();
             var filePath = document!.FilePath;
-            string text = await File.ReadAllTextAsync(filePath);
-            return text;
+            return await File.ReadAllTextAsync(filePath);
         }
 
         public string GetSHA256CheckSum(string filePath)

@@ -172,7 +172,7 @@ namespace STM32Communications.HidInterface
         public async Task<bool?> RequestModifierKeysStatusAsync()
         {
             NLogger.Debug("RequestModifierKeysStatusAsync");
-            STMUtils msg = new STMUtils() { CommandID = 0 };
+            STMUtils msg = new STMUtils() { CommandID = (uint)STMUtilsCommands.GET_MODIFIER_KEYS_ENABLED };
             var response = await _protobufMessageBroker.SendAsync(new ProtobufMessageRequest(MessageType.STM_UTILS, msg, TimeSpan.FromSeconds(3)));
 
             if (response is null || !response.IsSuccess)
@@ -195,7 +195,7 @@ namespace STM32Communications.HidInterface
 
         public async Task<bool> SendModifierKeysMessageAsync(bool enableModifierKeys)
         {
-            STMUtils msg = new STMUtils() { CommandID = 1, ModifierKeysEnabled = enableModifierKeys };
+            STMUtils msg = new STMUtils() { CommandID = (uint)STMUtilsCommands.SET_MODIFIER_KEYS_ENABLED, ModifierKeysEnabled = enableModifierKeys };
             var response = await _protobufMessageBroker.SendAsync(new ProtobufMessageRequest(MessageType.STM_UTILS, msg, TimeSpan.FromSeconds(3)));
 
             if (response is null || !response.IsSuccess)
@@ -219,7 +219,7 @@ namespace STM32Communications.HidInterface
         public async Task SendSystemEventMessageAsync(SystemEvents systemEvents)
         {
             NLogger.Info($"SendCommandMessageAsync: {systemEvents}");
-            STMUtils msg = new STMUtils() { CommandID = 2, SystemEvent = (uint)systemEvents };
+            STMUtils msg = new STMUtils() { CommandID = (uint)STMUtilsCommands.NOTIFY_SYSTEM_EVENT, SystemEvent = (uint)systemEvents };
             // The result is not reported to the caller, and the timeout is one second instead of
             // the three seconds used elsewhere.
             var response = await _protobufMessageBroker.SendAsync(new ProtobufMessageRequest(MessageType.STM_UTILS, msg, TimeSpan.FromSeconds(1)), false);

@@ -14,12 +14,12 @@ namespace STM32Communications.KeyCode
         /// Each mask must fit in the low 8 bits because the (byte) cast drops any higher bits. A
         /// chord value is then used directly as a table index.
         /// </summary>
-        public static readonly byte D1Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(513);
-        public static readonly byte D2Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(514);
-        public static readonly byte D3Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(515);
-        public static readonly byte D4Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(516);
-        public static readonly byte D5Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(517);
-        public static readonly byte D6Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(518);
+        public static readonly byte D1Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(HidPageUsageBrailleConstants.BRAILLE_KEYBOARD_DOT_1);
+        public static readonly byte D2Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(HidPageUsageBrailleConstants.BRAILLE_KEYBOARD_DOT_2);
+        public static readonly byte D3Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(HidPageUsageBrailleConstants.BRAILLE_KEYBOARD_DOT_3);
+        public static readonly byte D4Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(HidPageUsageBrailleConstants.BRAILLE_KEYBOARD_DOT_4);
+        public static readonly byte D5Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(HidPageUsageBrailleConstants.BRAILLE_KEYBOARD_DOT_5);
+        public static readonly byte D6Mask = (byte)HidBrailleConstants.KeyCodeToKeyMask(HidPageUsageBrailleConstants.BRAILLE_KEYBOARD_DOT_6);
 
         /// <summary>
         /// Each name lists the dots that are OR-ed together, so D145 = D1Mask | D4Mask | D5Mask.
@@ -163,7 +163,7 @@ namespace STM32Communications.KeyCode
         {
             // The size of the existing Map sets the chunk limit, so the caller must preset Map to
             // the maximum length.
-            byte[] vs = new byte[outputMap.Map.Length];
+            byte[] encoded = new byte[outputMap.Map.Length];
             ushort destIdx = 0;
             ushort prevFlag = 0;
 
@@ -174,14 +174,14 @@ namespace STM32Communications.KeyCode
             // at index 1.
             if (index != 1)
             {
-                vs[destIdx++] = (byte)((index & 0x3F) | 0x80);
+                encoded[destIdx++] = (byte)((index & 0x3F) | 0x80);
             }
 
             if ((index & 0xC0) != prevFlag)
             {
                 // -1 disables the room check. This only emits the bits 6–7 byte when the start
                 // index is 64 or above.
-                AddExtendedBytes(vs, ref destIdx, ref prevFlag, index, -1);
+                AddExtendedBytes(encoded, ref destIdx, ref prevFlag, index, -1);
             }
 
             ushort srcIdx = index;
@@ -195,24 +195,24 @@ namespace STM32Communications.KeyCode
                     {
                         // A contiguous entry needs room for an optional bits 6–7 byte plus the
                         // value.
-                        if ((srcIdx & 0xC0) != prevFlag && !AddExtendedBytes(vs, ref destIdx, ref prevFlag, srcIdx, vs.Length - 1))
+                        if ((srcIdx & 0xC0) != prevFlag && !AddExtendedBytes(encoded, ref destIdx, ref prevFlag, srcIdx, encoded.Length - 1))
                             break;
-                        if (destIdx >= vs.Length)
+                        if (destIdx >= encoded.Length)
                             break;
-                        vs[destIdx++] = inputMap[srcIdx];
+                        encoded[destIdx++] = inputMap[srcIdx];
                     }
                     else
                     {
                         // After a gap, the entry needs room for an optional bits 6–7 byte, an
                         // index byte and the value (3 bytes).
-                        if ((srcIdx & 0xC0) != prevFlag && !AddExtendedBytes(vs, ref destIdx, ref prevFlag, srcIdx, vs.Length - 2) || destIdx >= vs.Length - 1)
+                        if ((srcIdx & 0xC0) != prevFlag && !AddExtendedBytes(encoded, ref destIdx, ref prevFlag, srcIdx, encoded.Length - 2) || destIdx >= encoded.Length - 1)
                             break;
 
                         // Example: entries 1 = 0x04 and 3 = 0x05, starting at 1, encode as [04,
                         // 83, 05] and leave index at 4.
                         index = srcIdx;
-                        vs[destIdx++] = (byte)((srcIdx & 0x3F) | 0x80);
-                        vs[destIdx++] = inputMap[srcIdx];
+                        encoded[destIdx++] = (byte)((srcIdx & 0x3F) | 0x80);
+                        encoded[destIdx++] = inputMap[srcIdx];
                     }
 
                     index++;
@@ -220,8 +220,8 @@ namespace STM32Communications.KeyCode
             }
 
             // The result is trimmed to the bytes actually written.
-            Array.Resize(ref vs, destIdx);
-            outputMap.Map = ByteString.CopyFrom(vs);
+            Array.Resize(ref encoded, destIdx);
+            outputMap.Map = ByteString.CopyFrom(encoded);
             outputMap.CalculateSize();
             return srcIdx == BrlToQwertyMapSize;
         }
@@ -260,12 +260,12 @@ namespace STM32Communications.KeyCode
         /// Writes 11 followed by bits 6–7 of srcIdx and records them in prevFlag. When maxLen is
         /// positive, it refuses if destIdx has already reached maxLen.
         /// </summary>
-        private static bool AddExtendedBytes(byte[] vs, ref ushort destIdx, ref ushort prevFlag, ushort srcIdx, int maxLen = 0)
+        private static bool AddExtendedBytes(byte[] encoded, ref ushort destIdx, ref ushort prevFlag, ushort srcIdx, int maxLen = 0)
         {
             if (maxLen > 0 && destIdx >= maxLen)
                 return false;
 
-            vs[destIdx++] = (byte)(0xC0 | ((srcIdx >> 6) & 0x3));
+            encoded[destIdx++] = (byte)(0xC0 | ((srcIdx >> 6) & 0x3));
             prevFlag = (ushort)(srcIdx & 0xC0);
             return true;
         }

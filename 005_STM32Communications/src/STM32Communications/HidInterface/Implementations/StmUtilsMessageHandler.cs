@@ -40,7 +40,7 @@ internal sealed class StmUtilsMessageHandler
 		return ProtobufMessageHandler.CreateMessage(
 			HandledType(),
 			stmUtilsMessage.CommandID,
-			(IMessage)stmUtilsMessage);
+			stmUtilsMessage);
 	}
 
 	public ProtobufMessageResponse HandleResponse(byte[] data, MessageKey? requestKey)
@@ -52,7 +52,7 @@ internal sealed class StmUtilsMessageHandler
 			// CommandID 0xFF marks an error reply and skips the request-key match, so an error
 			// always reaches the switch. Any other reply is skipped unless its ID and the key's
 			// type both match; a null requestKey skips every non-error reply.
-			var isError = parseMessage.CommandID == 0xFF;
+			var isError = parseMessage.CommandID == (uint)STMUtilsCommands.STM_UTILS_ERROR;
 			if (!isError && !(parseMessage.CommandID == requestKey?.Id
 								&& requestKey?.Type == HandledType()))
 			{
