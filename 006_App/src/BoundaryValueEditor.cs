@@ -37,7 +37,7 @@ public sealed class BoundaryValueEditor : SettingMenuItemViewModel
     {
         // editValue must be a boxed double; unboxing any other type, even a boxed int, throws
         // InvalidCastException.
-        var validEntry = SettingsProvider.TrySetNumber(Setting, (double)editValue);
+        var validEntry = SettingsProvider.TrySetBoundary(Setting, (double)editValue);
 
         if (!validEntry)
         {

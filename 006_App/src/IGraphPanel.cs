@@ -8,11 +8,11 @@ public interface IGraphPanel
     /// </summary>
     event System.Action<string> StatusChanged;
 
-    void Start();
+    void StartStatusListener();
 
-    void Stop();
+    void StartFileListener();
 
-    void Navigate(string expression);
+    void SendFileToRunningInstance(string path);
 
-    void Refresh();
+    void StopFileListener();
 }

@@ -5,25 +5,24 @@ using BrailleReaderLib;
 /// </summary>
 public interface IMapInteractionManager
 {
-    void ApplyStyle(App.GraphSettings.KEYMAPEditViewModel style);
+    void ApplyAllSettings(App.GraphSettings.KEYMAPEditViewModel editor);
 
     /// <summary>
-    /// The result reports whether the value was set, and throwIfNotFound lets an unmatched
-    /// descriptor raise an error instead.
+    /// The result reports whether the value was set, and persist also saves it to the settings.
     /// </summary>
-    bool TrySetValue(ValueDescriptor descriptor, object value, bool throwIfNotFound);
+    bool TrySetValue(ValueDescriptor descriptor, object value, bool persist);
     /// <summary>
-    /// Numeric counterpart of TrySetValue, with no option to throw.
+    /// Sets one graph boundary edge and always saves it; an empty or inverted range is refused.
     /// </summary>
-    bool TrySetNumber(ValueDescriptor descriptor, double value);
+    bool TrySetBoundary(ValueDescriptor descriptor, double value);
 
     /// <summary>
-    /// Gets the value of a property for an item
+    /// Asks the user for a value in a text entry dialog
     /// </summary>
-    /// <param name="name">Name of the item (path)</param>
-    /// <param name="property">Property to retrieve</param>
-    /// <returns>Value of the property or null if not found</returns>
-    object GetProperty(string name, string property);
+    /// <param name="title">Title of the dialog</param>
+    /// <param name="currentValue">Text the entry starts with</param>
+    /// <returns>The entered value, or null if none was submitted</returns>
+    object PromptForValue(string title, string currentValue);
 
     /// <summary>
     /// Gets the value of an option

@@ -21,8 +21,7 @@ public interface IMathBrailleTranslator : IBaseMathTranslationService
     string Translate(System.Collections.Generic.List<object> expression);
 
     /// <summary>
-    /// Returns nothing, unlike Translate(string), which takes the same kind of LaTeX input and
-    /// returns the braille ASCII directly. So calling it does not by itself yield any braille text.
+    /// Sets the braille math code that later translations use.
     /// </summary>
-    void SetLatex(string latex);
+    void SetMathCode(string mathCode);
 }

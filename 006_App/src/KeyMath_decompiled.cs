@@ -84,10 +84,10 @@ internal sealed class GraphSettingsService : IMapInteractionManager
 		this.dialogService = dialogService;
 	}
 
-	public void ApplyStyle(KEYMAPEditViewModel editor)
+	public void ApplyAllSettings(KEYMAPEditViewModel editor)
 	{
 		graphEditor = editor;
-		bool flag = false;
+		bool boundariesSent = false;
 		foreach (GraphOption item in Enum.GetValues(typeof(GraphOption)).Cast<GraphOption>())
 		{
 			ValueDescriptor descriptor = SettingDescriptorFactory.CreateDescriptor(item);
@@ -96,11 +96,11 @@ internal sealed class GraphSettingsService : IMapInteractionManager
 			{
 				// Every boundary kind returns the same boundaries record, so the combined script
 				// is sent once, not once per edge.
-				if (!flag)
+				if (!boundariesSent)
 				{
 					string value = JsonConvert.SerializeObject(boundaries);
 					ExecuteScript(descriptor.GetLabel(), value);
-					flag = true;
+					boundariesSent = true;
 				}
 			}
 			else
@@ -140,7 +140,7 @@ internal sealed class GraphSettingsService : IMapInteractionManager
 		return true;
 	}
 
-	public bool TrySetNumber(ValueDescriptor descriptor, double value)
+	public bool TrySetBoundary(ValueDescriptor descriptor, double value)
 	{
 		GraphBoundariesContext context = new GraphBoundariesContext();
 		GraphBounds boundaries = LoadBoundaries();
@@ -175,23 +175,23 @@ internal sealed class GraphSettingsService : IMapInteractionManager
 	private void ExecuteScript(string template, string value)
 	{
 		// The label is a format template with the value in {0}. Scripts are dropped until
-		// ApplyStyle has set an editor.
+		// ApplyAllSettings has set an editor.
 		string text = string.Format(template, value);
 		graphEditor?.ExecuteScriptCommand?.Execute(text);
 	}
 
 	public object GetOption(GraphOption kind)
 	{
-		// Kinds numbered 3 or below all share the one boundaries record; higher kinds read a
-		// setting named after the kind.
-		if ((int)kind > 3)
+		// The boundary kinds, up to BottomBoundary, all share the one boundaries record; later
+		// kinds read a setting named after the kind.
+		if (kind > GraphOption.BottomBoundary)
 		{
 			return KeyMath.Properties.Settings.GetSharedInstance()[kind.ToString()];
 		}
 		return LoadBoundaries();
 	}
 
-	public object GetProperty(string title, string currentValue)
+	public object PromptForValue(string title, string currentValue)
 	{
 		DialogResultCapture capture = new DialogResultCapture();
 		capture.result = null;
@@ -256,7 +256,7 @@ public sealed class LicensedMainViewModel : CommonLib.ViewModels.AbstractBaseMai
 		this.mathMenuViewModel = mathMenuViewModel;
 		_viewModel = KeyMathMainViewModel;
 		this.graphPanel = graphPanel;
-		// Subscribing happens before Start so early status changes are not missed.
+		// Subscribing happens before StartStatusListener so early status changes are not missed.
 		SubscribeToGraphPanel();
 	}
 
@@ -266,7 +266,7 @@ public sealed class LicensedMainViewModel : CommonLib.ViewModels.AbstractBaseMai
 		// Dispose skip this.
 		statusChangedHandler = OnGraphPanelStatusChanged;
 		graphPanel.StatusChanged += statusChangedHandler;
-		graphPanel.Start();
+		graphPanel.StartStatusListener();
 	}
 
 	public void StartLicensingCheck()

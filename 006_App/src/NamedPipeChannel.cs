@@ -10,7 +10,7 @@ internal sealed class NamedPipeChannel : IGraphPanel
 {
     private CancellationTokenSource _cancelTokenSource;
     private readonly MathMenuViewModel _mMathMenuViewModel;
-    private Action<string> _mNotifyPathThatChanged;
+    private Action<string> _statusChanged;
 
     public NamedPipeChannel(MathMenuViewModel pMathMenuViewModel)
     {
@@ -25,44 +25,44 @@ internal sealed class NamedPipeChannel : IGraphPanel
     {
         add
         {
-            var original = _mNotifyPathThatChanged;
+            var original = _statusChanged;
             Action<string> assumed;
 
             do
             {
                 assumed = original;
                 Action<string> newEventHandlers = (Action<string>)Delegate.Combine(assumed, value);
-                original = System.Threading.Interlocked.CompareExchange(ref _mNotifyPathThatChanged, newEventHandlers, assumed);
+                original = System.Threading.Interlocked.CompareExchange(ref _statusChanged, newEventHandlers, assumed);
             } while (original != assumed);
         }
         remove
         {
-            var original = _mNotifyPathThatChanged;
+            var original = _statusChanged;
             Action<string> assumed;
 
             do
             {
                 assumed = original;
                 Action<string> newEventHandlers = (Action<string>)Delegate.Remove(assumed, value);
-                original = System.Threading.Interlocked.CompareExchange(ref _mNotifyPathThatChanged, newEventHandlers, assumed);
+                original = System.Threading.Interlocked.CompareExchange(ref _statusChanged, newEventHandlers, assumed);
             } while (original != assumed);
         }
     }
 
-    public void Start()
+    public void StartStatusListener()
     {
         // Runs the blocking server loop on the thread pool so the caller returns at once.
         Task.Run(RunPipeServerLoop);
     }
 
-    public void Stop()
+    public void StartFileListener()
     {
-        // Each call creates a new token source; Refresh cancels and disposes it.
+        // Each call creates a new token source; StopFileListener cancels and disposes it.
         _cancelTokenSource = new CancellationTokenSource();
         Task.Run(StartPipeServerAsync);
     }
 
-    public void Navigate(string pPath)
+    public void SendFileToRunningInstance(string pPath)
     {
         try
         {
@@ -85,7 +85,7 @@ internal sealed class NamedPipeChannel : IGraphPanel
         }
     }
 
-    public void Refresh()
+    public void StopFileListener()
     {
         if (_cancelTokenSource != null)
         {
@@ -117,7 +117,7 @@ internal sealed class NamedPipeChannel : IGraphPanel
                     else
                     {
                         // Handlers run on the pipe thread, not the UI thread.
-                        _mNotifyPathThatChanged?.Invoke(message);
+                        _statusChanged?.Invoke(message);
                     }
                 }
             }

@@ -37,7 +37,7 @@ internal static class WindowActivator
         // A minimized window is shown again first; otherwise it would stay minimized.
         if (IsIconic(handle))
         {
-            ShowWindow(handle, 9);
+            ShowWindow(handle, CommonLib.Utils.WindowsApi.Constants.SW_RESTORE);
         }
         SetForegroundWindow(handle);
     }

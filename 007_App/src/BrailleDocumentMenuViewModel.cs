@@ -35,7 +35,7 @@ public sealed class BrailleDocumentMenuViewModel : FileManagerMenuViewModel
         }
         else
         {
-            SetItems(document.Select(x => CreateMenuItemImporterFileListNavigationBack(x)));
+            SetItems(document.Select(x => CreateOpenDocumentMenuItem(x)));
         }
     }
 
@@ -62,7 +62,7 @@ public sealed class BrailleDocumentMenuViewModel : FileManagerMenuViewModel
         }
     }
 
-    private OpenDocumentMenuItem CreateMenuItemImporterFileListNavigationBack(BrailleDocument document)
+    private OpenDocumentMenuItem CreateOpenDocumentMenuItem(BrailleDocument document)
     {
         return new OpenDocumentMenuItem(document, _navigationService,
             mBrailleDocumentRepository,

@@ -57,10 +57,10 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     #region IBrailleDocumentRepository2
 
     /// <inheritdoc />
-    public BrailleDocument GetCurrent() => new(string.Empty) { CursorPosition = 0, CheckSum = string.Empty };
+    public BrailleDocument CreateEmptyDocument() => new(string.Empty) { CursorPosition = 0, CheckSum = string.Empty };
 
     /// <inheritdoc />
-    public async Task<BrailleDocument> GetCurrentAsync()
+    public async Task<BrailleDocument> PickAndOpenDocumentAsync()
     {
         try
         {
@@ -104,7 +104,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
         }
 
         // A mismatch means the file's checksum differs from the content; Cancel aborts, Yes writes
-        // through RenameAsync, and No falls through to save only the cursor position.
+        // through SaveToFileAsync, and No falls through to save only the cursor position.
         if (brailleDocument.CheckSum != GetDocumentChecksumByContent(content))
         {
             NLogger.Debug(@"CRC has been modified outside of the App. Ask for confirmation", nameof(BrailleDocumentService), 93);
@@ -114,7 +114,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
                 case MessageBoxResult.Cancel:
                     return false;
                 case MessageBoxResult.Yes:
-                    return await RenameAsync(brailleDocument, content);
+                    return await SaveToFileAsync(brailleDocument, content);
                 case MessageBoxResult.No:
                 default:
                     break;
@@ -133,18 +133,18 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     /// <param name="brailleDocument">The brailleDocument to be saved.</param>
     /// <param name="content">The content to be saved.</param>
     /// <returns>True if the save was successful, otherwise false.</returns>
-    public async Task<bool> RenameAsync(BrailleDocument brailleDocument, string content)
+    public async Task<bool> SaveToFileAsync(BrailleDocument brailleDocument, string content)
     {
         // If the file no longer exists, the user picks a new location; otherwise it is overwritten
         // in place.
         if (!File.Exists(brailleDocument.FilePath))
         {
-            var (result, _) = await ValidateAsync(brailleDocument, content);
+            var (result, _) = await SaveAsAsync(brailleDocument, content);
 
             return result;
         }
 
-        return await UpdateCrc(brailleDocument, content);
+        return await WriteFileAsync(brailleDocument, content);
     }
 
     /// <summary>
@@ -153,7 +153,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     /// <param name="brailleDocument">The braille document to be saved.</param>
     /// <param name="content">The content to be saved.</param>
     /// <returns>Returns true (non empty file name) and the file name</returns>
-    public async Task<(bool, string)> ValidateAsync(BrailleDocument brailleDocument, string content)
+    public async Task<(bool, string)> SaveAsAsync(BrailleDocument brailleDocument, string content)
     {
         // Starts in the document's own folder when it has a path; GetDirectoryName returns null
         // for a root path, hence the second fallback.
@@ -174,7 +174,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
         if (result)
         {
             brailleDocument.FilePath = filePath;
-            result = await UpdateCrc(brailleDocument, content);
+            result = await WriteFileAsync(brailleDocument, content);
         }
 
         var fileName = Path.GetFileName(brailleDocument.FilePath);
@@ -188,7 +188,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     /// <param name="brailleDocument">The braille document</param>
     /// <param name="content">The content to write.</param>
     /// <returns>Returns true if the content was written; otherwise false.</returns>
-    public async Task<bool> UpdateCrc(BrailleDocument brailleDocument, string content)
+    public async Task<bool> WriteFileAsync(BrailleDocument brailleDocument, string content)
     {
         // BRF files go to the repository and checksum as Unicode braille but reach disk as ASCII
         // braille, hence the round trip.
@@ -248,7 +248,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     public async Task<IEnumerable<BrailleDocument>> ListDocumentsAsync()
     {
         // Only the ten most recently opened documents are returned.
-        return await _documentRepository.GetDocumentsByLastOpenedAsync(10);
+        return await _documentRepository.GetDocumentsByLastOpenedAsync(QuantityLastOpened);
     }
 
     /// <summary>
@@ -298,7 +298,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     /// Updates the checksum of a document from its file on disk.
     /// </summary>
     /// <param name="brailleDocument">The braille document</param>
-    public void SetCurrent(BrailleDocument brailleDocument)
+    public void UpdateChecksumFromFile(BrailleDocument brailleDocument)
     {
         // Throws if the file is missing; the checksum reflects the file on disk, not unsaved
         // edits.
@@ -332,7 +332,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     /// <param name="brailleDocument">The braille document</param>
     /// <param name="content">The content to export.</param>
     /// <returns>Returns true if the export is successful; otherwise false. </returns>
-    public bool IsNameTaken(BrailleDocument brailleDocument, string content)
+    public bool Export(BrailleDocument brailleDocument, string content)
     {
         var fileName = string.IsNullOrEmpty(brailleDocument.FileName)
             ? StringResources.ResourceString07()
@@ -363,7 +363,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     /// Shows the translator menu and stores the selected translation table.
     /// </summary>
     /// <returns>Returns true if a table was selected; otherwise false.</returns>
-    public bool HasUnsavedChanges()
+    public bool SelectTranslationTable()
     {
         // Set by the command the menu invokes on selection; it stays null if the menu closes
         // without a choice.
@@ -391,7 +391,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
         {
             var tableName = result.ToString();
             // The chosen table name is what ImportCallback and ExportCallback later look up.
-            _applicationSettingsService.SetName(tableName);
+            _applicationSettingsService.SetPreferredTranslatorId(tableName);
         }
         catch (FormatException exception)
         {
@@ -413,7 +413,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     public async Task<BrailleDocument> OpenAsync(string filePath) => await OpenDocument(filePath);
 
     /// <inheritdoc />
-    public void Register(BrailleDocument brailleDocument)
+    public void RaiseDocumentChanged(BrailleDocument brailleDocument)
     {
         DocumentChanged?.Invoke(this, brailleDocument);
     }
@@ -441,9 +441,9 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
 
         try
         {
-            // The Title setting is used as the encoding name; an unknown name or any other failure
+            // The PreferredEncoding setting is used as the encoding name; an unknown name or any other failure
             // falls back to Encoding.Default, which is UTF-8 on .NET 8.
-            return Encoding.GetEncoding(_applicationSettingsService.Title);
+            return Encoding.GetEncoding(_applicationSettingsService.PreferredEncoding);
         }
         catch (Exception ex)
         {
@@ -461,7 +461,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     private string GetDefaultFolderPath()
     {
         // A stored folder that no longer exists falls back to the user's Documents folder.
-        var settingsPath = _applicationSettingsService.LoadValue();
+        var settingsPath = _applicationSettingsService.GetLastUsedDirectory();
         
         if (!string.IsNullOrEmpty(settingsPath) && Directory.Exists(settingsPath))
         {
@@ -486,7 +486,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
 
     private async Task ExportCallback(CancellationToken cancellationToken)
     {
-        var translator = _translatorManager.GetBrailleTranslator(_applicationSettingsService.GetName());
+        var translator = _translatorManager.GetBrailleTranslator(_applicationSettingsService.GetPreferredTranslatorId());
         // A missing table or missing export data returns without writing anything or showing a
         // toast.
         if (translator is null || _exportData is null)
@@ -544,7 +544,7 @@ internal sealed class BrailleDocumentService : BrailleReaderLib.Services.Braille
     
     private async Task ImportCallback(CancellationToken cancellationToken)
     {
-        var translator = _translatorManager.GetBrailleTranslator(_applicationSettingsService.GetName());
+        var translator = _translatorManager.GetBrailleTranslator(_applicationSettingsService.GetPreferredTranslatorId());
         if (translator is null || _importData is null)
         {
             return;

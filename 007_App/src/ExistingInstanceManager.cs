@@ -23,7 +23,7 @@ internal sealed class ExistingInstanceManager : IStorageService
         _brailleFileReaderWriter = brailleFileReaderWriter;
     }
 
-    public void Refresh()
+    public void StartListening()
     {
         NLogger.Info(Info.OnExistingInstanceManagerStart, Info.ExistingInstanceManager, 27);
         _cancelSource = new CancellationTokenSource();
@@ -31,7 +31,7 @@ internal sealed class ExistingInstanceManager : IStorageService
     }
 
     /// <summary>Send the args to the existing instance.</summary>
-    public void Open(string fullPath)
+    public void SendToRunningInstance(string fullPath)
     {
         // Connect waits at most 1000 ms for the running copy's pipe. Any failure, including a
         // timeout, is logged and not rethrown.
@@ -55,7 +55,7 @@ internal sealed class ExistingInstanceManager : IStorageService
         }
     }
 
-    public void Close()
+    public void StopListening()
     {
         NLogger.Info(Info.StopMonitoring, Info.ExistingInstanceManager, 81);
         // Cancelling before disposing lets the pending connection wait end through the token.
@@ -84,7 +84,7 @@ internal sealed class ExistingInstanceManager : IStorageService
     }
 
     /// <summary>
-    /// Only one server stream exists at a time, and a new one is created for each client. Close
+    /// Only one server stream exists at a time, and a new one is created for each client. StopListening
     /// cancels the token, which ends the wait for a connection.
     /// </summary>
     private async Task MonitorPipeAsync()

@@ -9,29 +9,29 @@ public interface IBrailleDocumentRepository2
 {
     event EventHandler<BrailleDocument> DocumentChanged;
 
-    BrailleDocument GetCurrent();
+    BrailleDocument CreateEmptyDocument();
 
-    Task<BrailleDocument> GetCurrentAsync();
+    Task<BrailleDocument> PickAndOpenDocumentAsync();
 
     Task<bool> SaveAsync(BrailleDocument brailleDocument, string content);
 
-    Task<bool> RenameAsync(BrailleDocument brailleDocument, string content);
+    Task<bool> SaveToFileAsync(BrailleDocument brailleDocument, string content);
 
-    Task<(bool, string)> ValidateAsync(BrailleDocument brailleDocument, string content);
+    Task<(bool, string)> SaveAsAsync(BrailleDocument brailleDocument, string content);
 
     Task<IEnumerable<BrailleDocument>> ListDocumentsAsync();
 
     ImportData ReadImportData(string filePath);
 
-    void SetCurrent(BrailleDocument brailleDocument);
+    void UpdateChecksumFromFile(BrailleDocument brailleDocument);
 
-    bool IsNameTaken(BrailleDocument brailleDocument, string content);
+    bool Export(BrailleDocument brailleDocument, string content);
 
     Task<bool> DeleteAsync(BrailleDocument brailleDocument);
 
-    bool HasUnsavedChanges();
+    bool SelectTranslationTable();
 
     Task<BrailleDocument> OpenAsync(string filePath);
 
-    void Register(BrailleDocument brailleDocument);
+    void RaiseDocumentChanged(BrailleDocument brailleDocument);
 }

@@ -3,15 +3,15 @@
 /// </summary>
 public interface ISettingsStore
 {
-    void SetEnabled(bool value);
+    void SetConfirmDelete(bool value);
 
-    string GetName();
+    string GetPreferredTranslatorId();
 
-    void SetName(string value);
+    void SetPreferredTranslatorId(string value);
 
-    string Title { get; set; }
+    string PreferredEncoding { get; set; }
 
-    string LoadValue();
+    string GetLastUsedDirectory();
 
     void SetLastUsedDirectory(string value);
 }

@@ -4,11 +4,11 @@
 /// </summary>
 public interface IStorageService
 {
-    void Refresh();
+    void StartListening();
 
-    void Open(string fullPath);
+    void SendToRunningInstance(string fullPath);
 
     Task OpenAsync(string fullPath);
 
-    void Close();
+    void StopListening();
 }

@@ -35,7 +35,7 @@ public sealed class ImportFileMenuItem : AbstractBaseMenuItemViewModel
             // The folder is stored before the file is read, so it is remembered even when reading
             // returns no data.
             SaveLastDocumentOpenedPath(filePath);
-            if (_importDataService.HasUnsavedChanges())
+            if (_importDataService.SelectTranslationTable())
             {
                 ImportData? importData = _importDataService?.ReadImportData(filePath);
                 // A null result ends the action without navigation.
@@ -63,7 +63,7 @@ public sealed class ImportFileMenuItem : AbstractBaseMenuItemViewModel
     /// </summary>
     private string GetDefaultPath()
     {
-        string lastOpenedDocumentPath = _localSettingsService.LoadValue();
+        string lastOpenedDocumentPath = _localSettingsService.GetLastUsedDirectory();
         if (!string.IsNullOrEmpty(lastOpenedDocumentPath) && Directory.Exists(lastOpenedDocumentPath))
         {
             return lastOpenedDocumentPath;

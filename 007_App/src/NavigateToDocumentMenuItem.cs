@@ -19,11 +19,11 @@ public sealed class NavigateToDocumentMenuItem : AbstractBaseMenuItemViewModel
     }
 
     /// <summary>
-    /// GetCurrent's result is passed on unchecked, whatever the repository holds at this moment.
+    /// CreateEmptyDocument's result is passed on unchecked.
     /// </summary>
     public override void TriggerItem()
     {
-        var currentDocument = _documentRepository.GetCurrent();
+        var currentDocument = _documentRepository.CreateEmptyDocument();
         _navigationService.NavigateTo(
             typeof(BrailleEditorViewModel),
             navigationParameters: new NavigationParameters()

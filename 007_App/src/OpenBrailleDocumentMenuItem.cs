@@ -21,7 +21,7 @@ public sealed class OpenBrailleDocumentMenuItem : AbstractBaseMenuItemViewModel
 	/// </summary>
 	public override async void TriggerItem()
 	{
-		BrailleReaderLib.Models.BrailleDocument? brailleDocument = await _importDataService.GetCurrentAsync();
+		BrailleReaderLib.Models.BrailleDocument? brailleDocument = await _importDataService.PickAndOpenDocumentAsync();
 		// With no current document the item does nothing: no navigation and no message.
 		if (brailleDocument != null)
 		{

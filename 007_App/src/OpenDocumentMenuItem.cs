@@ -50,11 +50,11 @@ public sealed class OpenDocumentMenuItem : AbstractBaseMenuItemViewModel
             await HandleMissingFile();
             return;
         }
-        // The timestamp is saved before SetCurrent and navigation, so the stored record is updated
+        // The timestamp is saved before UpdateChecksumFromFile and navigation, so the stored record is updated
         // before the editor opens it.
         _document.LastOpened = DateTime.Now;
         await _brailleDocumentRepository.UpdateDocumentAsync(_document);
-        _currentDocumentRepository.SetCurrent(_document);
+        _currentDocumentRepository.UpdateChecksumFromFile(_document);
         _navigationService.NavigateTo(
             typeof(BrailleEditorViewModel),
             navigationParameters: new NavigationParameters()
@@ -66,8 +66,8 @@ public sealed class OpenDocumentMenuItem : AbstractBaseMenuItemViewModel
     }
 
     /// <summary>
-    /// Steps run in order: log the path, delete the record, tell the user, then Register the
-    /// document with the current-document repository.
+    /// Steps run in order: log the path, delete the record, tell the user, then raise
+    /// DocumentChanged for the document.
     /// </summary>
     private async Task HandleMissingFile()
     {
@@ -85,6 +85,6 @@ public sealed class OpenDocumentMenuItem : AbstractBaseMenuItemViewModel
                     _document.FilePath
             )
         );
-        _currentDocumentRepository.Register(_document);
+        _currentDocumentRepository.RaiseDocumentChanged(_document);
     }
 }

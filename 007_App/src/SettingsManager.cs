@@ -8,42 +8,42 @@ internal sealed class AppPreferences
     {
     }
 
-    public bool IsEnabled()
+    public bool IsConfirmDeleteEnabled()
     {
         return Settings.GetInstance().ConfirmDelete;
     }
 
-    public void SetEnabled(bool value)
+    public void SetConfirmDelete(bool value)
     {
         Settings.GetInstance().ConfirmDelete = value;
-        Reset();
+        Save();
     }
 
-    public string GetName()
+    public string GetPreferredTranslatorId()
     {
         return Settings.GetInstance().PreferredTranslatorId;
     }
 
-    public void SetName(string value)
+    public void SetPreferredTranslatorId(string value)
     {
         Settings.GetInstance().PreferredTranslatorId = value;
-        Reset();
+        Save();
     }
 
     /// <summary>
-    /// Backed by the preferred encoding setting, not a display title.
+    /// Backed by the preferred encoding setting.
     /// </summary>
-    public string Title
+    public string PreferredEncoding
     {
         get { return Settings.GetInstance().PreferredEncoding; }
         set
         {
             Settings.GetInstance().PreferredEncoding = value;
-            Reset();
+            Save();
         }
     }
 
-    public string LoadValue()
+    public string GetLastUsedDirectory()
     {
         return Settings.GetInstance().LastUsedDirectory;
     }
@@ -51,14 +51,14 @@ internal sealed class AppPreferences
     public void SetLastUsedDirectory(string value)
     {
         Settings.GetInstance().LastUsedDirectory = value;
-        Reset();
+        Save();
     }
 
     /// <summary>
     /// Writes the shared Settings instance to storage. Every setter calls this, so each change is
     /// saved immediately rather than batched.
     /// </summary>
-    public void Reset()
+    public void Save()
     {
         Settings.GetInstance().Save();
     }

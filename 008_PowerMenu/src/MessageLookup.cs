@@ -46,15 +46,15 @@ internal static class MessageLookup
     /// Takes the first key at or above threshold, relying on enumeration in the ascending order
     /// added: 35 gives the 40 text, 0 or below the 10 text, above 100 null.
     /// </summary>
-    public static string GetPrimaryMessage(int threshold)
+    public static string GetBatteryIcon(int threshold)
     {
         return StatusLookup.FirstOrDefault(x => x.Key >= threshold).Value;
     }
 
     /// <summary>
-    /// Same banding as GetPrimaryMessage over the time texts.
+    /// Same banding as GetBatteryIcon over the time texts.
     /// </summary>
-    public static string GetSecondaryMessage(int threshold)
+    public static string GetChargingBatteryIcon(int threshold)
     {
         return TimeStatusLookup.FirstOrDefault(x => x.Key >= threshold).Value;
     }
@@ -62,7 +62,7 @@ internal static class MessageLookup
     /// <summary>
     /// Throws KeyNotFoundException for a ConnectionInfo with no entry.
     /// </summary>
-    public static string GetMessage(ConnectionInfo status)
+    public static string GetConnectionIcon(ConnectionInfo status)
     {
         return BatteryStatusLookup[status];
     }

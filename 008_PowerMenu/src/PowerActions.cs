@@ -13,13 +13,13 @@ internal sealed class PowerActions : IOperationSteps
         UNKNOW_EVENT
     }
 
-    public void Begin()
+    public void Lock()
     {
         DeclareShortcutEventType(PowerEvent.UNKNOW_EVENT);
         WindowsApi.LockWorkStation();
     }
 
-    public void Advance()
+    public void Sleep()
     {
         DeclareShortcutEventType(PowerEvent.UNKNOW_EVENT);
         WindowsApi.SetSuspendState(false, true, true);
@@ -32,13 +32,13 @@ internal sealed class PowerActions : IOperationSteps
         Process.Start("shutdown", "/r /f /t 0");
     }
 
-    public void Suspend()
+    public void ShutDown()
     {
         DeclareShortcutEventType(PowerEvent.SHUTDOWN);
         Process.Start("shutdown", "/s /f /t 0");
     }
 
-    public void Finish()
+    public void LogOff()
     {
         DeclareShortcutEventType(PowerEvent.LOGOFF);
         WindowsApi.ExitWindowsEx(0, 0);

@@ -10,7 +10,7 @@ using PowerMenu;
 public sealed class ShellItem : TextHolder
 {
     private string sourceFileName;
-    private string displayFileName;
+    private string iconPath;
     private AppItemKind? kind;
     private FileAttributes fileAttributes;
     public IEnumerable<ShellItem> Children = Array.Empty<ShellItem>();
@@ -44,7 +44,7 @@ public sealed class ShellItem : TextHolder
         }
 
         SourceFileName(fileSystemInfo.FullName);
-        DisplayFileName(fileSystemInfo.FullName);
+        IconPath(fileSystemInfo.FullName);
         FileAttributes(fileSystemInfo.Attributes);
         // Prefer the shell display name. If the shell lookup throws, fall back to the file name
         // without its extension.
@@ -61,12 +61,12 @@ public sealed class ShellItem : TextHolder
         Kind(fileIsDirectory ? AppItemKind.Folder : AppItemKind.File);
     }
 
-    public ShellItem(string sourceFileName, string name, string displayFileName,
+    public ShellItem(string sourceFileName, string name, string iconPath,
         AppItemKind? kind = AppItemKind.Application)
     {
         SourceFileName(sourceFileName);
         Name = name;
-        DisplayFileName(displayFileName);
+        IconPath(iconPath);
         Kind(kind);
     }
 
@@ -77,14 +77,14 @@ public sealed class ShellItem : TextHolder
     {
     }
 
-    public string DisplayFileName()
+    public string IconPath()
     {
-        return displayFileName;
+        return iconPath;
     }
 
-    public void DisplayFileName(string value)
+    public void IconPath(string value)
     {
-        displayFileName = value;
+        iconPath = value;
     }
 
     public string SourceFileName()
@@ -130,14 +130,14 @@ public sealed class ShellItem : TextHolder
         };
     }
 
-    public bool HasPresets()
+    public bool HasChildren()
     {
         return Children.Any();
     }
 
     public override ReadableString GetReadableText()
     {
-        if (HasPresets()) return new ReadableString(string.Format(StatusResources.LocalizedText12(), Name));
+        if (HasChildren()) return new ReadableString(string.Format(StatusResources.LocalizedText12(), Name));
         return new ReadableString(Name);
     }
 

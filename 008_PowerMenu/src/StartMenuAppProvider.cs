@@ -33,7 +33,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     private readonly string _userStartMenuDirectory = Path.Join(Environment.GetFolderPath(Environment.SpecialFolder.StartMenu), ResourceStringLoader.GetString(668610598));
     private List<ShellItem> cachedLaunchItemModels = [];
     private readonly SemaphoreSlim _loadingLaunchItemsSemaphoreSlim = new(1, 1);
-    private bool isLoaded = true;
+    private bool isDirty = true;
     #endregion
 
     /// 构造函数
@@ -68,12 +68,12 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     public bool HasChanges()
     {
         // The flag is set to true before every load, and nothing in this class clears it.
-        return isLoaded;
+        return isDirty;
     }
 
     public void SetDirty(bool value)
     {
-        isLoaded = value;
+        isDirty = value;
     }
 
     /// 判断文件或文件夹是否是隐藏的
@@ -90,19 +90,19 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     }
 
     /// 获取新增的启动项目
-    public async Task<IEnumerable<ShellItem>> GetAllAsync()
+    public async Task<IEnumerable<ShellItem>> GetAddedItemsAsync()
     {
         return (await _loadingLaunchItemsTaskCompletionSource.Task).Item1;
     }
 
     /// 获取移除的启动项目
-    public async Task<IEnumerable<ShellItem>> GetArchivedAsync()
+    public async Task<IEnumerable<ShellItem>> GetRemovedItemsAsync()
     {
         return (await _loadingLaunchItemsTaskCompletionSource.Task).Item2;
     }
 
     /// 获取缓存的全部启动项目
-    public async Task<IEnumerable<ShellItem>> GetPendingAsync()
+    public async Task<IEnumerable<ShellItem>> GetAllItemsAsync()
     {
         await _loadingLaunchItemsTaskCompletionSource.Task;
         return cachedLaunchItemModels;
@@ -111,7 +111,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     /// 获取图标图像源
     public ImageSource GetThumbnail(ShellItem item)
     {
-        var convertedPath = item.DisplayFileName();
+        var convertedPath = item.IconPath();
 
         // 检查文件是否存在
         if (!IsValidIconPath(convertedPath))
@@ -153,8 +153,8 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
 
             NLogger.Debug("LaunchItemsTask Start");
             // 并行处理获取开始菜单启动项目和系统安装应用的任务
-            var taskStartMenuModels = Task.Run(() => Search(_userStartMenuDirectory));
-            var taskPackageStartMenuModels = Task.Run(() => Search(_programDataStartMenuDirectory));
+            var taskStartMenuModels = Task.Run(() => GetLaunchItems(_userStartMenuDirectory));
+            var taskPackageStartMenuModels = Task.Run(() => GetLaunchItems(_programDataStartMenuDirectory));
             var taskDirectoryModels = Task.Run(() => GetInstallAppListInComputer());
             await Task.WhenAll(taskStartMenuModels, taskPackageStartMenuModels, taskDirectoryModels);
 
@@ -193,7 +193,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     }
 
     /// 获取目录下的快捷方式和文件夹项目
-    public IEnumerable<ShellItem> Search(string directoryPath)
+    public IEnumerable<ShellItem> GetLaunchItems(string directoryPath)
     {
         return GetPackageStartMenuLaunchItemsFromDirectory(directoryPath, false, null)
             .Concat(GetFolderLaunchItemsFromDirectory(directoryPath));
@@ -330,15 +330,13 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     /// 加载默认文件夹图标
     private static ImageSource DefaultFolder()
     {
-        Icon computerIcon = IconLocator.GetDefaultIcon(IconLocator.SIID_FOLDER);
-        return computerIcon?.ToImageSource();
+        return IconLocator.GetDefaultIcon(IconLocator.SIID_FOLDER)?.ToImageSource();
     }
 
     /// 处理未知文件类型
     private static ImageSource DefaultUnknowFileType()
     {
-        Icon computerIcon = IconLocator.GetDefaultIcon(IconLocator.SIID_DOCNOASSOC);
-        return computerIcon?.ToImageSource();
+        return IconLocator.GetDefaultIcon(IconLocator.SIID_DOCNOASSOC)?.ToImageSource();
     }
 
     /// 从注册表获取关联程序的图标
@@ -433,7 +431,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     }
 
     /// 启动项目
-    public bool Contains(ShellItem model)
+    public bool Launch(ShellItem model)
     {
         try
         {
@@ -468,7 +466,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     }
 
     /// 获取应用程序列表
-    public IEnumerable<ShellItem> GetAll()
+    public IEnumerable<ShellItem> GetPinnedApps()
     {
         IEnumerable<MenuEntry> models = [];
         try
@@ -487,7 +485,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
 
             // On a parse failure, the setting's default value is used instead. If there is no
             // default, models stays empty. A failure in this second parse is not caught here.
-            var defaultValue = ((SettingsBase)Settings.GetDefault()).Properties["PinnedAppsList"].DefaultValue as string;
+            var defaultValue = Settings.GetDefault().Properties["PinnedAppsList"].DefaultValue as string;
             if (defaultValue != null)
             {
                 models = JsonSerializer.Deserialize<IEnumerable<MenuEntry>>(defaultValue);
@@ -516,8 +514,8 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
                     else
                     {
                         // The package is no longer installed, so the entry is dropped from the
-                        // saved pinned list. Add removes it.
-                        Add(new ShellItem(model.FullPath, string.Empty, string.Empty, AppItemKind.StoreApp));
+                        // saved pinned list. Unpin removes it.
+                        Unpin(new ShellItem(model.FullPath, string.Empty, string.Empty, AppItemKind.StoreApp));
                     }
                 }
                 else
@@ -528,7 +526,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
                     {
                         var item = new ShellItem();
                         item.SourceFileName(model.FullPath);
-                        Add(item);
+                        Unpin(item);
                         continue;
                     }
 
@@ -545,7 +543,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     }
 
     /// 添加应用程序到固定列表
-    public bool Remove(ShellItem model)
+    public bool Pin(ShellItem model)
     {
         // Entries are appended without checking for an existing one with the same FullPath.
         if (string.IsNullOrEmpty(model.Name) || string.IsNullOrEmpty(model.SourceFileName()))
@@ -571,11 +569,11 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
 
         NLogger.Info("添加应用操作成功,应用 : " + model.Name + ResourceStringLoader.GetString(668611712));
 
-        return NotifyAppsChanged(models);
+        return SavePinnedApps(models);
     }
 
     /// 从固定列表移除应用程序
-    public bool Add(ShellItem model)
+    public bool Unpin(ShellItem model)
     {
         var models = JsonSerializer.Deserialize<List<MenuEntry>>(Settings.GetDefault().PinnedAppsList);
         if (models == null || models.Count == 0)
@@ -592,11 +590,11 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
 
         NLogger.Info(ResourceStringLoader.GetString(668611738) + model.SourceFileName() + ResourceStringLoader.GetString(668611755));
 
-        return NotifyAppsChanged(models);
+        return SavePinnedApps(models);
     }
 
     /// 判断是否已固定应用程序
-    public bool Update(ShellItem model)
+    public bool IsPinned(ShellItem model)
     {
         var models = JsonSerializer.Deserialize<List<MenuEntry>>(Settings.GetDefault().PinnedAppsList);
         if (models == null || models.Count == 0)
@@ -609,11 +607,11 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
     }
 
     /// 保存固定应用程序列表
-    private static bool NotifyAppsChanged(IEnumerable<MenuEntry> models)
+    private static bool SavePinnedApps(IEnumerable<MenuEntry> models)
     {
         try
         {
-            ((System.Windows.Threading.DispatcherObject)Application.Current)?.Dispatcher.Invoke(() =>
+            Application.Current?.Dispatcher.Invoke(() =>
             {
                 Settings.GetDefault().PinnedAppsList = JsonSerializer.Serialize(models);
                 Settings.GetDefault().Save();
@@ -682,7 +680,7 @@ internal sealed class StartMenuAppProvider : IRepositoryItemStore
             }
         }
 
-        NotifyAppsChanged(newApps);
+        SavePinnedApps(newApps);
     }
 
     /// 判断路径是否有效图标路径

@@ -16,19 +16,19 @@ public enum BatteryState
 
 public interface IWorkflowHost
 {
-    (string, string) GetCredentials();
+    (string, string) GetCurrentTimeTexts();
 
     ConnectionInfo GetConnectionInfo();
 
     BatteryStatus GetStatusReport();
 
-    void AddCompleted(Action handler);
+    void AddPowerStatusChanged(Action handler);
 
-    void RemoveCompleted(Action handler);
+    void RemovePowerStatusChanged(Action handler);
 
-    void AddFaulted(Action handler);
+    void AddNetworkChanged(Action handler);
 
-    void RemoveFaulted(Action handler);
+    void RemoveNetworkChanged(Action handler);
 }
 
 internal interface ITypedEnumerator<T> : ICursor, IReleasable
@@ -60,44 +60,44 @@ public interface IRepositoryItemStore
 
     void SetDirty(bool value);
 
-    IEnumerable<ShellItem> GetAll();
+    IEnumerable<ShellItem> GetPinnedApps();
 
-    bool Contains(ShellItem item);
+    bool Launch(ShellItem item);
 
     ShellItem FindByName(string name);
 
-    bool Remove(ShellItem item);
+    bool Pin(ShellItem item);
 
-    bool Add(ShellItem item);
+    bool Unpin(ShellItem item);
 
-    bool Update(ShellItem item);
+    bool IsPinned(ShellItem item);
 
-    Task<IEnumerable<ShellItem>> GetAllAsync();
+    Task<IEnumerable<ShellItem>> GetAddedItemsAsync();
 
-    Task<IEnumerable<ShellItem>> GetArchivedAsync();
+    Task<IEnumerable<ShellItem>> GetRemovedItemsAsync();
 
-    Task<IEnumerable<ShellItem>> GetPendingAsync();
+    Task<IEnumerable<ShellItem>> GetAllItemsAsync();
 
     Task<IEnumerable<ShellItem>> WhereAsync(Func<ShellItem, bool> predicate);
 
     ImageSource GetThumbnail(ShellItem source);
 
-    IEnumerable<ShellItem> Search(string query);
+    IEnumerable<ShellItem> GetLaunchItems(string directoryPath);
 
     void Refresh();
 }
 
 public interface IOperationSteps
 {
-    void Begin();
+    void Lock();
 
-    void Advance();
+    void Sleep();
 
-    void Suspend();
+    void ShutDown();
 
     void Restart();
 
-    void Finish();
+    void LogOff();
 }
 
 internal interface ITypedEnumerable<T> : IEnumeratorSource

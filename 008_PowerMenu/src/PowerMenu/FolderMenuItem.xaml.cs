@@ -37,12 +37,12 @@ namespace PowerMenu
         }
 
         /// <summary>
-        /// With bypass true the thumbnail is loaded right away on the calling thread; false or null
+        /// With loadIconNow true the thumbnail is loaded right away on the calling thread; false or null
         /// leaves Icon unset until LoadIconAsync runs.
         /// </summary>
-        public FolderMenuItem(TextHolder application, IRepositoryItemStore appManager, bool? bypass = false) : this(application, appManager)
+        public FolderMenuItem(TextHolder application, IRepositoryItemStore appManager, bool? loadIconNow = false) : this(application, appManager)
         {
-            if (bypass != null && bypass.Value)
+            if (loadIconNow != null && loadIconNow.Value)
             {
                 if (this.application is ShellItem submenu)
                 {
@@ -75,12 +75,11 @@ namespace PowerMenu
         {
             if (application is ShellItem submenu)
             {
-                // Adding is skipped when the submenu is already present, so triggering it again
-                // adds no duplicate.
-                if (!service.Contains(submenu))
+                // An entry that fails to launch is removed from the pinned list.
+                if (!service.Launch(submenu))
                 {
                     NLogger.Debug(MODULENAME + "Navigating to folder " + Application.Name, FUNCNAME);
-                    service.Add(submenu);
+                    service.Unpin(submenu);
                 }
             }
         }
@@ -89,7 +88,7 @@ namespace PowerMenu
         public IEnumerable<FolderMenuItem> GetChildItems()
         {
             // Throws for a non-ShellItem item or null Children; empty Children gives an empty
-            // sequence. Children are built without bypass, so their icons need LoadIconAsync.
+            // sequence. Children are built without loadIconNow, so their icons need LoadIconAsync.
             if (application is ShellItem menu && menu.Children != null)
                 return menu.Children.Select(ToFolder) ?? Array.Empty<FolderMenuItem>();
             else

@@ -30,10 +30,10 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
 
     #region Private Variables
     private bool _hasToastBeenTriggered = false;
-    private bool _fromSettingsSubMenu = false;
+    private bool _isUnpinDialogPending = false;
     private StatusBarViewModel _statusInformationViewModel;
     private PowerOptionsMenuViewModel _powerOptionsMenuViewModel;
-    private System.Timers.Timer timer1;
+    private System.Timers.Timer _clockTimer;
     private DelegateCommand _searchCommand;
     private DelegateCommand _clearSearchCommand;
     #endregion
@@ -146,7 +146,7 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         // appended last, so it always ends the list.
         DispatcherHelper.Dispatcher.BeginInvoke(new Action(() =>
         {   
-            IEnumerable<ActionMenuItem> items = _service.GetAll().Select(app => new ActionMenuItem(app, _service, null));
+            IEnumerable<ActionMenuItem> items = _service.GetPinnedApps().Select(app => new ActionMenuItem(app, _service, null));
 
             SetItems(items.Append(CreateAddAppMenuItem()));
         }), DispatcherPriority.DataBind);
@@ -164,13 +164,13 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
     {
         // While search results are shown after the remove dialog, the results are kept as they
         // are. The flag is consumed here either way.
-        if (_fromSettingsSubMenu && IsShowingSearchResults)
+        if (_isUnpinDialogPending && IsShowingSearchResults)
         {
-            _fromSettingsSubMenu = false;
+            _isUnpinDialogPending = false;
             return;
         }
         NLogger.Info("OnFocused", nameof(HomeMenuViewModel), 170);
-        _fromSettingsSubMenu = false;
+        _isUnpinDialogPending = false;
         // The index is taken before the rebuild, because the rebuilt list holds new item objects.
         int index = ListItems.IndexOf(SelectedItem);
         UpDateUI();
@@ -182,21 +182,21 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         // The first tick is aligned to the next minute boundary. At 12:00:42 the interval is (60 -
         // 42) * 1000 = 18000 ms, so the tick fires at 12:01:00. OnClockTick then switches the
         // interval to a full minute.
-        timer1 = new System.Timers.Timer((60 - DateTime.Now.Second) * 1000);
-        timer1.Elapsed += OnClockTick;
-        timer1.Start();
+        _clockTimer = new System.Timers.Timer((60 - DateTime.Now.Second) * 1000);
+        _clockTimer.Elapsed += OnClockTick;
+        _clockTimer.Start();
     }
 
     public void OnClockTick(object sender, ElapsedEventArgs e)
     {
         // After the aligning first tick, this keeps later ticks at a steady 60000 ms. The Elapsed
         // handler runs on a thread-pool thread, not the dispatcher.
-        if (timer1 != null && timer1.Interval != 60000)
+        if (_clockTimer != null && _clockTimer.Interval != 60000)
         {
-            timer1.Interval = 60000;
+            _clockTimer.Interval = 60000;
         }
 
-        var dateAndTime = _statusInformationService.GetCredentials();
+        var dateAndTime = _statusInformationService.GetCurrentTimeTexts();
         CurrentTime = dateAndTime.Item1;
         CurrentDate = dateAndTime.Item2;
     }
@@ -281,7 +281,7 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         {
             // A matching entry for which IsChild holds contributes its Children instead of itself.
             // Null Children adds nothing.
-            if (entry.HasPresets())
+            if (entry.HasChildren())
             {
                 allApplications.AddRange(entry.Children ?? Array.Empty<ShellItem>());
             }
@@ -329,13 +329,13 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         return false;
     }
 
-    public string GetPinnedAppName()
+    public string PinSelectedApp()
     {
-        // Returns null unless the selection is an application item that the service reports as
+        // Returns null unless the selection is an application item that the service has now
         // pinned.
         if (_selectedItem is FolderMenuItem itemVM &&
             itemVM.Application is ShellItem app &&
-            _service.Remove(app))
+            _service.Pin(app))
         {
             NLogger.Info("Pinned application '" + app.Name + "'.", nameof(HomeMenuViewModel), 310);
             return app.Name;
@@ -343,19 +343,19 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         return null;
     }
 
-    public void ConfirmRemoveApp()
+    public void ConfirmUnpinSelectedApp()
     {
         if (_selectedItem is FolderMenuItem itemVM &&
             itemVM.Application is ShellItem selectedApp)
         {
-            _fromSettingsSubMenu = true;
+            _isUnpinDialogPending = true;
             _dialogService.ShowYesNoDialog(
                 string.Format(StatusResources.LocalizedText36(), selectedApp.Name),
                 string.Format(StatusResources.LocalizedText37(), selectedApp.Name),
                 () =>
                 {
                     NLogger.Info("Removing application '" + selectedApp.Name + "'.", nameof(HomeMenuViewModel), 326);
-                    _service.Add(selectedApp);
+                    _service.Unpin(selectedApp);
                     // Both answers clear IsMainWindowActive, so closing the dialog has the same
                     // effect on the window flag either way.
                     ShellWindow.IsMainWindowActive = false;
@@ -366,18 +366,18 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         }
     }
 
-    public bool CanRemoveSelectedApp()
+    public bool IsSelectedAppPinned()
     {
         // Only application items can be removed, and the service decides for each one.
         if (_selectedItem is FolderMenuItem itemVM &&
             itemVM.Application is ShellItem app)
         {
-            return _service.Update(app);
+            return _service.IsPinned(app);
         }
         return false;
     }
 
-    public bool IsSelectedTTSApp()
+    public bool IsSelectedItemApp()
     {
         return _selectedItem is FolderMenuItem itemVM && itemVM.Application is ShellItem;
     }
@@ -404,7 +404,7 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
         }
     }
 
-    public void ExecutePowerAction()
+    public void SendWinCShortcut()
     {
         PowerController.Execute();
     }
@@ -438,7 +438,7 @@ public sealed class HomeMenuViewModel : AbstractBaseMenuViewModel
     {
         // The refresh is skipped while the remove dialog flag is set. Only RestoreFocus clears
         // that flag.
-        if (_fromSettingsSubMenu)
+        if (_isUnpinDialogPending)
         {
             return;
         }

@@ -47,7 +47,7 @@ public sealed partial class ShellWindow : Window
     private static readonly LowLevelKeyboardProc s_proc = HookCallback;
     private static IntPtr s_hookId = IntPtr.Zero;
 
-    private HwndSource? m_matsu;
+    private HwndSource? m_hwndSource;
 
     private bool m_isLoaded;
 
@@ -170,16 +170,16 @@ public sealed partial class ShellWindow : Window
 
     private void FreeResource()
     {
-        m_matsu?.RemoveHook(WindowHandleMessage);
-        m_matsu = null;
+        m_hwndSource?.RemoveHook(WindowHandleMessage);
+        m_hwndSource = null;
         UnhookWindowsHookEx(s_hookId);
     }
 
     private void OnSourceInitialized(object? sender, EventArgs e)
     {
         IntPtr handle = new WindowInteropHelper(this).Handle;
-        m_matsu = HwndSource.FromHwnd(handle);
-        m_matsu?.AddHook(WindowHandleMessage);
+        m_hwndSource = HwndSource.FromHwnd(handle);
+        m_hwndSource?.AddHook(WindowHandleMessage);
     }
 
 
@@ -221,7 +221,7 @@ public sealed partial class ShellWindow : Window
                     if (IsMainWindowActive || s_enterReleased)
                     {
                         s_enterReleased = false;
-                        IsMainWindowActive = SearchForegroundWindowbelongsToMyApplication();
+                        IsMainWindowActive = IsMainWindowInForeground();
                     }
 
                     break;
@@ -278,7 +278,7 @@ public sealed partial class ShellWindow : Window
     /// True only when the foreground window is exactly this process's main window. A zero process
     /// id means the lookup failed.
     /// </summary>
-    private static bool SearchForegroundWindowbelongsToMyApplication() 
+    private static bool IsMainWindowInForeground() 
     {
         if (Application.Current?.MainWindow is not Window mainWindow) 
         {

@@ -18,7 +18,7 @@ public sealed class MenuPageViewModel : PinnedAppsViewModel
         // If NavigationParameters is null, or the entry is not a ShellItem, item is null and the
         // current items are left unchanged.
         var item = context.NavigationParameters?[ResourceStringLoader.GetString(668609386)] as ShellItem;
-        if (item != null && item.HasPresets())
+        if (item != null && item.HasChildren())
         {
             SetItems(item.Children.Select(CreateMenuItem), null);
         }
@@ -26,6 +26,6 @@ public sealed class MenuPageViewModel : PinnedAppsViewModel
 
     private FolderMenuItem CreateMenuItem(ShellItem child)
     {
-        return new FolderMenuItem((TextHolder)child, host, true);
+        return new FolderMenuItem(child, host, true);
     }
 }

@@ -24,7 +24,7 @@ namespace PowerMenu
 
         protected readonly IRepositoryItemStore host;
         private readonly IDialogService _dialogService;
-        private readonly bool _isNavigateBackNeeded;
+        private readonly bool _loadOnNavigatedTo;
         private bool _isUpdateListItem;
         private bool _refreshAfterDelete;
 
@@ -33,12 +33,12 @@ namespace PowerMenu
         #region CONTRUCTOR
 
         public PinnedAppsViewModel(IRepositoryItemStore appManager, INavigationService navigationService,
-            IDialogService dialogService, bool isNavigateBackNeeded = true) :
+            IDialogService dialogService, bool loadOnNavigatedTo = true) :
             base(navigationService)
         {
             host = appManager;
             _dialogService = dialogService;
-            _isNavigateBackNeeded = isNavigateBackNeeded;
+            _loadOnNavigatedTo = loadOnNavigatedTo;
         }
 
         #endregion
@@ -51,7 +51,7 @@ namespace PowerMenu
             SetWindowTitle(StatusResources.LocalizedText02() + StringLookup.GetString(668609494) + StatusResources.PinnedAppsTitle);
 
             // Without this flag the page does not load entries when it is navigated to.
-            if (_isNavigateBackNeeded)
+            if (_loadOnNavigatedTo)
             {
                 await LoadPinnedItemsAsync();
             }
@@ -92,17 +92,17 @@ namespace PowerMenu
 
             host.SetDirty(false);
 
-            // The first load takes pending entries. Every later load takes all entries and then
-            // drops the archived ones.
+            // The first load takes every cached entry. Every later load takes the newly added
+            // entries and then drops the removed ones.
             var applications = _isUpdateListItem
-                ? await host.GetAllAsync()
-                : await host.GetPendingAsync();
+                ? await host.GetAddedItemsAsync()
+                : await host.GetAllItemsAsync();
 
             ListItems.AddRange(applications.Select(CreateListItemViewModel));
 
             if (_isUpdateListItem)
             {
-                foreach (var archivedApp in await host.GetArchivedAsync())
+                foreach (var archivedApp in await host.GetRemovedItemsAsync())
                 {
                     // Cast throws if ListItems holds anything other than FolderMenuItem.
                     var toRemove = ListItems
@@ -130,7 +130,7 @@ namespace PowerMenu
             if (_selectedItem is FolderMenuItem itemViewModel)
             {
                 // Menu entries open the menu page instead of being triggered.
-                if (itemViewModel.Application is ShellItem app && app.HasPresets())
+                if (itemViewModel.Application is ShellItem app && app.HasChildren())
                 {
                     _navigationService.NavigateTo(typeof(MenuPageViewModel),
                         new NavigationParameters
@@ -145,9 +145,9 @@ namespace PowerMenu
             }
         }
 
-        public void NotifyAppsChanged()
+        public void SendWinCShortcut()
         {
-            PowerController.SendWinCopyShortcut();
+            PowerController.SendWinCShortcut();
         }
 
         public void ResetPinnedApps()
@@ -171,11 +171,11 @@ namespace PowerMenu
             }
         }
 
-        public string GetSelectedAppName()
+        public string PinSelectedApp()
         {
             if (_selectedItem is FolderMenuItem itemViewModel)
             {
-                if (itemViewModel.Application is ShellItem app && host.Remove(app))
+                if (itemViewModel.Application is ShellItem app && host.Pin(app))
                 {
                     return app.Name;
                 }
@@ -190,7 +190,7 @@ namespace PowerMenu
             {
                 if (itemViewModel.Application is ShellItem app)
                 {
-                    return !app.HasPresets();
+                    return !app.HasChildren();
                 }
             }
 
@@ -215,7 +215,7 @@ namespace PowerMenu
                     _dialogService.ShowYesNoDialog(
                         string.Format(StatusResources.LocalizedText36(), app.Name),
                         string.Format(StatusResources.LocalizedText37(), app.Name),
-                        () => isRemoved = host.Add(app),
+                        () => isRemoved = host.Unpin(app),
                         null,
                         MessageBoxImage.Question,
                         MessageBoxResult.Yes);
@@ -229,13 +229,13 @@ namespace PowerMenu
             return isRemoved;
         }
 
-        public bool CanPinSelectedApp()
+        public bool IsSelectedAppPinned()
         {
             if (_selectedItem is FolderMenuItem itemViewModel)
             {
                 if (itemViewModel.Application is ShellItem app)
                 {
-                    return host.Update(app);
+                    return host.IsPinned(app);
                 }
             }
 

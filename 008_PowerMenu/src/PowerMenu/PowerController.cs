@@ -13,13 +13,13 @@ internal static class PowerController
 
     public static void Execute()
     {
-        SendWinCopyShortcut();
+        SendWinCShortcut();
     }
 
     /// <summary>
     /// Windows goes down before C and comes up after it, so the target sees the chord.
     /// </summary>
-    public static void SendWinCopyShortcut()
+    public static void SendWinCShortcut()
     {
         WindowsApi.KeybdEvent(VirtualKeyLeftWindows, 0, 0, 0);
         WindowsApi.KeybdEvent(VirtualKeyC, 0, 0, 0);

@@ -23,17 +23,17 @@ public sealed class PowerOptionsMenuViewModel : AbstractBaseMenuViewModel
     public DelegateCommand? ButtonFocusCommand { get; set; }
 
     /// <summary>
-    /// The fourth menu item pairs this icon with Suspend.
+    /// The fourth menu item pairs this icon with ShutDown.
     /// </summary>
     public static string PowerIcon { get => Localization.powerIcon; }
 
-    public static string GetThirdOptionText() => Localization.signInIcon;
+    public static string GetSleepIcon() => Localization.signInIcon;
 
-    public static string GetFourthOptionText() => Localization.restartIcon;
+    public static string GetRestartIcon() => Localization.restartIcon;
 
-    public static string GetSecondOptionText() => Localization.lockIcon;
+    public static string GetLockIcon() => Localization.lockIcon;
 
-    public static string GetFirstOptionText() => Localization.accountIcon;
+    public static string GetLogOffIcon() => Localization.accountIcon;
 
     /// <summary>
     /// 初始化 PowerOptionsMenuViewModel 的新实例
@@ -48,11 +48,11 @@ public sealed class PowerOptionsMenuViewModel : AbstractBaseMenuViewModel
         // 使用静态图标
         IEnumerable<AbstractBaseMenuItemViewModel> items =
         [
-            new ActionMenuItemViewModel(StatusResources.LocalizedText32(), GetFirstOptionText(), _powerService.Finish),
-            new ActionMenuItemViewModel(StatusResources.LocalizedText17(), GetSecondOptionText(), _powerService.Begin),
-            new ActionMenuItemViewModel(StatusResources.LocalizedText33(), GetThirdOptionText(), _powerService.Advance),
-            new ActionMenuItemViewModel(StatusResources.LocalizedText31(), PowerIcon, _powerService.Suspend),
-            new ActionMenuItemViewModel(StatusResources.LocalizedText27(), GetFourthOptionText(), _powerService.Restart)
+            new ActionMenuItemViewModel(StatusResources.LocalizedText32(), GetLogOffIcon(), _powerService.LogOff),
+            new ActionMenuItemViewModel(StatusResources.LocalizedText17(), GetLockIcon(), _powerService.Lock),
+            new ActionMenuItemViewModel(StatusResources.LocalizedText33(), GetSleepIcon(), _powerService.Sleep),
+            new ActionMenuItemViewModel(StatusResources.LocalizedText31(), PowerIcon, _powerService.ShutDown),
+            new ActionMenuItemViewModel(StatusResources.LocalizedText27(), GetRestartIcon(), _powerService.Restart)
         ];
 
         SetItems(items);

@@ -180,7 +180,7 @@ public sealed partial class SearchView : UserControl
         _pinMenuItem = CommonLib.Utils.ContextMenuUtil.CreateContextMenuItem
         (
             StatusResources.LocalizedText23(), CommonLib.Utils.ContextMenuUtil.FormatInputGestureText(GestureKeys.PinApp(), LocalizedStrings.GetStringResource07()),
-            new DelegateCommand(AnnouncePinnedApp, null), false, false
+            new DelegateCommand(PinSelectedApp, null), false, false
         );
         _goToTopMenuItem = CommonLib.Utils.ContextMenuUtil.CreateContextMenuItem
         (
@@ -232,7 +232,7 @@ public sealed partial class SearchView : UserControl
                 strings.Search, CommonLib.Utils.ContextMenuUtil.FormatInputGestureText(GestureKeys.Search(), LocalizedStrings.GetStringResource09()),
                 new DelegateCommand(FocusSearchBox, null), false, false
             ),
-            CommonLib.Utils.ContextMenuUtil.CreateContextMenuItem(StatusResources.LocalizedText10(), GestureKeys.PowerAction(), new DelegateCommand(localViewModel.ExecutePowerAction, null), false, false)
+            CommonLib.Utils.ContextMenuUtil.CreateContextMenuItem(StatusResources.LocalizedText10(), GestureKeys.PowerAction(), new DelegateCommand(localViewModel.SendWinCShortcut, null), false, false)
         ];
         if (ResultsList is not null)
         {
@@ -259,19 +259,19 @@ public sealed partial class SearchView : UserControl
         // 500 ms after the menu closes.
         _canSearch = false;
 
-        AddSearchResult();
+        AddPinMenuItem();
         AddNavigationItems();
 
         // The header and the command are reset on every opening. The return keeps the remove
         // variant from being overwritten by the pin variant below.
-        if (ViewModel!.CanRemoveSelectedApp())
+        if (ViewModel!.IsSelectedAppPinned())
         {
             _pinMenuItem.Header = string.Format(StatusResources.LocalizedText35(), ViewModel!.GetSelectedAppName());
-            _pinMenuItem.Command = new DelegateCommand(RemoveSelectedApp, null);
+            _pinMenuItem.Command = new DelegateCommand(UnpinSelectedApp, null);
             return;
         }
         _pinMenuItem.Header = string.Format(StatusResources.LocalizedText23(), ViewModel!.GetSelectedAppName());
-        _pinMenuItem.Command = new DelegateCommand(AnnouncePinnedApp, null);
+        _pinMenuItem.Command = new DelegateCommand(PinSelectedApp, null);
     }
 
     private void OnContextMenuClosing(object sender, ContextMenuEventArgs e)
@@ -289,15 +289,15 @@ public sealed partial class SearchView : UserControl
         }
         // The pin item and the go-to items are temporary. They are removed on every close, and
         // OnContextMenuOpening adds back only the ones that apply.
-        RemoveSearchResult();
-        RemoveSelectionItems();
+        RemovePinMenuItem();
+        RemoveNavigationItems();
     }
     #endregion
 
-    public void AddSearchResult()
+    public void AddPinMenuItem()
     {
         if (ViewModel == null) return;
-        if (ViewModel!.IsSelectedTTSApp() && !_contextMenu.Items.Contains(_pinMenuItem))
+        if (ViewModel!.IsSelectedItemApp() && !_contextMenu.Items.Contains(_pinMenuItem))
         {
             // _pinMenuItemIndex is never assigned, so it stays 0 and the pin item always goes back
             // to the top of the menu.
@@ -305,7 +305,7 @@ public sealed partial class SearchView : UserControl
         }
     }
 
-    public void RemoveSearchResult()
+    public void RemovePinMenuItem()
     {
         if (_contextMenu.Items.Contains(_pinMenuItem))
         {
@@ -338,7 +338,7 @@ public sealed partial class SearchView : UserControl
         }
     }
 
-    public void RemoveSelectionItems()
+    public void RemoveNavigationItems()
     {
         if (CommonLib.Utils.ContextMenuUtil.GetContextMenuItemByName(_contextMenu, StatusResources.LocalizedText20()) is not { } localMenu)
         {
@@ -517,13 +517,13 @@ public sealed partial class SearchView : UserControl
             case Key.M:
                 if (Keyboard.Modifiers == ModifierKeys.Control)
                 {
-                    if (localViewModel.CanRemoveSelectedApp())
+                    if (localViewModel.IsSelectedAppPinned())
                     {
-                        RemoveSelectedApp();
+                        UnpinSelectedApp();
                     }
                     else
                     {
-                        AnnouncePinnedApp();
+                        PinSelectedApp();
                     }
                     // Only Ctrl+M is marked handled. Ctrl+F and Win+K keep routing after they are
                     // processed.
@@ -550,7 +550,7 @@ public sealed partial class SearchView : UserControl
             case Key.C:
                 if (Keyboard.Modifiers == ModifierKeys.Windows)
                 {
-                    ViewModel?.ExecutePowerAction();
+                    ViewModel?.SendWinCShortcut();
                 }
                 return;
         }
@@ -569,17 +569,17 @@ public sealed partial class SearchView : UserControl
         _focusIndex = 0;
     }
 
-    private void AnnouncePinnedApp()
+    private void PinSelectedApp()
     {
-        if (ViewModel?.GetPinnedAppName() is { } localMessage)
+        if (ViewModel?.PinSelectedApp() is { } localMessage)
         {
             UIAutomationHelper.RaiseNotification(string.Format(StatusResources.LocalizedText01(), localMessage), ResultsList, ResourceStringLoader.GetString(668609711));
         }
     }
 
-    private void RemoveSelectedApp()
+    private void UnpinSelectedApp()
     {
-        ViewModel?.ConfirmRemoveApp();
+        ViewModel?.ConfirmUnpinSelectedApp();
         ViewModel?.RestoreFocus();
     }
 

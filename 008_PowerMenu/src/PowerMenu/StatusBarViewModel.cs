@@ -16,8 +16,8 @@ public sealed class StatusBarViewModel : AbstractBaseViewModel
         _batService = batService;
         // Both refresh methods also run once below, so the icons have values before the first
         // callback fires.
-        _batService.AddCompleted(UpdateBatteryIcon);
-        _batService.AddFaulted(UpdateInternetIcon);
+        _batService.AddPowerStatusChanged(UpdateBatteryIcon);
+        _batService.AddNetworkChanged(UpdateInternetIcon);
 
         // Mise à jour immédiate au démarrage
         UpdateBatteryIcon();
@@ -52,11 +52,11 @@ public sealed class StatusBarViewModel : AbstractBaseViewModel
         int level = info.Percent;
         bool charging = info.Status == BatteryState.Charging;
 
-        // While charging, the secondary lookup is used for the same level; any other state uses
-        // the primary one.
+        // While charging, the charging icon lookup is used for the same level; any other state
+        // uses the plain one.
         BatteryIcon = charging
-            ? MessageLookup.GetSecondaryMessage(level)
-            : MessageLookup.GetPrimaryMessage(level);
+            ? MessageLookup.GetChargingBatteryIcon(level)
+            : MessageLookup.GetBatteryIcon(level);
     }
 
     public void UpdateInternetIcon()
@@ -64,6 +64,6 @@ public sealed class StatusBarViewModel : AbstractBaseViewModel
         // On récupère le statut courant de la connexion Internet
         ConnectionInfo status = _batService.GetConnectionInfo();
 
-        InternetIcon = MessageLookup.GetMessage(status);
+        InternetIcon = MessageLookup.GetConnectionIcon(status);
     }
 }

@@ -118,7 +118,7 @@ namespace PowerMenu
                 ContextMenuUtil.FormatInputGestureText(GestureKeys.PinSelectedApp(), LocalizedStrings.GetStringResource07()),
                 new DelegateCommand(PinSelectedApp));
             // The pin entry comes first, at index 0, the position UpdatePinMenuItem restores it
-            // to. ResetPinnedApps and NotifyAppsChanged are bound to the view model present now,
+            // to. ResetPinnedApps and SendWinCShortcut are bound to the view model present now,
             // not to a later DataContext.
             var items = new List<object>
             {
@@ -165,7 +165,7 @@ namespace PowerMenu
                 ContextMenuUtil.CreateContextMenuItem(
                     StatusResources.LocalizedText10(),
                     GestureKeys.NotifyChanges(),
-                    new DelegateCommand(ViewModel.NotifyAppsChanged))
+                    new DelegateCommand(ViewModel.SendWinCShortcut))
             };
 
             // Add the items to the context menu
@@ -185,7 +185,7 @@ namespace PowerMenu
 
         private void PinSelectedApp()
         {
-            var name = ViewModel?.GetSelectedAppName();
+            var name = ViewModel?.PinSelectedApp();
             if (name != null)
             {
                 UIAutomationHelper.RaiseNotification(
@@ -213,9 +213,9 @@ namespace PowerMenu
 
             UpdatePinMenuItem();
 
-            // This mapping of CanPinSelectedApp to the unpin command is the same one Ctrl+M uses,
+            // This mapping of IsSelectedAppPinned to the unpin command is the same one Ctrl+M uses,
             // so the menu and the shortcut always act alike.
-            if (ViewModel.CanPinSelectedApp())
+            if (ViewModel.IsSelectedAppPinned())
             {
                 _pinMenuItem.Header = string.Format(StatusResources.LocalizedText35(), ViewModel.GetSelectedAppTitle());
                 _pinMenuItem.Command = new DelegateCommand(UnpinSelectedApp);
@@ -267,7 +267,7 @@ namespace PowerMenu
                     // not. The same holds for Ctrl+M and Win+K.
                     if (Keyboard.Modifiers == ModifierKeys.Windows)
                     {
-                        ViewModel.NotifyAppsChanged();
+                        ViewModel.SendWinCShortcut();
                     }
                     break;
                 case Key.M:
@@ -279,7 +279,7 @@ namespace PowerMenu
                             break;
                         }
 
-                        if (ViewModel.CanPinSelectedApp())
+                        if (ViewModel.IsSelectedAppPinned())
                         {
                             UnpinSelectedApp();
                         }

@@ -63,7 +63,7 @@ public sealed class FileSideTests : KeyBrfServices
         // A missing file's item deletes its record and then tells the menu, which goes back once its last entry goes.
         var menu = Get<BrailleDocumentMenuViewModel>();
         menu.AddItem(item);
-        documents.Register(document);
+        documents.RaiseDocumentChanged(document);
         Assert.Empty(menu.ListItems);
         Assert.IsType<TranslatorMenuViewModel>(_shown[^1].ViewModel);
         Assert.Equal(NavigationType.BACKWARD, _shown[^1].NavigationType);
@@ -77,18 +77,18 @@ public sealed class FileSideTests : KeyBrfServices
         string path = WriteFile("new.brf", string.Empty);
         var document = new BrailleDocument(path);
 
-        Assert.True(await documents.RenameAsync(document, "⠁⠃ ⠉"));
+        Assert.True(await documents.SaveToFileAsync(document, "⠁⠃ ⠉"));
         Assert.Equal("AB C", File.ReadAllText(path));
         Assert.Equal(Checksum.GetDocumentChecksumByContent("⠁⠃ ⠉"), document.CheckSum);
         Assert.NotEqual(0, document.DocumentId);
 
-        Assert.True(await documents.RenameAsync(document, "⠉"));
+        Assert.True(await documents.SaveToFileAsync(document, "⠉"));
         Assert.Equal("C", File.ReadAllText(path));
         Assert.Equal(Checksum.GetDocumentChecksumByContent("⠉"), Assert.Single(await records.GetDocumentsByLastOpenedAsync(10)).CheckSum);
 
         // Other files are written as they are and get no record.
         string text = WriteFile("plain.txt", string.Empty);
-        Assert.True(await documents.RenameAsync(new BrailleDocument(text), "⠁b"));
+        Assert.True(await documents.SaveToFileAsync(new BrailleDocument(text), "⠁b"));
         Assert.Equal("⠁b", File.ReadAllText(text));
         Assert.Single(await documents.ListDocumentsAsync());
 

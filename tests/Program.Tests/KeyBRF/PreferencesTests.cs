@@ -15,10 +15,10 @@ public sealed class PreferencesTests : IDisposable
     public void PreferencesKeepTranslatorEncodingFolderAndConfirmDeleteAcrossANewInstance()
     {
         var preferences = new AppPreferences();
-        preferences.SetName("English UK grade 1");
-        preferences.Title = "iso-8859-1";
+        preferences.SetPreferredTranslatorId("English UK grade 1");
+        preferences.PreferredEncoding = "iso-8859-1";
         preferences.SetLastUsedDirectory("/books");
-        preferences.SetEnabled(false);
+        preferences.SetConfirmDelete(false);
         Settings.GetInstance().IsUpdate = false;
         Settings.GetInstance().Save();
 
@@ -29,7 +29,7 @@ public sealed class PreferencesTests : IDisposable
         Assert.Equal("/books", saved.LastUsedDirectory);
         Assert.False(saved.ConfirmDelete);
         Assert.False(saved.IsUpdate);
-        Assert.Equal("/books", preferences.LoadValue());
+        Assert.Equal("/books", preferences.GetLastUsedDirectory());
     }
 
     [Fact]
@@ -53,7 +53,7 @@ public sealed class PreferencesTests : IDisposable
         bool before = Settings.GetInstance().ConfirmDelete;
 
         editor.ToggleSetting(SettingType.ConfirmDelete);
-        editor.SetTitle("utf-16");
+        editor.SetPreferredEncoding("utf-16");
 
         Assert.Equal(!before, Settings.GetInstance().ConfirmDelete);
         Assert.Equal("utf-16", new Settings().PreferredEncoding);

@@ -22,7 +22,7 @@ public class GraphViewModelTests
 
         public string Translate(List<object> expression) => "[" + string.Join(",", expression) + "]";
 
-        public void SetLatex(string latex)
+        public void SetMathCode(string mathCode)
         {
         }
     }
@@ -85,8 +85,8 @@ public class GraphViewModelTests
     {
         var item = Add("10", "⠁");
 
-        _graph.ExecuteKeyMathValue(item.KeyMathExpression);
-        _graph.ExecuteKeyMathEntry(item.KeyMathExpression);
+        _graph.ShowExpression(item.KeyMathExpression);
+        _graph.RemoveExpression(item.KeyMathExpression);
 
         Assert.Equal(["refreshHtml('10')", "recalculateExpression('10')"], _scripts);
     }

@@ -15,10 +15,10 @@ public class StartAndTranslationTests
     public void TheTranslationServiceRunsToTheRefusingLicence()
     {
         IMathBrailleTranslator translator = new MathTranslationService();
-        // Before SetLatex, the code read from the resources names no maths translator.
+        // Before SetMathCode, the code read from the resources names no maths translator.
         Assert.Equal(string.Empty, translator.BackTranslateToLatex("⠁⠃"));
 
-        translator.SetLatex("UEB maths");
+        translator.SetMathCode("UEB maths");
         // The licence stand-in refuses, so the maths back translator gives nothing back.
         Assert.Equal(string.Empty, translator.BackTranslateToLatex("⠁⠃"));
         // Any other code than the two the converter names picks its default table, whose keys are

@@ -44,7 +44,7 @@ public sealed class PinnedAppsTests : IDisposable
         var folder = new ShellItem(accessories);
         Assert.Equal(AppItemKind.Folder, folder.Kind());
         Assert.Equal(PinnedPathKind.Directory, folder.GetPathKind());
-        Assert.True(folder.HasPresets());
+        Assert.True(folder.HasChildren());
         Assert.Equal(["Notepad", "Paint"], folder.Children.Select(child => child.Name).Order());
 
         var tools = _startMenu.CreateSubdirectory("Tools");
@@ -55,7 +55,7 @@ public sealed class PinnedAppsTests : IDisposable
         Assert.Equal(AppItemKind.File, tool.Kind());
         Assert.Equal(PinnedPathKind.File, tool.GetPathKind());
         Assert.Equal(toolPath, tool.SourceFileName());
-        Assert.False(tool.HasPresets());
+        Assert.False(tool.HasChildren());
 
         var sameToolOtherCase = new ShellItem(toolPath.ToUpperInvariant(), "Tool", string.Empty, AppItemKind.File);
         Assert.True(tool == sameToolOtherCase);

@@ -12,16 +12,16 @@ public class StatusBarTests
     {
         public BatteryStatus Report = new(35, BatteryState.Discharging);
         public ConnectionInfo Connection = ConnectionInfo.WifiEnabled;
-        public Action Completed = delegate { };
-        public Action Faulted = delegate { };
+        public Action PowerStatusChanged = delegate { };
+        public Action NetworkChanged = delegate { };
 
-        public (string, string) GetCredentials() => ("12:00", "00");
+        public (string, string) GetCurrentTimeTexts() => ("12:00", "00");
         public ConnectionInfo GetConnectionInfo() => Connection;
         public BatteryStatus GetStatusReport() => Report;
-        public void AddCompleted(Action handler) => Completed += handler;
-        public void RemoveCompleted(Action handler) => Completed -= handler;
-        public void AddFaulted(Action handler) => Faulted += handler;
-        public void RemoveFaulted(Action handler) => Faulted -= handler;
+        public void AddPowerStatusChanged(Action handler) => PowerStatusChanged += handler;
+        public void RemovePowerStatusChanged(Action handler) => PowerStatusChanged -= handler;
+        public void AddNetworkChanged(Action handler) => NetworkChanged += handler;
+        public void RemoveNetworkChanged(Action handler) => NetworkChanged -= handler;
     }
 
     [Fact]
@@ -32,18 +32,18 @@ public class StatusBarTests
         Assert.Equal(Local.BattStatus40, statusBar.BatteryIcon);
 
         monitor.Report = new BatteryStatus(35, BatteryState.Charging);
-        monitor.Completed();
+        monitor.PowerStatusChanged();
         Assert.Equal(Local.BattTimeStatus40, statusBar.BatteryIcon);
 
         foreach (var unknownOrEmpty in new[] { -1, 0 })
         {
             monitor.Report = new BatteryStatus(unknownOrEmpty, BatteryState.Discharging);
-            monitor.Completed();
+            monitor.PowerStatusChanged();
             Assert.Equal(Local.BattStatus10, statusBar.BatteryIcon);
         }
 
         monitor.Report = new BatteryStatus(101, BatteryState.Discharging);
-        monitor.Completed();
+        monitor.PowerStatusChanged();
         Assert.Null(statusBar.BatteryIcon);
     }
 
@@ -55,11 +55,11 @@ public class StatusBarTests
         Assert.Equal(Local.NetStatusWifiEnabled, statusBar.InternetIcon);
 
         monitor.Connection = ConnectionInfo.EthernetEnabled;
-        monitor.Faulted();
+        monitor.NetworkChanged();
         Assert.Equal(Local.NetStatusEthernetEnabled, statusBar.InternetIcon);
 
         monitor.Connection = ConnectionInfo.Disconnected;
-        monitor.Faulted();
+        monitor.NetworkChanged();
         Assert.Equal(Local.NetStatusDisconnected, statusBar.InternetIcon);
         Assert.NotEqual(Local.NetStatusWifiEnabled, Local.NetStatusDisconnected);
     }

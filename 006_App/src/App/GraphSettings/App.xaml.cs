@@ -75,14 +75,14 @@ namespace App.GraphSettings
                 if (Path.GetExtension(file).Equals(Constants.FILE_EXTENSION))
                 {
                     NLogger.Debug("Local file path was passed to the KeyMath app.");
-                    launchService.Navigate(file);
+                    launchService.SendFileToRunningInstance(file);
                 }
 
                 WindowActivator.KillCurrentProcess();
                 return;
             }
 
-            launchService.Stop();
+            launchService.StartFileListener();
             NLogger.Info("First Run initializing finished");
 
             Settings properties = Settings.GetSharedInstance();
@@ -129,7 +129,7 @@ namespace App.GraphSettings
             _timer?.Dispose();
             // Here the backup is written after base.OnExit. OnStartup reads the same file back
             // when IsUpdate is set.
-            Host!.Services.GetRequiredService<IGraphPanel>().Refresh();
+            Host!.Services.GetRequiredService<IGraphPanel>().StopFileListener();
             base.OnExit(e);
 
             // Perform the properties settings backup

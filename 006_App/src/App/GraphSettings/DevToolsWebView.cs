@@ -194,7 +194,7 @@ namespace App.GraphSettings
                     // announced.
                     string updatedValue = await ExecuteJavaScriptAndReturnStringAsync(command.Info);
                     _viewModel?.CopyExpressionsToClipboard(updatedValue);
-                    UIAutomationHelper.RaiseNotification(MessageResources.GetText18(), this as UIElement, "ExpressionsCopied");
+                    UIAutomationHelper.RaiseNotification(MessageResources.GetText18(), this, "ExpressionsCopied");
                     break;
 
                 default:

@@ -5,7 +5,7 @@ using CommonLib.ViewModels;
 using FileManagerLib.Services.Interface;
 
 
-using BrailleSequenceTracker = System.Collections.Generic.List<CommonLib.ViewModels.AbstractBaseMenuItemViewModel>;
+using MenuItemList = System.Collections.Generic.List<CommonLib.ViewModels.AbstractBaseMenuItemViewModel>;
 
 namespace App.GraphSettings;
 
@@ -28,7 +28,7 @@ public sealed class GraphSettingsMenuViewModel : AbstractBaseMenuViewModel
         // labels, axis step, then polar and degree mode. The editable items get the dialog service
         // and the toggles don't.
         SetItems(
-            new BrailleSequenceTracker(new AbstractBaseMenuItemViewModel[] {
+            new MenuItemList(new AbstractBaseMenuItemViewModel[] {
                 new BoundaryValueEditor(
                     graphPreferences,
                     dialogService,

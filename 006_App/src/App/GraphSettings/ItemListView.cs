@@ -69,7 +69,7 @@ public sealed partial class ItemListView : UserControl
 
 		// TitleChanged is static, so it holds a reference to this view until OnUnloaded removes
 		// the handler.
-		MathEquationMenuItemViewModel.TitleChanged += OnNotifyTitlePublicationPropertyChanged;
+		MathEquationMenuItemViewModel.TitleChanged += OnItemTitleChanged;
 		ViewModel.ViewModelFocus();
 	}
 
@@ -87,7 +87,7 @@ public sealed partial class ItemListView : UserControl
 
 		// Removing a handler that was never added does nothing, so this is harmless when OnLoaded
 		// returned early.
-		MathEquationMenuItemViewModel.TitleChanged -= OnNotifyTitlePublicationPropertyChanged;
+		MathEquationMenuItemViewModel.TitleChanged -= OnItemTitleChanged;
 	}
 
 	/// <summary>
@@ -103,7 +103,7 @@ public sealed partial class ItemListView : UserControl
 		}
 	}
 
-	private void OnNotifyTitlePublicationPropertyChanged(string propertyOld, string propertyNew)
+	private void OnItemTitleChanged(string propertyOld, string propertyNew)
 	{
 		if(_searchResultsListBox == null)
 		{
@@ -162,7 +162,7 @@ public sealed partial class ItemListView : UserControl
 				break;
 
 			case Key.H when Keyboard.Modifiers == ModifierKeys.Control:
-				ViewModel_FocusOnTitle();
+				AnnounceSelectedExpression();
 				e.Handled = true;
 				break;
 
@@ -265,7 +265,7 @@ public sealed partial class ItemListView : UserControl
 			ContextMenuUtil.CreateContextMenuItem(
 				MessageResources.GetReadExpressionText(),
 				ContextMenuUtil.FormatInputGestureText(ModifierKeyStrings.GetText01(), LocalizedStrings.GetText01()),
-				new DelegateCommand(ViewModel_FocusOnTitle),
+				new DelegateCommand(AnnounceSelectedExpression),
 				false,
 				false),
 			ContextMenuUtil.CreateContextMenuItem(
@@ -342,7 +342,7 @@ public sealed partial class ItemListView : UserControl
 		ViewModel?.TriggerSelectedItem();
 	}
 
-	private void ViewModel_FocusOnTitle()
+	private void AnnounceSelectedExpression()
 	{
 		if(ViewModel == null)
 		{

@@ -24,7 +24,7 @@ namespace App.GraphSettings
 {
     public sealed class KEYMAPEditViewModel : NavigationAwareViewModel
     {
-        private readonly IMapInteractionManager _webViewOrchestrator;
+        private readonly IMapInteractionManager _graphSettings;
         private ObservableCollection<AbstractBaseMenuItemViewModel>? _expressionList;
         private DelegateCommand? _executeScriptCommand;
         protected readonly IFileManagerDialogService dialogService;
@@ -35,7 +35,7 @@ namespace App.GraphSettings
 
         public KEYMAPEditViewModel(INavigationService navigationService, IFileManagerDialogService fileManagerDialogService, IMapInteractionManager editorWebViewOrchestrator, ObservableCollection<AbstractBaseMenuItemViewModel> expressions) :    base(navigationService)
         {
-            _webViewOrchestrator = editorWebViewOrchestrator;
+            _graphSettings = editorWebViewOrchestrator;
             dialogService = fileManagerDialogService;
             var htmlFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, KeyMathConstants.WebFolder, KeyMathConstants.WebIndexFile);
             SourceUrl = htmlFilePath;
@@ -98,12 +98,12 @@ namespace App.GraphSettings
 
 
 
-        public void ExecuteKeyMathValue(MathExpressionModel exp)
+        public void ShowExpression(MathExpressionModel exp)
         {
             ExecuteScriptCommand?.Execute($"refreshHtml('{HttpUtility.JavaScriptStringEncode(exp.GetName())}')");
         }
 
-        public void ExecuteKeyMathEntry(MathExpressionModel exp)
+        public void RemoveExpression(MathExpressionModel exp)
         {
             ExecuteScriptCommand?.Execute($"recalculateExpression('{HttpUtility.JavaScriptStringEncode(exp.GetName())}')");
         }
@@ -328,13 +328,13 @@ namespace App.GraphSettings
             // flag is set last, so theme events only act on a page that already has its content.
             ExecuteExpressionScript();
             UpdateApplicationTheme();
-            Register();
+            ApplyGraphSettings();
             _isHtmlLoaded = true;
         }
 
-        public void Register()
+        public void ApplyGraphSettings()
         {
-            _webViewOrchestrator.ApplyStyle(this);
+            _graphSettings.ApplyAllSettings(this);
         }
 
         /// <summary>

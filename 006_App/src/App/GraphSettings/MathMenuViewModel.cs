@@ -28,7 +28,7 @@ namespace App.GraphSettings
 	{
 
 		protected readonly IFileManagerDialogService FileDialogService;
-		protected readonly IMathBrailleTranslator Store;
+		protected readonly IMathBrailleTranslator Translator;
 		protected readonly IMathProviderService MathProvider;
 		protected readonly ILicensingManager LicensingManager;
 		private CommonLib.Utils.DelegateCommand _initMessageFocusCommand;
@@ -46,7 +46,7 @@ namespace App.GraphSettings
 		public MathMenuViewModel(CommonLib.Services.Interfaces.INavigationService navigationService, IFileManagerDialogService fileDialogService, IMathBrailleTranslator store, IMathProviderService mathProvider, IMapInteractionManager webViewProvider, ILicensingManager licensingManager) : base(navigationService)
 		{
 			this.FileDialogService = fileDialogService;
-			this.Store = store;
+			this.Translator = store;
 			this.MathProvider = mathProvider;
 			this.LicensingManager = licensingManager;
 			this._desmosWebViewModel = new KEYMAPEditViewModel(navigationService, fileDialogService, webViewProvider, this.ListItems);
@@ -153,7 +153,7 @@ namespace App.GraphSettings
 
 		private void SetBrailleCode(string code)
 		{
-			this.Store.SetLatex(code);
+			this.Translator.SetMathCode(code);
 			this._brailleCode = code;
 		}
 
@@ -223,7 +223,7 @@ namespace App.GraphSettings
 					// RemoveAt throws.
 					int num = base._listItems.IndexOf(item);
 					base._listItems.RemoveAt(num);
-					DesmosWebViewModel?.ExecuteKeyMathEntry(item.KeyMathExpression);
+					DesmosWebViewModel?.RemoveExpression(item.KeyMathExpression);
 				}
 			}
 		}
@@ -241,7 +241,7 @@ namespace App.GraphSettings
 			if (!string.IsNullOrEmpty(expression))
 			{
 				MathExpressionModel model = new MathExpressionModel(this.NextId(), expression);
-				MathEquationMenuItemViewModel item = new MathEquationMenuItemViewModel(this.Store, this.MathProvider, this.FileDialogService, model);
+				MathEquationMenuItemViewModel item = new MathEquationMenuItemViewModel(this.Translator, this.MathProvider, this.FileDialogService, model);
 				base.AddItem(item, -1);
 				DesmosWebViewModel?.ExecuteExpressionScript();
 				base.ListItemsFocusCommand?.Execute(base._listItems.IndexOf(item));
@@ -255,7 +255,7 @@ namespace App.GraphSettings
 			{
 				int num = base._listItems.IndexOf(item);
 				base._listItems.RemoveAt(num);
-				DesmosWebViewModel?.ExecuteKeyMathEntry(item.KeyMathExpression);
+				DesmosWebViewModel?.RemoveExpression(item.KeyMathExpression);
 				this.ViewModelFocus();
 			}
 		}
@@ -433,7 +433,7 @@ namespace App.GraphSettings
 				}
 				else
 				{
-					this.DesmosWebViewModel.ExecuteKeyMathValue(item.KeyMathExpression);
+					this.DesmosWebViewModel.ShowExpression(item.KeyMathExpression);
 				}
 			}
 		}
@@ -444,7 +444,7 @@ namespace App.GraphSettings
 			// items can no longer be enumerated.
 			foreach (MathEquationMenuItemViewModel item in Enumerable.OfType<MathEquationMenuItemViewModel>(this.ListItems))
 			{
-				this.DesmosWebViewModel.ExecuteKeyMathEntry(item.KeyMathExpression);
+				this.DesmosWebViewModel.RemoveExpression(item.KeyMathExpression);
 			}
 			this._listItems.Clear();
 		}

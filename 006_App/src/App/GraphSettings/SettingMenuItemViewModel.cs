@@ -44,7 +44,7 @@ namespace App.GraphSettings {
         }
 
         public override void TriggerItem() {
-            object? txt = SettingsProvider.GetProperty(Setting.GetName(), CurrentValue);
+            object? txt = SettingsProvider.PromptForValue(Setting.GetName(), CurrentValue);
 
             // A null result leaves the setting and title unchanged.
             if (txt == null) {

@@ -86,21 +86,21 @@ public sealed partial class StartupApplication : BaseApplication
 
         void HandleAlreadyRunning()
         {
-            // A second instance passes its file to FileService.Open and then ends its own process.
+            // A second instance passes its file to FileService.SendToRunningInstance and then ends its own process.
             // It never reaches the database setup.
             if (ProcessHelper.IsAlreadyRunning())
             {
                 if (!string.IsNullOrEmpty(filename))
                 {
                     NLogger.Info(ResourceStringLoader.GetString(-1811930641));
-                    FileService.Open(filename);
+                    FileService.SendToRunningInstance(filename);
                 }
 
                 ProcessHelper.KillCurrentProcess();
                 return;
             }
 
-            FileService.Refresh();
+            FileService.StartListening();
             // An empty path here makes CreateDataBase log the problem and skip creating the
             // database.
             string databaseFile = GetApplicationPath();
@@ -185,7 +185,7 @@ public sealed partial class StartupApplication : BaseApplication
         // Storage is closed before the settings backup is written.
         var storageService = Host.Services.GetRequiredService<IStorageService>();
        
-        storageService.Close();
+        storageService.StopListening();
         // settings
         KeyBRF.Properties.Settings settings = KeyBRF.Properties.Settings.GetInstance();
         string userFilePath = GetUserSettingsFile();

@@ -131,9 +131,9 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
         }
         else if(navigationContext.NavigationParameters?[DocumentNavigationParameter.TEXT] is string text && text.Length > 0)
         {
-            // Text opens into the repository's current document and is marked dirty, so it is
+            // Text opens into a new empty document and is marked dirty, so it is
             // treated as unsaved content.
-            _brailleDocument = _brailleContentFileService.GetCurrent();
+            _brailleDocument = _brailleContentFileService.CreateEmptyDocument();
             NativeBrailleContent = text;
             CursorPosition = 0;
             IsReadOnly = false;
@@ -211,12 +211,12 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
             return;
         }
 
-        // After a successful save, the repository's current document is loaded in place of the
-        // saved one. A failed save leaves everything unchanged.
+        // After a successful save, a new empty document is loaded in place of the saved one. A
+        // failed save leaves everything unchanged.
         if (await _brailleContentFileService.SaveAsync(_brailleDocument, _nativeBrailleContent))
         {
             IsDirty = false;
-            _brailleDocument = _brailleContentFileService.GetCurrent();
+            _brailleDocument = _brailleContentFileService.CreateEmptyDocument();
             LoadDocumentFromFile();
         }
     }
@@ -235,7 +235,7 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
             return;
         }
 
-        var document = await _brailleContentFileService.GetCurrentAsync();
+        var document = await _brailleContentFileService.PickAndOpenDocumentAsync();
         if (document != null)
         {
             IsDirty = false;
@@ -263,7 +263,7 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
         NLogger.Debug(Strings.LifeCycleEvent, Strings.ViewModelMarker, 232);
         if (_brailleDocument == null)
         {
-            // Having no document counts as a successful save, while CanCloseAsync answers false in
+            // Having no document counts as a successful save, while SaveToFileAsync answers false in
             // the same case.
             return true;
         }
@@ -271,14 +271,14 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
         return await _brailleContentFileService.SaveAsync(_brailleDocument, _nativeBrailleContent);
     }
 
-    public async Task<bool> CanCloseAsync()
+    public async Task<bool> SaveToFileAsync()
     {
         if (_brailleDocument == null)
         {
             return false;
         }
 
-        return await _brailleContentFileService.RenameAsync(_brailleDocument, _nativeBrailleContent);
+        return await _brailleContentFileService.SaveToFileAsync(_brailleDocument, _nativeBrailleContent);
     }
 
     public async Task<bool> SaveAsAsync()
@@ -288,7 +288,7 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
             return false;
         }
 
-        var (success, fileName) = await _brailleContentFileService.ValidateAsync(
+        var (success, fileName) = await _brailleContentFileService.SaveAsAsync(
             _brailleDocument, _nativeBrailleContent);
 
         if (success)
@@ -302,7 +302,7 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
         return success;
     }
 
-    public void Save()
+    public void Export()
     {
         // The 8-dot warning comes before the unsaved-changes check, so it can appear even when
         // there is nothing to save.
@@ -315,13 +315,13 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
                 return;
             }
         }
-        if (!_brailleContentFileService.HasUnsavedChanges())
+        if (!_brailleContentFileService.SelectTranslationTable())
         {
             return;
         }
         if (_brailleDocument != null)
         {
-            _brailleContentFileService.IsNameTaken(_brailleDocument, _nativeBrailleContent);
+            _brailleContentFileService.Export(_brailleDocument, _nativeBrailleContent);
         }
     }
 
@@ -618,9 +618,9 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
         }
     }
 
-    public void SetTitle(string title)
+    public void SetPreferredEncoding(string encoding)
     {
-        _settingsService.Title = title;
+        _settingsService.PreferredEncoding = encoding;
     }
 
     public bool ConfirmDiscardChanges()

@@ -165,7 +165,7 @@ namespace App.Shell
                     ContextMenuUtil.CreateContextMenuItem(
                         StringResources.ResourceString34(),
                         ContextMenuUtil.FormatInputGestureText(QwertyShortcutKeys.ResourceText6(), BrailleShortcutKeys.ResourceText6()),
-                        new DelegateCommand(async () => await ViewModel.CanCloseAsync()), false, false),
+                        new DelegateCommand(async () => await ViewModel.SaveToFileAsync()), false, false),
                     ContextMenuUtil.CreateContextMenuItem(
                         StringResources.ResourceString35(),
                         ContextMenuUtil.FormatInputGestureText(QwertyShortcutKeys.ResourceText5(), BrailleShortcutKeys.ResourceText5()),
@@ -178,16 +178,16 @@ namespace App.Shell
                         new[]
                         {
                             ContextMenuUtil.CreateContextMenuItem(StringResources.ResourceString08(), string.Empty,
-                                new DelegateCommand(() => ViewModel.SetTitle(StringResources.ResourceString08())), true, false),
+                                new DelegateCommand(() => ViewModel.SetPreferredEncoding(StringResources.ResourceString08())), true, false),
                             ContextMenuUtil.CreateContextMenuItem(StringResources.ResourceString24(), string.Empty,
-                                new DelegateCommand(() => ViewModel.SetTitle(StringResources.ResourceString24())), true, false),
+                                new DelegateCommand(() => ViewModel.SetPreferredEncoding(StringResources.ResourceString24())), true, false),
                             ContextMenuUtil.CreateContextMenuItem(StringResources.ResourceString42(), string.Empty,
-                                new DelegateCommand(() => ViewModel.SetTitle(StringResources.ResourceString42())), true, false),
+                                new DelegateCommand(() => ViewModel.SetPreferredEncoding(StringResources.ResourceString42())), true, false),
                             ContextMenuUtil.CreateContextMenuItem(StringResources.ResourceString41(), string.Empty,
-                                new DelegateCommand(() => ViewModel.SetTitle(StringResources.ResourceString41())), true, false),
+                                new DelegateCommand(() => ViewModel.SetPreferredEncoding(StringResources.ResourceString41())), true, false),
                         }),
                     ContextMenuUtil.CreateContextMenuItem(StringResources.ResourceString15(), string.Empty,
-                        new DelegateCommand(ViewModel.Save), false, false),
+                        new DelegateCommand(ViewModel.Export), false, false),
                     ContextMenuUtil.CreateContextMenuItem(StringResources.ResourceString05(),
                         ContextMenuUtil.FormatInputGestureText(QwertyShortcutKeys.ResourceText1(), BrailleShortcutKeys.ResourceText1()),
                         new DelegateCommand(async () => await ViewModel.SaveAndCloseAsync()), false, false),
@@ -316,12 +316,12 @@ namespace App.Shell
                         }
                         break;
                     case Key.S:
-                        // Ctrl+S runs the same CanCloseAsync call as the File menu item built from
+                        // Ctrl+S runs the same SaveToFileAsync call as the File menu item built from
                         // ResourceString34.
                         if (Keyboard.Modifiers == ModifierKeys.Control)
                         {
                             UpdateCursorPosition();
-                            await ViewModel.CanCloseAsync();
+                            await ViewModel.SaveToFileAsync();
                         }
                         break;
                     case Key.F2:
@@ -351,7 +351,7 @@ namespace App.Shell
         /// Runs each time the menu opens. It checks the one encoding item whose header equals the
         /// stored PreferredEncoding, so the headers must match the stored values exactly.
         /// </summary>
-        private void UpdateOpenTableMenu()
+        private void UpdateEncodingMenu()
         {
             var menuItem = ContextMenuUtil.GetContextSubMenuItemByName(_fileMenu, StringResources.ResourceString37());
             if (menuItem is null) return;
@@ -365,7 +365,7 @@ namespace App.Shell
 
         private void EditorViewContextMenu_Opened(object sender, RoutedEventArgs e)
         {
-            UpdateOpenTableMenu();
+            UpdateEncodingMenu();
         }
 
         private void EditorViewContextMenu_Closed(object sender, RoutedEventArgs e)

@@ -54,7 +54,7 @@ public sealed class SettingMenuItemViewModel : CheckableMenuItemViewModel
         // Parameters that are not bool are ignored.
         if (checkedState is bool isChecked)
         {
-            settingsStore.SetEnabled(isChecked);
+            settingsStore.SetConfirmDelete(isChecked);
         }
     }
 

@@ -55,8 +55,7 @@ public sealed class TranslatorMenuViewModel : AbstractBaseMenuViewModel
 
     private void HandleTranslatorManager(TranslatorManager translatorManager)
     {
-        var preferredId = KeyBRF.Properties.Settings.GetInstance().PreferredTranslatorId;
-        var defaultTranslator = preferredId;
+        var defaultTranslator = KeyBRF.Properties.Settings.GetInstance().PreferredTranslatorId;
 
         // A parameter that is present but null still fills the list, from a new manager.
         if (translatorManager == null)

@@ -14,16 +14,16 @@ namespace TelteVex.src.Services
         Battery _battery;
 #nullable enable
 
-        public event Action? Completed;
-        public event Action? Faulted;
+        public event Action? PowerStatusChanged;
+        public event Action? NetworkChanged;
 
-        public void AddCompleted(Action handler) => Completed += handler;
+        public void AddPowerStatusChanged(Action handler) => PowerStatusChanged += handler;
 
-        public void RemoveCompleted(Action handler) => Completed -= handler;
+        public void RemovePowerStatusChanged(Action handler) => PowerStatusChanged -= handler;
 
-        public void AddFaulted(Action handler) => Faulted += handler;
+        public void AddNetworkChanged(Action handler) => NetworkChanged += handler;
 
-        public void RemoveFaulted(Action handler) => Faulted -= handler;
+        public void RemoveNetworkChanged(Action handler) => NetworkChanged -= handler;
 
         public PowerStateMonitor()
         {
@@ -34,7 +34,7 @@ namespace TelteVex.src.Services
             NetworkChange.NetworkAddressChanged += Network_Changed;
         }
 
-        public (string, string) GetCredentials()
+        public (string, string) GetCurrentTimeTexts()
         {
             var culture = CultureInfo.CurrentCulture;
             // A short time pattern with 'H' means a 24-hour clock; otherwise use 12-hour with
@@ -70,11 +70,11 @@ namespace TelteVex.src.Services
         }
 
         /// <summary>
-        /// A power-source or battery-report change raises Completed, and a network address change
-        /// raises Faulted.
+        /// A power-source or battery-report change raises PowerStatusChanged, and a network address
+        /// change raises NetworkChanged.
         /// </summary>
-        private void AC_Changed(object? sender, object e) => Completed?.Invoke();
-        private void Battery_ReportUpdated(Battery sender, object args) => Completed?.Invoke();
-        private void Network_Changed(object? sender, EventArgs e) => Faulted?.Invoke();
+        private void AC_Changed(object? sender, object e) => PowerStatusChanged?.Invoke();
+        private void Battery_ReportUpdated(Battery sender, object args) => PowerStatusChanged?.Invoke();
+        private void Network_Changed(object? sender, EventArgs e) => NetworkChanged?.Invoke();
     }
 }
