@@ -12,11 +12,11 @@ public sealed class BluetoothDiscoveryManager : IDisposable
     public BluetoothDiscoveryManager(TSNLNRFLocalConnectionsService service)
     {
         _service = service;
-        _service.MacAddressReceived += (sender, e) => DeviceConnected?.Invoke(this, e);
-        _service.MacAddressChanged += (sender, e) => DeviceDisconnected?.Invoke(this, e);
+        _service.DeviceConnected += (sender, e) => DeviceConnected?.Invoke(this, e);
+        _service.DeviceDisconnected += (sender, e) => DeviceDisconnected?.Invoke(this, e);
         _service.DeviceRemoved += (sender, e) => DeviceRemoved?.Invoke(this, e);
         _service.DevicePaired += (sender, e) => DevicePaired?.Invoke(this, e);
-        _service.DeviceAddressReceived += (sender, e) => DeviceAdded?.Invoke(this, e);
+        _service.DeviceAddressReceived += (sender, e) => LocalAddressReceived?.Invoke(this, e);
         _service.DeviceUpdated += (sender, e) => DeviceUpdated?.Invoke(this, e);
         _service.DeviceFound += (sender, e) => DeviceFound?.Invoke(this, e);
         _service.DeviceNameReceived += (sender, e) => DeviceNameChanged?.Invoke(this, e);
@@ -29,7 +29,7 @@ public sealed class BluetoothDiscoveryManager : IDisposable
     public event EventHandler<MacAddressEventArgs3>? DeviceDisconnected;
     public event EventHandler<MacAddressEventArgs2>? DeviceRemoved;
     public event EventHandler<MacAddressEventArgs>? DevicePaired;
-    public event EventHandler<DeviceAddressEventArgs>? DeviceAdded;
+    public event EventHandler<DeviceAddressEventArgs>? LocalAddressReceived;
     public event EventHandler<MacAddressEventArgs2>? DeviceUpdated;
     public event EventHandler<DeviceFoundEventArgs>? DeviceFound;
     public event EventHandler<DeviceNameEventArgs>? DeviceNameChanged;

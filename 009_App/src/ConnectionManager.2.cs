@@ -178,7 +178,7 @@ public sealed partial class ConnectionManager : IConnectionManager
     /// <summary>
     /// The radio gave the computer's own Bluetooth address.
     /// </summary>
-    private void OnDeviceAdded(object? sender, DeviceAddressEventArgs e)
+    private void OnLocalAddressReceived(object? sender, DeviceAddressEventArgs e)
     {
         _localAddress = e.GetAddressBytes();
     }

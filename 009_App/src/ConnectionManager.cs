@@ -58,7 +58,7 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
         _discoveryManager.DeviceDisconnected += OnDeviceDisconnected;
         _discoveryManager.DeviceRemoved += OnDeviceRemoved;
         _discoveryManager.DevicePaired += OnDevicePaired;
-        _discoveryManager.DeviceAdded += OnDeviceAdded;
+        _discoveryManager.LocalAddressReceived += OnLocalAddressReceived;
         _discoveryManager.DeviceUpdated += OnDeviceUpdated;
         _discoveryManager.DeviceFound += OnDeviceFound;
         _discoveryManager.DeviceNameChanged += OnDeviceNameChanged;
@@ -120,7 +120,7 @@ public sealed partial class ConnectionManager : ConnectionService, IDisposable
             _discoveryManager.DeviceConnected -= OnDeviceConnected;
             _discoveryManager.DeviceDisconnected -= OnDeviceDisconnected;
             _discoveryManager.DeviceRemoved -= OnDeviceRemoved;
-            _discoveryManager.DeviceAdded -= OnDeviceAdded;
+            _discoveryManager.LocalAddressReceived -= OnLocalAddressReceived;
             _discoveryManager.DeviceUpdated -= OnDeviceUpdated;
             _discoveryManager.DeviceFound -= OnDeviceFound;
             _discoveryManager.DeviceNameChanged -= OnDeviceNameChanged;

@@ -18,17 +18,17 @@ public sealed partial class TSNLNRFLocalConnectionsService
     }
 
     /// <summary>A host connected</summary>
-    public event EventHandler<MacAddressEventArgs> MacAddressReceived
+    public event EventHandler<MacAddressEventArgs> DeviceConnected
     {
-        add => macAddressReceived += value;
-        remove => macAddressReceived -= value;
+        add => deviceConnected += value;
+        remove => deviceConnected -= value;
     }
 
     /// <summary>A host disconnected</summary>
-    public event EventHandler<MacAddressEventArgs3> MacAddressChanged
+    public event EventHandler<MacAddressEventArgs3> DeviceDisconnected
     {
-        add => macAddressChanged += value;
-        remove => macAddressChanged -= value;
+        add => deviceDisconnected += value;
+        remove => deviceDisconnected -= value;
     }
 
     /// <summary>A new host paired</summary>
@@ -37,15 +37,15 @@ public sealed partial class TSNLNRFLocalConnectionsService
     /// <summary>A host's pairing failed</summary>
     public event EventHandler<MacAddressEventArgs2> DeviceRemoved
     {
-        add => disconnectEstablished += value;
-        remove => disconnectEstablished -= value;
+        add => deviceRemoved += value;
+        remove => deviceRemoved -= value;
     }
 
     /// <summary>The active host left its place</summary>
     public event EventHandler<MacAddressEventArgs2> DeviceUpdated
     {
-        add => connectionConfigured += value;
-        remove => connectionConfigured -= value;
+        add => deviceUpdated += value;
+        remove => deviceUpdated -= value;
     }
 
     /// <summary>The radio listed one of its paired hosts</summary>
@@ -106,19 +106,19 @@ public sealed partial class TSNLNRFLocalConnectionsService
         switch (message.CommandID)
         {
             case NRFBleConnCommands.CONN_CONNECTED:
-                macAddressReceived?.Invoke(this, new MacAddressEventArgs(mac, message.Name, message.Id));
+                deviceConnected?.Invoke(this, new MacAddressEventArgs(mac, message.Name, message.Id));
                 break;
             case NRFBleConnCommands.CONN_DISCONNECTED:
-                macAddressChanged?.Invoke(this, new MacAddressEventArgs3(mac));
+                deviceDisconnected?.Invoke(this, new MacAddressEventArgs3(mac));
                 break;
             case NRFBleConnCommands.PAIRING_SUCCESSFUL:
                 DevicePaired?.Invoke(this, new MacAddressEventArgs(mac, message.Name, message.Id));
                 break;
             case NRFBleConnCommands.PAIRING_FAILED:
-                disconnectEstablished?.Invoke(this, new MacAddressEventArgs2(mac, message.MacAddressString));
+                deviceRemoved?.Invoke(this, new MacAddressEventArgs2(mac, message.MacAddressString));
                 break;
             case NRFBleConnCommands.REMOVED_ACTIVE_CONN:
-                connectionConfigured?.Invoke(this, new MacAddressEventArgs2(mac, message.MacAddressString));
+                deviceUpdated?.Invoke(this, new MacAddressEventArgs2(mac, message.MacAddressString));
                 break;
             case NRFBleConnCommands.PAIRED:
                 deviceFound?.Invoke(this, new DeviceFoundEventArgs(message.Name, new MacAddressEventArgs2(mac, message.MacAddressString)));
@@ -142,7 +142,7 @@ public sealed partial class TSNLNRFLocalConnectionsService
         }
     }
 
-    private void _hidProto_NRFUpdateMessageReceived(object? sender, NRFUpdateMessageEventArgs e)
+    private void OnNRFUpdateMessageReceived(object? sender, NRFUpdateMessageEventArgs e)
     {
         NLogger.Debug($"nRF update {e.Message?.CommandID}");
         if (e.IsError)

@@ -44,17 +44,17 @@ public sealed partial class TSNLNRFLocalConnectionsService : NRFConnectionsServi
     /// <summary>Handler raised on failure/error</summary>
     private EventHandler<StatusArgs>? connectionError;
 
-    private EventHandler<MacAddressEventArgs>? macAddressReceived;
+    private EventHandler<MacAddressEventArgs>? deviceConnected;
 
-    private EventHandler<MacAddressEventArgs3>? macAddressChanged;
+    private EventHandler<MacAddressEventArgs3>? deviceDisconnected;
 
     private EventHandler<DeviceNameEventArgs>? deviceNameReceived;
 
     private EventHandler<MacAddressEventArgs2>? connectionEstablished;
 
-    private EventHandler<MacAddressEventArgs2>? connectionConfigured;
+    private EventHandler<MacAddressEventArgs2>? deviceUpdated;
 
-    private EventHandler<MacAddressEventArgs2>? disconnectEstablished;
+    private EventHandler<MacAddressEventArgs2>? deviceRemoved;
 
     private EventHandler<DeviceFoundEventArgs>? deviceFound;
 
@@ -89,7 +89,7 @@ public sealed partial class TSNLNRFLocalConnectionsService : NRFConnectionsServi
         // the service is ready. Dispose detaches these same three.
         _blehidProto.BroadcastMessageReceived += OnBroadcastMessageReceived;
         _blehidProto.STMStateMessageReceived += OnSTMStateMessageReceived;
-        _hidProto.NRFUpdateMessageReceived += _hidProto_NRFUpdateMessageReceived;
+        _hidProto.NRFUpdateMessageReceived += OnNRFUpdateMessageReceived;
     }
 
     #endregion
@@ -111,7 +111,7 @@ public sealed partial class TSNLNRFLocalConnectionsService : NRFConnectionsServi
             _blehidProto.BroadcastMessageReceived -= OnBroadcastMessageReceived;
             _blehidProto.STMStateMessageReceived -= OnSTMStateMessageReceived;
             _blehidProto.Dispose();
-            _hidProto.NRFUpdateMessageReceived -= _hidProto_NRFUpdateMessageReceived;
+            _hidProto.NRFUpdateMessageReceived -= OnNRFUpdateMessageReceived;
             _hidProto.Dispose();
             disposed = true;
             // Clearing the ready flag makes the initialized-state wrapper refuse further calls

@@ -32,7 +32,7 @@ internal abstract partial class ApiClientBase
 	protected async Task<ReferenceBox<T0>> GetAsync<T0>(string url, NameValueCollection? queryStringParameters, NameValueCollection? httpHeaderCollection, NamePair request, CancellationToken cancellationToken = default(CancellationToken), JsonSerializerSettings? settings = null) where T0 : class
 	{
 		ReferenceBox<T0> result = new(await ProcessRequestAsync(url, queryStringParameters, httpHeaderCollection, request, cancellationToken));
-		if (result.AlsoOk())
+		if (result.IsOk())
 		{
 			result.SetValue(Newtonsoft.Json.JsonConvert.DeserializeObject<T0>(result.Content() ?? string.Empty, settings));
 		}
@@ -42,7 +42,7 @@ internal abstract partial class ApiClientBase
 	protected async Task<ReferenceBox<T0>> PostJsonAsync<T0>(string url, object jsonContent, NameValueCollection? queryStringParameters, NamePair request, CancellationToken cancellationToken = default(CancellationToken), JsonSerializerSettings? settings = null) where T0 : class
 	{
 		var result = new ReferenceBox<T0>(await ProcessRequestAsync(url, jsonContent, queryStringParameters, request, cancellationToken));
-		if (result.AlsoOk())
+		if (result.IsOk())
 		{
 			result.SetValue(Newtonsoft.Json.JsonConvert.DeserializeObject<T0>(result.Content() ?? string.Empty, settings));
 		}
@@ -52,7 +52,7 @@ internal abstract partial class ApiClientBase
 	protected async Task<ReferenceBox<T0>> PostRawAsync<T0>(string url, HttpContent httpContent, NameValueCollection? queryStringParameters, NamePair request, CancellationToken cancellationToken = default(CancellationToken), JsonSerializerSettings? settings = null) where T0 : class
 	{
 		var result = new ReferenceBox<T0>(await ProcessRequestAsync(url, httpContent, queryStringParameters, request, cancellationToken));
-		if (result.AlsoOk())
+		if (result.IsOk())
 		{
 			result.SetValue(Newtonsoft.Json.JsonConvert.DeserializeObject<T0>(result.Content() ?? string.Empty, settings));
 		}
@@ -71,16 +71,16 @@ internal abstract partial class ApiClientBase
 	{
 		try
 		{
-			requestMessage.Headers.Add(Constants.HEADER_CHARLES_COMPRESSION, Constants.HEADER_VALUE_IDENTITY);
+			requestMessage.Headers.Add(Constants.HEADER_ACCEPT_ENCODING, Constants.HEADER_VALUE_IDENTITY);
 
 			var response = await HttpClientFactory.CreateClient().SendAsync(requestMessage, cancellationToken).ConfigureAwait(false);
 			// A non-success status throws here, so the HTTP catch below reports the real status
-			// code and IsOk is only reached on success.
+			// code and SetIsOk is only reached on success.
 			response.EnsureSuccessStatusCode();
 
 			var result = new ServiceErrorResponse();
 			result.SetContent(await response.Content.ReadAsStringAsync(cancellationToken).ConfigureAwait(false));
-			result.IsOk(response.IsSuccessStatusCode);
+			result.SetIsOk(response.IsSuccessStatusCode);
 			return result;
 		}
 		catch (HttpRequestException exception)

@@ -16,13 +16,13 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
     /// <summary>
     /// Gets the login url
     /// </summary>
-    public async Task<AuthSession> ConvertContentAsync(BookOpenOptions loginDto)
+    public async Task<AuthSession> SignInAsync(BookOpenOptions loginDto)
     {
         // These defaults are returned when the dialog is not OK, the response type does not match,
         // or no code comes back.
         AuthenticationTokens? tokens = null;
         ContentState state = ContentState.None;
-        string? locationHeader = string.Empty;
+        string? accessKey = string.Empty;
         _connector = loginDto;
         _loginPage = CreateLoginWindow(new Uri(loginDto.CodeChallengeURL));
         // Only these two response types read an authorization code from the final URL of the login
@@ -37,7 +37,7 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
             if (authorizationCode is not null)
             {
                 //exchange token for book shelf connector
-                var token = await CreateLoginWindow(
+                var token = await ExchangeAuthorizationCodeAsync(
                     authorizationCode,
                     _connector.GetRequestTokenResponseType() == NavigationState.URL_AND_JSON ||
                     _connector.IsLastRefreshCookieResponse());
@@ -45,8 +45,8 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
                 tokens = new AuthenticationTokens(token);
                 // This authentication type uses the access cookie as the header value; every other
                 // type uses the access token.
-                locationHeader = loginDto.AuthenticationType == "[21303863]" ? tokens.GetAccessCookie() : tokens.GetAccessToken();
-                state = string.IsNullOrEmpty(locationHeader) ? ContentState.Failed : ContentState.Succeeded;
+                accessKey = loginDto.AuthenticationType == "[21303863]" ? tokens.GetAccessCookie() : tokens.GetAccessToken();
+                state = string.IsNullOrEmpty(accessKey) ? ContentState.Failed : ContentState.Succeeded;
             }
         }
 
@@ -54,13 +54,13 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
         {
             // The window is unhooked and released on every path that reaches here, whether or not
             // sign-in succeeded.
-            _loginPage.Shown -= CreateLoginWindow;
+            _loginPage.Shown -= OnLoginPageShown;
             _loginPage.Dispose();
             _loginPage = null;
         }
 
         var result = new AuthSession();
-        result.Update(locationHeader ?? string.Empty);
+        result.Update(accessKey ?? string.Empty);
         result.Update(state);
         result.Tokens = tokens;
         result.SetProvider(loginDto.ProviderName);
@@ -70,7 +70,7 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
     /// <summary>
     /// Exchanges a saved refresh token for new tokens, with no login window.
     /// </summary>
-    public async Task<AuthSession> ConvertContentWithFormatAsync(BookOpenOptions loginDto, string refreshToken)
+    public async Task<AuthSession> RefreshSignInAsync(BookOpenOptions loginDto, string refreshToken)
     {
         _connector = loginDto;
         TokenResponse? token = await RequestTokenAsync(new Dictionary<string, string> { ["grant_type"] = "refresh_token", ["refresh_token"] = refreshToken }, true);
@@ -88,7 +88,7 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
     private WebViewForm CreateLoginWindow(Uri loginUrl)
     {
         WebViewForm loginPage = new WebViewForm(loginUrl, new ItemOptions());
-        loginPage.Shown += CreateLoginWindow;
+        loginPage.Shown += OnLoginPageShown;
         return loginPage;
     }
 
@@ -96,7 +96,7 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
     /// Once the page shows, each navigation is watched: the window closes with OK when the
     /// provider redirects with the authorization code.
     /// </summary>
-    private void CreateLoginWindow(object? sender, EventArgs e)
+    private void OnLoginPageShown(object? sender, EventArgs e)
     {
         WebViewForm loginPage = (WebViewForm)sender!;
         loginPage.NavigationStarting += (_, args) =>
@@ -111,7 +111,7 @@ internal sealed partial class AuthenticationService(IHttpClientFactory httpFacto
     /// <summary>
     /// Exchanges the authorization code for the provider's tokens.
     /// </summary>
-    private Task<TokenResponse?> CreateLoginWindow(string authorizationCode, bool isJsonResponse)
+    private Task<TokenResponse?> ExchangeAuthorizationCodeAsync(string authorizationCode, bool isJsonResponse)
     {
         return RequestTokenAsync(new Dictionary<string, string> { ["grant_type"] = "authorization_code", ["code"] = authorizationCode }, isJsonResponse);
     }

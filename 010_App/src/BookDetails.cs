@@ -34,7 +34,7 @@ public sealed class BookDetails
         set => _title = value;
     }
 
-    public string ato() => _author;
+    public string GetAuthor() => _author;
 
     public string atp() => _publisher;
 
@@ -44,5 +44,5 @@ public sealed class BookDetails
 
     public uint? csz() => _year;
 
-    public FileFormatType cta() => _format;
+    public FileFormatType GetFormat() => _format;
 }

@@ -64,8 +64,7 @@ internal sealed partial class BookNavigator : IBookNavigator, IDisposable
         }//if end
         // ConfigureAwait(true) keeps the continuation on the caller's context, which is the
         // default made explicit.
-        var result = await NavigateAsync(navType).ConfigureAwait(true);
-        return result;
+        return await NavigateAsync(navType).ConfigureAwait(true);
     }//method end
 
     /// <summary>

@@ -1,11 +1,12 @@
 /// <summary>
-/// Reading mode stored per book, one row per BookId. A new instance has an empty id and mode 1.
+/// Reading mode stored per book, one row per BookId. A new instance has an empty id and mode
+/// TextOnly.
 /// </summary>
 public class BookPreference
 {
     private string bookId = string.Empty;
 
-    private LoadOptions preferredMode = (LoadOptions)1;
+    private LoadOptions preferredMode = LoadOptions.TextOnly;
 
     public BookPreference()
     {

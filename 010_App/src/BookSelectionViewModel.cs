@@ -87,7 +87,7 @@ public sealed partial class BookSelectionViewModel : DialogMenuViewModel
         string filter = category.Category == null ? string.Empty : category.Category.Filter;
         try
         {
-            Task<List<Book>> fetchTask = _contentService.GetBooksAsync(category.GetCategoryId(), filter, category.GetPageSize(), pageIndex);
+            Task<List<Book>> fetchTask = _contentService.GetBooksAsync(category.GetProviderId(), filter, category.GetSearchText(), pageIndex);
             // WhenAny does not cancel the fetch; after a timeout it keeps running and its result
             // is discarded.
             await Task.WhenAny(fetchTask, Task.Delay(TimeSpan.FromSeconds(RequestTimeoutSeconds)));
@@ -104,7 +104,7 @@ public sealed partial class BookSelectionViewModel : DialogMenuViewModel
             if (category.Category != null && books != null && books.Count == 0 && Category.IsBrowseResult(category.Category))
             {
                 NLogger.Debug(StringDecoder.Decode(21316659), StringDecoder.Decode(21317537), 124);
-                Task<List<Book>> retryTask = _contentService.GetBooksAsync(category.GetCategoryId(), filter, category.GetPageSize(), pageIndex);
+                Task<List<Book>> retryTask = _contentService.GetBooksAsync(category.GetProviderId(), filter, category.GetSearchText(), pageIndex);
                 await Task.WhenAny(retryTask, Task.Delay(TimeSpan.FromSeconds(RequestTimeoutSeconds)));
                 if (!retryTask.IsCompleted)
                 {

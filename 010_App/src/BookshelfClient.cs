@@ -64,7 +64,7 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
     {
         try
         {
-            AuthSession session = await _contentLoader.LoadProviderContentAsync(provider);
+            AuthSession session = await _contentLoader.SignInAsync(provider);
             // Only an authenticated session triggers a sign-in; any other state is returned as is.
             if (session.GetState() == ContentState.Authenticated)
                 await LoginAsync(provider.Id, session.GetUserName(), session.GetPassword(), true);
@@ -77,10 +77,10 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
         }
     }
 
-    public async Task<List<Book>> GetBooksAsync(string query, string author, string title, int pageIndex)
+    public async Task<List<Book>> GetBooksAsync(string providerId, string categoryId, string query, int page)
     {
-        await LoginAsync(query, false);
-        return await _dolphinBookshelfService.SearchAsync(query, author, title, pageIndex);
+        await LoginAsync(providerId, false);
+        return await _dolphinBookshelfService.SearchAsync(providerId, categoryId, query, page);
     }
 
     public async Task<List<Category>> GetContent(string providerId, string lastUpdate)
@@ -150,8 +150,8 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
         if (provider == null)
             return;
 
-        if (IsVpnUsing(provider))
-            await LoginVpnAsync(provider, true);
+        if (UsesOAuth2Login(provider))
+            await LoginOAuth2Async(provider, true);
         else
             await _dolphinBookshelfService.LoginCachedAsync(providerName);
     }
@@ -161,7 +161,7 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
     /// one with a refresh token is exchanged, and otherwise a full provider login runs. The first
     /// step that authenticates returns.
     /// </summary>
-    private async Task LoginVpnAsync(ContentProvider provider, bool allowCachedLogin = true)
+    private async Task LoginOAuth2Async(ContentProvider provider, bool allowCachedLogin = true)
     {
         try
         {
@@ -182,7 +182,7 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
             {
                 // The null-forgiving operator holds because the refresh-token check above needs a
                 // non-null tokens.
-                AuthSession refreshed = await _contentLoader.LoadProviderContentWithKeyAsync(provider, tokens!.GetRefreshToken());
+                AuthSession refreshed = await _contentLoader.RefreshSignInAsync(provider, tokens!.GetRefreshToken());
                 // A refresh that does not authenticate is not an error; it falls through to the
                 // full login.
                 if (refreshed.GetState() == ContentState.Authenticated)
@@ -192,7 +192,7 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
                 }
             }
 
-            AuthSession session = await _contentLoader.LoadProviderContentAsync(provider);
+            AuthSession session = await _contentLoader.SignInAsync(provider);
             if (session.GetState() != ContentState.Authenticated)
                 throw new BookshelfException();
 
@@ -211,7 +211,7 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
         }
     }
 
-    public event EventHandler<double>? SpeedChanged
+    public event EventHandler<double>? DownloadProgressChanged
     {
         add => _onDownloadProgress += value;
         remove => _onDownloadProgress -= value;
@@ -235,7 +235,7 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
 
     public void AddFreeProviderToFavorites(string providerId) => _dolphinBookshelfService.AddFreeProviderToFavorites(providerId);
 
-    public void SetActiveProvider(string providerId) => _dolphinBookshelfService.RemoveFreeProviderFromFavorites(providerId);
+    public void RemoveFreeProviderFromFavorites(string providerId) => _dolphinBookshelfService.RemoveFreeProviderFromFavorites(providerId);
 
     public bool IsFreeProviderInFavorites(string providerId) => _dolphinBookshelfService.IsFreeProviderInFavorites(providerId);
 
@@ -290,5 +290,5 @@ internal sealed partial class BookshelfClient : IContentService, IDisposable
     /// <summary>
     /// Providers that sign in through their own web page (OAuth2) keep tokens of their own.
     /// </summary>
-    private static bool IsVpnUsing(ContentProvider provider) => Category.IsOAuth2Login(provider.Root?.FirstOrDefault());
+    private static bool UsesOAuth2Login(ContentProvider provider) => Category.IsOAuth2Login(provider.Root?.FirstOrDefault());
 }

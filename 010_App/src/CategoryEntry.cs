@@ -5,20 +5,20 @@ public sealed partial class CategoryEntry
     private string _title;
     private string _providerId;
     private Category _category;
-    private int _type;
-    private string _requestId;
+    private int _pageIndex;
+    private string _searchText;
 
     /// <summary>
-    /// requestId defaults to empty. Callers in these view models pass type 1 and an empty request
-    /// id.
+    /// searchText defaults to empty. Callers in these view models pass page 1 and an empty search
+    /// text.
     /// </summary>
-    public CategoryEntry(string title, string providerId, Category category, int type, string requestId = "")
+    public CategoryEntry(string title, string providerId, Category category, int pageIndex, string searchText = "")
     {
         _title = title;
         _providerId = providerId;
         _category = category;
-        _type = type;
-        _requestId = requestId;
+        _pageIndex = pageIndex;
+        _searchText = searchText;
     }
 
     public string Title
@@ -44,31 +44,31 @@ public sealed partial class CategoryEntry
     /// </summary>
     public Category BookshelfSetting => _category;
 
-    public int Type => _type;
+    public int Type => _pageIndex;
 
-    public string RequestId => _requestId;
+    public string RequestId => _searchText;
 
     /// <summary>
     /// The provider the books and magazines are asked from.
     /// </summary>
-    public string GetCategoryId() => _providerId;
+    public string GetProviderId() => _providerId;
 
     public string GetFilterUrl() => _providerId;
 
     /// <summary>
     /// The text the books are searched for; empty when the category is browsed.
     /// </summary>
-    public string GetPageSize() => _requestId;
+    public string GetSearchText() => _searchText;
 
     /// <summary>
     /// The page of books shown, from 1; the entry is built on page 1.
     /// </summary>
-    public int GetPageIndex() => _type;
+    public int GetPageIndex() => _pageIndex;
 
-    public void SetPageIndex(int pageIndex) => _type = pageIndex;
+    public void SetPageIndex(int pageIndex) => _pageIndex = pageIndex;
 
     /// <summary>
     /// The page shown: the pages after it are further on, the others back.
     /// </summary>
-    public int MaxCount() => _type;
+    public int MaxCount() => _pageIndex;
 }

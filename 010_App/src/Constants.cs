@@ -3,7 +3,7 @@
 /// </summary>
 internal static class Constants
 {
-    public const string HEADER_CHARLES_COMPRESSION = "Accept-Encoding";
+    public const string HEADER_ACCEPT_ENCODING = "Accept-Encoding";
 
     public const string HEADER_VALUE_IDENTITY = "identity";
 }

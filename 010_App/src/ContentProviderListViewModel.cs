@@ -40,7 +40,7 @@ public sealed class ContentProviderListViewModel : PresenterViewModelBase
     {
         try
         {
-            LoadProviderItems(pageStore.GetContentProviders(), ContentProviderType.Oakwebreading);
+            LoadProviderItems(contentService.GetContentProviders(), ContentProviderType.Oakwebreading);
         }
         catch (Exception ex)
         {
@@ -53,6 +53,6 @@ public sealed class ContentProviderListViewModel : PresenterViewModelBase
     /// </summary>
     private void LoadProviderItems(System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider> providers, ContentProviderType type)
     {
-        SetItems(providers.Where(provider => (ContentProviderType)provider.Type == type).Select(provider => new ContentProviderMenuItemViewModel(provider, _navigationService, DialogService, pageStore)));
+        SetItems(providers.Where(provider => (ContentProviderType)provider.Type == type).Select(provider => new ContentProviderMenuItemViewModel(provider, _navigationService, DialogService, contentService)));
     }
 }

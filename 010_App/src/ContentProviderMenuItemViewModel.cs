@@ -26,9 +26,9 @@ public sealed class ContentProviderMenuItemViewModel : AbstractBaseMenuItemViewM
     private readonly DelegateCommand _cancelCommand;
     private bool _forceLoginCached = false;
 
-    public ContentProviderMenuItemViewModel(ContentProvider p, INavigationService navigationService, IFileManagerDialogService dialogService, IContentService model)
+    public ContentProviderMenuItemViewModel(ContentProvider provider, INavigationService navigationService, IFileManagerDialogService dialogService, IContentService model)
     {
-        Provider = p;
+        Provider = provider;
         _navigationService = navigationService;
         _dialogService = dialogService;
         _model = model;
@@ -67,7 +67,7 @@ public sealed class ContentProviderMenuItemViewModel : AbstractBaseMenuItemViewM
         // LoginRequired. A failed refresh stops here.
         if (ForceLoginCached || Provider.LoginStatus == LoginStatus.LoginRequired)
         {
-            if (!await GetProvider())
+            if (!await RefreshProviderAsync())
             {
                 _dialogService.ShowGenericMessageBox(UiStrings.UnableToAccessContent);
                 return;
@@ -147,7 +147,7 @@ public sealed class ContentProviderMenuItemViewModel : AbstractBaseMenuItemViewM
     /// Later reads of Root and LoginStatus then see fresh data. ForceLoginCached is cleared only
     /// after a successful refresh, so an exception leaves it set and the next trigger retries.
     /// </summary>
-    private async Task<bool> GetProvider()
+    private async Task<bool> RefreshProviderAsync()
     {
         try
         {

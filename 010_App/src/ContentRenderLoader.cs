@@ -23,7 +23,7 @@ internal sealed class ContentRenderLoader : IContentLoader
         _messageSender = messageSender;
     }
 
-    public async Task<AuthSession> LoadProviderContentAsync(ContentProvider provider)
+    public async Task<AuthSession> SignInAsync(ContentProvider provider)
     {
         await LoadRenderInfoAsync(provider);
         if (CurrentOptions == null)
@@ -31,7 +31,7 @@ internal sealed class ContentRenderLoader : IContentLoader
             return AuthSession.CreateEmpty();
         }
 
-        var session = await _contentConverter.ConvertContentAsync(CurrentOptions);
+        var session = await _contentConverter.SignInAsync(CurrentOptions);
         // Tokens are forwarded only when the session is authenticated and actually carries tokens.
         // Otherwise the session is returned without sending anything.
         if (session.GetState() == ContentState.Authenticated && session.Tokens != null)
@@ -41,7 +41,7 @@ internal sealed class ContentRenderLoader : IContentLoader
         return session;
     }
 
-    public async Task<AuthSession> LoadProviderContentWithKeyAsync(ContentProvider provider, string key)
+    public async Task<AuthSession> RefreshSignInAsync(ContentProvider provider, string refreshToken)
     {
         await LoadRenderInfoAsync(provider);
         if (CurrentOptions == null)
@@ -49,9 +49,9 @@ internal sealed class ContentRenderLoader : IContentLoader
             return AuthSession.CreateEmpty();
         }
 
-        // Same flow as the other overload, except the key is passed to the converter along with
-        // the options.
-        var session = await _contentConverter.ConvertContentWithFormatAsync(CurrentOptions, key);
+        // Same flow as the other overload, except the refresh token is passed to the converter along
+        // with the options.
+        var session = await _contentConverter.RefreshSignInAsync(CurrentOptions, refreshToken);
         if (session.GetState() == ContentState.Authenticated && session.Tokens != null)
         {
             _messageSender.SendMessage(CurrentOptions.Id, session.Tokens);

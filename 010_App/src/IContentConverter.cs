@@ -2,10 +2,10 @@ using System.Threading.Tasks;
 
 public interface IContentConverter
 {
-    Task<AuthSession> ConvertContentAsync(BookOpenOptions options);
+    Task<AuthSession> SignInAsync(BookOpenOptions options);
 
     /// <summary>
-    /// Same as ConvertContentAsync, with an explicit format string.
+    /// Same as SignInAsync, with the refresh token of an earlier sign-in instead of the login window.
     /// </summary>
-    Task<AuthSession> ConvertContentWithFormatAsync(BookOpenOptions options, string format);
+    Task<AuthSession> RefreshSignInAsync(BookOpenOptions options, string refreshToken);
 }

@@ -2,12 +2,12 @@ using System.Threading.Tasks;
 
 public interface IContentLoader
 {
-    Task<AuthSession> LoadProviderContentAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider provider);
+    Task<AuthSession> SignInAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider provider);
 
     /// <summary>
-    /// Same as LoadProviderContentAsync, with an extra string key.
+    /// Same as SignInAsync, with the refresh token of an earlier sign-in.
     /// </summary>
-    Task<AuthSession> LoadProviderContentWithKeyAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider provider, string key);
+    Task<AuthSession> RefreshSignInAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider provider, string refreshToken);
 
     AuthenticationTokens? GetAuthenticationTokens(string providerId);
 }

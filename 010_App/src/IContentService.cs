@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 /// </summary>
 public interface IContentService : System.IDisposable
 {
-    event System.EventHandler<double> SpeedChanged;
+    event System.EventHandler<double> DownloadProgressChanged;
     event System.EventHandler<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Message> MessageReceived;
     event System.EventHandler<System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Category>> CategoriesLoaded;
 
@@ -44,7 +44,7 @@ public interface IContentService : System.IDisposable
 
     void Logout(string providerId);
 
-    void SetActiveProvider(string providerId);
+    void RemoveFreeProviderFromFavorites(string providerId);
 
     /// <summary>
     /// Tokens are fetched through an async callback on demand, not passed in as a fixed value.

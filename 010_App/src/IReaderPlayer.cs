@@ -5,23 +5,24 @@ internal interface IReaderPlayer : System.IDisposable
     event BookNavigator.NavigationHandler<ReaderNavigationEventArgs> ModeNavigated;
     event System.EventHandler<StateChangedEventArgs> PlayerStateChanged;
 
-    bool IsNavigationEnabled();
+    bool Pause();
 
     bool IsAudioPlaying();
 
     /// <summary>
-    /// Completes with a nullable int, so callers must handle the case where no page is returned.
+    /// Steps the audio speed; completes with the new speed step, or null when the speed is at its
+    /// limit.
     /// </summary>
-    Task<System.Nullable<int>> GetCurrentPageAsync(bool refresh);
+    Task<System.Nullable<int>> ChangeSpeedAsync(bool increase);
 
     bool SeekToPosition(double position);
 
-    void ApplyNavigationMode(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ReaderNavigationMode mode);
+    void JumpBack(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ReaderNavigationMode mode);
 
-    void SetNavigationMode(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ReaderNavigationMode mode);
+    void JumpAhead(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ReaderNavigationMode mode);
 
     /// <summary>
-    /// The async variant takes an announce flag. The sync methods have no such flag.
+    /// The async variant takes the direction; the jumps carry theirs in their names.
     /// </summary>
-    Task ApplyNavigationModeAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ReaderNavigationMode mode, bool announce);
+    Task ApplyNavigationModeAsync(Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ReaderNavigationMode mode, bool forward);
 }

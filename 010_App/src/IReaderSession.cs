@@ -3,9 +3,9 @@ public interface IReaderSession : System.IDisposable
     event System.EventHandler<NotificationEventArgs> SessionClosed;
 
     /// <summary>
-    /// Reports the open result as a bool.
+    /// Reports whether the reader took the search as a bool.
     /// </summary>
-    bool TryOpenBook(string path);
+    bool StartSearch(string searchText);
 
     int GetPageCount();
 

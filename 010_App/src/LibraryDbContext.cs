@@ -8,7 +8,8 @@ using Windows.Storage;
 public sealed class LibraryDbContext : DbContext
 {
     /// <summary>
-    /// Set at start by auy; every context built afterwards, and the one auy is called on, uses it.
+    /// Set at start by SetSharedOptions; every context built afterwards, and the one it is called
+    /// on, uses it.
     /// </summary>
     private static DbContextOptions<LibraryDbContext> sharedOptions;
 
@@ -44,7 +45,7 @@ public sealed class LibraryDbContext : DbContext
         }
     }
 
-    public void auy(DbContextOptions<LibraryDbContext> options)
+    public void SetSharedOptions(DbContextOptions<LibraryDbContext> options)
     {
         sharedOptions = options;
     }

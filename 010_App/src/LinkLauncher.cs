@@ -17,7 +17,7 @@ internal static class LinkLauncher
     /// <summary>
     /// Removes the location's file or folder, when it is still there.
     /// </summary>
-    public static void csw(string url, string id)
+    public static void Remove(string url, string id)
     {
         NLogger.Info($"Removing {url} of {id}");
         if (File.Exists(url))

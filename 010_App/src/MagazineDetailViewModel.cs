@@ -138,7 +138,7 @@ public sealed partial class MagazineDetailViewModel(
     {
         if (_selectedItem is IssueMenuItemViewModel issueItem)
         {
-            await issueItem.TriggerItemAsync();
+            await issueItem.ReturnIssueAsync();
             await FetchDataFilesAsync();
         }
     }

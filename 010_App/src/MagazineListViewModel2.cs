@@ -41,9 +41,9 @@ public sealed class MagazineListViewModel2(
         if (SelectedShelf is { BookshelfSetting: not null })
             try
             {
-                var costumItems = await _dolphinApi.GetAllMagazinesAsync(SelectedShelf.GetFilterUrl(),
+                var magazines = await _dolphinApi.GetAllMagazinesAsync(SelectedShelf.GetFilterUrl(),
                     SelectedShelf.BookshelfSetting.Filter);
-                HandleData(costumItems);
+                HandleData(magazines);
             }
             catch (Exception e)
             {

@@ -98,7 +98,7 @@ internal abstract class NavigationKeyHandler : IKeyboardHandler
 		case Key.Add:
 			if (Keyboard.Modifiers == ModifierKeys.Control)
 			{
-				int? page = await navigator.GetPositionAsync(true);
+				int? page = await navigator.ChangeSpeedAsync(true);
 				// A page number is announced only when playback is not ready; the key counts as
 				// handled even when no page comes back.
 				if (page.HasValue && !navigator.IsPlaybackReady())
@@ -112,7 +112,7 @@ internal abstract class NavigationKeyHandler : IKeyboardHandler
 		case Key.Subtract:
 			if (Keyboard.Modifiers == ModifierKeys.Control)
 			{
-				int? page = await navigator.GetPositionAsync(false);
+				int? page = await navigator.ChangeSpeedAsync(false);
 				if (page.HasValue && !navigator.IsPlaybackReady())
 				{
 					UIAutomationHelper.RaiseNotification(string.Format(UiStrings.PageXOfY(), page), Application.Current.MainWindow, "PageReportNotification");

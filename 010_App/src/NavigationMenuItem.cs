@@ -10,6 +10,6 @@ public sealed class NavigationMenuItem: CommonLib.ViewModels.AbstractBaseMenuIte
 
     public override void TriggerItem()
     {
-        navigationService.NavigateTo(typeof(BookshelfPageViewModel), null, null, (CommonLib.Models.NavigationType)3, (CommonLib.Models.Navigations.Regions.RegionType)0);
+        navigationService.NavigateTo(typeof(BookshelfPageViewModel), null, null, CommonLib.Models.NavigationType.NEW, CommonLib.Models.Navigations.Regions.RegionType.Main);
     }
 }

@@ -29,9 +29,9 @@ internal sealed class NavigationModeCatalog : INavigationModeConverter, IDisposa
     ];
 
     /// <summary>
-    /// Despite the name, this holds only the six heading levels.
+    /// The six heading levels.
     /// </summary>
-    public static readonly List<ReaderNavigationMode> AllNavigationModes =
+    public static readonly List<ReaderNavigationMode> HeadingLevelModes =
     [
         ReaderNavigationMode.Level1,
         ReaderNavigationMode.Level2,
@@ -101,7 +101,7 @@ internal sealed class NavigationModeCatalog : INavigationModeConverter, IDisposa
     /// The time jumps, from ten seconds to ten minutes, take the places of the six entries the
     /// time-jump menu lists.
     /// </summary>
-    public ReaderNavigationMode GetTimeJumpMode(int index) => ReaderNavigationMode.TenSeconds + Math.Clamp(index, 0, AllNavigationModes.Count - 1);
+    public ReaderNavigationMode GetTimeJumpMode(int index) => ReaderNavigationMode.TenSeconds + Math.Clamp(index, 0, HeadingLevelModes.Count - 1);
 
-    public static int GetTimeJumpIndex(ReaderNavigationMode mode) => Math.Clamp(mode - ReaderNavigationMode.TenSeconds, 0, AllNavigationModes.Count - 1);
+    public static int GetTimeJumpIndex(ReaderNavigationMode mode) => Math.Clamp(mode - ReaderNavigationMode.TenSeconds, 0, HeadingLevelModes.Count - 1);
 }

@@ -35,7 +35,7 @@ public sealed class OpenBookMenuItemViewModel : AbstractBaseMenuItemViewModel
     public override void TriggerItem()
     {
         // When this check fails, only the internet-access message is shown.
-        if (!PlaceholderViewModel.ye())
+        if (!PlaceholderViewModel.IsInternetAvailable())
         {
             _dialogService.ShowGenericMessageBox(strings.CheckInternetAccess);
             return;

@@ -27,7 +27,7 @@ public sealed class PageMenuItemViewModel : AbstractBaseMenuItemViewModel
     /// </summary>
     /// <remarks>
     /// 根据序号和最大数量设置菜单项的标题
-    /// Set menu item title based on index and maximum count
+    /// Set menu item title based on the index and the entry's current page
     /// </remarks>
     /// <param name="bookSource">所属分类/Owning category</param>
     /// <param name="pageIndex">序号/Index</param>
@@ -37,7 +37,7 @@ public sealed class PageMenuItemViewModel : AbstractBaseMenuItemViewModel
         this.pageIndex = pageIndex;
         // 设置菜单项标题，根据是否已满决定显示内容
         // Set menu item title, determine content based on whether it is full
-        Title = new ReadableString(pageIndex > bookSource.MaxCount()
+        Title = new ReadableString(pageIndex > bookSource.GetPageIndex()
             ? UiStrings.CommonFullText()
             : UiStrings.CommonEmptyText());
     }//method end

@@ -5,14 +5,14 @@ using FileManagerLib.Services.Interface;
 
 public abstract class PresenterViewModelBase : DialogMenuViewModel
 {
-    protected readonly IContentService pageStore;
+    protected readonly IContentService contentService;
 
     protected PresenterViewModelBase(INavigationService navigationService,
         IFileManagerDialogService fileManagerDialogService,
-        IContentService pageStore)
+        IContentService contentService)
         : base(navigationService, fileManagerDialogService)
     {
-        this.pageStore = pageStore;
+        this.contentService = contentService;
     }
 
     public override void OnNavigatedFrom(NavigationContext navigationContext)

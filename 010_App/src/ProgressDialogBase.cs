@@ -7,16 +7,16 @@ using DelegateCommand = CommonLib.Utils.DelegateCommand;
 
 public abstract partial class ProgressDialogBase : CommonLib.ViewModels.ProgressDialogViewModel
 {
-    protected readonly IContentService presenter;
+    protected readonly IContentService contentService;
 
     public abstract void OnCancelRequested();
 
     public abstract Task RunProgressAsync();
 
-    public ProgressDialogBase(INavigationService navigationService, IDialogService dialogService, IContentService presenter)
+    public ProgressDialogBase(INavigationService navigationService, IDialogService dialogService, IContentService contentService)
         : base(dialogService, navigationService)
     {
-        this.presenter = presenter;
+        this.contentService = contentService;
         // The dialog opens at zero and can be cancelled from the start. It shows a progress bar
         // with no percentage text.
         ProgressBarValue = 0;

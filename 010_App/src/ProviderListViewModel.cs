@@ -18,7 +18,7 @@ public sealed class ProviderListViewModel: PresenterViewModelBase
     {
         try
         {
-            ShowProviders(pageStore.GetProviders(), (Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ContentProviderType)1);
+            ShowProviders(contentService.GetProviders(), Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ContentProviderType.typeBooks);
         }
         catch (global::System.Exception ex)
         {
@@ -31,6 +31,6 @@ public sealed class ProviderListViewModel: PresenterViewModelBase
     /// </summary>
     private void ShowProviders(global::System.Collections.Generic.List<Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.ContentProvider> providers, Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ContentProviderType type)
     {
-        SetItems(global::System.Linq.Enumerable.ToList(global::System.Linq.Enumerable.Select(global::System.Linq.Enumerable.Where(providers, provider => (Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ContentProviderType)provider.Type == type), provider => (CommonLib.ViewModels.AbstractBaseMenuItemViewModel)new global::App.Bookshelf.LoginMenuItem(provider, _navigationService, DialogService, pageStore))));
+        SetItems(global::System.Linq.Enumerable.ToList(global::System.Linq.Enumerable.Select(global::System.Linq.Enumerable.Where(providers, provider => (Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.ContentProviderType)provider.Type == type), provider => (CommonLib.ViewModels.AbstractBaseMenuItemViewModel)new global::App.Bookshelf.LoginMenuItem(provider, _navigationService, DialogService, contentService))));
     }
 }

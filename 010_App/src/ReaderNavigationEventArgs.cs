@@ -8,15 +8,15 @@ public sealed class ReaderNavigationEventArgs : EventArgs
 {
     public ReaderNavigationMode NavigationMode { get; }
 
-    public bool IsInternal { get; }
+    public bool HasSucceeded { get; }
 
-    public ReaderNavigationEventArgs(ReaderNavigationMode navigationMode, bool isInternal)
+    public ReaderNavigationEventArgs(ReaderNavigationMode navigationMode, bool succeeded)
     {
         NavigationMode = navigationMode;
-        IsInternal = isInternal;
+        HasSucceeded = succeeded;
     }
 
-    public bool Succeeded() => IsInternal;
+    public bool Succeeded() => HasSucceeded;
 
     public ReaderNavigationMode GetNavigationMode() => NavigationMode;
 }

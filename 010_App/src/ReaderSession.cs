@@ -9,7 +9,7 @@ internal sealed partial class ReaderSession : IReaderSession, IDisposable
     private readonly IDolphinReaderService _readerService;
     private bool _disposed;
     private int _currentIndex;
-    private string _currentId;
+    private string _searchText;
     private EventHandler<NotificationEventArgs>? _notificationReceived;
 
     public ReaderSession(IDolphinReaderService readerService)
@@ -17,7 +17,7 @@ internal sealed partial class ReaderSession : IReaderSession, IDisposable
         _readerService = readerService;
         // Starts at -1 with an empty id, before any item is current.
         _currentIndex = -1;
-        _currentId = string.Empty;
+        _searchText = string.Empty;
     }
 
     public void Dispose()
@@ -36,14 +36,14 @@ internal sealed partial class ReaderSession : IReaderSession, IDisposable
     /// <summary>
     /// Starts a search of the open book for the text; false when the reader refuses it.
     /// </summary>
-    public bool TryOpenBook(string searchText)
+    public bool StartSearch(string searchText)
     {
         ClearSearch();
         if (!_readerService.SearchIgnoreCase(searchText))
         {
             return false;
         }
-        _currentId = searchText;
+        _searchText = searchText;
         return true;
     }
 
@@ -64,12 +64,12 @@ internal sealed partial class ReaderSession : IReaderSession, IDisposable
     public void ClearSearch()
     {
         _currentIndex = -1;
-        _currentId = string.Empty;
+        _searchText = string.Empty;
     }
 
-    public string CurrentSearchText() => _currentId;
+    public string CurrentSearchText() => _searchText;
 
-    public string LastSearchText() => _currentId;
+    public string LastSearchText() => _searchText;
 
     private bool MoveToResult(int index)
     {

@@ -49,10 +49,10 @@ internal sealed partial class ReaderSpeedController : IReaderPlayer, IDisposable
     }
 
     /// <summary>
-    /// Despite the name, this steps the speed by 0.25 within 0.5 to 3.0 and returns the new step.
+    /// Steps the speed by 0.25 within 0.5 to 3.0 and returns the new step.
     /// At 3.0, increasing leaves the speed unchanged, beeps and returns null.
     /// </summary>
-    public async Task<int?> GetCurrentPageAsync(bool increase)
+    public async Task<int?> ChangeSpeedAsync(bool increase)
     {
         double newSpeed = increase ? Math.Min(_speed + 0.25, 3d) : Math.Max(_speed - 0.25, 0.5);
         // The tolerance treats a clamped, unchanged speed as no change.
@@ -75,24 +75,23 @@ internal sealed partial class ReaderSpeedController : IReaderPlayer, IDisposable
         return null;
     }
 
-    private async Task RaiseNavigationAsync(ReaderNavigationMode mode, bool includeHidden)
+    private async Task RaiseNavigationAsync(ReaderNavigationMode mode, bool succeeded)
     {
         // Copied to a local so that an unsubscribe between the check and the call cannot leave a
         // null handler.
         BookNavigator.NavigationHandler<ReaderNavigationEventArgs>? handler = ModeNavigated;
         if (handler != null)
         {
-            await handler.Invoke(this, new ReaderNavigationEventArgs(mode, includeHidden));
+            await handler.Invoke(this, new ReaderNavigationEventArgs(mode, succeeded));
         }
     }
 
-    public async Task ApplyNavigationModeAsync(ReaderNavigationMode mode, bool isEnabled)
+    public async Task ApplyNavigationModeAsync(ReaderNavigationMode mode, bool forward)
     {
-        NLogger.Info($"{StringDecoder.Decode(21309242)}{mode}{StringDecoder.Decode(21309221)}{isEnabled}");
-        // The reader service's result decides whether hidden items are included in the raised
-        // event.
-        bool includeHidden = _readerService.NavigationOfMode(mode, isEnabled);
-        await RaiseNavigationAsync(mode, includeHidden);
+        NLogger.Info($"{StringDecoder.Decode(21309242)}{mode}{StringDecoder.Decode(21309221)}{forward}");
+        // The reader service's result is passed on as the event's success.
+        bool succeeded = _readerService.NavigationOfMode(mode, forward);
+        await RaiseNavigationAsync(mode, succeeded);
         // Runs only after all awaited navigation handlers have finished.
         RefreshState();
     }
@@ -102,7 +101,7 @@ internal sealed partial class ReaderSpeedController : IReaderPlayer, IDisposable
     /// <summary>
     /// Pauses the audio, so the reader moves by text; true when the audio stopped.
     /// </summary>
-    public bool IsNavigationEnabled()
+    public bool Pause()
     {
         bool stopped = _readerService.Stop();
         RefreshState();
@@ -124,12 +123,12 @@ internal sealed partial class ReaderSpeedController : IReaderPlayer, IDisposable
     /// <summary>
     /// Jumps back by the time-jump mode.
     /// </summary>
-    public void ApplyNavigationMode(ReaderNavigationMode mode) => _readerService.NavigationOfMode(mode, false);
+    public void JumpBack(ReaderNavigationMode mode) => _readerService.NavigationOfMode(mode, false);
 
     /// <summary>
     /// Jumps ahead by the time-jump mode.
     /// </summary>
-    public void SetNavigationMode(ReaderNavigationMode mode) => _readerService.NavigationOfMode(mode, true);
+    public void JumpAhead(ReaderNavigationMode mode) => _readerService.NavigationOfMode(mode, true);
 
     /// <summary>
     /// The new speed plays at once and is kept in the settings.

@@ -7,10 +7,10 @@ public sealed class ReferenceBox<T> : ServiceErrorResponse where T : class
 
     public ReferenceBox(ServiceErrorResponse response)
     {
-        qk(response.qk());
-        qk(response.crn());
-        ql(response.ql());
-        qk(response.cro());
+        SetContent(response.Content());
+        SetErrorCode(response.ErrorCode());
+        SetExtendedErrorMessage(response.ExtendedErrorMessage());
+        SetIsOk(response.IsOk());
     }
 
     public T GetValue()

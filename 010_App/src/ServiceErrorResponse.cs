@@ -26,21 +26,21 @@ public class ServiceErrorResponse
 	public void SetExtendedErrorMessage(string message) => _errorDetails = message;
 
 	/// <summary>
-	/// Whether the reply was a success; IsOk(bool) records it.
+	/// Whether the reply was a success; SetIsOk(bool) records it.
 	/// </summary>
-	public bool AlsoOk() => _isSuccess;
+	public bool IsOk() => _isSuccess;
 
-	public void IsOk(bool isSuccess) => _isSuccess = isSuccess;
+	public void SetIsOk(bool isSuccess) => _isSuccess = isSuccess;
+
+	public HttpStatusCode ErrorCode() => _statusCode;
 
 	public string qk() => _errorMessage;
 
 	public void qk(string message) => _errorMessage = message;
 
-	public HttpStatusCode crn() => _statusCode;
-
 	public void qk(HttpStatusCode statusCode) => _statusCode = statusCode;
 
-	public string? ql() => _errorDetails;
+	public string? ExtendedErrorMessage() => _errorDetails;
 
 	public void ql(string? details) => _errorDetails = details;
 

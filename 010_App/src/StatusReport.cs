@@ -1,5 +1,5 @@
 /// <summary>
-/// Copies the given position. ToString appends notes, which start empty, and crg().Count.
+/// Copies the given position. ToString appends notes, which start empty, and GetPositionKeys().Count.
 /// </summary>
 public sealed class StatusReport : ReadingPosition
 {
@@ -11,7 +11,7 @@ public sealed class StatusReport : ReadingPosition
 
     public override string ToString()
     {
-        return $"{StringDecoder.bfz(21299654)}{crj()}{StringDecoder.bfz(21299662)}{crh()}{StringDecoder.bfz(21299701)}{crm()}{StringDecoder.bfz(21299683)}{pf()}{StringDecoder.bfz(21299662)}{crg().Count}{StringDecoder.bfz(21299587)}{notes}";
+        return $"{StringDecoder.bfz(21299654)}{GetPageIndex()}{StringDecoder.bfz(21299662)}{GetSectionIndex()}{StringDecoder.bfz(21299701)}{GetItemIndex()}{StringDecoder.bfz(21299683)}{GetBookId()}{StringDecoder.bfz(21299662)}{GetPositionKeys().Count}{StringDecoder.bfz(21299587)}{notes}";
     }
 
     public int crj() => GetPageIndex();

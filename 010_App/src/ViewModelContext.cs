@@ -41,7 +41,7 @@ public sealed class ViewModelContext : IDisposable
     /// <summary>
     /// Stops the download under way.
     /// </summary>
-    public void HandleDownload()
+    public void AbortDownload()
     {
         _bookshelfService.AbortDownloadBook();
     }

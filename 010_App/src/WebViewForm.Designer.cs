@@ -10,7 +10,7 @@ public sealed partial class WebViewForm
     /// The page of the last navigation, with its query: the sign-in reads its authorization code
     /// from it.
     /// </summary>
-    public string GetUrl() => _lastMessage;
+    public string GetUrl() => _lastUrl;
 
     private void InitializeComponent()
     {
@@ -37,7 +37,7 @@ public sealed partial class WebViewForm
 
     private void OnNavigationStarting(object sender, CoreWebView2NavigationStartingEventArgs e)
     {
-        _lastMessage = e.Uri;
+        _lastUrl = e.Uri;
         NavigationStarting?.Invoke(this, e);
     }
 

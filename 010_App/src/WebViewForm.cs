@@ -9,7 +9,7 @@ public sealed partial class WebViewForm : Form
 {
     private readonly ItemOptions _options;
 
-    private string _lastMessage = string.Empty;
+    private string _lastUrl = string.Empty;
 
     public event EventHandler<CoreWebView2NavigationStartingEventArgs>? NavigationStarting;
 

@@ -23,7 +23,7 @@ public sealed class LibraryTests
 
         Assert.Equal((0, ReaderUiStrings.CommonEmptyText()), (back.pageIndex, back.Title.DisplayString));
         Assert.Equal((2, ReaderUiStrings.CommonFullText()), (next.pageIndex, next.Title.DisplayString));
-        Assert.Equal(("provider", "provider", string.Empty), (entry.GetCategoryId(), entry.GetFilterUrl(), entry.GetPageSize()));
+        Assert.Equal(("provider", "provider", string.Empty), (entry.GetProviderId(), entry.GetFilterUrl(), entry.GetSearchText()));
         Assert.Same(category, entry.BookshelfSetting);
 
         entry.SetPageIndex(next.pageIndex);
@@ -31,7 +31,7 @@ public sealed class LibraryTests
         Assert.Equal(ReaderUiStrings.CommonEmptyText(), new PageMenuItemViewModel(entry, entry.GetPageIndex() - 1).Title.DisplayString);
 
         var search = new CategoryEntry("whale", "provider", category, 1, "whale");
-        Assert.Equal("whale", search.GetPageSize());
+        Assert.Equal("whale", search.GetSearchText());
     }
 
     [Fact]

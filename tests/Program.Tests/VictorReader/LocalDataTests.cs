@@ -33,7 +33,7 @@ public sealed class LocalDataTests : IDisposable
         // As ReaderApplication.CreateLibraryDatabase and CreateDataDatabase do at start, in the Config folder.
         using IServiceScope scope = _services.CreateScope();
         LibraryDbContext library = scope.ServiceProvider.GetRequiredService<LibraryDbContext>();
-        library.auy(new DbContextOptionsBuilder<LibraryDbContext>().UseSqlite("Data Source=" + Path.Combine(_config, "__iq.db")).UseLazyLoadingProxies().Options);
+        library.SetSharedOptions(new DbContextOptionsBuilder<LibraryDbContext>().UseSqlite("Data Source=" + Path.Combine(_config, "__iq.db")).UseLazyLoadingProxies().Options);
         library.Database.EnsureCreated();
         DataContext data = scope.ServiceProvider.GetRequiredService<DataContext>();
         data.SetDbContextOptions(new DbContextOptionsBuilder<DataContext>().UseSqlite("Data Source=" + Path.Combine(_config, "_data.db")).UseLazyLoadingProxies().Options);

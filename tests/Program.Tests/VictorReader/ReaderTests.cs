@@ -102,8 +102,8 @@ public sealed class ReaderTests : ZaltariaPlatformsWindowsDolphinWrapper.Dolphin
         var reader = await OpenAsync("# One\na word\fno match here\f# Two\nanother word");
         using var session = new ReaderSession(reader);
 
-        Assert.False(session.TryOpenBook("absent"));
-        Assert.True(session.TryOpenBook("WORD"));
+        Assert.False(session.StartSearch("absent"));
+        Assert.True(session.StartSearch("WORD"));
         Assert.Equal("WORD", session.LastSearchText());
         Assert.Equal(2, session.GetResultCount());
 
@@ -119,7 +119,7 @@ public sealed class ReaderTests : ZaltariaPlatformsWindowsDolphinWrapper.Dolphin
         session.ClearSearch();
         Assert.Equal(string.Empty, session.CurrentSearchText());
         // A search cleared starts again from the last result going back.
-        Assert.True(session.TryOpenBook("word"));
+        Assert.True(session.StartSearch("word"));
         Assert.True(session.FindPrevious());
         Assert.Equal(2, reader.GetBookPositionInfo().CurrentPage);
     }
@@ -200,7 +200,7 @@ public sealed class ReaderTests : ZaltariaPlatformsWindowsDolphinWrapper.Dolphin
         Assert.Equal(["Ahab", "Whales"], books.Select(book => book.Title));
         Book ahab = books[0];
         await bookshelf.DeleteBookAsync(ahab).WaitAsync(Wait);
-        ahab.LocationsList.ForEach(location => LinkLauncher.csw(location.Url, ahab.Id));
+        ahab.LocationsList.ForEach(location => LinkLauncher.Remove(location.Url, ahab.Id));
 
         Assert.Equal(["Whales"], (await bookshelf.GetBooksAsync()).Select(book => book.Title));
         Assert.All(ahab.LocationsList, location => Assert.False(File.Exists(location.Url)));

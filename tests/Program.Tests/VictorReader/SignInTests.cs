@@ -72,16 +72,16 @@ public sealed class SignInTests
         var ok = new Reply(HttpStatusCode.OK, "{\"name\":\"value\"}");
         var reply = await new Client(ok).Get("http://localhost/items", new NameValueCollection { ["q"] = "a b" }, new AuthorizationHeader("user", "secret"));
 
-        Assert.True(reply.AlsoOk());
+        Assert.True(reply.IsOk());
         Assert.Equal("value", reply.GetValue()["name"]);
         Assert.Equal("http://localhost/items?q=a+b", ok.Request.RequestUri.ToString());
-        Assert.Equal("identity", Assert.Single(ok.Request.Headers.GetValues(Constants.HEADER_CHARLES_COMPRESSION)));
+        Assert.Equal("identity", Assert.Single(ok.Request.Headers.GetValues(Constants.HEADER_ACCEPT_ENCODING)));
         Assert.Equal(Convert.ToBase64String(Encoding.UTF8.GetBytes("user" + ReaderStringDecoder.Decode(21315531) + "secret")), ok.Request.Headers.Authorization.Parameter);
 
         var failure = await new Client(new Reply(HttpStatusCode.NotFound, "missing")).Get("http://localhost/items", null, null);
-        Assert.False(failure.AlsoOk());
-        Assert.Equal(HttpStatusCode.NotFound, failure.crn());
-        Assert.False(string.IsNullOrEmpty(failure.ql()));
+        Assert.False(failure.IsOk());
+        Assert.Equal(HttpStatusCode.NotFound, failure.ErrorCode());
+        Assert.False(string.IsNullOrEmpty(failure.ExtendedErrorMessage()));
         Assert.Null(failure.GetValue());
     }
 
@@ -91,7 +91,7 @@ public sealed class SignInTests
         var options = new BookOpenOptions("provider", [], new NoInfo()) { TokenURL = "http://localhost/token" };
         var tokens = new Reply(HttpStatusCode.OK, "{\"<AccessToken key>\":\"access\",\"<RefreshToken key>\":\"refresh-2\"}");
 
-        AuthSession session = await new AuthenticationService(tokens).ConvertContentWithFormatAsync(options, "refresh-1");
+        AuthSession session = await new AuthenticationService(tokens).RefreshSignInAsync(options, "refresh-1");
 
         Assert.Equal("grant_type=refresh_token&refresh_token=refresh-1", tokens.Form);
         Assert.Equal(ContentState.Authenticated, session.GetState());
@@ -99,7 +99,7 @@ public sealed class SignInTests
         Assert.Equal(("access", "", "refresh-2"), (session.Tokens.AccessToken, session.Tokens.IdToken, session.Tokens.RefreshToken));
         Assert.Contains("refresh-2", session.Tokens.RawResponse);
 
-        AuthSession refused = await new AuthenticationService(new Reply(HttpStatusCode.Unauthorized, "{}")).ConvertContentWithFormatAsync(options, "refresh-1");
+        AuthSession refused = await new AuthenticationService(new Reply(HttpStatusCode.Unauthorized, "{}")).RefreshSignInAsync(options, "refresh-1");
         Assert.Equal(ContentState.Failed, refused.GetState());
         Assert.Null(refused.Tokens.AccessToken);
     }

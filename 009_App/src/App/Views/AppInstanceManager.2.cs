@@ -26,7 +26,7 @@ public static partial class AppInstanceManager
     /// <summary>
     /// How another copy of the terminal runs, if one does.
     /// </summary>
-    public static LaunchState pg(out Process process)
+    public static LaunchState GetLaunchState(out Process process)
     {
         int currentId = Environment.ProcessId;
         process = Process.GetProcessesByName(InstanceName).FirstOrDefault(other => other.Id != currentId);
@@ -42,7 +42,7 @@ public static partial class AppInstanceManager
     /// <summary>
     /// Brings the other copy's open main window to the front.
     /// </summary>
-    public static void pg(Process process)
+    public static void BringToFront(Process process)
     {
         IntPtr handle = process.MainWindowHandle;
         if (WindowsApi.IsIconic(handle))
@@ -57,7 +57,7 @@ public static partial class AppInstanceManager
     /// Lets the other copy take the foreground and asks it to show its window. False, with the
     /// error code set, when the foreground cannot be handed over.
     /// </summary>
-    public static bool ph(Process process)
+    public static bool RequestShowWindow(Process process)
     {
         if (!AllowSetForegroundWindow(process.Id))
         {
@@ -70,7 +70,7 @@ public static partial class AppInstanceManager
     /// <summary>
     /// Runs the action on the dispatcher each time another copy asks this one to show its window.
     /// </summary>
-    public static void pg(Action showMainWindow)
+    public static void RegisterShowRequestHandler(Action showMainWindow)
     {
         ThreadPool.RegisterWaitForSingleObject(ShowRequest, (state, timedOut) => DispatcherHelper.Dispatcher.Invoke(showMainWindow), null, Timeout.Infinite, false);
     }
@@ -78,7 +78,7 @@ public static partial class AppInstanceManager
     /// <summary>
     /// True when another copy owns the instance, so this one must not go on.
     /// </summary>
-    public static bool pg()
+    public static bool IsOwnedByAnotherInstance()
     {
         try
         {
@@ -94,7 +94,7 @@ public static partial class AppInstanceManager
     /// <summary>
     /// Ends this copy.
     /// </summary>
-    public static void akz()
+    public static void ExitProcess()
     {
         Environment.Exit(0);
     }

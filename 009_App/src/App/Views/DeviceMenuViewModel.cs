@@ -120,7 +120,7 @@ public sealed partial class DeviceMenuViewModel : AbstractBaseMenuViewModel, IDi
         if (e.GetValue())
         {
             NLogger.Info(StringTable.Get(-1893616502));
-            VerifyConnectedDevices();
+            ReconnectConnectedDevicesAsync();
             return;
         }
 
@@ -128,7 +128,7 @@ public sealed partial class DeviceMenuViewModel : AbstractBaseMenuViewModel, IDi
         _ConnectionManager.DisconnectAll();
     }
 
-    private async Task VerifyConnectedDevices()
+    private async Task ReconnectConnectedDevicesAsync()
     {
         NLogger.Info($"Allowing to connect already attached display imitating it is just connected");
 
@@ -270,7 +270,7 @@ public sealed partial class DeviceMenuViewModel : AbstractBaseMenuViewModel, IDi
         RebuildMenuItems();
     }
 
-    public async Task AnnounceDeviceAsync(IBluetoothDevice device, UIElement element)
+    public async Task ConnectAndAnnounceDeviceAsync(IBluetoothDevice device, UIElement element)
     {
         NLogger.Info(StringTable.Get(-1893617129) + device.Name);
 
@@ -305,8 +305,7 @@ public sealed partial class DeviceMenuViewModel : AbstractBaseMenuViewModel, IDi
         // caller.
         try
         {
-            var success = await _ConnectionManager.RemoveDeviceAsync(device);
-            return success;
+            return await _ConnectionManager.RemoveDeviceAsync(device);
         }
         catch (Exception ex)
         {
@@ -336,7 +335,7 @@ public sealed partial class DeviceMenuViewModel : AbstractBaseMenuViewModel, IDi
         return await _ConnectionManager.EjectAsync(device);
     }
 
-    public async Task ConnectDeviceAsync(IBluetoothDevice device)
+    public async Task EjectAndUnregisterDeviceAsync(IBluetoothDevice device)
     {
         // When LoadDevices returns true, only the message is shown and the device is not ejected.
         if (_DeviceWatcher.LoadDevices())

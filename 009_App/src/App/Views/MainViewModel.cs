@@ -32,7 +32,7 @@ public sealed class MainViewModel : AbstractBaseMainWindowViewModel, IDisposable
     /// Called once, when the window gets this view model: the device menu is the first view, and
     /// the window then shows the view model each navigation brings.
     /// </summary>
-    public void qk()
+    public void InitializeNavigation()
     {
         _navigationService.InitNavigationContext(_deviceMenu, RegionType.Main);
         _navigationService.OnNavigationEvent += OnNavigationEvent;
@@ -40,9 +40,9 @@ public sealed class MainViewModel : AbstractBaseMainWindowViewModel, IDisposable
     }
 
     /// <summary>
-    /// Called once, after qk: the title becomes the device's product name.
+    /// Called once, after InitializeNavigation: the title becomes the device's product name.
     /// </summary>
-    public async void ql()
+    public async void LoadTitle()
     {
         Title = await _connectionManager.GetProductNameAsync() ?? string.Empty;
     }

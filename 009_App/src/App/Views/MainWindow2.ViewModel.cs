@@ -25,8 +25,8 @@ public sealed partial class MainWindow2 : System.Windows.Window, System.Windows.
             NLogger.Debug(StringTable.qw(-1893624790));
             isViewModelInitialized = true;
             this.Activated += Window_Activated;
-            GetViewModel().qk();
-            GetViewModel().ql();
+            GetViewModel().InitializeNavigation();
+            GetViewModel().LoadTitle();
         }
 
         // The view model is read again when the queued call runs.

@@ -36,7 +36,7 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
         if (IsAlreadyRunningAsync().GetAwaiter().GetResult())
         {
             NLogger.Info(StringTable.qw(-1893624871));
-            AppInstanceManager.akz();
+            AppInstanceManager.ExitProcess();
         }
         else
         {
@@ -77,7 +77,7 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
         // Hosted services are started before any service is resolved from the host.
         await GetHost().StartAsync(cancellationTokenSource.Token);
         windowHandleProvider = GetHost().Services.GetRequiredService<WindowHandleProvider>();
-        var windowHandle = windowHandleProvider.__n4d2882cd26e2d57ca3473d5c();
+        var windowHandle = windowHandleProvider.CreateHandleOrShowWindow();
 
         // The argument must match exactly, including case. Any other spelling shows the windows.
         var show = !e.Args.Any(a => a == "/StartMinimized");
@@ -107,7 +107,7 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
         // already visible.
         base.OnStartup(e);
 
-        AppInstanceManager.pg(ShowMainWindow);
+        AppInstanceManager.RegisterShowRequestHandler(ShowMainWindow);
 
         await initialization;
     }
@@ -139,7 +139,7 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
 
     private void ShowMainWindow()
     {
-        windowHandleProvider?.__n4d2882cd26e2d57ca3473d5c();
+        windowHandleProvider?.CreateHandleOrShowWindow();
     }
 
     /// <summary>
@@ -148,7 +148,7 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
     /// </summary>
     private async Task<bool> IsAlreadyRunningAsync()
     {
-        var state = AppInstanceManager.pg(out Process process);
+        var state = AppInstanceManager.GetLaunchState(out Process process);
         NLogger.Debug($"{StringTable.qw(-1893625557)}{state}");
 
         switch (state)
@@ -172,7 +172,7 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
                     (s, e) => tcsWindowOpened.TrySetResult());
 
                 // Bring to foreground
-                if (!AppInstanceManager.ph(process))
+                if (!AppInstanceManager.RequestShowWindow(process))
                 {
                     // The error code is read right after the failed call, before another interop
                     // call can replace it.
@@ -189,7 +189,7 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
             case AppInstanceManager.LaunchState.MainWindowOpened:
                 // Bring MainWindow to front
                 NLogger.Debug(StringTable.qw(-1893625654));
-                AppInstanceManager.pg(process);
+                AppInstanceManager.BringToFront(process);
 
                 break;
         }
@@ -225,9 +225,9 @@ public sealed partial class TerminalApplication : CommonLib.Views.BaseApplicatio
     private void InitializeInBackground()
     {
         // An early return here skips the handlers, the settings upgrade and the assembly check.
-        if (AppInstanceManager.pg())
+        if (AppInstanceManager.IsOwnedByAnotherInstance())
         {
-            AppInstanceManager.akz();
+            AppInstanceManager.ExitProcess();
             return;
         }
 

@@ -19,7 +19,7 @@ public sealed class WindowHandleProvider : IDisposable
         _viewModel = viewModel;
     }
 
-    public IntPtr __n4d2882cd26e2d57ca3473d5c()
+    public IntPtr CreateHandleOrShowWindow()
     {
         WindowInteropHelper helper = new WindowInteropHelper(_window);
         if (helper.Handle == IntPtr.Zero)

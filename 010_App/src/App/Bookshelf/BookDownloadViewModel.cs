@@ -46,10 +46,9 @@ public sealed class BookDownloadViewModel : DialogViewModelBase2
             this._book = book;
         }
 
-        Book? book2 = _book;
         // True only when the book has an "OpenFormat" entry whose value matches
         // case-insensitively; a missing book or entry gives false.
-        _isAudioBook = book2?.MetaNvpList.FirstOrDefault((MetaNvp x) => x.Name == "OpenFormat")?.Value.Equals(StringResources.Get(21319575), StringComparison.OrdinalIgnoreCase) ?? false;
+        _isAudioBook = _book?.MetaNvpList.FirstOrDefault((MetaNvp x) => x.Name == "OpenFormat")?.Value.Equals(StringResources.Get(21319575), StringComparison.OrdinalIgnoreCase) ?? false;
         await DownloadBookAsync();
     }
 
@@ -61,7 +60,7 @@ public sealed class BookDownloadViewModel : DialogViewModelBase2
         NLogger.Info(StringResources.Get(21319581), StringResources.Get(21319199), 40);
         if (_book != null)
         {
-            _downloadService.HandleDownload();
+            _downloadService.AbortDownload();
         }
     }
 
@@ -136,9 +135,9 @@ public sealed class BookDownloadViewModel : DialogViewModelBase2
             }
             await _dialogService!.CloseDialog(false);
         }
-        catch (DolphinDownloadBookInvalidUrlException ex3)
+        catch (DolphinDownloadBookInvalidUrlException invalidUrl)
         {
-            NLogger.Error(StringResources.Get(21319487), ex3, StringResources.Get(21319199), 105);
+            NLogger.Error(StringResources.Get(21319487), invalidUrl, StringResources.Get(21319199), 105);
         }
         finally
         {

@@ -56,7 +56,7 @@ namespace App.Bookshelf
         /// </summary>
         private void CleanupLocation(Location location)
         {
-            LinkLauncher.csw(location.Url, TargetBook.Id);
+            LinkLauncher.Remove(location.Url, TargetBook.Id);
         }
 
         /// <summary>

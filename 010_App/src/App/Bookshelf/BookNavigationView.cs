@@ -36,9 +36,9 @@ namespace App.Bookshelf
         private int oldIndex;
 
         // HotKeyHandler instances for the media keys
-        private HotKeyHandler? hotKeyGPlus;
-        private HotKeyHandler? hotKeyGMinus;
-        private HotKeyHandler? hotKeyGZero;
+        private HotKeyHandler? hotKeyPlayPause;
+        private HotKeyHandler? hotKeyNextTrack;
+        private HotKeyHandler? hotKeyPreviousTrack;
 
         public BookNavigationView()
         {
@@ -102,7 +102,7 @@ namespace App.Bookshelf
 
             // Clearing the commands stops the view model from calling into this view after it is
             // unloaded.
-            UpdateFocusCommand(VM);
+            ClearCommands(VM);
             UnsubscribeEvents();
             UnregisterGlobalHotkeys();
         }
@@ -197,7 +197,7 @@ namespace App.Bookshelf
             {
                 // Handlers left from an earlier Loaded are dropped first, so this view never holds
                 // two registrations for the same key.
-                if (hotKeyGPlus != null || hotKeyGMinus != null || hotKeyGZero != null)
+                if (hotKeyPlayPause != null || hotKeyNextTrack != null || hotKeyPreviousTrack != null)
                 {
                     NLogger.Warn("Hotkeys already registered, unregistering them first.");
                     UnregisterGlobalHotkeys();
@@ -216,14 +216,14 @@ namespace App.Bookshelf
                     return;
                 }
 
-                hotKeyGPlus = new HotKeyHandler(handle, 0, VK_MEDIA_PLAY_PAUSE, 1);
-                hotKeyGPlus.OnHotKeyPressed += OnPlayPauseHotKey;
+                hotKeyPlayPause = new HotKeyHandler(handle, 0, VK_MEDIA_PLAY_PAUSE, 1);
+                hotKeyPlayPause.OnHotKeyPressed += OnPlayPauseHotKey;
 
-                hotKeyGMinus = new HotKeyHandler(handle, 0, VK_MEDIA_NEXT_TRACK, 2);
-                hotKeyGMinus.OnHotKeyPressed += OnNextTrackHotKey;
+                hotKeyNextTrack = new HotKeyHandler(handle, 0, VK_MEDIA_NEXT_TRACK, 2);
+                hotKeyNextTrack.OnHotKeyPressed += OnNextTrackHotKey;
 
-                hotKeyGZero = new HotKeyHandler(handle, 0, VK_MEDIA_PREV_TRACK, 3);
-                hotKeyGZero.OnHotKeyPressed += OnPreviousTrackHotKey;
+                hotKeyPreviousTrack = new HotKeyHandler(handle, 0, VK_MEDIA_PREV_TRACK, 3);
+                hotKeyPreviousTrack.OnHotKeyPressed += OnPreviousTrackHotKey;
             }
             catch (InvalidOperationException ex)
             {
@@ -237,19 +237,19 @@ namespace App.Bookshelf
         // Call this method to clean up hotkeys when the control is no longer used
         private void UnregisterGlobalHotkeys()
         {
-            if (hotKeyGPlus != null || hotKeyGMinus != null || hotKeyGZero != null)
+            if (hotKeyPlayPause != null || hotKeyNextTrack != null || hotKeyPreviousTrack != null)
             {
                 NLogger.Debug("Unregistering hotkeys.");
                 try
                 {
-                    hotKeyGPlus?.Unregister();
-                    hotKeyGPlus = null;
+                    hotKeyPlayPause?.Unregister();
+                    hotKeyPlayPause = null;
 
-                    hotKeyGMinus?.Unregister();
-                    hotKeyGMinus = null;
+                    hotKeyNextTrack?.Unregister();
+                    hotKeyNextTrack = null;
 
-                    hotKeyGZero?.Unregister();
-                    hotKeyGZero = null;
+                    hotKeyPreviousTrack?.Unregister();
+                    hotKeyPreviousTrack = null;
                 }
                 catch (Exception ex)
                 {
@@ -267,12 +267,12 @@ namespace App.Bookshelf
             }
         }
 
-        private static void UpdateFocusCommand(BookReaderViewModel? vmu)
+        private static void ClearCommands(BookReaderViewModel? viewModel)
         {
-            if (vmu != null)
+            if (viewModel != null)
             {
-                vmu.FocusCommand = null;
-                vmu.HighlightingCommand = null;
+                viewModel.FocusCommand = null;
+                viewModel.HighlightingCommand = null;
             }
         }
 
@@ -282,7 +282,7 @@ namespace App.Bookshelf
             {
                 CurrentModel.RemoveKeyDownHandler(OnRefreshRequested);
                 CurrentModel.RemoveKeyDownHandler(AnnounceHighlighting);
-                CurrentModel.UnregisterKeyHandler(menu_opened);
+                CurrentModel.UnregisterKeyHandler(OnMenuOpenRequested);
             }
         }
 
@@ -324,7 +324,7 @@ namespace App.Bookshelf
             {
                 CurrentModel.AddKeyDownHandler(OnRefreshRequested);
                 CurrentModel.AddKeyDownHandler(AnnounceHighlighting);
-                CurrentModel.RegisterKeyHandler(menu_opened);
+                CurrentModel.RegisterKeyHandler(OnMenuOpenRequested);
             }
         }
 
@@ -333,9 +333,9 @@ namespace App.Bookshelf
             FocusOnDocument();
         }
 
-        private void HandleHighlighting(object? vm)
+        private void HandleHighlighting(object? parameter)
         {
-            if (vm is Range range)
+            if (parameter is Range range)
             {
                 SetCaretPlaceOnTextbox(range);
             }
@@ -368,7 +368,7 @@ namespace App.Bookshelf
             VM?.NavigateBookAsync(navType);
         }
 
-        private void menu_opened(object? sender, EventArgs e)
+        private void OnMenuOpenRequested(object? sender, EventArgs e)
         {
             if (ContextMenu != null)
             {

@@ -35,15 +35,15 @@ namespace App.Bookshelf
 {
 public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 {
-	private const FileFormatType AudioOnlyFormat = (FileFormatType)1;
+	private const FileFormatType AudioOnlyFormat = FileFormatType.AudioFormat;
 
-	private const FileFormatType TextAndAudioFormat = (FileFormatType)3;
+	private const FileFormatType TextAndAudioFormat = FileFormatType.TextAndAudioFormat;
 
-	private const BookNavigationType EndNavigation = (BookNavigationType)1;
+	private const BookNavigationType EndNavigation = BookNavigationType.GoToEndOfBook;
 
-	private const OperationStatus FailedStatus = (OperationStatus)1;
+	private const OperationStatus FailedStatus = OperationStatus.Failed;
 
-	private const OperationStatus SuccessStatus = (OperationStatus)2;
+	private const OperationStatus SuccessStatus = OperationStatus.Success;
 
 	protected readonly IDolphinReaderService dolphinReader = null;
 
@@ -81,7 +81,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 
 	private BookInformation bookInformation;
 
-	public bool needsReload;
+	public bool canNavigate;
 
 	protected bool isPageBased;
 
@@ -385,15 +385,13 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		// An explicit InitFileFormatType parameter wins. Otherwise the first EPUB or HTML location
 		// of a Book sets the format. For an Issue without the parameter, the format is left as it
 		// was.
-		object obj = context.NavigationParameters?[StringDecoder.Decode(21330863)];
-		if (obj is FileFormatType fileFormatType)
+		if (context.NavigationParameters?[StringDecoder.Decode(21330863)] is FileFormatType fileFormatType)
 		{
 			FileFormat = fileFormatType;
 		}
 		else
 		{
-			Book currentBook = CurrentBook;
-			Location location = currentBook?.LocationsList.Where((Location item) => item.ContentType.Contains("application/epub+zip") || item.ContentType.Contains("text/html")).FirstOrDefault();
+			Location location = CurrentBook?.LocationsList.Where((Location item) => item.ContentType.Contains("application/epub+zip") || item.ContentType.Contains("text/html")).FirstOrDefault();
 			if (location != null)
 			{
 				FileFormat = FileFormatSupportHelper.GetFileFormatFromMimeType(location.ContentType);
@@ -513,7 +511,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		// With media off, navigation is unlocked at once, with no playback and no delay.
 		if (!IsMediaEnabled())
 		{
-			needsReload = true;
+			canNavigate = true;
 			return;
 		}
 		// Playback is started only when it is not already playing.
@@ -542,8 +540,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		BookPageContent = UiStrings.LoadingBook();
 		title = string.Empty;
 		string contentType = string.Empty;
-		Book currentBook = CurrentBook;
-		Location location = currentBook?.LocationsList.Where((Location item) => !string.IsNullOrEmpty(item.Url)).FirstOrDefault();
+		Location location = CurrentBook?.LocationsList.Where((Location item) => !string.IsNullOrEmpty(item.Url)).FirstOrDefault();
 		if (CurrentBook != null && location != null)
 		{
 			path = CurrentBook.Id;
@@ -609,7 +606,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 			NLogger.Error($"BookReaderViewModel::LoadBookAsync - Status: {status}");
 			NLogger.Error("BookReaderViewModel::LoadBookAsync - Content type: " + contentType);
 			SystemSounds.Hand.Play();
-			needsReload = true;
+			canNavigate = true;
 			await ((IDialogService)fileManagerDialogService).CloseDialog(false);
 			((IDialogService)fileManagerDialogService).ShowGenericMessageBox(UiStrings.BookLoadFailed());
 			pendingAction?.Invoke();
@@ -677,7 +674,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 
 	public async Task RecoverFromLoadFailureAsync()
 	{
-		if (!needsReload)
+		if (!canNavigate)
 		{
 			SystemSounds.Beep.Play();
 			NLogger.Debug("BookReaderViewModel::RecoverFromLoadFailureAsync - Book not ready, ignoring request");
@@ -885,7 +882,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 	public void RefreshTimeJumpModes()
 	{
 		EnsureMediaPaused();
-		List<ReaderNavigationMode> modes = NavigationModeCatalog.AllNavigationModes;
+		List<ReaderNavigationMode> modes = NavigationModeCatalog.HeadingLevelModes;
 		int count = modes.Count;
 		NLogger.Debug($"BookReaderViewModel::RefreshTimeJumpModes - {count} navigation modes found");
 		int selectedModeIndex = NavigationModeCatalog.GetTimeJumpIndex(timeJumpNavigationMode);
@@ -911,7 +908,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 			NLogger.Error("BookReaderViewModel::OpenAndFocusBookAsync - Book has no text and audio format");
 			return;
 		}
-		if (!needsReload)
+		if (!canNavigate)
 		{
 			SystemSounds.Beep.Play();
 			NLogger.Debug("BookReaderViewModel::OpenAndFocusBookAsync - Book not ready, ignoring request");
@@ -978,7 +975,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 
 	public async Task NavigateBookAsync(BookNavigationType navigationType)
 	{
-		if (!needsReload)
+		if (!canNavigate)
 		{
 			NLogger.Debug("BookReaderViewModel::ExecuteNavigationCommandAsync - Navigation locked - NavigationPageHistoryChangedEventArgs not reentered yet");
 			return;
@@ -987,7 +984,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		// cleared here and set back to true by a failed navigator call, by OnBookNavigated or
 		// OnModeNavigated, by the load-failure path, or by SetReadyAfterDelayAsync. If none of
 		// these run, every later navigation is ignored.
-		needsReload = false;
+		canNavigate = false;
 		viewState.Reset();
 		// End navigation is handled here only when there is content to land on. Otherwise it goes
 		// to the navigator like every other navigation type.
@@ -997,13 +994,13 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		}
 		else if (!(await bookNavigator.NavigateAsync(navigationType)))
 		{
-			needsReload = true;
+			canNavigate = true;
 		}
 	}
 
 	public async void OnKeyNavigationAsync(bool forward, Key key)
 	{
-		if (!needsReload)
+		if (!canNavigate)
 		{
 			NLogger.Debug("BookReaderViewModel::OnKeyNavigationAsync - Navigation locked, key ignored");
 			return;
@@ -1011,11 +1008,11 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		// Key navigation uses the same lock as NavigateBookAsync, so a key press is dropped while
 		// any navigation is in flight. Because this method is async void, its exceptions are not
 		// seen by the caller.
-		needsReload = false;
+		canNavigate = false;
 		viewState.Reset();
 		if (!(await bookNavigator.HandleKeyAsync(forward, key)))
 		{
-			needsReload = true;
+			canNavigate = true;
 		}
 	}
 
@@ -1031,10 +1028,10 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 			// This waits up to 500 ms for the view to report text mode before unlocking. After
 			// that the lock is released whether or not text mode arrived.
 			await Task.WhenAny(WaitForTextModeAsync(), Task.Delay(500));
-			if (!needsReload)
+			if (!canNavigate)
 			{
 				NLogger.Debug("BookReaderViewModel::OnBookNavigated - Navigation unlocked");
-				needsReload = true;
+				canNavigate = true;
 			}
 		}
 		// This runs for failures too, so a failed navigation beeps after the wait above is
@@ -1060,9 +1057,9 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 			SystemSounds.Beep.Play();
 		}
 		// A mode navigation always unlocks, whether it succeeded or failed.
-		if (!needsReload)
+		if (!canNavigate)
 		{
-			needsReload = true;
+			canNavigate = true;
 		}
 	}
 
@@ -1117,7 +1114,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		{
 			NLogger.Error("BookReaderViewModel::NavigateToEndAsync - No book information available");
 			SystemSounds.Beep.Play();
-			needsReload = true;
+			canNavigate = true;
 			return;
 		}
 		try
@@ -1158,9 +1155,9 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		}
 	}
 
-	internal async Task<int?> GetPositionAsync(bool refresh)
+	internal async Task<int?> ChangeSpeedAsync(bool increase)
 	{
-		return await player.GetCurrentPageAsync(refresh);
+		return await player.ChangeSpeedAsync(increase);
 	}
 
 	internal bool IsPlaybackReady()
@@ -1180,7 +1177,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 	{
 		if (IsMediaEnabled())
 		{
-			player.SetNavigationMode(timeJumpNavigationMode);
+			player.JumpAhead(timeJumpNavigationMode);
 		}
 	}
 
@@ -1188,7 +1185,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 	{
 		if (IsMediaEnabled())
 		{
-			player.ApplyNavigationMode(timeJumpNavigationMode);
+			player.JumpBack(timeJumpNavigationMode);
 		}
 	}
 
@@ -1224,7 +1221,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 
 	public void EnsureMediaPaused()
 	{
-		if (IsMediaEnabled() && !player.IsNavigationEnabled())
+		if (IsMediaEnabled() && !player.Pause())
 		{
 			NLogger.Error("BookReaderViewModel::SetPageMode() - Set page mode failed");
 		}
@@ -1281,7 +1278,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 			return false;
 		}
 		// A rejected search text clears the session search before the message is shown.
-		if (!session.TryOpenBook(text))
+		if (!session.StartSearch(text))
 		{
 			session.ClearSearch();
 			((IDialogService)fileManagerDialogService).ShowGenericMessageBox(UiStrings.InvalidSearchText());
@@ -1452,7 +1449,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		// Navigation is only unlocked four seconds after the document loads with media enabled.
 		// Until then, NavigateBookAsync, OnKeyNavigationAsync, OpenAndFocusBookAsync and
 		// RecoverFromLoadFailureAsync all refuse.
-		needsReload = true;
+		canNavigate = true;
 	}
 
 	private void ResetValidation(Task task)

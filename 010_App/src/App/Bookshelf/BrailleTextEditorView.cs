@@ -38,7 +38,7 @@ namespace App.Bookshelf
             }
             // Subscribed here and removed in OnUnloaded, so each load and unload pair leaves at
             // most one subscription.
-            EditorContext.SelectionChanged += OnEditorBraiileCursorChanged;
+            EditorContext.SelectionChanged += OnEditorSelectionChanged;
             // A new menu is built on every load, so its items never pile up across reloads.
             MenuContextuel = new CommonLib.Views.BaseContextMenu();
             InitialiseMenuContextuel();
@@ -52,7 +52,7 @@ namespace App.Bookshelf
         {
             if (EditorContext != null)
             {
-                EditorContext.SelectionChanged -= OnEditorBraiileCursorChanged;
+                EditorContext.SelectionChanged -= OnEditorSelectionChanged;
             }
             MenuContextuel = null;
             base.OnUnloaded(sender, e);
@@ -62,7 +62,7 @@ namespace App.Bookshelf
         /// <summary>
         /// Sets the text box cursor to the specific position.
         /// </summary>
-        private void OnEditorBraiileCursorChanged(int arg1, int arg2)
+        private void OnEditorSelectionChanged(int index, int length)
         {
             if (NativeBrlTextBox == null)
             {
@@ -75,8 +75,8 @@ namespace App.Bookshelf
 
             DispatcherHelper.Dispatcher.BeginInvoke(() =>
             {
-                // Only the second argument is used as the caret position; the first is ignored.
-                SetCursorPosition(arg2);
+                // Only the length is used as the caret position; the index is ignored.
+                SetCursorPosition(length);
             }, System.Windows.Threading.DispatcherPriority.Input);
         }
 

@@ -81,8 +81,7 @@ DialogMenuViewModel(INavigationService navigationService, IFileManagerDialogServ
             return;
         }
 
-        int index = _listItems.IndexOf(SelectedItem);
-        SelectedIndex = index;
+        SelectedIndex = _listItems.IndexOf(SelectedItem);
     }
 
     public override void

@@ -30,7 +30,7 @@ FileFormatMenuItem : CheckableMenuItemViewModel
 FileFormatMenuItem(FileFormatType format, Action onFormatChanged) :
         base()
     {
-        string title = FileFormatNames.tc(format);
+        string title = FileFormatNames.Translate(format);
         Title = new ReadableString(title);
 
         this.format = format;

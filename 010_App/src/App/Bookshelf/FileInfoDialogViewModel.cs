@@ -82,9 +82,9 @@ FileInfoDialogViewModel(INavigationService navigationService, IFileManagerDialog
         {
             items.Add(new(string.Format(UiStrings.cdb(), details?.Title)));
         }
-        if (details?.ato() != null)
+        if (details?.GetAuthor() != null)
         {
-            items.Add(new(string.Format(UiStrings.ccc(), details?.ato())));
+            items.Add(new(string.Format(UiStrings.ccc(), details?.GetAuthor())));
         }
         if (details?.csz() is not null)
         {
@@ -94,10 +94,10 @@ FileInfoDialogViewModel(INavigationService navigationService, IFileManagerDialog
         {
             items.Add(new(string.Format(UiStrings.ccm(), details?.atp())));
         }
-        // Mp3 files get no format line; any other value of cta() gets one.
-        if (details?.cta() is not FileFormatType.Mp3)
+        // Mp3 files get no format line; any other value of GetFormat() gets one.
+        if (details?.GetFormat() is not FileFormatType.Mp3)
         {
-            items.Add(new(string.Format(UiStrings.ccp(), details?.cta())));
+            items.Add(new(string.Format(UiStrings.ccp(), details?.GetFormat())));
         }
         if (!string.IsNullOrWhiteSpace(details?.atq()))
         {

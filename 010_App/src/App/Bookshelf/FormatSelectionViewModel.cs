@@ -58,8 +58,8 @@ public sealed class FormatSelectionViewModel : DialogViewModelBase
     public override void OnNavigatedTo(NavigationContext navigationContext)
     {
         base.OnNavigatedTo(navigationContext);
-        string format = FileFormatNames.Translate(FileFormatType.Audio);
-        string format2 = FileFormatNames.Translate(FileFormatType.eBook);
+        string audioName = FileFormatNames.Translate(FileFormatType.Audio);
+        string eBookName = FileFormatNames.Translate(FileFormatType.eBook);
         // A missing parameter, or one that is not a List<Location>, only logs an error and sets no
         // items.
         List<Location>? availableLocations = navigationContext.NavigationParameters?[StringResources.Get(21320337)] as List<Location>;
@@ -76,13 +76,13 @@ public sealed class FormatSelectionViewModel : DialogViewModelBase
                 if (fileFormatFromMimeType == FileFormatType.ePub)
                 {
                     // An EPUB location offers both formats.
-                    if (!newItems.Any((ReaderModeMenuItem i) => i.Title.DisplayString == format2))
+                    if (!newItems.Any((ReaderModeMenuItem i) => i.Title.DisplayString == eBookName))
                     {
-                        newItems.Add(new ReaderModeMenuItem(format2));
+                        newItems.Add(new ReaderModeMenuItem(eBookName));
                     }
-                    if (!newItems.Any((ReaderModeMenuItem i) => i.Title.DisplayString == format))
+                    if (!newItems.Any((ReaderModeMenuItem i) => i.Title.DisplayString == audioName))
                     {
-                        newItems.Add(new ReaderModeMenuItem(format));
+                        newItems.Add(new ReaderModeMenuItem(audioName));
                     }
                     continue;
                 }

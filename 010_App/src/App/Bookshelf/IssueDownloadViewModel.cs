@@ -52,9 +52,8 @@ namespace App.Bookshelf
         /// <param name="navigationContext"></param>
         public override void OnNavigatedFrom(NavigationContext navigationContext)
         {
-            var navigationContextNotNull = navigationContext;
             // The parameters are replaced, not merged, so only HasOpen = false remains.
-            navigationContextNotNull.NavigationParameters = new NavigationParameters
+            navigationContext.NavigationParameters = new NavigationParameters
             {
                 { "HasOpen", false }
             };
@@ -69,8 +68,8 @@ namespace App.Bookshelf
         }
 
         /// <summary>
-        /// Both guard exits return before SpeedChanged is subscribed, so the unsubscribe in finally
-        /// only ever pairs with the subscribe below.
+        /// Both guard exits return before DownloadProgressChanged is subscribed, so the unsubscribe in
+        /// finally only ever pairs with the subscribe below.
         /// </summary>
         public override async Task RunProgressAsync()
         {
@@ -93,16 +92,16 @@ namespace App.Bookshelf
 
             // Subscribed just before the try, so the finally block removes the handler whether the
             // download succeeds or throws.
-            this.presenter.SpeedChanged += this.OnProgressBarChanged;
+            this.contentService.DownloadProgressChanged += this.OnProgressBarChanged;
 
             this.ProgressMessage = UiStrings.DOWNLOADING_CONTENT;
             ProgressBarValue = 0;
             try
             {
-                // Reports 0 so the bar starts empty before the first speed event arrives.
+                // Reports 0 so the bar starts empty before the first progress event arrives.
                 this.OnProgressBarChanged(null, 0);
 
-                await this.presenter.DownloadBookAsync(this._issue.Id, this._issue.Edition, this._magazine.Handle.Id);
+                await this.contentService.DownloadBookAsync(this._issue.Id, this._issue.Edition, this._magazine.Handle.Id);
 
                 NLogger.Info("\uE03a[space]Download success", "ViewModels/Library/Dialogs/DownloadIssueViewModel.cs");
                 // Success closes the dialog with true. Each handled exception closes it with
@@ -132,7 +131,7 @@ namespace App.Bookshelf
             }
             finally
             {
-                this.presenter.SpeedChanged -= this.OnProgressBarChanged;
+                this.contentService.DownloadProgressChanged -= this.OnProgressBarChanged;
             }
 
         }

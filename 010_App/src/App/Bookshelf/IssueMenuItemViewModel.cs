@@ -101,14 +101,14 @@ namespace App.Bookshelf
 		/// Returns the issue, then opens each of its locations. If the deletion throws, no location
 		/// is opened.
 		/// </summary>
-		public async Task TriggerItemAsync()
+		public async Task ReturnIssueAsync()
 		{
 			NLogger.Info($"Returning issue: {Issue.Name}", nameof(IssueMenuItemViewModel));
 			await _dolphinBookshelfService.DeleteIssueAsync(Issue, Magazine.Handle.Id);
-			Issue.Locations.ForEach(OnOpenLocationEventHandler);
+			Issue.Locations.ForEach(OpenLocation);
 		}
 
-		void OnOpenLocationEventHandler(Location location)
+		void OpenLocation(Location location)
 		{
 			LinkLauncher.Open(location.Url, Issue.Id);
 		}

@@ -72,7 +72,7 @@ namespace App.Bookshelf
             var wasActive = IsProviderActive();
             // When this check fails, the checkbox is put back to the state recorded above and no
             // provider call is made.
-            if (!PlaceholderViewModel.ye())
+            if (!PlaceholderViewModel.IsInternetAvailable())
             {
                 dialogService.ShowGenericMessageBox(CommonLib.Resources.strings.CheckInternetAccess);
                 IsItemChecked = wasActive;
@@ -107,7 +107,7 @@ namespace App.Bookshelf
                 if (Provider.LoginStatus == Zaltaria.Platforms.Windows.Dolphin.Wrapper.Core.Models.Enums.LoginStatus.NA)
                 {
                     // NA providers are unchecked directly, with no confirmation.
-                    contentService.SetActiveProvider(Provider.Id);
+                    contentService.RemoveFreeProviderFromFavorites(Provider.Id);
 
                     IsItemChecked = false;
                 }

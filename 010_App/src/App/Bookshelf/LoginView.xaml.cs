@@ -52,10 +52,10 @@ namespace App.Bookshelf
         /// </summary>
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (_LoginView == null) return;
-            _LoginView.ShowPasswordCommand = new DelegateCommand(OnShowPassword);
-            _LoginView.ShowPasswordEnterCommand = new DelegateCommand(OnShowPasswordEnter);
-            _LoginView.AuthenticateCommand = new DelegateCommand(OnAuthenticate);
+            if (ViewModel == null) return;
+            ViewModel.ShowPasswordCommand = new DelegateCommand(OnShowPassword);
+            ViewModel.ShowPasswordEnterCommand = new DelegateCommand(OnShowPasswordEnter);
+            ViewModel.AuthenticateCommand = new DelegateCommand(OnAuthenticate);
         }
         /// <summary>
         /// Only the visible box holds the latest edits. The other is synced only when visibility is
@@ -70,7 +70,7 @@ namespace App.Bookshelf
             return visiblePasswordBox.Text;
 
         }
-        LoginViewModel _LoginView => DataContext as LoginViewModel;
+        LoginViewModel ViewModel => DataContext as LoginViewModel;
         /// <summary>
         /// Enter anywhere submits. Escape navigates back but, unlike Cancel, leaves the menu
         /// entry's check state alone.
@@ -80,11 +80,11 @@ namespace App.Bookshelf
             switch (e.Key)
             {
                 case Key.Enter:
-                    _LoginView?.Authenticate(usernameBox.Text, GetPassword());
+                    ViewModel?.Authenticate(usernameBox.Text, GetPassword());
                     e.Handled = true;
                     break;
                 case Key.Escape:
-                    _LoginView?.GoBack();
+                    ViewModel?.GoBack();
                     e.Handled = true;
                     break;
             }
@@ -133,7 +133,7 @@ namespace App.Bookshelf
 
         private void OnAuthenticate(object sender)
         {
-            _LoginView.Authenticate(usernameBox.Text, GetPassword());
+            ViewModel.Authenticate(usernameBox.Text, GetPassword());
         }
 
     }

@@ -206,7 +206,7 @@ namespace App.Bookshelf
         /// </summary>
         private async Task RunLoginFlow()
         {
-            bool isTral = false;
+            bool loginFailed = false;
             try
             {
                 if (_contentProvider != null && !string.IsNullOrEmpty(UserName) && !string.IsNullOrEmpty(Password))
@@ -220,15 +220,15 @@ namespace App.Bookshelf
                 }
                 else
                 {
-                    isTral = true;
+                    loginFailed = true;
                 }
             }
             catch (DolphinLoginFailedException ex)
             {
                 NLogger.Error(UiStrings.GetLoginErrorMessage(), ex, nameof(LoginViewModel));
-                isTral = true;
+                loginFailed = true;
             }
-            if (isTral)
+            if (loginFailed)
             {
                 await CloseDialogAndNotify();
             }

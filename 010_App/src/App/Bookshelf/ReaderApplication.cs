@@ -160,7 +160,7 @@ ReaderApplication()
         using IServiceScope scope = Host.Services.CreateScope();
         // The context is disposed with the scope at the end of this method.
         LibraryDbContext dbContext = scope.ServiceProvider.GetRequiredService<LibraryDbContext>();
-        dbContext.auy(optionsBuilder.Options);
+        dbContext.SetSharedOptions(optionsBuilder.Options);
         _ = dbContext.Database.EnsureCreated();
 
         NLogger.Info("Sqlite __iq Migration complete successfully", "AV.xaml.cs", 131);
