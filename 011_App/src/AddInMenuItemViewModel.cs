@@ -8,31 +8,31 @@ using Zaltaria.NLogger;
 public sealed class AddInMenuItemViewModel : CheckableMenuItemViewModel
 {
     public readonly IDialogService DialogService;
-    private readonly IConfigReader _vpn360Service;
+    private readonly IConfigReader _addIn;
 
-    public AddInMenuItemViewModel(IDialogService dialogService, IConfigReader vpn360Service)
+    public AddInMenuItemViewModel(IDialogService dialogService, IConfigReader addIn)
     {
         DialogService = dialogService;
-        _vpn360Service = vpn360Service;
-        Title = _vpn360Service.GetUrl();
+        _addIn = addIn;
+        Title = _addIn.GetDisplayName();
         FontSize = 12.8;
         CheckboxCommand = new DelegateCommand(CheckBoxCommandHandler);
     }
 
-    public bool IsAddInIsntalled => _vpn360Service.IsInstalled();
+    public bool IsAddInInstalled => _addIn.IsInstalled();
 
     public void RefreshChecked()
     {
-        IsItemChecked = _vpn360Service.IsCached();
+        IsItemChecked = _addIn.IsEnabled();
     }
 
     private void CheckBoxCommandHandler(object obj)
     {
-        // When the setting is read-only, the change needs confirmation. Yes applies it and
-        // reloads; No flips IsItemChecked back, undoing the toggle the caller already made.
-        if (_vpn360Service.IsReadOnly())
+        // While the Office application runs, the change needs confirmation. Yes applies it and
+        // kills the application; No flips IsItemChecked back, undoing the toggle the caller already made.
+        if (_addIn.IsApplicationRunning())
             DialogService.ShowYesNoDialog(
-                string.Format(ResourceStrings.GetDisableDialogText(), _vpn360Service.GetChannel()),
+                string.Format(ResourceStrings.GetDisableDialogText(), _addIn.GetOfficeApplication()),
                 ResourceStrings.GetText013(),
                 () => ApplyChecked(true), () => IsItemChecked = !IsItemChecked,
                 MessageBoxImage.Question, MessageBoxResult.Yes);
@@ -42,19 +42,19 @@ public sealed class AddInMenuItemViewModel : CheckableMenuItemViewModel
 
     public void ApplyChecked(bool reload)
     {
-        // If the new state fails validation, the item is unchecked and the user is told, and no
-        // reload happens.
-        if (!_vpn360Service.Validate(IsItemChecked))
+        // If the new state cannot be written, the item is unchecked and the user is told, and the
+        // application is not killed.
+        if (!_addIn.SetEnabled(IsItemChecked))
         {
-            NLogger.Error("Error: Could not find " + _vpn360Service.GetPath(),
+            NLogger.Error("Error: Could not find " + _addIn.GetPath(),
                 null, "FetchingError", 55);
             IsItemChecked = false;
             DialogService.ShowGenericMessageBox(
-                string.Format(ResourceStrings.GetText009(), _vpn360Service.GetUrl()));
+                string.Format(ResourceStrings.GetText009(), _addIn.GetDisplayName()));
         }
         else if (reload)
         {
-            _vpn360Service.Reload();
+            _addIn.KillApplication();
         }
     }
 

@@ -14,28 +14,28 @@ internal abstract class AddInRegistrationBase : IConfigReader
     {
     }
 
-    public abstract string GetChannel();
+    public abstract string GetOfficeApplication();
 
-    public abstract string GetUrl();
+    public abstract string GetDisplayName();
 
     /// <summary>
     /// Which add-in type AssetName in UpdatePackage manifest.xml
     /// </summary>
     public abstract string AssetName();
 
-    public abstract string GetVersion();
+    public abstract string GetProcessName();
 
     /// <summary>
     /// The registry path combines the channel with the invariant name mapped from AssetName, so
     /// both must resolve before any registry member runs.
     /// </summary>
     public string GetPath() =>
-        UpdateLib.Constants.UpdateConstants.GetAddInRegistryKey(GetChannel(), AssetMapper.GetAssetInvariantName(AssetName()));
+        UpdateLib.Constants.UpdateConstants.GetAddInRegistryKey(GetOfficeApplication(), AssetMapper.GetAssetInvariantName(AssetName()));
 
     public bool IsInstalled() =>
         RegistryKeyUtil.IsRegistryKeyValid(GetPath());
 
-    public bool IsCached()
+    public bool IsEnabled()
     {
         // A missing or non-numeric "Enabled" value counts as false.
         if (!int.TryParse(RegistryKeyUtil.GetCurrentUserRegistryValue(GetPath(), "Enabled"), out int value))
@@ -46,9 +46,9 @@ internal abstract class AddInRegistrationBase : IConfigReader
         return value == 3;
     }
 
-    public bool Validate(bool enabled)
+    public bool SetEnabled(bool enabled)
     {
-        // 3 means enabled and 2 disabled; IsCached reports true only for 3.
+        // 3 means enabled and 2 disabled; IsEnabled reports true only for 3.
         int value = enabled ? 3 : 2;
 
         return RegistryKeyUtil.WriteToCurrentUserRegistryKey(GetPath(), "Enabled", value, RegistryValueKind.DWord);
@@ -57,12 +57,12 @@ internal abstract class AddInRegistrationBase : IConfigReader
     /// <summary>
     /// Only instances with a main window count.
     /// </summary>
-    public bool IsReadOnly() =>
-        Process.GetProcessesByName(GetVersion()).Any(process => process.MainWindowHandle != IntPtr.Zero);
+    public bool IsApplicationRunning() =>
+        Process.GetProcessesByName(GetProcessName()).Any(process => process.MainWindowHandle != IntPtr.Zero);
 
-    public void Reload()
+    public void KillApplication()
     {
-        Process[] processes = Process.GetProcessesByName(GetVersion());
+        Process[] processes = Process.GetProcessesByName(GetProcessName());
         foreach (Process proc in processes)
         {
             // Kills every process with this name, windowed or not.

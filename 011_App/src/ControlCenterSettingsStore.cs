@@ -6,8 +6,8 @@ using ControlCenter.Properties;
 #nullable enable
 
 /// <summary>
-/// Stores update settings in application Settings. Several getters read properties whose names
-/// differ from the getter, so change both sides together.
+/// Stores update settings in application Settings. The keyboard layout id is kept in the
+/// BrailleReferenceTableId setting, so change both sides together.
 /// </summary>
 internal sealed class ControlCenterSettingsStore : IUpdateSettings
 {
@@ -23,108 +23,108 @@ internal sealed class ControlCenterSettingsStore : IUpdateSettings
 		return updateSettingsService;
 	}
 
-	public DateTime GetLastCheck()
+	public DateTime GetNextUpdateNotificationDate()
 	{
 		return Settings.GetDefaultInstance().NextUpdateNotificationDate;
 	}
 
-	public void SetLastCheck(DateTime value)
+	public void SetNextUpdateNotificationDate(DateTime value)
 	{
 		// Every setter saves immediately, so each change is persisted on its own.
 		Settings.GetDefaultInstance().NextUpdateNotificationDate = value;
 		Settings.GetDefaultInstance().Save();
 	}
 
-	public DateTime GetNextCheck()
+	public DateTime GetLastCrashReport()
 	{
 		return Settings.GetDefaultInstance().LastCrashReport;
 	}
 
-	public void SetNextCheck(DateTime value)
+	public void SetLastCrashReport(DateTime value)
 	{
 		Settings.GetDefaultInstance().LastCrashReport = value;
 		Settings.GetDefaultInstance().Save();
 	}
 
-	public bool GetAutoUpdate()
+	public bool GetAutoCrashReportEnabled()
 	{
 		return Settings.GetDefaultInstance().IsAutoCrashReportEnabled;
 	}
 
-	public void SetAutoUpdate(bool value)
+	public void SetAutoCrashReportEnabled(bool value)
 	{
 		Settings.GetDefaultInstance().IsAutoCrashReportEnabled = value;
 		Settings.GetDefaultInstance().Save();
 	}
 
-	public bool GetNotify()
+	public bool GetAutoUpdatesEnabled()
 	{
 		return Settings.GetDefaultInstance().IsAutoUpdatesEnabled;
 	}
 
-	public void SetNotify(bool value)
+	public void SetAutoUpdatesEnabled(bool value)
 	{
 		Settings.GetDefaultInstance().IsAutoUpdatesEnabled = value;
 		Settings.GetDefaultInstance().Save();
 	}
 
-	public bool GetPrerelease()
+	public bool GetIsUpdate()
 	{
-		// The same IsUpdate flag that Save2 checks and clears.
+		// The same IsUpdate flag that UpgradeSettingsAfterUpdate checks and clears.
 		return Settings.GetDefaultInstance().IsUpdate;
 	}
 
-	public void SetPrerelease(bool value)
+	public void SetIsUpdate(bool value)
 	{
 		Settings.GetDefaultInstance().IsUpdate = value;
 		Settings.GetDefaultInstance().Save();
 	}
 
-	public int GetRetryCount()
+	public int GetKeyboardLayoutId()
 	{
 		return Settings.GetDefaultInstance().BrailleReferenceTableId;
 	}
 
-	public void SetRetryCount(int value)
+	public void SetKeyboardLayoutId(int value)
 	{
 		Settings.GetDefaultInstance().BrailleReferenceTableId = value;
 		Settings.GetDefaultInstance().Save();
 	}
 
-	public bool GetSilent()
+	public bool GetControlCenterUpdate()
 	{
 		return Settings.GetDefaultInstance().IsControlCenterUpdate;
 	}
 
-	public void SetSilent(bool value)
+	public void SetControlCenterUpdate(bool value)
 	{
 		Settings.GetDefaultInstance().IsControlCenterUpdate = value;
 		Settings.GetDefaultInstance().Save();
 	}
 
-	public bool GetOffline()
+	public bool GetModifierKeysDisabled()
 	{
 		return Settings.GetDefaultInstance().IsModifierKeysDisabled;
 	}
 
-	public void SetOffline(bool value)
+	public void SetModifierKeysDisabled(bool value)
 	{
 		Settings.GetDefaultInstance().IsModifierKeysDisabled = value;
 		Settings.GetDefaultInstance().Save();
 	}
 
-	public bool GetVerbose()
+	public bool GetTelteVexLaunchOnStartUp()
 	{
 		return Settings.GetDefaultInstance().IsTelteVexLaunchOnStartUp;
 	}
 
-	public void SetVerbose(bool value)
+	public void SetTelteVexLaunchOnStartUp(bool value)
 	{
 		Settings.GetDefaultInstance().IsTelteVexLaunchOnStartUp = value;
 		Settings.GetDefaultInstance().Save();
 	}
 
-	public void Save2()
+	public void UpgradeSettingsAfterUpdate()
 	{
 		// Runs only while IsUpdate is set. The flag is cleared and saved before the service
 		// upgrade, so later calls skip this block until IsUpdate is set again.

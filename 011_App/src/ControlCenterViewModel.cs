@@ -87,7 +87,7 @@ public sealed class ControlCenterViewModel : AbstractBaseViewModel, IDisposable
                           nameof(RunUpdateFlowAsync));
         }
 
-        // Kept in a field so Dispose3 removes the same handler that was added. Until then, the
+        // Kept in a field so Dispose removes the same handler that was added. Until then, the
         // update service's event holds a reference to this view model and keeps it reachable.
         _controlCenterUpdateHandler = UpdateNotificationVisibilityUpdate;
         _updateService.ControlCenterUpdateEvent += _controlCenterUpdateHandler;
@@ -150,7 +150,7 @@ public sealed class ControlCenterViewModel : AbstractBaseViewModel, IDisposable
     /// <summary>
     /// Gets the control center update flag.
     /// </summary>
-    public bool IsControlCenterUpdate => _updateSettings.GetSilent();
+    public bool IsControlCenterUpdate => _updateSettings.GetControlCenterUpdate();
 
     #endregion
 
@@ -166,10 +166,10 @@ public sealed class ControlCenterViewModel : AbstractBaseViewModel, IDisposable
     public async Task RunUpdateFlowAsync()
     {
         NLogger.Info("Checking for updates...", nameof(RunUpdateFlowAsync));
-        // A manual check starts with the silent flag cleared. Only ControlCenterUpdateEvent,
-        // through UpdateNotificationVisibilityUpdate, sets it again, and IsControlCenterUpdate
-        // reads it back.
-        _updateSettings.SetSilent(false);
+        // A manual check starts with the control center update flag cleared. Only
+        // ControlCenterUpdateEvent, through UpdateNotificationVisibilityUpdate, sets it again, and
+        // IsControlCenterUpdate reads it back.
+        _updateSettings.SetControlCenterUpdate(false);
 
         // Older installers are removed before the check, so an update found below is not mixed
         // with leftovers from an earlier run.
@@ -188,7 +188,7 @@ public sealed class ControlCenterViewModel : AbstractBaseViewModel, IDisposable
             if (_updateSettings.GetSettingsService().ControlCenterUpdateTriggeredByAutoUpdate)
             {
                 // Execute Update
-                await _assetUploader.UploadAssetsAsync(updatesList);
+                await _assetUploader.InstallUpdatesAsync(updatesList);
             }
             else
             {
@@ -232,7 +232,7 @@ public sealed class ControlCenterViewModel : AbstractBaseViewModel, IDisposable
     /// </summary>
     public void Dispose()
     {
-        Dispose3(true);
+        Dispose(true);
         GC.SuppressFinalize(this);
     }
 
@@ -244,7 +244,7 @@ public sealed class ControlCenterViewModel : AbstractBaseViewModel, IDisposable
     /// Releases the resources.
     /// </summary>
     /// <param name="disposing">Whether or not to dispose.</param>
-    protected void Dispose3(bool disposing)
+    protected void Dispose(bool disposing)
     {
         // Repeated Dispose calls return here, so the event is unsubscribed at most once.
         if (_disposed)
@@ -274,9 +274,9 @@ public sealed class ControlCenterViewModel : AbstractBaseViewModel, IDisposable
     /// <param name="value"></param>
     private void UpdateNotificationVisibilityUpdate(bool value)
     {
-        // The event's value becomes the silent flag that IsControlCenterUpdate reports and that
-        // RunUpdateFlowAsync clears on a manual check.
-        _updateSettings.SetSilent(value);
+        // The event's value becomes the control center update flag that IsControlCenterUpdate
+        // reports and that RunUpdateFlowAsync clears on a manual check.
+        _updateSettings.SetControlCenterUpdate(value);
     }
 
     /// <summary>

@@ -56,7 +56,7 @@ internal sealed partial class CrashMonitor : IEventSource
         _debounceTimer.Start();
     }
 
-    public IEnumerable<LogEntryMatch> GetItems()
+    public IEnumerable<LogEntryMatch> GetCrashEntries()
     {
         var crashes = new List<LogEntryMatch>();
         // Null when the constructor failed; an empty list is returned then.
@@ -96,13 +96,13 @@ internal sealed partial class CrashMonitor : IEventSource
         return crashes;
     }
     
-    public ItemInfo GetSummary()
+    public ItemInfo GetOperatingSystemInfo()
     {
         var osInfo = new ManagementObjectSearcher("SELECT Caption, Version, OSArchitecture FROM Win32_OperatingSystem").Get().Cast<ManagementObject>().First();
         return new ItemInfo(osInfo["Caption"] as string, osInfo["Version"] as string, osInfo["OSArchitecture"] as string);
     }
     
-    public DeviceDescriptor GetDevice()
+    public DeviceDescriptor GetBatteryInfo()
     {
         var batteryInfo = new ManagementObjectSearcher("SELECT Chemistry, DeviceID, EstimatedChargeRemaining, DesignCapacity, FullChargeCapacity FROM Win32_Battery").Get().Cast<ManagementObject>().FirstOrDefault();
         ManagementObject? cycleInfo = null;
@@ -118,7 +118,7 @@ internal sealed partial class CrashMonitor : IEventSource
         return new DeviceDescriptor(batteryInfo?["Chemistry"]?.ToString(), batteryInfo?["DeviceID"] as string, batteryInfo?["EstimatedChargeRemaining"] as ushort?, batteryInfo?["DesignCapacity"] as uint?, batteryInfo?["FullChargeCapacity"] as uint?, cycleInfo?["CycleCount"] as uint?);
     }
     
-    public Measurement GetHistory()
+    public Measurement GetMemoryInfo()
     {
         var mem = new Microsoft.VisualBasic.Devices.ComputerInfo();
         // Example: 17179869184 bytes total is 16.0 GB; with 4294967296 available, used is 75

@@ -5,7 +5,7 @@ using UpdateLib.Models.Builds;
 public interface IAssetPublisher
 {
     /// <summary>
-    /// isDraft and isPrerelease are single flags, so they apply to every asset in one call.
+    /// forceInstall and checkBeforeInstall are single flags, so they apply to every asset in one call.
     /// </summary>
-    Task PublishAssets(IEnumerable<IVersionableAsset> assets, bool isDraft, bool isPrerelease);
+    Task PublishAssets(IEnumerable<IVersionableAsset> assets, bool forceInstall, bool checkBeforeInstall);
 }

@@ -5,9 +5,9 @@ using UpdateLib.Models.Builds;
 
 public interface IAssetUploader : IDisposable
 {
-    Task UploadAssetsAsync(IEnumerable<IVersionableAsset> assets);
+    Task InstallUpdatesAsync(IEnumerable<IVersionableAsset> assets);
     /// <summary>
-    /// Committing is a separate step from uploading, and the uploader must be disposed.
+    /// Checks for updates and installs them; the uploader must be disposed.
     /// </summary>
-    Task CommitAsync();
+    Task CheckAndInstallUpdatesAsync();
 }

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 /// </summary>
 public interface IBlobStorage : IDisposable
 {
-    Task UploadAsync(string path, CancellationToken cancellationToken);
-    Task ReadChunkAsync(string path, int chunkSize);
-    Task FlushAsync();
+    Task PlayAsync(string path, CancellationToken cancellationToken);
+    Task PlayAfterDelayAsync(string path, int delayMs);
+    Task StopAsync();
 }

@@ -1,15 +1,15 @@
 public interface IConfigReader
 {
-    string GetVersion();
-    string GetChannel();
+    string GetProcessName();
+    string GetOfficeApplication();
     string GetPath();
-    string GetUrl();
+    string GetDisplayName();
     bool IsInstalled();
-    bool IsCached();
-    bool IsReadOnly();
+    bool IsEnabled();
+    bool IsApplicationRunning();
     /// <summary>
-    /// Validate reports only a bool, not which check failed.
+    /// SetEnabled reports only a bool, not which step failed.
     /// </summary>
-    bool Validate(bool strict);
-    void Reload();
+    bool SetEnabled(bool enabled);
+    void KillApplication();
 }

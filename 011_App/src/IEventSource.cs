@@ -5,11 +5,11 @@ using ControlCenter.Services.Prompts;
 public interface IEventSource
 {
     /// <summary>
-    /// Changed carries no arguments, so handlers must query GetItems or GetSummary again.
+    /// Changed carries no arguments, so handlers must query GetCrashEntries again.
     /// </summary>
     event Action Changed;
-    IEnumerable<LogEntryMatch> GetItems();
-    ItemInfo GetSummary();
-    DeviceDescriptor GetDevice();
-    Measurement GetHistory();
+    IEnumerable<LogEntryMatch> GetCrashEntries();
+    ItemInfo GetOperatingSystemInfo();
+    DeviceDescriptor GetBatteryInfo();
+    Measurement GetMemoryInfo();
 }

@@ -1,16 +1,16 @@
 public interface IListStore
 {
     System.Collections.Generic.List<KeyboardLayoutMenuItem> GetRecords();
-    int Count();
+    int GetActiveKeyboardLayoutId();
     string GetCurrentKeyboardLayout();
-    System.Collections.Generic.List<int> GetIndices();
-    bool Contains2(int index);
+    System.Collections.Generic.List<int> GetInstalledLayoutDeviceCodes();
+    bool SetKeyboardLayout(int layoutId);
     void HandleUpdateKeyboard();
     /// <summary>
-    /// Updated passes a string payload, so handlers receive text rather than an index.
+    /// Updated passes a string payload, so handlers receive text rather than a layout id.
     /// </summary>
     event System.EventHandler<string> Updated;
-    void Add(string value);
-    public void RemoveAt(int index);
-    public System.Tuple<string, string> GetPair(int index);
+    void RaiseUpdated(string layoutName);
+    public void SendKeyboardLayoutToDevice(int layoutId);
+    public System.Tuple<string, string> GetFirmwareAndKeymapPaths(int layoutId);
 }

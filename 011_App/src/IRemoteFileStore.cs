@@ -8,5 +8,5 @@ public interface IRemoteFileStore : IDisposable
     /// <summary>
     /// Only reads accept a cancellation token; ConnectAsync does not.
     /// </summary>
-    Task<string> TranslateAsync(string path, int count, CancellationToken cancellationToken = default);
+    Task<string> TranslateAsync(string word, int timeoutMs, CancellationToken cancellationToken = default);
 }

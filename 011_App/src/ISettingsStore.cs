@@ -2,12 +2,12 @@ using System.Threading.Tasks;
 
 public interface ISettingsStore
 {
-    bool IsEnabled();
-    void SetEnabled(bool value);
-    Task<bool> CheckEnabledAsync();
-    Task<bool> TrySaveAsync(string key, bool value);
+    bool IsReportDialogShown();
+    void SetReportDialogShown(bool isShown);
+    Task<bool> CheckForNewCrashesAsync();
+    Task<bool> TrySendReportAsync(string subject, bool automatic);
     /// <summary>
-    /// Values come back as strings even though TrySaveAsync stores booleans.
+    /// Builds the text of the report that TrySendReportAsync mails.
     /// </summary>
-    Task<string> LoadValueAsync(bool fromCache, string key);
+    Task<string> BuildReportAsync(bool automatic, string subject);
 }

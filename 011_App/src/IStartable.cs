@@ -1,8 +1,8 @@
 /// <summary>
-/// Exposes only Start and IsRunning; there is no stop member on this contract.
+/// Exposes only ActivateMainWindow and IsMainWindowActive; there is no stop member on this contract.
 /// </summary>
 public interface IStartable
 {
-    void Start();
-    bool IsRunning();
+    void ActivateMainWindow();
+    bool IsMainWindowActive();
 }

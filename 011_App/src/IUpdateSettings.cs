@@ -3,29 +3,29 @@ using System;
 public interface IUpdateSettings
 {
     UpdateLib.Services.Interfaces.IUpdateSettingsService GetSettingsService();
-    DateTime GetLastCheck();
-    void SetLastCheck(DateTime value);
+    DateTime GetNextUpdateNotificationDate();
+    void SetNextUpdateNotificationDate(DateTime value);
     /// <summary>
-    /// Next check is stored separately; nothing here ties it to the last check.
+    /// Stored on its own; nothing here ties it to the next update notification date.
     /// </summary>
-    DateTime GetNextCheck();
-    void SetNextCheck(DateTime value);
-    bool GetAutoUpdate();
-    void SetAutoUpdate(bool value);
-    bool GetNotify();
-    void SetNotify(bool value);
-    bool GetPrerelease();
-    void SetPrerelease(bool value);
+    DateTime GetLastCrashReport();
+    void SetLastCrashReport(DateTime value);
+    bool GetAutoCrashReportEnabled();
+    void SetAutoCrashReportEnabled(bool value);
+    bool GetAutoUpdatesEnabled();
+    void SetAutoUpdatesEnabled(bool value);
+    bool GetIsUpdate();
+    void SetIsUpdate(bool value);
     /// <summary>
-    /// Retry count is a plain int, and this contract sets no range on it.
+    /// The keyboard layout id is a plain int, and this contract sets no range on it.
     /// </summary>
-    int GetRetryCount();
-    void SetRetryCount(int value);
-    bool GetSilent();
-    void SetSilent(bool value);
-    bool GetOffline();
-    void SetOffline(bool value);
-    bool GetVerbose();
-    void SetVerbose(bool value);
-    void Save2();
+    int GetKeyboardLayoutId();
+    void SetKeyboardLayoutId(int value);
+    bool GetControlCenterUpdate();
+    void SetControlCenterUpdate(bool value);
+    bool GetModifierKeysDisabled();
+    void SetModifierKeysDisabled(bool value);
+    bool GetTelteVexLaunchOnStartUp();
+    void SetTelteVexLaunchOnStartUp(bool value);
+    void UpgradeSettingsAfterUpdate();
 }

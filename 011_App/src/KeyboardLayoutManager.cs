@@ -14,11 +14,11 @@ using System.Windows.Input;
 /// Depending solely on drag-and-drop as UI mechanism for intra-controller context.
 /// </summary>
 /// <param name="_stm32Manager">The <see cref="ISTM32Manager"/> instance to be used to interact with STM32 device</param>
-/// <param name="_DLLManagableKeyboardsDND">The <see cref="IUpdateSettings"/> providing updateable resources the this class will be working</param>
+/// <param name="_updateSettings">The <see cref="IUpdateSettings"/> providing updateable resources the this class will be working</param>
 /// <param name="_dialogService">The <see cref="IDialogService"/> instance to be used when user interaction is needed</param>
 internal sealed class KeyboardLayoutManager(
     ISTM32Manager _stm32Manager,
-    IUpdateSettings _DLLManagableKeyboardsDND,
+    IUpdateSettings _updateSettings,
     IDialogService _dialogService) : IListStore
 {
     public event EventHandler<string>? Updated;
@@ -26,7 +26,7 @@ internal sealed class KeyboardLayoutManager(
     public List<KeyboardLayoutMenuItem> GetRecords()
     {
         List<KeyboardLayoutMenuItem> toReturn = [];
-        List<int> supportedProductCodes = GetIndices();
+        List<int> supportedProductCodes = GetInstalledLayoutDeviceCodes();
 
         string[] fileEntries = Directory.EnumerateFiles(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine(GlobalValue.FIRMWARE_FOLDER, GlobalValue.DND_FOLDER)))).ToArray();
 
@@ -48,7 +48,7 @@ internal sealed class KeyboardLayoutManager(
             {
                 string mmCodeAsDisplayName = TryGetRegistryKeyboardLayout(mmCode);
 
-                toReturn.Add(new KeyboardLayoutMenuItem(_DLLManagableKeyboardsDND, this, _dialogService, mmCodeAsDisplayName, mmCode, language, fileName));
+                toReturn.Add(new KeyboardLayoutMenuItem(_updateSettings, this, _dialogService, mmCodeAsDisplayName, mmCode, language, fileName));
             }
         }
 
@@ -59,7 +59,7 @@ internal sealed class KeyboardLayoutManager(
     /// Returns the active input language's keyboard layout id, which HandleUpdateKeyboard stores as
     /// the device code.
     /// </summary>
-    public int Count()
+    public int GetActiveKeyboardLayoutId()
     {
         // Get keyboard layout information from system
         CultureInfo? currentCultureInfo = InputLanguageManager.Current.CurrentInputLanguage;
@@ -75,7 +75,7 @@ internal sealed class KeyboardLayoutManager(
 
     public string GetCurrentKeyboardLayout()
     {
-        string activeLayout = TryGetRegistryKeyboardLayout(_DLLManagableKeyboardsDND.GetRetryCount());
+        string activeLayout = TryGetRegistryKeyboardLayout(_updateSettings.GetKeyboardLayoutId());
 
         NLogger.Debug($"{nameof(GetCurrentKeyboardLayout)}: {activeLayout}",
                       GlobalValue.CONST_CONTROL_CENTER_LOGGER_NAME);
@@ -89,9 +89,9 @@ internal sealed class KeyboardLayoutManager(
     /// <returns>
     /// A <see cref="List{Int32}"/> containing one device code per installed keyboard layout handle.
     /// </returns>
-    public List<int> GetIndices()
+    public List<int> GetInstalledLayoutDeviceCodes()
     {
-        NLogger.Debug($"{nameof(GetIndices)}",
+        NLogger.Debug($"{nameof(GetInstalledLayoutDeviceCodes)}",
                       GlobalValue.CONST_CONTROL_CENTER_LOGGER_NAME);
 
         IntPtr[] layoutHandles = GetExistingWindowsKeyboardLayoutHandles();
@@ -134,9 +134,9 @@ internal sealed class KeyboardLayoutManager(
         return productUSBCodes;
     }
 
-    public bool Contains2(int layoutHandle)
+    public bool SetKeyboardLayout(int layoutHandle)
     {
-        NLogger.Debug($"{nameof(Contains2)}: layoutHandle = {layoutHandle:X4}",
+        NLogger.Debug($"{nameof(SetKeyboardLayout)}: layoutHandle = {layoutHandle:X4}",
                       GlobalValue.CONST_CONTROL_CENTER_LOGGER_NAME);
 
         IntPtr[] layouts = GetExistingWindowsKeyboardLayoutHandles();
@@ -152,13 +152,13 @@ internal sealed class KeyboardLayoutManager(
 
             if (ok)
             {
-                // RemoveAt is async void, so the firmware transfer continues after this returns.
-                // Its errors only reach the log, and the result here reflects activation alone.
-                RemoveAt(layoutHandle);
+                // SendKeyboardLayoutToDevice is async void, so the firmware transfer continues after this
+                // returns. Its errors only reach the log, and the result here reflects activation alone.
+                SendKeyboardLayoutToDevice(layoutHandle);
 
                 // Stored only after a successful activation; HandleUpdateKeyboard reads this value
                 // on its next call.
-                _DLLManagableKeyboardsDND.SetRetryCount(layoutHandle);
+                _updateSettings.SetKeyboardLayoutId(layoutHandle);
             }
             return ok;
         }
@@ -168,32 +168,32 @@ internal sealed class KeyboardLayoutManager(
 
     public void HandleUpdateKeyboard()
     {
-        int keyboardMMCode = _DLLManagableKeyboardsDND.GetRetryCount();
+        int keyboardMMCode = _updateSettings.GetKeyboardLayoutId();
         // Zero means no code is stored yet. In that case the active layout id is stored instead
         // and reported through Updated.
         if(keyboardMMCode != 0)
         {
             NLogger.Info($"Getting D&D Keyboard via GetCurrentProductMMCode: {keyboardMMCode:X4}", GlobalValue.CONST_CONTROL_CENTER_LOGGER_NAME);
-            Contains2(keyboardMMCode);
+            SetKeyboardLayout(keyboardMMCode);
             return;
         }
 
-        int currentActiveKeyboardMMCodeSet = Count();
-        _DLLManagableKeyboardsDND.SetRetryCount(currentActiveKeyboardMMCodeSet);
+        int activeLayoutId = GetActiveKeyboardLayoutId();
+        _updateSettings.SetKeyboardLayoutId(activeLayoutId);
 
         string currentActiveKeyboardLayout = GetCurrentKeyboardLayout();
         // Updated is raised before the firmware send starts. The send happens only if firmware and
         // keymap files exist for that id.
-        Add(currentActiveKeyboardLayout);
-        NLogger.Info($"Installed Keyboard Layout {currentActiveKeyboardMMCodeSet:X4} by {nameof(HandleUpdateKeyboard)}: {currentActiveKeyboardLayout}",
+        RaiseUpdated(currentActiveKeyboardLayout);
+        NLogger.Info($"Installed Keyboard Layout {activeLayoutId:X4} by {nameof(HandleUpdateKeyboard)}: {currentActiveKeyboardLayout}",
                       GlobalValue.CONST_CONTROL_CENTER_LOGGER_NAME);
 
-        RemoveAt(currentActiveKeyboardMMCodeSet);
+        SendKeyboardLayoutToDevice(activeLayoutId);
     }
 
-    public Tuple<string, string>? GetPair(int mmCode)
+    public Tuple<string, string>? GetFirmwareAndKeymapPaths(int mmCode)
     {
-        NLogger.Debug($"{nameof(GetPair)}: {mmCode:X4}",
+        NLogger.Debug($"{nameof(GetFirmwareAndKeymapPaths)}: {mmCode:X4}",
                       GlobalValue.CONST_CONTROL_CENTER_LOGGER_NAME);
 
         string firmwareFilePath = string.Empty;
@@ -238,9 +238,9 @@ internal sealed class KeyboardLayoutManager(
         return null;
     }
 
-    public async void RemoveAt(int layoutId)
+    public async void SendKeyboardLayoutToDevice(int layoutId)
     {
-        Tuple<string, string>? firmwareAndKeymapFilePaths = GetPair(layoutId);
+        Tuple<string, string>? firmwareAndKeymapFilePaths = GetFirmwareAndKeymapPaths(layoutId);
 
         if(firmwareAndKeymapFilePaths == null) return;
 
@@ -258,7 +258,7 @@ internal sealed class KeyboardLayoutManager(
         }
     }
 
-    public void Add(string currentActiveKeyboardLayout)
+    public void RaiseUpdated(string currentActiveKeyboardLayout)
     {
         // Raise event when keyboard is installed by DND.
         Updated?.Invoke(this, currentActiveKeyboardLayout);

@@ -62,25 +62,25 @@ public sealed class KeyboardLayoutMenuItem : AbstractBaseMenuItemViewModel
     {
         // A match closes the dialog before any store lookup, so nothing is recorded and no message
         // appears.
-        if (KeyboardLayoutId == updateSettings.GetRetryCount())
+        if (KeyboardLayoutId == updateSettings.GetKeyboardLayoutId())
         {
             dialogService.CloseDialog(false);
             return;
         }
-        // Only ids listed by GetIndices reach the Contains2 check; any other id gets the
-        // GetText019 message.
-        if (listStore.GetIndices().Contains(KeyboardLayoutId))
+        // Only ids listed by GetInstalledLayoutDeviceCodes reach the SetKeyboardLayout check; any
+        // other id gets the GetText019 message.
+        if (listStore.GetInstalledLayoutDeviceCodes().Contains(KeyboardLayoutId))
         {
-            if (listStore.Contains2(KeyboardLayoutId))
+            if (listStore.SetKeyboardLayout(KeyboardLayoutId))
             {
                 // The store records the display title, not the id, and the dialog closes only
-                // after that add.
-                listStore.Add(this.Title.DisplayString);
+                // after Updated is raised.
+                listStore.RaiseUpdated(this.Title.DisplayString);
                 dialogService.CloseDialog(false);
             }
             else
             {
-                // A listed id that fails Contains2 gets a different message than an unlisted one.
+                // A listed id that fails SetKeyboardLayout gets another message than an unlisted one.
                 dialogService.ShowGenericMessageBox(App.Menus.ResourceStrings.GetText053());
             }
         }

@@ -4,7 +4,7 @@ using Zaltaria.NLogger;
 
 internal sealed class MainWindowHelper : IStartable
 {
-	public void Start()
+	public void ActivateMainWindow()
 	{
 		// Window members need the UI thread, so the work runs synchronously through the
 		// dispatcher.
@@ -19,7 +19,7 @@ internal sealed class MainWindowHelper : IStartable
 		});
 	}
 
-	public bool IsRunning()
+	public bool IsMainWindowActive()
 	{
 		return DispatcherHelper.Dispatcher.Invoke(() => 
 			Application.Current.MainWindow?.IsActive ?? false);

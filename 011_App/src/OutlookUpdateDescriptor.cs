@@ -1,21 +1,22 @@
 using UpdateLib.Constants;
 
 /// <summary>
-/// Version, channel and asset name come from StringLookup. The URL comes from UpdateConstants.
+/// Process name, Office application and asset name come from StringLookup. The display name
+/// comes from UpdateConstants.
 /// </summary>
 internal sealed class OutlookUpdateDescriptor : AddInRegistrationBase
 {
-	public override string GetVersion()
+	public override string GetProcessName()
 	{
 		return StringLookup.Get(-611987630);
 	}
 
-	public override string GetChannel()
+	public override string GetOfficeApplication()
 	{
 		return StringLookup.Get(-611987648);
 	}
 
-	public override string GetUrl()
+	public override string GetDisplayName()
 	{
 		return UpdateConstants.Outlook;
 	}

@@ -24,7 +24,7 @@ internal sealed class UpdateScheduler : IAssetUploader, IDisposable
 {
     private readonly IUpdateSettings settings;
     private readonly INetworkingService networkingService;
-    private readonly IStartable options;
+    private readonly IStartable mainWindowHelper;
     private readonly IUpdateService updateService;
     private readonly IDialogService dialogService;
 
@@ -38,13 +38,13 @@ internal sealed class UpdateScheduler : IAssetUploader, IDisposable
     public UpdateScheduler(
         IUpdateSettings settings,
         INetworkingService networkingService,
-        IStartable options,
+        IStartable mainWindowHelper,
         IUpdateService updateService,
         IDialogService dialogService)
     {
         this.settings = settings;
         this.networkingService = networkingService;
-        this.options = options;
+        this.mainWindowHelper = mainWindowHelper;
         this.updateService = updateService;
         this.dialogService = dialogService;
         // The timer ticks every 15 minutes on a thread-pool thread, so UI work must go through the
@@ -63,7 +63,7 @@ internal sealed class UpdateScheduler : IAssetUploader, IDisposable
     {
         try
         {
-            await CommitAsync();
+            await CheckAndInstallUpdatesAsync();
         }
         catch (Exception ex)
         {
@@ -74,7 +74,7 @@ internal sealed class UpdateScheduler : IAssetUploader, IDisposable
     /// <summary>
     /// Method to download and install updates.
     /// </summary>
-    public async Task UploadAssetsAsync(IEnumerable<IVersionableAsset> assets)
+    public async Task InstallUpdatesAsync(IEnumerable<IVersionableAsset> assets)
     {
         try
         {
@@ -87,7 +87,7 @@ internal sealed class UpdateScheduler : IAssetUploader, IDisposable
     }
 
     /// <inheritdoc />
-    public async Task CommitAsync()
+    public async Task CheckAndInstallUpdatesAsync()
     {
         if (!CanCheckForUpdates())
         {
@@ -103,10 +103,10 @@ internal sealed class UpdateScheduler : IAssetUploader, IDisposable
 
         BuildExtensions.LogAssetVersions(updatesAvailable);
 
-        // Builds that need no apps closed are installed only when notification is on and the
+        // Builds that need no apps closed are installed only when automatic updates are on and the
         // prompt date has passed. The result then holds only the builds that still need running
         // apps closed.
-        if (settings.GetNotify()
+        if (settings.GetAutoUpdatesEnabled()
             && DateTime.Now > settings.GetSettingsService().NextAutoUpdateRunningApplicationPromptDate)
         {
             NLogger.Info($"Running applications automatic update enabled, check if updates are found.", nameof(UpdateScheduler));
@@ -115,9 +115,9 @@ internal sealed class UpdateScheduler : IAssetUploader, IDisposable
 
         // The dialog is shown only when such builds remain and the next auto-update date has
         // passed.
-        if (!updatesAvailable.Any() || settings.GetLastCheck() > DateTime.Now)
+        if (!updatesAvailable.Any() || settings.GetNextUpdateNotificationDate() > DateTime.Now)
         {
-            NLogger.Info($"Won't download updates. Update available {updatesAvailable.Any()} next auto update date: {settings.GetLastCheck()} ", nameof(UpdateScheduler));
+            NLogger.Info($"Won't download updates. Update available {updatesAvailable.Any()} next auto update date: {settings.GetNextUpdateNotificationDate()} ", nameof(UpdateScheduler));
             return;
         }
 
@@ -196,7 +196,7 @@ internal sealed class UpdateScheduler : IAssetUploader, IDisposable
             return false;
         }
 
-        if (options.IsRunning())
+        if (mainWindowHelper.IsMainWindowActive())
         {
             NLogger.Info("Any configurator window opened, do not search for updates.", nameof(UpdateScheduler));
             return false;

@@ -40,7 +40,7 @@ internal sealed class UpdateViewModel : ISettingsStore
 
     private readonly ISTM32Manager stm32Manager;
 
-    private bool isEnabled;
+    private bool isReportDialogShown;
 
     #endregion Fields
 
@@ -60,26 +60,26 @@ internal sealed class UpdateViewModel : ISettingsStore
         this.eventSource = eventSource;
         this.updateSettings = updateSettings;
 
-        this.eventSource.Changed += this.OnUpdateRequested;
+        this.eventSource.Changed += this.OnEventLogChanged;
     }
 
     #endregion Constructors
 
     #region Public Methods
 
-    public bool IsEnabled() => this.isEnabled;
+    public bool IsReportDialogShown() => this.isReportDialogShown;
 
-    public void SetEnabled(bool isEnabled) => this.isEnabled = isEnabled;
+    public void SetReportDialogShown(bool isShown) => this.isReportDialogShown = isShown;
 
-    public async Task<bool> CheckEnabledAsync()
+    public async Task<bool> CheckForNewCrashesAsync()
     {
         int newEntries = 0;
-        foreach (LogEntryMatch entry in this.eventSource.GetItems())
+        foreach (LogEntryMatch entry in this.eventSource.GetCrashEntries())
         {
-            // Only entries strictly newer than the stored check time count. An entry stamped
+            // Only entries strictly newer than the last crash report time count. An entry stamped
             // exactly at that time is skipped. Each counted entry is saved as a file that
             // ArchiveLogsAsync later picks up.
-            if (entry.Timestamp > this.updateSettings.GetNextCheck())
+            if (entry.Timestamp > this.updateSettings.GetLastCrashReport())
             {
                 await this.localDataService.CreateFileAsync(entry.Description ?? string.Empty, BuildFileName(entry), LocalFolderType.Local);
                 newEntries++;
@@ -93,14 +93,14 @@ internal sealed class UpdateViewModel : ISettingsStore
 
             // In auto mode the report is sent at once, and the result of the send is returned
             // instead of hasNewEntries.
-            if (this.updateSettings.GetAutoUpdate())
+            if (this.updateSettings.GetAutoCrashReportEnabled())
             {
-                return await this.TrySaveAsync(null, true);
+                return await this.TrySendReportAsync(null, true);
             }
 
-            // ShowReportDialog sets isEnabled, so further Changed events do not open a second
-            // dialog until SetEnabled(false) is called.
-            if (!this.isEnabled)
+            // ShowReportDialog sets isReportDialogShown, so further Changed events do not open a
+            // second dialog until SetReportDialogShown(false) is called.
+            if (!this.isReportDialogShown)
             {
                 // The dialog is opened through the dispatcher because WPF windows must be created
                 // on the dispatcher thread.
@@ -118,7 +118,7 @@ internal sealed class UpdateViewModel : ISettingsStore
     /// <param name="subject">Optional note added to the error report.</param>
     /// <param name="automatic">Indicates whether the report is sent without user interaction.</param>
     /// <returns><c>true</c> if the email was sent; otherwise, <c>false</c>.</returns>
-    public async Task<bool> TrySaveAsync(string? subject = null, bool automatic = false)
+    public async Task<bool> TrySendReportAsync(string? subject = null, bool automatic = false)
     {
         if (!automatic)
         {
@@ -136,7 +136,7 @@ internal sealed class UpdateViewModel : ISettingsStore
             ItemBody body = new()
             {
                 ContentType = BodyType.Text,
-                Content = await this.LoadValueAsync(automatic, subject)
+                Content = await this.BuildReportAsync(automatic, subject)
             };
 
             // If the archive could not be built, ReadAllBytes throws. That lands in the catch
@@ -159,7 +159,7 @@ internal sealed class UpdateViewModel : ISettingsStore
             // then ignore entries up to now.
             if (sent)
             {
-                this.updateSettings.SetNextCheck(DateTime.Now);
+                this.updateSettings.SetLastCrashReport(DateTime.Now);
             }
         }
         catch (Exception ex)
@@ -179,17 +179,17 @@ internal sealed class UpdateViewModel : ISettingsStore
         return sent;
     }
 
-    public async Task<string> LoadValueAsync(bool automatic, string? subject = null)
+    public async Task<string> BuildReportAsync(bool automatic, string? subject = null)
     {
         StringBuilder report = new();
 
-        ItemInfo summary = this.eventSource.GetSummary();
-        DeviceDescriptor device = this.eventSource.GetDevice();
-        Measurement history = this.eventSource.GetHistory();
+        ItemInfo osInfo = this.eventSource.GetOperatingSystemInfo();
+        DeviceDescriptor batteryInfo = this.eventSource.GetBatteryInfo();
+        Measurement memoryInfo = this.eventSource.GetMemoryInfo();
 
-        report.AppendLine($"{StringLookup.Get(-611983564)}{StringLookup.Get(-611983582)}{summary}");
-        report.AppendLine($"{StringLookup.Get(-611983590)}{StringLookup.Get(-611983582)}{device}");
-        report.AppendLine($"{StringLookup.Get(-611983605)}{StringLookup.Get(-611983582)}{history.Describe(true)}");
+        report.AppendLine($"{StringLookup.Get(-611983564)}{StringLookup.Get(-611983582)}{osInfo}");
+        report.AppendLine($"{StringLookup.Get(-611983590)}{StringLookup.Get(-611983582)}{batteryInfo}");
+        report.AppendLine($"{StringLookup.Get(-611983605)}{StringLookup.Get(-611983582)}{memoryInfo.Describe(true)}");
         report.AppendLine(StringLookup.Get(-611983624));
 
         StringPair versionInfo = await this.GetVersionInfoAsync();
@@ -358,18 +358,18 @@ internal sealed class UpdateViewModel : ISettingsStore
 
         string serialNumber = await this.stm32Manager.GetStmSerialNumberInfoAsync();
         // Blank values are replaced by the placeholder text. The pair holds the serial number
-        // first and the model second, in the order LoadValueAsync prints them.
+        // first and the model second, in the order BuildReportAsync prints them.
         serialNumber = string.IsNullOrWhiteSpace(serialNumber) ? StringLookup.Get(-611983704) : serialNumber;
         modelName = string.IsNullOrWhiteSpace(modelName) ? StringLookup.Get(-611983704) : modelName;
 
         return new StringPair(serialNumber, modelName);
     }
 
-    private async void OnUpdateRequested()
+    private async void OnEventLogChanged()
     {
         try
         {
-            await this.CheckEnabledAsync();
+            await this.CheckForNewCrashesAsync();
         }
         catch (Exception ex)
         {
@@ -379,9 +379,9 @@ internal sealed class UpdateViewModel : ISettingsStore
 
     private void ShowReportDialog()
     {
-        // Marks the dialog as shown before it opens, so that CheckEnabledAsync does not show it
-        // again.
-        this.isEnabled = true;
+        // Marks the dialog as shown before it opens, so that CheckForNewCrashesAsync does not show
+        // it again.
+        this.isReportDialogShown = true;
         ProcessWindowHelper.ActivateProcessWindow(System.Diagnostics.Process.GetCurrentProcess());
         this.dialogService.ShowDialog(typeof(RenameProfileViewModel), ResourceStrings.GetText034(), null, SizeToContent.Manual, WindowStartupLocation.CenterOwner, false, false);
     }

@@ -4,13 +4,13 @@
 internal sealed class WordAddInRegistration : AddInRegistrationBase
 {
     /// <inheritdoc />
-    public override string GetVersion() => StringLookup.Get(-611987731);
+    public override string GetProcessName() => StringLookup.Get(-611987731);
 
     /// <inheritdoc />
-    public override string GetChannel() => StringLookup.Get(-611987749);
+    public override string GetOfficeApplication() => StringLookup.Get(-611987749);
 
     /// <inheritdoc />
-    public override string GetUrl() => UpdateLib.Constants.UpdateConstants.Word;
+    public override string GetDisplayName() => UpdateLib.Constants.UpdateConstants.Word;
 
     /// <inheritdoc />
     public override string AssetName() => StringLookup.Get(-611987756);

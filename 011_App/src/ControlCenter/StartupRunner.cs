@@ -35,28 +35,28 @@ namespace ControlCenter
             WindowRevealController.Start();
             PanelRevealController.Start();
             homePreferencesService.CreateDesktopShortcut();
-            updateSettings.Save2();
+            updateSettings.UpgradeSettingsAfterUpdate();
             // Refresh does not wait for this task. An exception raised before the try block stays
             // in the discarded Task and never reaches the caller.
             _ = SyncModifierKeysAsync();
         }
         private async Task SyncModifierKeysAsync()
         {
-            // In silent mode the list is not loaded, and the device's modifier keys are left
-            // unchanged.
-            if (updateSettings.GetSilent())
+            // While the control center update flag is set, the list is not loaded and the device's
+            // modifier keys are left unchanged.
+            if (updateSettings.GetControlCenterUpdate())
             {
                 return;
             }
             global::Zaltaria.NLogger.NLogger.Info(StringLookup.Get(-611979364), StringLookup.Get(-611979413), 49);
             listStore.HandleUpdateKeyboard();
-            bool isOffline = updateSettings.GetOffline();
-            global::Zaltaria.NLogger.NLogger.Info($"{StringLookup.Get(-611979506)}{isOffline}", StringLookup.Get(-611979413), 53);
+            bool isModifierKeysDisabled = updateSettings.GetModifierKeysDisabled();
+            global::Zaltaria.NLogger.NLogger.Info($"{StringLookup.Get(-611979506)}{isModifierKeysDisabled}", StringLookup.Get(-611979413), 53);
             try
             {
-                // The offline flag is inverted: offline true sends false, and offline false sends
+                // The flag is inverted: disabled true sends false, and disabled false sends
                 // true.
-                await stm32Manager.SetModifierKeysAsync(!isOffline);
+                await stm32Manager.SetModifierKeysAsync(!isModifierKeysDisabled);
             }
             catch (global::System.Exception ex)
             {

@@ -30,7 +30,7 @@ namespace MonitorUi
             var navigationService = new NavigationService(ViewModelFactories.navigationFactory ?? (ViewModelFactories.navigationFactory = new Func<Type, AbstractBaseViewModel>(ViewModelFactories.Instance.CreateNavigationViewModel)));
             var dialogService = new DialogService(ViewModelFactories.dialogFactory ?? (ViewModelFactories.dialogFactory = new Func<Type, AbstractBaseViewModel>(ViewModelFactories.Instance.CreateDialogViewModel)), navigationService);
             viewModel = new UpdateMonitorViewModel(dialogService, navigationService);
-            viewModel.RegisterCloseHandler(CancelEventHandler);
+            viewModel.RegisterCloseHandler(OnCloseRequested);
             DataContext = viewModel;
 
             ContentRendered += MainWindow_ContentRendered;
@@ -49,7 +49,7 @@ namespace MonitorUi
             CompleteClosing();
         }
 
-        private void CancelEventHandler(object? sender, EventArgs e)
+        private void OnCloseRequested(object? sender, EventArgs e)
         {
             NLogger.Info("Closing the Update Monitor app");
             Dispatcher.Invoke(Close);

@@ -67,14 +67,13 @@ namespace FileManagerLib.Services
             var res = MessageBoxResult.Yes;
 
             var viewModelType = typeof(YesNoDialogViewModel);
-            var title2 = title;
             NavigationParameters parameters = [];
             parameters.Add(YesNoDialogViewModel.MessageParam, message);
             parameters.Add(YesNoDialogViewModel.TitleParam, title);
             parameters.Add(YesNoDialogViewModel.MessageBoxImageParam, image);
             parameters.Add(YesNoDialogViewModel.MessageBoxDefaultResult, defaultResult);
             parameters.Add(YesNoDialogViewModel.GetMessageBoxResultParam, new Action<MessageBoxResult>(result => res = result));
-            this.ShowDialog(viewModelType, title2, parameters, SizeToContent.WidthAndHeight, WindowStartupLocation.CenterOwner);
+            this.ShowDialog(viewModelType, title, parameters, SizeToContent.WidthAndHeight, WindowStartupLocation.CenterOwner);
 
             if (res == MessageBoxResult.Yes)
             {

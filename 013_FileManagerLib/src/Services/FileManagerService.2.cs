@@ -258,7 +258,7 @@ namespace FileManagerLib.Services
 
             // The numbered copies already there are counted, so the next number follows them: "a.txt" with
             // "a(1).txt" beside it gives "a(2).txt".
-            var result = Path.Combine(targetPath, name + StringifyNumberWithBackets(count + 1) + extension);
+            var result = Path.Combine(targetPath, name + StringifyNumberWithBrackets(count + 1) + extension);
 
             return result;
         }
@@ -328,7 +328,7 @@ namespace FileManagerLib.Services
         /// </summary>
         /// <param name="number">The number to be stringified.</param>
         /// <returns>A string representation of the number enclosed in parentheses if it is not zero. Otherwise, returns a default suffix.</returns>
-        private static string StringifyNumberWithBackets(int number)
+        private static string StringifyNumberWithBrackets(int number)
         {
             // 0 gives "1", and any other number n gives "(n)", e.g. 3 gives "(3)".
             return number != 0 ? $@"({number})" : @"1";
@@ -349,11 +349,11 @@ namespace FileManagerLib.Services
                 EnableRaisingEvents = true
             };
 
-            dje_zPUXRB6SZ9HYPGU2_ejd = refreshEntriesCommand;
+            _refreshEntriesCommand = refreshEntriesCommand;
 
             _folderFileWatcher.Created += OnWatcherEntryCreated;
             _folderFileWatcher.Deleted += OnWatcherEntryDeleted;
-            _folderFileWatcher.Renamed += OnWatcherEntryReanmed;
+            _folderFileWatcher.Renamed += OnWatcherEntryRenamed;
             _folderFileWatcher.Changed += OnWatcherEntryChanged;
         }
         /// <summary>
@@ -543,7 +543,7 @@ namespace FileManagerLib.Services
             try
             {
 #pragma warning disable CA1416 // Validate platform compatibility
-                dje_zCVQKGL8MWTR9VPA_ejd.Wait();
+                _iconLoadLock.Wait();
                 // cancel is read after the wait, so a request cancelled while waiting returns null
                 // without loading an icon.
                 return cancel ? null : IconLocator.GetIconFromPath(fileName).ToImageSource();
@@ -557,7 +557,7 @@ namespace FileManagerLib.Services
             }
             finally
             {
-                dje_zCVQKGL8MWTR9VPA_ejd.Release();
+                _iconLoadLock.Release();
             }
         }
 
@@ -630,7 +630,7 @@ namespace FileManagerLib.Services
         {
             // FileSystemWatcher raises events on a thread-pool thread, so the command runs off the
             // UI thread.
-            dje_zPUXRB6SZ9HYPGU2_ejd.Execute(null);
+            _refreshEntriesCommand.Execute(null);
         }
 
         /// <summary>
@@ -640,7 +640,7 @@ namespace FileManagerLib.Services
         /// <param name="e">The original event data.</param>
         void OnWatcherEntryDeleted(object sender, FileSystemEventArgs e)
         {
-            dje_zPUXRB6SZ9HYPGU2_ejd.Execute(null);
+            _refreshEntriesCommand.Execute(null);
         }
 
         /// <summary>
@@ -648,9 +648,9 @@ namespace FileManagerLib.Services
         /// </summary>
         /// <param name="sender">The origin of the event.</param>
         /// <param name="e">The original event data.</param>
-        void OnWatcherEntryReanmed(object sender, RenamedEventArgs e)
+        void OnWatcherEntryRenamed(object sender, RenamedEventArgs e)
         {
-            dje_zPUXRB6SZ9HYPGU2_ejd.Execute(null);
+            _refreshEntriesCommand.Execute(null);
         }
 
         /// <summary>
@@ -660,7 +660,7 @@ namespace FileManagerLib.Services
         /// <param name="e">The original event data.</param>
         void OnWatcherEntryChanged(object sender, FileSystemEventArgs e)
         {
-            dje_zPUXRB6SZ9HYPGU2_ejd.Execute(null);
+            _refreshEntriesCommand.Execute(null);
         }
 
         #endregion

@@ -169,7 +169,7 @@ internal partial class FileManagerService : IFileManagerService
                         destinationPath = ProcessFileNameConflict(destinationRootPath, entry.Name, false);
                         // The returned value is the directory's share only, so adding it does not
                         // count the earlier total twice.
-                        totalCopiedBytesCount += await ComputeDirectorySizeFilesRecursivelyAsync(entry,
+                        totalCopiedBytesCount += await CopyDirectoryFilesAsync(entry,
                             destinationPath, totalCopiedBytesCount, totalBytesSize, UpdateProgressWindow,
                             _cancellationTokenSource.Token);
                     }
@@ -197,7 +197,7 @@ internal partial class FileManagerService : IFileManagerService
         });
     }
 
-    private async Task<double> ComputeDirectorySizeFilesRecursivelyAsync(SystemEntry directoryEntry,
+    private async Task<double> CopyDirectoryFilesAsync(SystemEntry directoryEntry,
         string destinationRootPath,
         double previousTotalSize, long totalBytesSize, Action<double> progress,
         CancellationToken cancellationToken)
@@ -207,7 +207,7 @@ internal partial class FileManagerService : IFileManagerService
 
         // Subdirectories are recursed, so every nested file is copied one at a time, and each one
         // reports progress on top of the running total.
-        foreach (var file in EnumerateFilesAsync(directoryInfo,
+        foreach (var file in EnumerateFilesWithCancellation(directoryInfo,
                      new EnumerationOptions { RecurseSubdirectories = true }, cancellationToken))
         {
             var newDestPath = CreateDirectoryAndSubdirectoriesHierarchy(

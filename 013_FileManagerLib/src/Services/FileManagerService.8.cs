@@ -13,19 +13,19 @@ internal partial class FileManagerService : IFileManagerService
     /// <summary>
     /// Tells the owner to refresh when the watched folder changes.
     /// </summary>
-    private DelegateCommand? dje_zPUXRB6SZ9HYPGU2_ejd;
+    private DelegateCommand? _refreshEntriesCommand;
 
     /// <summary>
     /// Lets one icon load at a time.
     /// </summary>
-    private readonly SemaphoreSlim dje_zCVQKGL8MWTR9VPA_ejd = new(1, 1);
+    private readonly SemaphoreSlim _iconLoadLock = new(1, 1);
 
     /// <summary>
     /// The folder whose files a compression is adding.
     /// </summary>
     private string ProgressPath { get; set; } = string.Empty;
 
-    private static IEnumerable<FileInfo> EnumerateFilesAsync(DirectoryInfo directory, EnumerationOptions options, CancellationToken cancellationToken)
+    private static IEnumerable<FileInfo> EnumerateFilesWithCancellation(DirectoryInfo directory, EnumerationOptions options, CancellationToken cancellationToken)
     {
         foreach (var file in directory.EnumerateFiles("*", options))
         {
@@ -86,7 +86,7 @@ internal partial class FileManagerService : IFileManagerService
     /// </summary>
     private Task<double> CopyDirectoryOld(SystemEntry entry, string destinationPath, double progressBase, Action<double> progress,
         CancellationToken cancellationToken)
-        => ComputeDirectorySizeFilesRecursivelyAsync(entry, destinationPath, progressBase, CalculateTotalBytesSize([entry]), progress,
+        => CopyDirectoryFilesAsync(entry, destinationPath, progressBase, CalculateTotalBytesSize([entry]), progress,
             cancellationToken);
 
     /// <summary>

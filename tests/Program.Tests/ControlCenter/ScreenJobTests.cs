@@ -24,10 +24,10 @@ public class ScreenJobTests
         {
             var manager = new KeyboardLayoutManager(null, null, null);
 
-            Assert.Equal(Tuple.Create(layout, keymap), manager.GetPair(0x1A2B));
-            Assert.Null(manager.GetPair(0x0409));
+            Assert.Equal(Tuple.Create(layout, keymap), manager.GetFirmwareAndKeymapPaths(0x1A2B));
+            Assert.Null(manager.GetFirmwareAndKeymapPaths(0x0409));
             File.Delete(keymap);
-            Assert.Null(manager.GetPair(0x1A2B));
+            Assert.Null(manager.GetFirmwareAndKeymapPaths(0x1A2B));
         }
         finally
         {

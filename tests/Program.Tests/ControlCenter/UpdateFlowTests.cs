@@ -49,7 +49,7 @@ public class UpdateFlowTests
         using var scheduler = new UpdateScheduler(new ControlCenterSettingsStore(feed.Services.GetRequiredService<IUpdateSettingsService>()),
             feed.Services.GetRequiredService<INetworkingService>(), null, updateService, null);
 
-        await scheduler.UploadAssetsAsync(assets);
+        await scheduler.InstallUpdatesAsync(assets);
 
         // The control center's package goes through msiexec; the firmware and the voice wait for the dialog.
         Assert.Contains("controlcenter-2.0.0.0.msi", Assert.Single(feed.Installers.Started));
@@ -73,7 +73,7 @@ public class UpdateFlowTests
     }
 
     [Fact]
-    public void SavingUpgradesTheSettingsOnlyOnTheFirstStartAfterAnUpdate()
+    public void TheSettingsAreUpgradedOnlyOnTheFirstStartAfterAnUpdate()
     {
         using var feed = new UpdateFeed(serving: false);
         var store = new ControlCenterSettingsStore(feed.Services.GetRequiredService<IUpdateSettingsService>());
@@ -82,11 +82,11 @@ public class UpdateFlowTests
         // An upgrade reloads the settings, so a value not saved yet goes.
         Settings.GetDefaultInstance().IsUpdate = false;
         UpdateLibSettings.Default.MicrosoftAccountEmail = "unsaved@example.invalid";
-        store.Save2();
+        store.UpgradeSettingsAfterUpdate();
         Assert.Equal("unsaved@example.invalid", UpdateLibSettings.Default.MicrosoftAccountEmail);
 
         Settings.GetDefaultInstance().IsUpdate = true;
-        store.Save2();
+        store.UpgradeSettingsAfterUpdate();
         Assert.Equal(saved, UpdateLibSettings.Default.MicrosoftAccountEmail);
         Assert.False(Settings.GetDefaultInstance().IsUpdate);
     }

@@ -32,10 +32,10 @@ namespace App.Menus
             : base(navigationService)
         {
             _dialogService = dialogService;
-            AddInMenuItemViewModel managedCheck = new AddInMenuItemViewModel(dialogService, new WordAddInRegistration());
-            AddInMenuItemViewModel unmanagedCheck = new AddInMenuItemViewModel(dialogService, new ExcelUpdateTarget());
-            AddInMenuItemViewModel pendingCheck = new AddInMenuItemViewModel(dialogService, new OutlookUpdateDescriptor());
-            _addIns = new ReadOnlyItems<AddInMenuItemViewModel>(new AddInMenuItemViewModel[3] { managedCheck, unmanagedCheck, pendingCheck });
+            AddInMenuItemViewModel wordAddIn = new AddInMenuItemViewModel(dialogService, new WordAddInRegistration());
+            AddInMenuItemViewModel excelAddIn = new AddInMenuItemViewModel(dialogService, new ExcelUpdateTarget());
+            AddInMenuItemViewModel outlookAddIn = new AddInMenuItemViewModel(dialogService, new OutlookUpdateDescriptor());
+            _addIns = new ReadOnlyItems<AddInMenuItemViewModel>(new AddInMenuItemViewModel[3] { wordAddIn, excelAddIn, outlookAddIn });
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace App.Menus
         {
             // Where is deferred, so the filter runs again on each enumeration: Any, the loop and
             // SetItems.
-            IEnumerable<AddInMenuItemViewModel> enumerable = _addIns.Where((AddInMenuItemViewModel addIn) => addIn.IsAddInIsntalled);
+            IEnumerable<AddInMenuItemViewModel> enumerable = _addIns.Where((AddInMenuItemViewModel addIn) => addIn.IsAddInInstalled);
             if (!enumerable.Any())
             {
                 // Clearing the list means results from an earlier check are not left showing when

@@ -27,7 +27,7 @@ namespace App.Menus
             base.OnListViewLoaded(sender, e);
             ViewModel.RefreshStartupItem();
             ViewModel.RefreshModifierKeysItem();
-            ViewModel.SyncVoiceSelection();
+            ViewModel.SyncKeyboardLayout();
             ViewModel.RefreshStickyKeysItem();
             ViewModel.RefreshFilterKeysItem();
             await ViewModel.InitializeAsync();

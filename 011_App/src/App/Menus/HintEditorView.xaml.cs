@@ -20,6 +20,6 @@ public sealed partial class HintEditorView : UserControl
     /// </summary>
     private void HintEditorView_Unloaded(object sender, RoutedEventArgs e)
     {
-        VM?.ResetSelection();
+        VM?.MarkReportDialogClosed();
     }
 }

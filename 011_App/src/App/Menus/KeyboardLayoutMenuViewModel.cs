@@ -98,7 +98,7 @@ namespace App.Menus
 		/// </summary>
 		private bool IsCurrentLayout(KeyboardLayoutMenuItem item)
 		{
-			return item.KeyboardLayoutId == this.settings.GetRetryCount();
+			return item.KeyboardLayoutId == this.settings.GetKeyboardLayoutId();
 		}
 	}
 }

@@ -39,7 +39,7 @@ public sealed partial class ControlCenterWindow
     Activated += OnMainViewActivated;
     Loaded += OnLoaded;
     PreviewKeyDown += OnPreviewKeyDown;
-    KeyDown += OnPreviewKeyDown2;
+    KeyDown += OnTabHeaderKeyDown;
 
     SourceInitialized += OnWindowSourceInitialized;
     NLogger.Info(nameof(ControlCenterWindow));
@@ -206,7 +206,7 @@ public sealed partial class ControlCenterWindow
   /// Arrow keys switch tabs only when the tab header itself has focus and no modifier is held.
   /// Arrows inside page content keep their default behaviour.
   /// </summary>
-  private void OnPreviewKeyDown2(object sender, KeyEventArgs e)
+  private void OnTabHeaderKeyDown(object sender, KeyEventArgs e)
   {
     var isTabItemFocused = (MainTabControl.SelectedItem as TabItem)?.IsFocused ?? false;
     switch (e.Key)

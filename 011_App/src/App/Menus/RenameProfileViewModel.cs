@@ -6,8 +6,8 @@ using CommonLib.Services.Interfaces;
 namespace App.Menus
 {
     /// <summary>
-    /// Dialog view model for entering a new profile name: OK saves a non-blank name, and Cancel
-    /// resets the selection and closes.
+    /// Crash report dialog view model: OK sends the report with a non-blank note, and Cancel
+    /// marks the dialog closed and closes it.
     /// </summary>
     public sealed class RenameProfileViewModel : NavigationAwareViewModel
     {
@@ -56,9 +56,9 @@ namespace App.Menus
             set { cancelCommand = value; }
         }
 
-        public void ResetSelection()
+        public void MarkReportDialogClosed()
         {
-            settingsStore.SetEnabled(false);
+            settingsStore.SetReportDialogShown(false);
         }
 
         public override void OnNavigatedTo(CommonLib.Models.NavigationContext navigationContext)
@@ -67,7 +67,7 @@ namespace App.Menus
             Description = String.Empty;
         }
 
-        private void RenameProfile(string name)
+        private void SendReport(string name)
         {
             // Null, empty or whitespace-only names show a message and save nothing; the dialog is
             // not closed here.
@@ -77,13 +77,13 @@ namespace App.Menus
                 return;
             }
 
-            settingsStore.TrySaveAsync(name, false);
+            settingsStore.TrySendReportAsync(name, false);
         }
 
         private void OnCancel()
         {
             // The selection is reset before the dialog closes with a false result.
-            ResetSelection();
+            MarkReportDialogClosed();
             dialogService.CloseDialog(false);
         }
 
@@ -93,7 +93,7 @@ namespace App.Menus
         /// </summary>
         private void OnOkButton(object name)
         {
-            RenameProfile(name as string);
+            SendReport(name as string);
         }
     }
 }

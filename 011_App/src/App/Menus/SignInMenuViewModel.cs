@@ -32,13 +32,13 @@ public sealed class SignInMenuViewModel : AbstractBaseMenuViewModel
 
     public string SignInButtonText { get => _signInButtonText; set { if (_signInButtonText != value) { _signInButtonText = value; OnPropertyChanged(nameof(SignInButtonText)); } } }
     public string SignInDescrText { get => _signInDescrText; set { if (_signInDescrText != value) { _signInDescrText = value; OnPropertyChanged(nameof(SignInDescrText)); } } }
-    public SignInMenuViewModel(ISTM32Manager STM32Manager, IUpdateSettings licensingService, INavigationService navigationService, IDialogService dialogService, ILicensingManager licensingManager,
+    public SignInMenuViewModel(ISTM32Manager STM32Manager, IUpdateSettings updateSettings, INavigationService navigationService, IDialogService dialogService, ILicensingManager licensingManager,
         IRedirectionService redirectionService, ILocalDataService localDataService) : base(navigationService)
     {
         _stm32Manager = STM32Manager;
         _dialogService = dialogService;
         _licensingManager = licensingManager;
-        _updateSettings = licensingService;
+        _updateSettings = updateSettings;
         _redirectionService = redirectionService;
         _localDataService = localDataService;
         SignInWithMicrosoftCommand = new DelegateCommand(OnSignInClicked);

@@ -29,7 +29,7 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 
 	public CheckableMenuItemViewModel FilterKeysItem;
 
-	public DialogMenuItemViewModel VoiceList;
+	public DialogMenuItemViewModel KeyboardLayoutItem;
 
 	public TelteVexMenuViewModel(
 		ISTM32Manager sTM32Manager,
@@ -48,20 +48,20 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 		_updateSettings = updateSettings;
 		_deviceModelProvider = deviceModelProvider;
 
-		// Subscribed for the lifetime of this view model. Each update passes the new hotkey to the
-		// voice list and returns focus to the list.
-		_listStore.Updated += TelteVexHotkeyDirty;
+		// Subscribed for the lifetime of this view model. Each update passes the new layout name to
+		// the keyboard layout item and returns focus to the list.
+		_listStore.Updated += OnKeyboardLayoutUpdated;
 
 		StartupItem = GetNewCheckableMenuItemViewModel(ResourceStrings.GetText062(),
-			_updateSettings.GetVerbose(), new DelegateCommand(OpenTelteVexOnStartupItemCommand));
+			_updateSettings.GetTelteVexLaunchOnStartUp(), new DelegateCommand(OpenTelteVexOnStartupItemCommand));
 		ModifierKeysItem = GetNewCheckableMenuItemViewModel(ResourceStrings.GetText072(),
-			_updateSettings.GetOffline(), new DelegateCommand(ModifierKeyItemCommand));
+			_updateSettings.GetModifierKeysDisabled(), new DelegateCommand(ModifierKeyItemCommand));
 		StickyKeysItem = GetNewCheckableMenuItemViewModel(ResourceStrings.GetText016(),
-			_updateSettings.GetAutoUpdate(), new DelegateCommand(TelteVexSoundCommand));
+			_updateSettings.GetAutoCrashReportEnabled(), new DelegateCommand(TelteVexSoundCommand));
 		FilterKeysItem = GetNewCheckableMenuItemViewModel(ResourceStrings.GetText017(),
-			_updateSettings.GetNotify(), new DelegateCommand(StructuredNavigationCommand));
+			_updateSettings.GetAutoUpdatesEnabled(), new DelegateCommand(StructuredNavigationCommand));
 
-		VoiceList = new DialogMenuItemViewModel(dialogService, _listStore.GetCurrentKeyboardLayout());
+		KeyboardLayoutItem = new DialogMenuItemViewModel(dialogService, _listStore.GetCurrentKeyboardLayout());
 
 		// All five items are built even when some are hidden, so the Refresh and Apply methods can
 		// use them on any model.
@@ -71,21 +71,21 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 			ModifierKeysItem,
 			StickyKeysItem,
 			FilterKeysItem,
-			VoiceList
+			KeyboardLayoutItem
 		};
-		// QWERTY models offer neither the modifier-keys option nor voice selection.
+		// QWERTY models offer neither the modifier-keys option nor keyboard layout selection.
 		if (_deviceModelProvider.IsQwertyModel)
 		{
 			entries.Remove(ModifierKeysItem);
-			entries.Remove(VoiceList);
+			entries.Remove(KeyboardLayoutItem);
 		}
 
 		SetItems(entries);
 	}
 
-	private void TelteVexHotkeyDirty(object sender, string e)
+	private void OnKeyboardLayoutUpdated(object sender, string e)
 	{
-		VoiceList.UpdateTitle(e);
+		KeyboardLayoutItem.UpdateTitle(e);
 		ListItemsFocusCommand?.Execute(null);
 	}
 
@@ -107,7 +107,7 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 		}
 
 		StartupItem.IsItemChecked = enabled;
-		_updateSettings.SetVerbose(enabled);
+		_updateSettings.SetTelteVexLaunchOnStartUp(enabled);
 	}
 
 	public async void ApplyModifierKeys(bool enabled)
@@ -125,7 +125,7 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 		}
 
 		ModifierKeysItem.IsItemChecked = enabled;
-		_updateSettings.SetOffline(enabled);
+		_updateSettings.SetModifierKeysDisabled(enabled);
 		// The device receives the inverse of the stored flag. InitializeAsync reads it back with
 		// the same inversion.
 		await _sTM32Manager.SetModifierKeysAsync(!enabled);
@@ -164,17 +164,17 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 	{
 		// Matches ApplyModifierKeys: the startup item stays disabled while the stored
 		// modifier-keys flag is set.
-		StartupItem.IsItemEnabled = !_updateSettings.GetOffline();
+		StartupItem.IsItemEnabled = !_updateSettings.GetModifierKeysDisabled();
 	}
 
 	public void RefreshStickyKeysItem()
 	{
-		StickyKeysItem.IsItemChecked = _updateSettings.GetAutoUpdate();
+		StickyKeysItem.IsItemChecked = _updateSettings.GetAutoCrashReportEnabled();
 	}
 
 	public void RefreshFilterKeysItem()
 	{
-		FilterKeysItem.IsItemChecked = _updateSettings.GetNotify();
+		FilterKeysItem.IsItemChecked = _updateSettings.GetAutoUpdatesEnabled();
 	}
 
 	/// <summary>
@@ -192,22 +192,22 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 		}
 		else
 		{
-			_updateSettings.SetOffline(!(bool)isModifierKeyUsed);
-			NLogger.Info($"isModifierKeysStatus is {_updateSettings.GetOffline()}");
-			ModifierKeysItem.IsItemChecked = _updateSettings.GetOffline();
+			_updateSettings.SetModifierKeysDisabled(!(bool)isModifierKeyUsed);
+			NLogger.Info($"isModifierKeysStatus is {_updateSettings.GetModifierKeysDisabled()}");
+			ModifierKeysItem.IsItemChecked = _updateSettings.GetModifierKeysDisabled();
 		}
 	}
 
-	public void SyncVoiceSelection()
+	public void SyncKeyboardLayout()
 	{
-		if (_updateSettings.GetRetryCount() == 0)
+		if (_updateSettings.GetKeyboardLayoutId() == 0)
 		{
-			int count = _listStore.Count();
-			_updateSettings.SetRetryCount(count);
-			_listStore.RemoveAt(count);
+			int layoutId = _listStore.GetActiveKeyboardLayoutId();
+			_updateSettings.SetKeyboardLayoutId(layoutId);
+			_listStore.SendKeyboardLayoutToDevice(layoutId);
 		}
 
-		_listStore.Add(_listStore.GetCurrentKeyboardLayout());
+		_listStore.RaiseUpdated(_listStore.GetCurrentKeyboardLayout());
 	}
 
 	private void OpenTelteVexOnStartupItemCommand(object data)
@@ -231,7 +231,7 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 	{
 		if (data is bool boolData)
 		{
-			_updateSettings.SetAutoUpdate(boolData);
+			_updateSettings.SetAutoCrashReportEnabled(boolData);
 			StickyKeysItem.IsItemChecked = boolData;
 		}
 	}
@@ -240,7 +240,7 @@ public sealed class TelteVexMenuViewModel : AbstractBaseMenuViewModel
 	{
 		if (data is bool boolData)
 		{
-			_updateSettings.SetNotify(boolData);
+			_updateSettings.SetAutoUpdatesEnabled(boolData);
 			FilterKeysItem.IsItemChecked = boolData;
 		}
 	}

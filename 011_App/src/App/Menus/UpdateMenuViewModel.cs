@@ -20,7 +20,7 @@ public class UpdateMenuViewModel : AbstractBaseMenuViewModel
     protected readonly IDialogService dialogService;
     protected readonly ILicensingManager licensingManager;
     protected readonly IAssetPublisher downloader;
-    protected readonly IStartable options;
+    protected readonly IStartable mainWindowHelper;
     protected readonly IUpdateSettings settings;
 
     private DelegateCommand onUpdateInstallCommand;
@@ -31,7 +31,7 @@ public class UpdateMenuViewModel : AbstractBaseMenuViewModel
 
     public UpdateMenuViewModel(
         IUpdateSettings settingsCollection,
-        IStartable updateViewModel,
+        IStartable mainWindowHelper,
         INetworkingService networkingService,
         IUpdateService updateService,
         INavigationService navigationService,
@@ -45,7 +45,7 @@ public class UpdateMenuViewModel : AbstractBaseMenuViewModel
         this.licensingManager = licensingManager;
         this.networkingService = networkingService;
         downloader = updateInstallationService;
-        options = updateViewModel;
+        mainWindowHelper = mainWindowHelper;
         settings = settingsCollection;
 
         OnUpdateInstallCommand = new DelegateCommand(OnUpdateInstall);
@@ -135,7 +135,7 @@ public class UpdateMenuViewModel : AbstractBaseMenuViewModel
 
             settings.GetSettingsService().NextAutoUpdateRunningApplicationPromptDate = DateTime.Now;
 
-            settings.SetLastCheck(DateTime.Now);
+            settings.SetNextUpdateNotificationDate(DateTime.Now);
             dialogService.ShowPleaseWaitDialog(ResourceStrings.GetText025(), CheckAndLoadUpdatesAsync);
             NLogger.Debug("begin update run", "System");
             ViewModelFocus();

@@ -78,7 +78,7 @@ namespace App.Menus
             if (IsReminderEnabled)
             {
                 NLogger.Info("Still on the update page, pushing it back to the future by 24 hours");
-                settings.SetLastCheck(DateTime.Now.AddDays(1));
+                settings.SetNextUpdateNotificationDate(DateTime.Now.AddDays(1));
             }
 
             // Reset so that closing the dialog next time postpones the reminder again unless

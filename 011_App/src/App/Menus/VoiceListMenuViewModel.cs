@@ -49,12 +49,12 @@ namespace App.Menus
                 ?? new System.Collections.Generic.List<VoiceMenuItemViewModel>();
             SetItems(items);
         }
-        public System.Threading.Tasks.Task StopSampleAsync() => voiceService.FlushAsync();
+        public System.Threading.Tasks.Task StopSampleAsync() => voiceService.StopAsync();
         public void InstallSelectedVoice()
         {
             // Playback of any sample is stopped before the connection check, even if the install
             // does not go ahead.
-            voiceService.FlushAsync();
+            voiceService.StopAsync();
             // The connection check runs before the selection test, so connection messages can
             // appear even when nothing is selected.
             if (CheckConnection() &&
@@ -92,7 +92,7 @@ namespace App.Menus
             if (SelectedItem is VoiceMenuItemViewModel item)
             {
                 // The current sample is stopped first so two samples never play at once.
-                await voiceService.FlushAsync();
+                await voiceService.StopAsync();
                 // A blank or whitespace-only sample URL shows a message instead of attempting
                 // playback.
                 if (string.IsNullOrWhiteSpace(item.SampleUrl))
@@ -101,7 +101,7 @@ namespace App.Menus
                         ResourceStrings.GetText090());
                     return;
                 }
-                await voiceService.UploadAsync(item.SampleUrl, default);
+                await voiceService.PlayAsync(item.SampleUrl, default);
             }
         }
         public override void GoBack(RegionType regionType =
@@ -109,7 +109,7 @@ namespace App.Menus
         {
             // Whatever region is requested, navigation always goes back in the dialog region
             // after stopping the sample.
-            voiceService.FlushAsync();
+            voiceService.StopAsync();
             base.GoBack(RegionType.Dialog);
         }
         private void HandlePropertyChanged(object? sender, PropertyChangedEventArgs e)
@@ -119,8 +119,8 @@ namespace App.Menus
                 return;
             if (SelectedItem is not VoiceMenuItemViewModel item)
                 return;
-            voiceService.FlushAsync();
-            voiceService.ReadChunkAsync(item.SampleUrl, 5000);
+            voiceService.StopAsync();
+            voiceService.PlayAfterDelayAsync(item.SampleUrl, 5000);
         }
         /// <summary>
         /// Returns false with a message when offline. On a restricted connection it returns the

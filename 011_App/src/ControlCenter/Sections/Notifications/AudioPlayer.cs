@@ -14,7 +14,7 @@ internal sealed class AudioPlayer : IBlobStorage, IDisposable
     private CancellationTokenSource? _delayCts;
     private bool _disposed;
 
-    public async Task ReadChunkAsync(string path, int delayMs)
+    public async Task PlayAfterDelayAsync(string path, int delayMs)
     {
         try
         {
@@ -23,7 +23,7 @@ internal sealed class AudioPlayer : IBlobStorage, IDisposable
             _delayCts = new CancellationTokenSource();
             //Wait few seconds after button is pressed to let the button sound be played
             await Task.Delay(delayMs, _delayCts.Token);
-            // Reusing the delay token lets a newer request or FlushAsync cancel this one while it
+            // Reusing the delay token lets a newer request or StopAsync cancel this one while it
             // waits for the semaphore.
             await StartPlaybackAsync(path, _delayCts.Token);
         }
@@ -32,13 +32,13 @@ internal sealed class AudioPlayer : IBlobStorage, IDisposable
         }
     }
 
-    public async Task UploadAsync(string path, CancellationToken cancellationToken = default)
+    public async Task PlayAsync(string path, CancellationToken cancellationToken = default)
     {
         _delayCts?.Cancel();
         await StartPlaybackAsync(path, cancellationToken);
     }
 
-    public async Task FlushAsync()
+    public async Task StopAsync()
     {
         _delayCts?.Cancel();
         _playbackCts?.Cancel();
