@@ -3,5 +3,5 @@
 /// </summary>
 public interface ILanguageRegistryFixer
 {
-    Task DelayAsync(uint sessionId = 1);
+    Task TranslateProductNamesAsync(uint sessionId = 1);
 }

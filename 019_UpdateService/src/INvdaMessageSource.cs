@@ -9,5 +9,5 @@ public interface INvdaMessageSource
 
     Task ReadNvdaAsync(CancellationToken token = default);
 
-    void Flush();
+    void Disconnect();
 }

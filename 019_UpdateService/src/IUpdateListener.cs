@@ -11,5 +11,5 @@ public interface IUpdateListener
 
     void Stop();
 
-    void SetLimit(int result);
+    void SendResult(int result);
 }

@@ -70,7 +70,7 @@ public sealed class LanguageRegistryFixer : ILanguageRegistryFixer
     {
         // Installer product keys are named by the packed form of the product code, not the braced
         // GUID.
-        string packedGuid = WindowsApi.GetPackGuid(productCode);
+        string packedGuid = WindowsApi.GetPackedGuid(productCode);
         // Specify correct hives
         var locations = new[]
         {
@@ -105,8 +105,8 @@ public sealed class LanguageRegistryFixer : ILanguageRegistryFixer
             return false;
         }
         // productName is the resource key. A culture name that is not recognized throws here and
-        // is caught per product in DelayAsync. A missing or empty translation keeps the existing
-        // name.
+        // is caught per product in TranslateProductNamesAsync. A missing or empty translation keeps
+        // the existing name.
         if (strings.ResourceManager.GetString(productName, CultureInfo.GetCultureInfo(language)) is string translated && !string.IsNullOrEmpty(translated))
         {
             NLogger.Info($"Translate \"{productName}\" to \"{translated}\".", "DJEUpdateService", 170);
@@ -150,7 +150,7 @@ public sealed class LanguageRegistryFixer : ILanguageRegistryFixer
         try
         {
             // This fails while no user is signed in to the session, hence the retries in
-            // DelayAsync.
+            // TranslateProductNamesAsync.
             if (!WindowsApi.WTSQueryUserToken(sessionId, ref token))
             {
                 NLogger.Warn($"WTSQueryUserToken failed. Error: {Marshal.GetLastWin32Error()}", "DJEUpdateService", 222);
@@ -195,7 +195,7 @@ public sealed class LanguageRegistryFixer : ILanguageRegistryFixer
     /// Waits for the user's language and translates the registered display names of the known products.
     /// </summary>
     /// <param name="sessionId">Session of the user whose language is used.</param>
-    public async Task DelayAsync(uint sessionId = 1)
+    public async Task TranslateProductNamesAsync(uint sessionId = 1)
     {
         string? language = string.Empty;
         // Up to 20 attempts, 500 ms apart, give about 10 seconds for the user's session and
@@ -228,7 +228,7 @@ public sealed class LanguageRegistryFixer : ILanguageRegistryFixer
             try
             {
                 // An empty result means no installed product has this upgrade code.
-                string productCode = WindowsApi.GetProductsFromUpgradeCode(kvp.Key);
+                string productCode = WindowsApi.GetProductCodeFromUpgradeCode(kvp.Key);
                 if (string.IsNullOrEmpty(productCode))
                 {
                     NLogger.Warn($"Product not foud for upgradeCode: {kvp.Key}", "DJEUpdateService", 81);

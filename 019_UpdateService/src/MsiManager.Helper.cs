@@ -40,8 +40,8 @@ internal static class MsiMessageExtensions
         var path = message.GetMsiPathForInstalledVersion();
         if (!File.Exists(path))
         {
-            NLogger.Warn(UpdateTexts.Class + path,
-                UpdateTexts.Place);
+            NLogger.Warn(UpdateTexts.InstalledVersionMsiNotFound + path,
+                UpdateTexts.LogSource);
             return null;
         }
 
@@ -64,37 +64,36 @@ internal static class MsiMessageExtensions
         using var subkey = Registry.LocalMachine.OpenSubKey(UpdateTexts.UninstallSubKeyKey);
         if (subkey is null)
         {
-            NLogger.Warn(UpdateTexts.UninstallKeyNotFound, UpdateTexts.Place);
+            NLogger.Warn(UpdateTexts.UninstallKeyNotFound, UpdateTexts.LogSource);
             return string.Empty;
         }
 
-        var appKey = subkey.GetValueNames().FirstOrDefault(X => X.Equals(message.AppId, StringComparison.OrdinalIgnoreCase));
+        var appKey = subkey.GetValueNames().FirstOrDefault(name => name.Equals(message.AppId, StringComparison.OrdinalIgnoreCase));
         if (string.IsNullOrWhiteSpace(appKey))
         {
-            NLogger.Warn(UpdateTexts.AppIdNotFoud + message.AppId, UpdateTexts.Place);
+            NLogger.Warn(UpdateTexts.AppIdNotFound + message.AppId, UpdateTexts.LogSource);
             return string.Empty;
         }
 
 
-        var installedProcess = subkey.GetValueOrDefault(appKey);
+        var installedFile = subkey.GetValueOrDefault(appKey);
 
-        if (!File.Exists(installedProcess) || !RegexPatterns.ExeOrDllRegex().IsMatch(installedProcess))
+        if (!File.Exists(installedFile) || !RegexPatterns.ExeOrDllRegex().IsMatch(installedFile))
         {
-            NLogger.Warn(UpdateTexts.Path + installedProcess + UpdateTexts.WithAppId + message.AppId,
-                UpdateTexts.Place);
+            NLogger.Warn(UpdateTexts.InstalledProgramNotFound + installedFile + UpdateTexts.WithAppId + message.AppId,
+                UpdateTexts.LogSource);
             return string.Empty;
         }
 
-        var installedFileVersionInfo = FileVersionInfo.GetVersionInfo(installedProcess);
+        var installedFileVersionInfo = FileVersionInfo.GetVersionInfo(installedFile);
 
         if (!Version.TryParse(installedFileVersionInfo.FileVersion, out var version) || version is null)
         {
-            NLogger.Warn(UpdateTexts.XLocatorVersion + installedFileVersionInfo.FileVersion +
-                UpdateTexts.XLocatorVersionForPath + installedProcess, UpdateTexts.Place);
+            NLogger.Warn(UpdateTexts.UnreadableFileVersion + installedFileVersionInfo.FileVersion +
+                UpdateTexts.UnreadableFileVersionOf + installedFile, UpdateTexts.LogSource);
             return string.Empty;
         }
 
-        var result = message.MsiPath.Replace(message.Version, version?.ToString());
-        return result;
+        return message.MsiPath.Replace(message.Version, version?.ToString());
     }
 }

@@ -29,7 +29,7 @@ internal sealed class NvdaPipeClient : INvdaMessageSource
         try
         {
             // Disposes any earlier pipe so a repeated call never leaves two connections open.
-            Flush();
+            Disconnect();
             _pipeClient = new NamedPipeClientStream(StringTable.Get(1905608788), StringTable.Get(1905608796), PipeDirection.In);
             NLogger.Info(StringTable.Get(1905608894));
             // Waits for the server end of the pipe. Cancelling the token ends the wait with an
@@ -43,7 +43,7 @@ internal sealed class NvdaPipeClient : INvdaMessageSource
         catch (Exception ex)
         {
             NLogger.Error(StringTable.Get(1905609702), ex);
-            Flush();
+            Disconnect();
             throw;
         }
     }
@@ -51,7 +51,7 @@ internal sealed class NvdaPipeClient : INvdaMessageSource
     /// <summary>
     /// Can be called repeatedly: each field is disposed at most once and then left null.
     /// </summary>
-    public void Flush()
+    public void Disconnect()
     {
         _reader?.Dispose();
         _reader = null;
@@ -61,7 +61,7 @@ internal sealed class NvdaPipeClient : INvdaMessageSource
 
     /// <summary>
     /// Reads one newline-delimited JSON message per pass and stops once the pipe disconnects or
-    /// Flush clears the reader.
+    /// Disconnect clears the reader.
     /// </summary>
     private async Task ReadLoopAsync(CancellationToken token)
     {

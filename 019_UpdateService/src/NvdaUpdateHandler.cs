@@ -6,19 +6,19 @@ using Zaltaria.NLogger;
 internal sealed class NvdaUpdateHandler : IAsyncMessageHandler<NvdaUpdateMessage>, IDisposable
 {
     private readonly IUpdateListener _updateListener;
-    private readonly INvdaMessageSource _pipeService;
+    private readonly INvdaMessageSource _nvdaMessageSource;
     private readonly IProcessService _processService;
 
     private TaskCompletionSource _processCompletionSource;
     private bool _requestSuccess;
     private bool _disposed;
 
-    public NvdaUpdateHandler(IUpdateListener updateListener, INvdaMessageSource pipeService, IProcessService processService)
+    public NvdaUpdateHandler(IUpdateListener updateListener, INvdaMessageSource nvdaMessageSource, IProcessService processService)
     {
         _updateListener = updateListener;
-        _pipeService = pipeService;
+        _nvdaMessageSource = nvdaMessageSource;
         _processService = processService;
-        _pipeService.NvdaMessageReceived += OnMessageReceived;
+        _nvdaMessageSource.NvdaMessageReceived += OnMessageReceived;
     }
 
     public async Task HandleAsync(NvdaUpdateMessage request, CancellationToken stoppingToken = default)
@@ -28,7 +28,7 @@ internal sealed class NvdaUpdateHandler : IAsyncMessageHandler<NvdaUpdateMessage
         if (!File.Exists(request.NvdaUpdatePath))
         {
             NLogger.Warn($"File does not exist in location {request.NvdaUpdatePath}");
-            _updateListener.SetLimit(1619);
+            _updateListener.SendResult(1619);
             return;
         }
 
@@ -50,7 +50,7 @@ internal sealed class NvdaUpdateHandler : IAsyncMessageHandler<NvdaUpdateMessage
             cancellationTokenSource.CancelAfter(TimeSpan.FromMinutes(5));
 
             NLogger.Info($"Waiting for pipe...");
-            await _pipeService.ReadNvdaAsync(cancellationTokenSource.Token);
+            await _nvdaMessageSource.ReadNvdaAsync(cancellationTokenSource.Token);
 
             NLogger.Info($"Waiting for process to exit...");
             await _processCompletionSource.Task.WaitAsync(cancellationTokenSource.Token);
@@ -58,12 +58,12 @@ internal sealed class NvdaUpdateHandler : IAsyncMessageHandler<NvdaUpdateMessage
         catch (OperationCanceledException) when (!stoppingToken.IsCancellationRequested)
         {
             NLogger.Error("Operation cancelled due to pipe timeout", null);
-            _updateListener.SetLimit(-4);
+            _updateListener.SendResult(-4);
         }
         catch (Exception ex)
         {
             NLogger.Error("Exception thrown within NVDA Process. ", ex);
-            _updateListener.SetLimit(-1);
+            _updateListener.SendResult(-1);
         }
         finally
         {
@@ -73,7 +73,7 @@ internal sealed class NvdaUpdateHandler : IAsyncMessageHandler<NvdaUpdateMessage
                 process.Dispose();
             }
 
-            _pipeService.Flush();
+            _nvdaMessageSource.Disconnect();
         }
     }
 
@@ -82,7 +82,7 @@ internal sealed class NvdaUpdateHandler : IAsyncMessageHandler<NvdaUpdateMessage
         NLogger.Info($"The NVDA update process exited with code {e.ExitCode}");
 
         int result = _requestSuccess ? 0 : -1;
-        _updateListener.SetLimit(result);
+        _updateListener.SendResult(result);
 
         _processCompletionSource?.TrySetResult();
     }
@@ -107,7 +107,7 @@ internal sealed class NvdaUpdateHandler : IAsyncMessageHandler<NvdaUpdateMessage
 
         if (disposing)
         {
-            _pipeService.NvdaMessageReceived -= OnMessageReceived;
+            _nvdaMessageSource.NvdaMessageReceived -= OnMessageReceived;
         }
 
         _disposed = true;

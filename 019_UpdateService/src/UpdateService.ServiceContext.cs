@@ -40,9 +40,9 @@ internal sealed class HostService : ServiceBase
         base.OnSessionChange(changeDescription);
         if (changeDescription.Reason == SessionChangeReason.SessionLogon)
         {
-            NLogger.Info("User Logging off, killing content dispatcher");
-            var dispatcherManagementService = Host.Services.GetRequiredService<ILanguageRegistryFixer>();
-            await dispatcherManagementService.DelayAsync((uint)changeDescription.SessionId);
+            NLogger.Info("User logging on, translating product names");
+            var languageRegistryFixer = Host.Services.GetRequiredService<ILanguageRegistryFixer>();
+            await languageRegistryFixer.TranslateProductNamesAsync((uint)changeDescription.SessionId);
         }
     }
 }

@@ -15,18 +15,18 @@ using System.Text.RegularExpressions;
 public sealed class VersionRegistrySyncService : BackgroundService
 {
     private readonly IUpdateListener _pipeServerService;
-    private readonly IServiceHandlerResolver _gitHubReleaseService;
+    private readonly IServiceHandlerResolver _handlerResolver;
     private readonly ISTM32Manager _stm32Manager;
     private CancellationToken _stoppingToken;
     private RegistryEventWatcher? _registryWatcher;
-    private string _lastVersion= string.Empty;
+    private string _deviceModel= string.Empty;
 
     public VersionRegistrySyncService(
-        IServiceHandlerResolver gitHubReleaseService,
+        IServiceHandlerResolver handlerResolver,
         IUpdateListener pipeServerService,
         ISTM32Manager stm32Manager)
     {
-        _gitHubReleaseService = gitHubReleaseService;
+        _handlerResolver = handlerResolver;
         _pipeServerService = pipeServerService;
         _stm32Manager = stm32Manager;
         _pipeServerService.IncomingUpdate += OnMessageReceived;
@@ -41,12 +41,12 @@ public sealed class VersionRegistrySyncService : BackgroundService
         try
         {
             var processPath = Process.GetCurrentProcess().MainModule!.FileName;
-            var _Version = FileVersionInfo.GetVersionInfo(processPath).FileVersion;
+            var version = FileVersionInfo.GetVersionInfo(processPath).FileVersion;
 
             // The model is written to the registry before update requests are listened for.
-            await VersionModelFinder();
+            await WriteDeviceModelAsync();
 
-            NLogger.Info($"UpDateService, version: {_Version}, Date: {DateTime.Now}");
+            NLogger.Info($"UpDateService, version: {version}, Date: {DateTime.Now}");
 
             _ = Task.Run(() => _pipeServerService.Start(stoppingToken), stoppingToken);
         }
@@ -83,16 +83,16 @@ public sealed class VersionRegistrySyncService : BackgroundService
             {
                 case "msi":
                 {
-                    var storeMessage = message.Deserialize<MsiMessage>(MsiJsonContext.Default.MsiMessage) 
-                                       ?? throw new InvalidOperationException("Failed to deserialize store message.");
-                    await _gitHubReleaseService.GetHandler<MsiMessage>().HandleAsync(storeMessage, _stoppingToken);
+                    var msiMessage = message.Deserialize<MsiMessage>(MsiJsonContext.Default.MsiMessage) 
+                                     ?? throw new InvalidOperationException("Failed to deserialize store message.");
+                    await _handlerResolver.GetHandler<MsiMessage>().HandleAsync(msiMessage, _stoppingToken);
                     break;
                 }
                 case "nvda":
                 {
-                    var productMessage = message.Deserialize<NvdaUpdateMessage>(NvdaUpdateJsonContext.GetInstance().GetNvdaUpdateMessageTypeInfo())
-                                         ?? throw new InvalidOperationException("Failed to deserialize product message.");
-                    await _gitHubReleaseService.GetHandler<NvdaUpdateMessage>().HandleAsync(productMessage, _stoppingToken);
+                    var nvdaMessage = message.Deserialize<NvdaUpdateMessage>(NvdaUpdateJsonContext.GetInstance().GetNvdaUpdateMessageTypeInfo())
+                                      ?? throw new InvalidOperationException("Failed to deserialize product message.");
+                    await _handlerResolver.GetHandler<NvdaUpdateMessage>().HandleAsync(nvdaMessage, _stoppingToken);
                     break;
                 }
                 default:
@@ -105,7 +105,7 @@ public sealed class VersionRegistrySyncService : BackgroundService
         }
     }
 
-    private async Task VersionModelFinder()
+    private async Task WriteDeviceModelAsync()
     {
         var versionModel = await _stm32Manager.GetSTMVersionInfoAsync();
         var modelName = versionModel.ToModelName();
@@ -127,33 +127,33 @@ public sealed class VersionRegistrySyncService : BackgroundService
             return;
         }
 
-        _lastVersion = match.Value;
+        _deviceModel = match.Value;
 
         using var key = Registry.LocalMachine.OpenSubKey(MsiConstants.ConfigurationSubKeyName, writable: true) 
                         ?? Registry.LocalMachine.CreateSubKey(MsiConstants.ConfigurationSubKeyName);
 
-        key.SetValue("UpdateServiceModel", _lastVersion);
+        key.SetValue("UpdateServiceModel", _deviceModel);
 
         _registryWatcher = new RegistryEventWatcher(key, "UpdateServiceModel");
 
 #pragma warning disable VSTHRD101
-        _registryWatcher.ValueChanged += VersionModel_ValueChanged;
+        _registryWatcher.ValueChanged += DeviceModel_ValueChanged;
 #pragma warning restore VSTHRD101
     }
 
-    private void VersionModel_ValueChanged(object obj)
+    private void DeviceModel_ValueChanged(object obj)
     {
         var valueString = obj.ToString();
         // An empty value is not put back.
         if (string.IsNullOrEmpty(valueString))
             return;
         // The comparison ignores case, so a change of case alone is left in place. Writing
-        // _lastVersion back raises ValueChanged again, but that value then matches and nothing
+        // _deviceModel back raises ValueChanged again, but that value then matches and nothing
         // further is written.
-        if (!valueString.Equals(_lastVersion, StringComparison.OrdinalIgnoreCase))
+        if (!valueString.Equals(_deviceModel, StringComparison.OrdinalIgnoreCase))
         {
             using var key = Registry.LocalMachine.OpenSubKey(MsiConstants.ConfigurationSubKeyName, writable: true);
-            key?.SetValue("UpdateServiceModel", _lastVersion);
+            key?.SetValue("UpdateServiceModel", _deviceModel);
         }
 
     }

@@ -4,7 +4,7 @@ namespace CommonLib.AutomationPeers;
 
 public class AutomationInvisibleTextBlockAutomationPeer : TextBlockAutomationPeer
 {
-    public AutomationInvisibleTextBlockAutomationPeer(CommonLib.Controls.AutomationInvisibleTextBlock owner) : base((System.Windows.Controls.TextBlock)owner)
+    public AutomationInvisibleTextBlockAutomationPeer(CommonLib.Controls.AutomationInvisibleTextBlock owner) : base(owner)
     {
     }
     
@@ -13,8 +13,7 @@ public class AutomationInvisibleTextBlockAutomationPeer : TextBlockAutomationPee
     /// </summary>
     protected override string GetNameCore()
     {
-        string name = string.Empty;
-        return name;
+        return string.Empty;
     }
 
 }

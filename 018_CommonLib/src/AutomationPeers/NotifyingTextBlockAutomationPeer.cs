@@ -11,7 +11,7 @@ namespace CommonLib.AutomationPeers;
 public class NotifyingTextBlockAutomationPeer : TextBlockAutomationPeer
 {
     public NotifyingTextBlockAutomationPeer(NotifyingTextBlock owner)
-        : base((System.Windows.Controls.TextBlock)(object)owner)
+        : base(owner)
     {
     }
 

@@ -26,8 +26,7 @@ public class MathCodeConstants
                 currentMathCode = UEBMathCode;
             }
 
-            var mathCode = currentMathCode;
-            return mathCode;
+            return currentMathCode;
         }
     }
 }

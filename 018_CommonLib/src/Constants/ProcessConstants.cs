@@ -9,6 +9,6 @@ namespace CommonLib.Constants
         /// <summary>
         /// 1603 is the Windows Installer code for a fatal error during installation.
         /// </summary>
-        public const Int32 MsiInstalltionErrorExitCode = 1603;
+        public const Int32 MsiInstallationErrorExitCode = 1603;
     }
 }

@@ -1,3 +1,4 @@
+using CommonLib.Constants;
 using CommonLib.Services.Processes.Interfaces;
 using Zaltaria.NLogger;
 
@@ -14,7 +15,7 @@ public static class IProcessHandleExtensions
         if (process == null)
         {
             NLogger.Warn("Waiting for exit, but the process is null");
-            return -1;
+            return ProcessConstants.DefaultErrorExitCode;
         }
 
         int exitCode;
@@ -23,13 +24,13 @@ public static class IProcessHandleExtensions
         {
             process.Start();
             process.WaitForExit();
-            exitCode = process.ExitCode ?? -1;
+            exitCode = process.ExitCode ?? ProcessConstants.DefaultErrorExitCode;
         }
         catch (Exception ex)
         {
             NLogger.Error("An error occurred while starting the process", ex);
 
-            exitCode = -1;
+            exitCode = ProcessConstants.DefaultErrorExitCode;
         }
         finally
         {

@@ -95,8 +95,7 @@ namespace CommonLib.Helpers
                 $"\"{msiFilePath}\"",
                 "/qn"
             };
-            var installProcess = processService.CreateProcess("msiexec.exe", arguments);
-            return installProcess;
+            return processService.CreateProcess("msiexec.exe", arguments);
         }
 
         /// <summary>
@@ -110,8 +109,7 @@ namespace CommonLib.Helpers
                 $"\"{msiFilePath}\"",
                 "/qn"
             };
-            var installProcess = processService.CreateProcess("msiexec.exe", arguments);
-            return installProcess;
+            return processService.CreateProcess("msiexec.exe", arguments);
         }
     }
 }

@@ -27,9 +27,9 @@ namespace CommonLib.Helpers
             _token = new CancellationTokenSource();
             // The initial value is read before the loop starts, so only later changes are
             // reported.
-            Task.Run(ProcessRegistryRegionEvents, _token.Token);
+            Task.Run(WatchValueChanges, _token.Token);
         }
-        private void ProcessRegistryRegionEvents()
+        private void WatchValueChanges()
         {
             using var resetEvent = new EventWaitHandle(false, EventResetMode.AutoReset);
             using var safeWaitHandle = resetEvent.SafeWaitHandle;

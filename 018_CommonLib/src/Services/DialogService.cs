@@ -90,7 +90,7 @@ public class DialogService : IDialogService
 			NavigationContext navigationContext = new NavigationContext
 			{
 				NavigationParameters = navigationParameters,
-				ViewModel = (AbstractBaseViewModel)viewModel
+				ViewModel = viewModel
 			};
 			dialogDataAware.OnNavigatedTo(navigationContext);
 		}
@@ -227,8 +227,8 @@ public class DialogService : IDialogService
 				Filter = filter,
 				FilterIndex = filterIndex
 			};
-			bool valueOrDefault = openFileDialog.ShowDialog() == true;
-			return valueOrDefault ? openFileDialog.FileName : string.Empty;
+			bool fileChosen = openFileDialog.ShowDialog() == true;
+			return fileChosen ? openFileDialog.FileName : string.Empty;
 		});
 	}
 
@@ -274,8 +274,7 @@ public class DialogService : IDialogService
 
 	public MessageBoxResult ShowYesNoCancelDialog(string message, string title, MessageBoxResult defaultValue = MessageBoxResult.Yes)
 	{
-		MessageBoxResult result = MessageBox.Show(message, title, MessageBoxButton.YesNoCancel, MessageBoxImage.Question, defaultValue);
-		return result;
+		return MessageBox.Show(message, title, MessageBoxButton.YesNoCancel, MessageBoxImage.Question, defaultValue);
 	}
 
 	public async Task CloseDialog(bool dialogResultIfNotSet = false)

@@ -182,11 +182,11 @@ namespace CommonLib.Services
                         throw new InvalidOperationException("Navigation type not supported.");
                 }
 
-                var viewModel2 = viewModel ?? throw new InvalidOperationException("No viewmodel returned when invoking type for navigation. Navigation type: " + viewModelType.FullName);
+                var resolvedViewModel = viewModel ?? throw new InvalidOperationException("No viewmodel returned when invoking type for navigation. Navigation type: " + viewModelType.FullName);
                 NavigationContext context = new NavigationContext
                 {
                     NavigationParameters = navigationParameters,
-                    ViewModel = viewModel2,
+                    ViewModel = resolvedViewModel,
                     NavigationType = navType,
                     RegionType = regionType
                 };
@@ -215,9 +215,9 @@ namespace CommonLib.Services
 
                 // Listeners hear about the change before the new screen's OnNavigatedTo runs.
                 this.OnNavigationEvent?.Invoke(this, context);
-                if (viewModel2 is INavigationAware aware2)
+                if (resolvedViewModel is INavigationAware enteredAware)
                 {
-                    aware2.OnNavigatedTo(context);
+                    enteredAware.OnNavigatedTo(context);
                 }
                 if (navCallback == null)
                 {
@@ -272,8 +272,7 @@ namespace CommonLib.Services
             }
 
             NavigationContext context = stack.ToArray()[index];
-            var newTyp = InvokeViewModel(context.ViewModel.GetType());
-            return newTyp;
+            return InvokeViewModel(context.ViewModel.GetType());
 
         }
     }

@@ -25,14 +25,13 @@ public class IniParser
         this.isSectionless = isSectionless;
     }
 
-    private string read(string key, string section)
+    private string Read(string key, string section)
     {
         // Values longer than the 5000-character buffer come back truncated, and missing keys read
         // as empty.
         var sb = new StringBuilder(5000);
         GetPrivateProfileString(section, key, string.Empty, sb, 5000, this.path);
-        var strval = sb.ToString();
-        return strval;
+        return sb.ToString();
     }
     public void Write(string key, string Value, string section=null)
     {
@@ -56,21 +55,21 @@ public class IniParser
             // Order matters here. The temporary copy is deleted while path still points at it, and
             // only then is the original path restored.
             var orgPath = this.path;
-            result = SectionLessfiles(key, section);
+            result = ReadFromSectionlessCopy(key, section);
             DeleteSectionLessFile(this.path);
                 
             this.path = orgPath;
         }
         else
         {
-            result = read(key, section);
+            result = Read(key, section);
         }
             
         // A key whose value is empty counts as absent.
         return result.Length > 0;
     }
 
-    private string SectionLessfiles(string key, string section )
+    private string ReadFromSectionlessCopy(string key, string section )
     {
         var dir = Path.Combine(Path.GetDirectoryName(this.path));
         var tempPath = Path.Combine(dir, "_CopyOf_" + Path.GetFileName(this.path));
@@ -83,8 +82,7 @@ public class IniParser
         }
 
         this.path = tempPath;
-        var val = read(key, section);
-        return val;
+        return Read(key, section);
     }
 
     private void DeleteSectionLessFile(string path)

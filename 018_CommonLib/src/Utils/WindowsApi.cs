@@ -317,7 +317,7 @@ public static class WindowsApi
     /// <summary>
     /// The product code of the first installed product with this upgrade code, or an empty string when there is none.
     /// </summary>
-    public static string GetProductsFromUpgradeCode(string upgradeCode)
+    public static string GetProductCodeFromUpgradeCode(string upgradeCode)
     {
         var productCode = new System.Text.StringBuilder(39);
         return MsiEnumRelatedProducts(upgradeCode, 0, 0, productCode) == 0 /* ERROR_SUCCESS */ ? productCode.ToString() : string.Empty;
@@ -327,7 +327,7 @@ public static class WindowsApi
     /// The packed form of a GUID that Windows Installer names its product keys by: the hex digits of the first three
     /// groups reversed, and the two digits of each of the last eight bytes swapped.
     /// </summary>
-    public static string GetPackGuid(string guid)
+    public static string GetPackedGuid(string guid)
     {
         string hex = Guid.Parse(guid).ToString("N").ToUpperInvariant();
         var packed = new System.Text.StringBuilder(string.Concat(hex[..8].Reverse()) + string.Concat(hex[8..12].Reverse()) + string.Concat(hex[12..16].Reverse()));

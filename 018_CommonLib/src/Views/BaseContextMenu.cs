@@ -203,8 +203,8 @@ namespace CommonLib.Views
 			}
 
 			var nextMenuItemIndex = GetNextMenuItemIndex(itemList, menuItems);
-			var objectOfNextMenuItem = itemList.IndexOf(menuItems.ElementAt(nextMenuItemIndex));
-			if (itemList[objectOfNextMenuItem] is MenuItem nextMenuItem)
+			var nextMenuItemPosition = itemList.IndexOf(menuItems.ElementAt(nextMenuItemIndex));
+			if (itemList[nextMenuItemPosition] is MenuItem nextMenuItem)
 			{
 				nextMenuItem.Focus();
 			}

@@ -205,7 +205,7 @@ namespace CommonLib.Views
                 {
                     return;
                 }
-                var itemsThatHaveChar = this.ContextModel.ListItems.Where(CheckFirstCharacterOfTitle);
+                var itemsThatHaveChar = this.ContextModel.ListItems.Where(TitleStartsWithPrefix);
                 if (itemsThatHaveChar == null || !itemsThatHaveChar.Any())
                 {
                     // No item starts with the prefix. The prefix is kept and only a beep is given.
@@ -236,7 +236,7 @@ namespace CommonLib.Views
             }
         }
 
-        private bool CheckFirstCharacterOfTitle(AbstractBaseMenuItemViewModel item)
+        private bool TitleStartsWithPrefix(AbstractBaseMenuItemViewModel item)
         {
             return item.Title.DisplayString.StartsWith(this.prefix, StringComparison.OrdinalIgnoreCase);
         }
@@ -303,9 +303,9 @@ namespace CommonLib.Views
         {
             // Runs in the preview phase, so the name of an enabled checkable item is updated
             // before the key reaches the item.
-            if ((e.Key == Key.Space || e.Key == Key.Enter) && this.ListViewItems.SelectedItem is CheckableMenuItemViewModel itemViewModel1 && itemViewModel1.IsItemEnabled)
+            if ((e.Key == Key.Space || e.Key == Key.Enter) && this.ListViewItems.SelectedItem is CheckableMenuItemViewModel checkableItem && checkableItem.IsItemEnabled)
             {
-                this.NotifyViewEventForListItems(itemViewModel1);
+                this.NotifyViewEventForListItems(checkableItem);
             }
         }
         private void NotifyViewEventForListItems(CheckableMenuItemViewModel viewModel)

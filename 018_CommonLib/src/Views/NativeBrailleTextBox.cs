@@ -72,11 +72,9 @@ public class NativeBrailleTextBox:TextBox
     
     static CommandBinding CustomCommandBinding(ICommand command, Action execute, Func<bool> canExecute)
     {
-        CommandBinding cb = new CommandBinding(command,
+        return new CommandBinding(command,
             (sender, e) => execute(),
             (sender, e) => { e.CanExecute = canExecute(); });
-
-        return cb;
     }
 
     private void OnSelectionChanged(object sender, RoutedEventArgs e)
@@ -89,7 +87,7 @@ public class NativeBrailleTextBox:TextBox
     /// <summary>
     /// Lets screen readers hear the outcome of clipboard actions through UI Automation.
     /// </summary>
-    private void UpdateBrailleAccessibleProperty(string message)
+    private void AnnounceToScreenReader(string message)
     {
         UIAutomationHelper.RaiseNotification(message,this,"Native Braille Review text box");
     }
@@ -147,7 +145,7 @@ public class NativeBrailleTextBox:TextBox
 
         var msg = CommonLib.Resources.strings.Copied;
         
-        UpdateBrailleAccessibleProperty(msg);
+        AnnounceToScreenReader(msg);
     }
     
     private void CutCommand_Execute()
@@ -156,7 +154,7 @@ public class NativeBrailleTextBox:TextBox
 
         var msg = CommonLib.Resources.strings.MovedToClipboard;
         
-        UpdateBrailleAccessibleProperty(msg);
+        AnnounceToScreenReader(msg);
     }
     
     private void PasteCommand_Execute()
@@ -165,6 +163,6 @@ public class NativeBrailleTextBox:TextBox
 
         var msg = CommonLib.Resources.strings.Pasted;
         
-        UpdateBrailleAccessibleProperty(msg);
+        AnnounceToScreenReader(msg);
     }
 }

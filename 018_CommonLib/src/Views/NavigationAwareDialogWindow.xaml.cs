@@ -18,7 +18,7 @@ public partial class NavigationAwareDialogWindow : Window
     public NavigationAwareDialogWindow()
     {
         this.InitializeComponent();
-        this.DataContextChanged += this.NavigationAwareDialogWindowTest_DataContextChanged;
+        this.DataContextChanged += this.NavigationAwareDialogWindow_DataContextChanged;
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ public partial class NavigationAwareDialogWindow : Window
         set => base.DataContext = value;
     }
 
-    private void NavigationAwareDialogWindowTest_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+    private void NavigationAwareDialogWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
         if (this.DataContext == null)
             return;

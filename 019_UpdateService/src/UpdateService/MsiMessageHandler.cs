@@ -1,4 +1,5 @@
 using System.ServiceProcess;
+using CommonLib.Constants;
 using CommonLib.Extensions;
 using CommonLib.Models.PipeMessages.Msi;
 using CommonLib.Services.Processes.Interfaces;
@@ -18,7 +19,7 @@ internal sealed class MsiMessageHandler(IProcessService processService, IUpdateL
         if (!File.Exists(message.MsiPath))
         {
             NLogger.Error(StringTable.dje_zG3ZYTM5X_ejd(1905611691) + message.MsiPath);
-            _updateListener.SetLimit(1619);
+            _updateListener.SendResult(1619);
             return;
         }
 
@@ -38,19 +39,19 @@ internal sealed class MsiMessageHandler(IProcessService processService, IUpdateL
             }
 
             NLogger.Info($"{StringTable.dje_zG3ZYTM5X_ejd(1905611274)}{exitCode}");
-            _updateListener.SetLimit(exitCode);
+            _updateListener.SendResult(exitCode);
         }
         catch (Exception ex)
         {
             NLogger.Error(StringTable.dje_zG3ZYTM5X_ejd(1905611333), ex);
-            _updateListener.SetLimit(-1);
+            _updateListener.SendResult(-1);
         }
     }
 
     private int RunInstaller(MsiMessage message)
     {
         var exitCode = MsiMessageExtensions.CreateInstallProcess(message, processService).StartAndWaitForExit();
-        if (exitCode != 1603)
+        if (exitCode != ProcessConstants.MsiInstallationErrorExitCode)
         {
             return exitCode;
         }

@@ -93,7 +93,7 @@ internal sealed class PipeServer : IUpdateListener
                     catch (Exception e)
                     {
                         NLogger.Error(StringTable.dje_zG3ZYTM5X_ejd(1905612733), e);
-                        SetLimit(-3);
+                        SendResult(-3);
                     }
                 }
             }
@@ -142,7 +142,7 @@ internal sealed class PipeServer : IUpdateListener
     /// <summary>
     ///     Respond to the pipe
     /// </summary>
-    public void SetLimit(int result)
+    public void SendResult(int result)
     {
         if (_pipe == null)
         {

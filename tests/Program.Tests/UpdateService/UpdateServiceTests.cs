@@ -85,7 +85,7 @@ public class UpdateServiceTests : IDisposable
             .HandleAsync(new NvdaUpdateMessage { NvdaUpdatePath = updater, UpdateLogPath = _folder });
 
         Assert.Equal([expected], _listener.Results);
-        Assert.True(source.Flushed);
+        Assert.True(source.Disconnected);
     }
 
     [Fact]
@@ -106,7 +106,7 @@ public class UpdateServiceTests : IDisposable
     [Fact]
     public void ProductCodesArePackedAsTheInstallerNamesItsKeys()
     {
-        Assert.Equal("8EC4CC9CF3ED6144D86227EC7FF02F7E", WindowsApi.GetPackGuid("{C9CC4CE8-DE3F-4416-8D26-72CEF70FF2E7}"));
+        Assert.Equal("8EC4CC9CF3ED6144D86227EC7FF02F7E", WindowsApi.GetPackedGuid("{C9CC4CE8-DE3F-4416-8D26-72CEF70FF2E7}"));
     }
 
     private sealed class TestListener : IUpdateListener
@@ -119,13 +119,13 @@ public class UpdateServiceTests : IDisposable
         public void Raise(IncomingUpdateMessage message) => IncomingUpdate?.Invoke(this, message);
         public void Start(CancellationToken cancellationToken) => Started.TrySetResult();
         public void Stop() => Stopped = true;
-        public void SetLimit(int result) => Results.Add(result);
+        public void SendResult(int result) => Results.Add(result);
     }
 
     private sealed class TestNvdaSource(NvdaMessage message, string released) : INvdaMessageSource
     {
         public event EventHandler<NvdaMessage>? NvdaMessageReceived;
-        public bool Flushed { get; private set; }
+        public bool Disconnected { get; private set; }
 
         public Task ReadNvdaAsync(CancellationToken token = default)
         {
@@ -134,7 +134,7 @@ public class UpdateServiceTests : IDisposable
             return Task.CompletedTask;
         }
 
-        public void Flush() => Flushed = true;
+        public void Disconnect() => Disconnected = true;
     }
 
     /// <summary>
@@ -160,7 +160,7 @@ public class UpdateServiceTests : IDisposable
             await sync.StartAsync(CancellationToken.None);
             await sync.ExecuteTask!;
 
-            Assert.Equal(kept, typeof(VersionRegistrySyncService).GetField("_lastVersion", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(sync));
+            Assert.Equal(kept, typeof(VersionRegistrySyncService).GetField("_deviceModel", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(sync));
             if (kept == "")
                 await _service._listener.Started.Task;
         }

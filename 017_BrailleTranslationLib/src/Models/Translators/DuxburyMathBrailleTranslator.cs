@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Zaltaria.NLogger;
+using BrailleTranslationLib.Enums;
 using BrailleTranslationLib.Models.Translators.Macros;
 using BrailleTranslationLib.Services.Interfaces;
 using BrailleTranslationLib.TranslationEngines.Duxbury;
@@ -59,7 +60,7 @@ namespace BrailleTranslationLib.Models.Translators
             var table2 = DuxburyTablePath + config.BackFile2;
             var translatorTable = DuxburyTablePath + config.SecondaryBrailleTable;
             var scanningControlTable = DuxburyTablePath + config.SecondaryScanningControlTable;
-            var srubTable = DuxburyTablePath + config.ScrubTable;
+            var scrubTable = DuxburyTablePath + config.ScrubTable;
 
             string openMsg;
             string numberSignChar;
@@ -123,11 +124,11 @@ namespace BrailleTranslationLib.Models.Translators
 
                 if (Environment.Is64BitProcess)
                 {
-                    res = Duxbury64.BRLTRN_AddScrub(GetBrltrn(), srubTable, ignoreCase);
+                    res = Duxbury64.BRLTRN_AddScrub(GetBrltrn(), scrubTable, ignoreCase);
                 }
                 else
                 {
-                    res = Duxbury32.BRLTRN_AddScrub(GetBrltrn(), srubTable, ignoreCase);
+                    res = Duxbury32.BRLTRN_AddScrub(GetBrltrn(), scrubTable, ignoreCase);
                 }
             }
 
@@ -191,8 +192,7 @@ namespace BrailleTranslationLib.Models.Translators
 
             // Special characters from the engine are turned into LaTeX-style markup before the
             // text is returned.
-            var substitutedResult = DuxburyLaTeXMathMacros.SubstituteDuxburyMacrosBack(CharBufferToString(buffer1, 0, maxOutput));
-            return substitutedResult;
+            return DuxburyLaTeXMathMacros.SubstituteDuxburyMacrosBack(CharBufferToString(buffer1, 0, maxOutput));
         }
 
         /// <summary>
@@ -200,23 +200,23 @@ namespace BrailleTranslationLib.Models.Translators
         /// </summary>
         public void Destroy()
         {
-            ushort rootResult;
+            ushort result;
             if (Environment.Is64BitProcess)
             {
-                rootResult = Duxbury64.BRLTRN_Destroy(GetBrltrn());
+                result = Duxbury64.BRLTRN_Destroy(GetBrltrn());
             }
             else
             {
-                rootResult = Duxbury32.BRLTRN_Destroy(GetBrltrn());
+                result = Duxbury32.BRLTRN_Destroy(GetBrltrn());
             }
 
-            CheckFunctionResult(rootResult, "BRLTRN_Destroy");
+            CheckFunctionResult(result, "BRLTRN_Destroy");
             SetBrltrn(IntPtr.Zero);
         }
 
         public int GetSupportedGrade()
         {
-            return 9;
+            return (int)BrailleGrade.Maths;
         }
 
         public string GetTransID()

@@ -1,5 +1,6 @@
 using System;
 
+using BrailleTranslationLib.Enums;
 using BrailleTranslationLib.Services.Interfaces;
 using BrailleTranslationLib.TranslationEngines.FrenchMaths;
 
@@ -39,7 +40,7 @@ namespace BrailleTranslationLib.Models.Translators
 
         public int GetSupportedGrade()
         {
-            return 9;
+            return (int)BrailleGrade.Maths;
         }
 
         public string GetTransID()

@@ -1277,7 +1277,7 @@ public class TranscribeToLaTeX
     /// numbered placeholder. Its lines are converted separately. The text around it is parsed as
     /// one line, and each placeholder is then replaced by its converted block.
     /// </summary>
-    private string FormaterFormulePlusieurLigne2(string s)
+    private string FormaterBlocsPlusieurLigne(string s)
     {
         string beginLine;
         string latexString;
@@ -1430,7 +1430,7 @@ public class TranscribeToLaTeX
 
         if (s.Contains(Constants.GetString(1572438512)))
         {
-            return FormaterFormulePlusieurLigne2(s);
+            return FormaterBlocsPlusieurLigne(s);
         }
 
         return ParseBrailleLine(s);

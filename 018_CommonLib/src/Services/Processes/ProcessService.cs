@@ -89,7 +89,6 @@ internal sealed class ProcessService : Interfaces.IProcessService
                 UseShellExecute = useShellExecute,
             },
         };
-        IProcessHandle processHandle = new ProcessHandle(process);
-        return processHandle;
+        return new ProcessHandle(process);
     }
 }
