@@ -70,7 +70,7 @@ internal sealed class DolphinReaderService : IDolphinReaderService
         _reader.SetOnAudioPlaybackStateChangedCallback(OnAudioPlaybackStateChangedCallback);
     }
 
-    public void InitializeUstReaderAsync(ReaderTheme theme)
+    public void InitializeUstReader(ReaderTheme theme)
     {
         // Only a call made while Idle initialises the native reader; later calls do nothing.
         if(state != ReaderState.Idle) return;

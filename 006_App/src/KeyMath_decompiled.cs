@@ -207,7 +207,7 @@ internal sealed class GraphSettingsService : IMapInteractionManager
 				title
 			},
 			{
-				CommonLib.ViewModels.GenericTextEntryItemViewModel.TexContentParam,
+				CommonLib.ViewModels.GenericTextEntryItemViewModel.TextContentParam,
 				currentValue ?? string.Empty
 			}
 		};

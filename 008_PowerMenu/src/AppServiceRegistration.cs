@@ -19,7 +19,7 @@ internal static class AppServiceRegistration
         });
 
         services.RegisterCommonLibServices(false);
-        services.RegisterDialogSerive();
+        services.RegisterDialogService();
 
         services.AddSingleton<IRepositoryItemStore, StartMenuAppProvider>();
         services.AddSingleton<IOperationSteps, PowerActions>();

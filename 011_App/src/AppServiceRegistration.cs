@@ -22,7 +22,7 @@ internal static class AppServiceRegistration
 		services.RegisterUpdateLibServices();
 		services.RegisterLicensingLibService();
 		services.RegisterCommonLibServices(false);
-		services.RegisterDialogSerive();
+		services.RegisterDialogService();
 		services.RegisterSTM32CommunicationsLibServices();
 
 		services.AddSingleton<IEventSource, CrashMonitor>();

@@ -43,7 +43,7 @@ public static class CommonLibServiceCollectionExtensions
         return services;
     }
 
-    public static IServiceCollection RegisterDialogSerive(this IServiceCollection services)
+    public static IServiceCollection RegisterDialogService(this IServiceCollection services)
     {
         services.AddSingleton<IDialogService, DialogService>();
         return services;

@@ -21,7 +21,7 @@ namespace CommonLib.ViewModels
         /// </summary>
         public const string ConfirmParam = "confirm-param";
         public const string WindowTitleParam = "window-title-param";
-        public const string TexContentParam = "text-content-param";
+        public const string TextContentParam = "text-content-param";
 
         /// <summary>
         /// Starts collapsed; nothing in this class changes it.
@@ -100,7 +100,7 @@ namespace CommonLib.ViewModels
                 _windowsTitle = windowTitle;
             }
 
-            if (navigationContext.NavigationParameters?[TexContentParam] is string contentParam)
+            if (navigationContext.NavigationParameters?[TextContentParam] is string contentParam)
             {
                 TextContent = contentParam;
             }

@@ -15,9 +15,9 @@ namespace UpdateLib.Constants
         public static readonly string TempUpdatesDir = Path.Combine(Path.GetTempPath(), "ControlCenterUpdates");
 
         /// <summary>
-        /// The current user's Office key of an add-in: channel is the Office program.
+        /// The current user's Office key of an add-in: officeApplication is the Office program.
         /// </summary>
-        public static string GetAddInRegistryKey(string channel, string invariantName) =>
-            $@"Software\Microsoft\Office\{channel}\Addins\{invariantName}";
+        public static string GetAddInRegistryKey(string officeApplication, string invariantName) =>
+            $@"Software\Microsoft\Office\{officeApplication}\Addins\{invariantName}";
     }
 }

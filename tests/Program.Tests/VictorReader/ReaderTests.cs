@@ -45,7 +45,7 @@ public sealed class ReaderTests : ZaltariaPlatformsWindowsDolphinWrapper.Dolphin
         var bookshelf = await ImportAsync(("book.txt", text));
         Book book = Assert.Single(await bookshelf.GetBooksAsync());
         var reader = _services.GetRequiredService<IDolphinReaderService>();
-        reader.InitializeUstReaderAsync(new ReaderTheme("#000000", "#FFFFFF", "#FFFF00", "#00FFFF", "#FF00FF"));
+        reader.InitializeUstReader(new ReaderTheme("#000000", "#FFFFFF", "#FFFF00", "#00FFFF", "#FF00FF"));
         Assert.Equal(OperationStatus.Success, await reader.LoadBookAsync(book.LocationsList[0].Url, string.Empty, true, 0).WaitAsync(Wait));
         return reader;
     }

@@ -76,7 +76,7 @@ public sealed class DolphinServicesTests : DolphinStandInTests
     {
         var (_, book, _) = await ImportAsync("book.txt", "# One\ntext");
         var reader = _services.GetRequiredService<IDolphinReaderService>();
-        reader.InitializeUstReaderAsync(new ReaderTheme("#000000", "#FFFFFF", "#FFFF00", "#00FFFF", "#FF00FF"));
+        reader.InitializeUstReader(new ReaderTheme("#000000", "#FFFFFF", "#FFFF00", "#00FFFF", "#FF00FF"));
 
         // The stand-in raises OnDocumentLoaded inside LoadBook, so the answer can come before LoadBookAsync returns.
         for (int load = 0; load < 50; load++)
@@ -88,7 +88,7 @@ public sealed class DolphinServicesTests : DolphinStandInTests
     {
         var (_, book, _) = await ImportAsync("book.txt", "# One\nfirst page\f## Two\nsecond page\f# Three\nthird page");
         var reader = _services.GetRequiredService<IDolphinReaderService>();
-        reader.InitializeUstReaderAsync(new ReaderTheme("#000000", "#FFFFFF", "#FFFF00", "#00FFFF", "#FF00FF"));
+        reader.InitializeUstReader(new ReaderTheme("#000000", "#FFFFFF", "#FFFF00", "#00FFFF", "#FF00FF"));
 
         Assert.Equal(OperationStatus.Failure, await reader.LoadBookAsync(Path.Combine(_source, "missing.txt"), string.Empty, false).WaitAsync(Wait));
         Assert.Equal(OperationStatus.Success, await reader.LoadBookAsync(book.LocationsList[0].Url, string.Empty, false).WaitAsync(Wait));

@@ -30,7 +30,7 @@ public static class ServiceRegistration
     public static void ConfigureTerminalServices(IServiceCollection services)
     {
         services.RegisterCommonLibServices();
-        services.RegisterDialogSerive();
+        services.RegisterDialogService();
         services.RegisterSTM32CommunicationsLibServices();
         services.RegisterLicensingLibService();
         services.AddSingleton<TSNLNRFLocalConnectionsService>();

@@ -123,7 +123,7 @@ public sealed class BookReaderViewModel : BaseBookViewModel, IDisposable
 		CurrentContextMenu = new BookNavigationCommands(this);
 		MenusVM = new KeyPressHandler(this);
 		SubscribeToWrapperEvents();
-		dolphinReader.InitializeUstReaderAsync(themeProvider.GetReaderTheme());
+		dolphinReader.InitializeUstReader(themeProvider.GetReaderTheme());
 		((IDialogService)fileManagerDialogService).ShowPleaseWaitDialog(UiStrings.LoadingBook(), WaitForContentWithTimeoutAsync);
 		// The backing fields start at the enum default. A stored value that differs from it goes
 		// through the setter, which writes the same value back and saves settings.

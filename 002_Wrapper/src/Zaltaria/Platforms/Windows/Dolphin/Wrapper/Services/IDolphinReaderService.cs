@@ -131,7 +131,7 @@ namespace Zaltaria.Platforms.Windows.Dolphin.Wrapper.Services
         /// This functions should be called whenever the theme is changed.
         /// </para>
         /// <param name="theme"><see cref="ReaderTheme"/></param>
-        void InitializeUstReaderAsync(ReaderTheme theme);
+        void InitializeUstReader(ReaderTheme theme);
 
         /// <summary>
         /// Loads a new book.
