@@ -347,9 +347,9 @@ public class DialogService : IDialogService
 	{
 		bool closingResult = ShowDialog(typeof(GenericDialogViewModel), title, new NavigationParameters
 		{
-			{ "title", title },
-			{ "message", message },
-			{ "image", image }
+			{ GenericDialogViewModel.TitleParam, title },
+			{ GenericDialogViewModel.MessageParam, message },
+			{ GenericDialogViewModel.MessageBoxImageParam, image }
 		}, SizeToContent.WidthAndHeight, WindowStartupLocation.CenterOwner);
 		return closingResult;
 	}
