@@ -159,7 +159,7 @@ namespace CommonLib.Views
 					}
 
 					// The key is marked handled only when focus actually moves.
-					var itemList = _currentSubmenu != null ? _currentSubmenu.Items : this.Items;
+					var itemList = CurrentItems;
 					if (!itemList.IsEmpty && itemList[0] is MenuItem firstMenuItem)
 					{
 						_keyNeedsReset = true;
@@ -177,7 +177,7 @@ namespace CommonLib.Views
 						break;
 					}
 
-					var itemList = _currentSubmenu != null ? _currentSubmenu.Items : this.Items;
+					var itemList = CurrentItems;
 					if (!itemList.IsEmpty && itemList[itemList.Count - 1] is MenuItem lastMenuItem)
 					{
 						_keyNeedsReset = true;
@@ -191,9 +191,14 @@ namespace CommonLib.Views
 			}
 		}
 
+		/// <summary>
+		/// The items of the open submenu, or of this menu when none is open.
+		/// </summary>
+		private ItemCollection CurrentItems => _currentSubmenu != null ? _currentSubmenu.Items : this.Items;
+
 		private void HandleKey()
 		{
-			var itemList = _currentSubmenu != null ? _currentSubmenu.Items : this.Items;
+			var itemList = CurrentItems;
 			var menuItems = itemList.OfType<MenuItem>().Where(MenuItemsHeaderStartsWithKey);
 			// When no header starts with the prefix, focus stays put and a beep plays.
 			if (menuItems == null || !menuItems.Any())
