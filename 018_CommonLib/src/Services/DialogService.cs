@@ -290,11 +290,7 @@ public class DialogService : IDialogService
 			{
 				// Only this overload disposes view models; the title overload just closes the
 				// window.
-				if (window.DataContext is IDisposable dataContext)
-				{
-					dataContext.Dispose();
-				}
-				window.SafelyClose(dialogResultIfNotSet);
+				DisposeAndClose(window, dialogResultIfNotSet);
 			}
 		});
 	}
@@ -325,12 +321,17 @@ public class DialogService : IDialogService
 		await DispatcherHelper.Dispatcher.InvokeAsync(delegate
 		{
 			_windows.Remove(window);
-			if (window.DataContext is IDisposable dataContext)
-			{
-				dataContext.Dispose();
-			}
-			window.SafelyClose(dialogResultIfNotSet);
+			DisposeAndClose(window, dialogResultIfNotSet);
 		});
+	}
+
+	private static void DisposeAndClose(Window window, bool dialogResultIfNotSet)
+	{
+		if (window.DataContext is IDisposable dataContext)
+		{
+			dataContext.Dispose();
+		}
+		window.SafelyClose(dialogResultIfNotSet);
 	}
 
 	public AbstractBaseViewModel InvokeViewModel(Type viewModelType)
