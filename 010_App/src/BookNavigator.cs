@@ -96,13 +96,13 @@ internal sealed partial class BookNavigator : IBookNavigator, IDisposable
             BookNavigationType.PrevRegion =>
             _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.VisualRegion, false),
             BookNavigationType.NextLine =>
-            _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.VisualParagraph, true),
-            BookNavigationType.PrevLine =>
-            _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.VisualParagraph, false),
-            BookNavigationType.NextWord =>
             _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.VisualLine, true),
-            BookNavigationType.PrevWord =>
+            BookNavigationType.PrevLine =>
             _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.VisualLine, false),
+            BookNavigationType.NextWord =>
+            _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.Word, true),
+            BookNavigationType.PrevWord =>
+            _dolphinReaderService.NavigationOfMode(ReaderNavigationMode.Word, false),
             BookNavigationType.NextSection =>
             _dolphinReaderService.NavigateNextHeading(3),
             BookNavigationType.PrevSection =>

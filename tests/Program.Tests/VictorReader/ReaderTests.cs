@@ -96,6 +96,27 @@ public sealed class ReaderTests : ZaltariaPlatformsWindowsDolphinWrapper.Dolphin
         Assert.Equal((0, 0u), (reader.GetBookPositionInfo().CurrentPage, reader.GetBookPositionInfo().CurrentHeading));
     }
 
+    public class ModeRecorder : System.Reflection.DispatchProxy
+    {
+        public readonly List<(ReaderNavigationMode, bool)> Modes = [];
+        protected override object? Invoke(System.Reflection.MethodInfo? method, object?[]? args)
+        {
+            Modes.Add(((ReaderNavigationMode)args![0]!, (bool)args[1]!));
+            return true;
+        }
+    }
+
+    [Fact]
+    public async Task TheNavigatorAsksTheReaderToMoveByLineAndByWord()
+    {
+        var reader = System.Reflection.DispatchProxy.Create<IDolphinReaderService, ModeRecorder>();
+        using var navigator = new BookNavigator(reader);
+        foreach (var type in new[] { BookNavigationType.NextLine, BookNavigationType.PrevLine, BookNavigationType.NextWord, BookNavigationType.PrevWord })
+            Assert.True(await navigator.NavigateAsync(type));
+        Assert.Equal([(ReaderNavigationMode.VisualLine, true), (ReaderNavigationMode.VisualLine, false), (ReaderNavigationMode.Word, true),
+            (ReaderNavigationMode.Word, false)], ((ModeRecorder)(object)reader).Modes);
+    }
+
     [Fact]
     public async Task ASearchCountsItsResultsAndMovesToTheNextAndPreviousOnes()
     {
