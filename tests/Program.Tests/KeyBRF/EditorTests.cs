@@ -39,6 +39,14 @@ public sealed class EditorTests : KeyBrfServices
         Assert.False(editor.IsReadOnly);
         Assert.Same(document, EditorDocument(_shown.Single()));
         Assert.NotEqual(0, document.DocumentId);
+
+        // A .brl file isn't read: the editor goes back instead of letting the failure reach the dispatcher.
+        var posted = new PostedErrors();
+        var previous = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(posted);
+        try { Open(new BrailleDocument(WriteFile("story.brl", "⠁"))); }
+        finally { SynchronizationContext.SetSynchronizationContext(previous); }
+        Assert.Empty(posted.Errors);
     }
 
     [Fact]

@@ -202,6 +202,12 @@ public sealed partial class BrailleEditorViewModel : NavigationAwareViewModel, I
                     Strings.BLANK_PAGE_FILENAME + _brailleDocument!.FilePath));
             GoBack();
         }
+        catch (Exception ex)
+        {
+            // Any other failure, a .brl file among them, is logged and the editor navigates back.
+            NLogger.Error("Could not load the document: " + _brailleDocument!.FilePath, ex, Strings.ViewModelMarker, 166);
+            GoBack();
+        }
     }
 
     public async Task SaveAndCreateNewAsync()
