@@ -137,8 +137,15 @@ namespace App.Shell
             // The cursor is stored before saving so the saved position matches the caret.
             UpdateCursorPosition();
 
-            if (!await ViewModel.SaveDocumentAsync())
-                e.Cancel = true;
+            // The window reads Cancel when this handler returns, so the close is held first and,
+            // once the save succeeds, the window is closed again without this handler.
+            e.Cancel = true;
+            if (await ViewModel.SaveDocumentAsync())
+            {
+                var window = (Window)sender;
+                window.Closing -= OnMainWindowClosing;
+                Dispatcher.BeginInvoke(new Action(window.Close));
+            }
         }
 
         private void CreateEditorViewMenu()
