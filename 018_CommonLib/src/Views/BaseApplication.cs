@@ -10,6 +10,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Threading;
 using System.Xml.Linq;
@@ -106,11 +107,12 @@ public class BaseApplication : Application
                 object? value = settings[key];
 
                 string valueToWrite;
-                // A StringCollection becomes one comma-joined line, e.g. items "a" and "b" become
-                // "a,b"; ApplyPropertiesSettingsBackup splits on the same comma.
+                // A StringCollection becomes one comma-joined line, e.g. items "a" and "b,c" become
+                // "a,b\,c": a backslash escapes each comma or backslash inside an item, and
+                // ApplyPropertiesSettingsBackup splits on the unescaped commas only.
                 if (value is StringCollection stringCollection)
                 {
-                    valueToWrite = string.Join(",", stringCollection.Cast<string>());
+                    valueToWrite = string.Join(",", stringCollection.Cast<string>().Select(item => item?.Replace("\\", "\\\\").Replace(",", "\\,")));
                 }
                 else
                 {
@@ -149,7 +151,7 @@ public class BaseApplication : Application
     ///   <item>
     ///     <description>
     ///       <see cref="StringCollection"/> properties: the INI value is expected to be a comma-separated
-    ///       list and is split into items.
+    ///       list, with a backslash before each comma or backslash inside an item, and is split into items.
     ///     </description>
     ///   </item>
     /// </list>
@@ -193,13 +195,12 @@ public class BaseApplication : Application
                         // rather than null.
                         if (!string.IsNullOrEmpty(value))
                         {
-                            // Empty segments are dropped and each item is trimmed after the split,
-                            // so "a,,b" restores as two items and " a , b" as "a" and "b"; a
-                            // whitespace-only item is kept as an empty string.
-                            string[] items = value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                            // Only unescaped commas split, and empty or spaced items are kept as
+                            // written, so "a,, b\,c" restores as "a", "" and " b,c".
+                            string[] items = Regex.Split(value, @"(?<=(?:^|[^\\])(?:\\\\)*),");
                             foreach (string item in items)
                             {
-                                stringCollection.Add(item.Trim());
+                                stringCollection.Add(Regex.Replace(item, @"\\(.)", "$1"));
                             }
                         }
                         settings[key] = stringCollection;
