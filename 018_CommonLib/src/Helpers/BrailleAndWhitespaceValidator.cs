@@ -12,7 +12,7 @@ public class BrailleAndWhitespaceValidator
 
     public BrailleAndWhitespaceValidator()
     {
-        _unsupportedCharactersRegex = new Regex(@"[^\u2800-\u28FF\sconda'du\p{P}\p{Sm}]");
+        _unsupportedCharactersRegex = new Regex(@"[^\u2800-\u28FF\s\p{P}\p{Sm}]");
     }
 
     public bool ContainsUnsupportedCharacters(string text)

@@ -58,6 +58,8 @@ public class HelperTests
         Assert.False(validator.ContainsUnsupportedCharacters("⠁⠃ ⠉\t⠿,.+"));
         Assert.True(validator.ContainsUnsupportedCharacters("⠁x"));
         Assert.Equal("⠁ ⠃", validator.RemoveUnsupportedCharacters("⠁1 ⠃z"));
+        Assert.True(validator.ContainsUnsupportedCharacters("⠁a"));
+        Assert.Equal("⠁ ⠃'", validator.RemoveUnsupportedCharacters("⠁cond ⠃u'"));
     }
 
     [Fact]
