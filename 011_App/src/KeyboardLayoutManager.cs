@@ -35,10 +35,9 @@ internal sealed class KeyboardLayoutManager(
             string fileName = Path.GetFileNameWithoutExtension(singleFileEntry);
 
             string[] decomposedFileName = fileName.Split('_');
-            // Every file in the folder must be named like prefix_HHHH_lang; "kb_1A2B_fr" gives
-            // code 0x1A2B and language "fr". A name with fewer parts or a non-hex second part
-            // throws and ends the whole listing.
-            int mmCode = Convert.ToInt32(decomposedFileName[1], 16);
+            // Files are named like prefix_HHHH_lang; "kb_1A2B_fr" gives code 0x1A2B and language
+            // "fr". A name with fewer parts or a non-hex second part is skipped.
+            if(decomposedFileName.Length < 3 || !int.TryParse(decomposedFileName[1], NumberStyles.HexNumber, null, out int mmCode)) continue;
             string language = decomposedFileName[2];
 
             // Names are compared without extension, so files differing only in extension yield one
@@ -201,7 +200,7 @@ internal sealed class KeyboardLayoutManager(
         foreach(string singleFileEntry in Directory.EnumerateFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, GlobalValue.FIRMWARE_FOLDER, GlobalValue.DND_FOLDER)))
         {
             string[] decomposedFileName = Path.GetFileNameWithoutExtension(singleFileEntry).Split('_');
-            int mmCodeFromFileName = Convert.ToInt32(decomposedFileName[1], 16);
+            if(decomposedFileName.Length < 2 || !int.TryParse(decomposedFileName[1], NumberStyles.HexNumber, null, out int mmCodeFromFileName)) continue;
 
             if(mmCodeFromFileName == mmCode)
             {
@@ -216,7 +215,7 @@ internal sealed class KeyboardLayoutManager(
         foreach(string singleFileEntry in Directory.EnumerateFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, GlobalValue.FIRMWARE_FOLDER, GlobalValue.DND_DEFAULT_KEYMAP_FOLDER)))
         {
             string[] decomposedFileName = Path.GetFileNameWithoutExtension(singleFileEntry).Split('_');
-            int mmCodeFromFileName = Convert.ToInt32(decomposedFileName[1], 16);
+            if(decomposedFileName.Length < 2 || !int.TryParse(decomposedFileName[1], NumberStyles.HexNumber, null, out int mmCodeFromFileName)) continue;
 
             if(mmCodeFromFileName == mmCode)
             {
@@ -240,14 +239,14 @@ internal sealed class KeyboardLayoutManager(
 
     public async void SendKeyboardLayoutToDevice(int layoutId)
     {
-        Tuple<string, string>? firmwareAndKeymapFilePaths = GetFirmwareAndKeymapPaths(layoutId);
-
-        if(firmwareAndKeymapFilePaths == null) return;
-
         try
         {
-            // Both files are read whole into memory before the transfer starts. A read failure is
-            // logged the same way as a transfer failure.
+            Tuple<string, string>? firmwareAndKeymapFilePaths = GetFirmwareAndKeymapPaths(layoutId);
+
+            if(firmwareAndKeymapFilePaths == null) return;
+
+            // Both files are read whole into memory before the transfer starts. A missing folder,
+            // a misnamed file or a read failure is logged the same way as a transfer failure.
             await _stm32Manager.UpdateSTMBraille2QwertyAsync(File.ReadAllBytes(firmwareAndKeymapFilePaths.Item1),
                                                                          File.ReadAllBytes(firmwareAndKeymapFilePaths.Item2));
         }

@@ -20,6 +20,8 @@ public class ScreenJobTests
         string keymap = Path.Combine(keymaps, "km_1A2B_fr.bin");
         File.WriteAllText(layout, "layout");
         File.WriteAllText(keymap, "keymap");
+        File.WriteAllText(Path.Combine(layouts, "readme.txt"), "");
+        File.WriteAllText(Path.Combine(keymaps, "readme.txt"), "");
         try
         {
             var manager = new KeyboardLayoutManager(null, null, null);
@@ -28,6 +30,15 @@ public class ScreenJobTests
             Assert.Null(manager.GetFirmwareAndKeymapPaths(0x0409));
             File.Delete(keymap);
             Assert.Null(manager.GetFirmwareAndKeymapPaths(0x1A2B));
+
+            // A missing folder is logged by the async void send, not thrown.
+            Directory.Delete(layouts, true);
+            var posted = new PostedErrors();
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(posted);
+            manager.SendKeyboardLayoutToDevice(0x1A2B);
+            SynchronizationContext.SetSynchronizationContext(previous);
+            Assert.Empty(posted.Errors);
         }
         finally
         {
