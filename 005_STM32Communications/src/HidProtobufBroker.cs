@@ -107,7 +107,7 @@ internal sealed class HidProtobufBroker : IProtobufMessageBroker
             // write fails. Reports whose type differs from it are dropped unless the handler flags
             // them as broadcasts.
             _currentCommand = new MessageKey() { Type = message.Type, Id = command.Value.CommandID };
-            if (!await WriteToDevice(command.Value, false))
+            if (!await WriteToDevice(command.Value, true))
             {
                 _currentCommand = null;
                 NLogger.Warn($"Failed to write message for message type: {message.Type}");

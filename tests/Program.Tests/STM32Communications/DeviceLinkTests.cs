@@ -188,6 +188,10 @@ public class DeviceLinkTests
 
         Assert.False(response.IsSuccess);
         Assert.Equal("STM-0042", await services.GetRequiredService<ISTM32Manager>().GetStmSerialNumberInfoAsync());
+
+        // Unplugged and plugged in again: the write to the old stream fails, the link reopens the device.
+        ((IDisposable)broker.GetType().GetField("_hidStream", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(broker)!).Dispose();
+        Assert.Equal("STM-0042", await services.GetRequiredService<ISTM32Manager>().GetStmSerialNumberInfoAsync());
     }
 }
 
