@@ -18,6 +18,7 @@ namespace WebDriverLib.Services
     public class MathProviderService : IMathProviderService
     {
         private ChromeDriver _chromeDriver;
+        private readonly Task _started;
 
         private const string MathCodeRegistryKey = @"SOFTWARE\Zaltaria\Settings";
         private const string MathCodeValueName = "MathBrailleCode";
@@ -62,7 +63,7 @@ namespace WebDriverLib.Services
         {
             System.Environment.SetEnvironmentVariable("SE_OFFLINE", "true");
 
-            Task.Run(async () =>
+            _started = Task.Run(async () =>
             {
                 await EnsurePinnedChromeAndDriverInstalled();
                 SetupChromeDriver();
@@ -71,6 +72,7 @@ namespace WebDriverLib.Services
 
         public void CloseAndDisposeChromeDriver()
         {
+            Task.WaitAny(_started);
             _chromeDriver?.Quit();
         }
 
@@ -90,6 +92,7 @@ namespace WebDriverLib.Services
 
         private string GetBrailleFromMathMLInternal(string mathML)
         {
+            Task.WaitAny(_started);
             if (_chromeDriver == null)
             {
                 NLogger.Warn("Chrome driver is null");
@@ -200,6 +203,7 @@ namespace WebDriverLib.Services
 
         private bool SetupMathJax(string htmlContent)
         {
+            Task.WaitAny(_started);
             if (_chromeDriver == null)
             {
                 NLogger.Warn("Chrome driver is null");

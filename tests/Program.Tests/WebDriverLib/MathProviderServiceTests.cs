@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Reflection;
 using WebDriverLib.Services;
 
 namespace Program.Tests.WebDriverLib;
@@ -17,7 +18,7 @@ public class MathProviderServiceTests(MathProviderServiceFixture fixture) : ICla
 {
     private readonly MathProviderService _service = fixture.Service;
 
-    // The constructor starts Chrome in the background and the jobs give "" until it runs.
+    // The constructor starts Chrome in the background and the jobs wait for it.
     internal static void WaitUntilStarted(MathProviderService service) =>
         Assert.True(Eventually(() => service.GetMathMLFromLatex("x") != ""),
             "the service did not start Chrome from ~/.cache/selenium/{chrome,chromedriver}/win64/142.0.7391.0");
@@ -74,7 +75,7 @@ public class MathProviderServiceTests(MathProviderServiceFixture fixture) : ICla
         int[] started;
         try
         {
-            WaitUntilStarted(service);
+            Assert.Equal("StartFraction a Over b EndFraction", service.GetSpeechFromLatex(@"\frac{a}{b}"));
             started = DriverProcessIds().Except(before).ToArray();
             Assert.Single(started);
         }
@@ -84,6 +85,12 @@ public class MathProviderServiceTests(MathProviderServiceFixture fixture) : ICla
         }
 
         Assert.True(Eventually(() => !DriverProcessIds().Contains(started[0])));
+
+        // Closed while it still starts: the driver it was starting is closed too.
+        var closed = new MathProviderService();
+        closed.CloseAndDisposeChromeDriver();
+        ((Task)typeof(MathProviderService).GetField("_started", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(closed)!).Wait();
+        Assert.True(Eventually(() => !DriverProcessIds().Except(before).Any()));
     }
 
     [Fact]
