@@ -99,7 +99,7 @@ internal sealed partial class NrfBleConnectionHandler : ProtobufMessageHandler, 
             codedOutput.WriteTag(1, WireFormat.WireType.Varint);
             codedOutput.WriteUInt32(nrfBleConn.CommandID);
 
-            // An empty MAC address or name is left out, as proto3 does for default values.
+            // An empty MAC address or name and a zero Id are left out, as proto3 does for default values.
             if (nrfBleConn.MacAddress != ByteString.Empty)
             {
                 codedOutput.WriteTag(2, WireFormat.WireType.LengthDelimited);
@@ -110,6 +110,12 @@ internal sealed partial class NrfBleConnectionHandler : ProtobufMessageHandler, 
             {
                 codedOutput.WriteTag(3, WireFormat.WireType.LengthDelimited);
                 codedOutput.WriteBytes(nrfBleConn.Name);
+            }
+
+            if (nrfBleConn.Id != 0)
+            {
+                codedOutput.WriteTag(4, WireFormat.WireType.Varint);
+                codedOutput.WriteUInt32(nrfBleConn.Id);
             }
 
             // CodedOutputStream buffers internally. Without Flush, the memory stream would lack

@@ -10,6 +10,7 @@ using STM32Communications.HidInterface.Enums;
 using STM32Communications.HidInterface.Events;
 using STM32Communications.HidInterface.Interfaces;
 using STM32Communications.HidInterface.Models;
+using STM32Communications.HidInterface.Structs;
 using STM32Communications.KeyCode;
 using STM32Communications.STM32.Interfaces;
 
@@ -133,6 +134,12 @@ public class DeviceLinkTests
         Assert.Equal("0A:0B:0C:0D:0E:0F", paired.Message.MacAddressString);
         Assert.False(paired.IsError);
         Assert.Null(await bluetooth.ConnectDeviceAsync([1, 2, 3, 4, 5, 6]));
+
+        // A request's Id goes on the wire with its command and MAC address.
+        object handler = Activator.CreateInstance(typeof(IBluetoothHidProtobuf).Assembly.GetType("NrfBleConnectionHandler")!, true)!;
+        var request = new ProtobufMessageRequest(MessageType.NRF_BLE_CONN, new NRFBleConn { CommandID = (uint)NRFBleConnCommands.ACTIVATE_CONN, MacAddress = ByteString.CopyFrom(Laptop), Id = 1 });
+        var sent = (ProtobufMessage)handler.GetType().GetMethod("Process")!.Invoke(handler, [request])!;
+        Assert.Equal(1u, NRFBleConn.Parser.ParseFrom(sent.Data, 0, sent.DataLength).Id);
     }
 
     [Fact]
