@@ -257,8 +257,10 @@ namespace FileManagerLib.Services
             var count = isFile ? Directory.GetFiles(targetPath).Where(x => regex.Match(Path.GetFileNameWithoutExtension(x)).Success).Count() : Directory.GetDirectories(targetPath).Where(x => regex.Match(Path.GetFileName(x)).Success).Count();
 
             // The numbered copies already there are counted, so the next number follows them: "a.txt" with
-            // "a(1).txt" beside it gives "a(2).txt".
-            var result = Path.Combine(targetPath, name + StringifyNumberWithBrackets(count + 1) + extension);
+            // "a(1).txt" beside it gives "a(2).txt". A number still taken after a gap is skipped.
+            string result;
+            do result = Path.Combine(targetPath, name + StringifyNumberWithBrackets(++count) + extension);
+            while (AlreadyExistsInDirectory(result, isFile));
 
             return result;
         }

@@ -83,6 +83,9 @@ public sealed class FileManagerServiceTests : IDisposable
         Assert.Equal(Path.Combine(_root, "a(1).txt"), _service.GetUniqueName(free, true));
         MakeFile("a(1).txt");
         Assert.Equal(Path.Combine(_root, "a(2).txt"), _service.GetUniqueName(free, true));
+        // "a(2).txt" deleted and "a(3).txt" kept: the next copy doesn't write over "a(3).txt".
+        MakeFile("a(3).txt");
+        Assert.Equal(Path.Combine(_root, "a(4).txt"), _service.GetUniqueName(free, true));
         Assert.Equal(Path.Combine(_root, "New folder(3)"), _service.GetUniqueName(Path.Combine(_root, "New folder"), false));
     }
 
