@@ -288,7 +288,10 @@ namespace FileManagerLib.Services
 
             // With "New folder", "New folder(2)" and "New folder5", count is 3 and max is 5, so 4
             // is used. With only "New folder", count is 1 and max is 0, so 1 is used.
-            var result = $"{pattern}({(count + 1 < maxNumber ? count + 1 : maxNumber + 1)}){extension}";
+            // A number that is still taken is skipped.
+            var number = count + 1 < maxNumber ? count + 1 : maxNumber + 1;
+            while (AlreadyExistsInDirectory(Path.Combine(directoryName, $"{pattern}({number}){extension}"), isFileEntryType)) number++;
+            var result = $"{pattern}({number}){extension}";
 
             return result;
         }

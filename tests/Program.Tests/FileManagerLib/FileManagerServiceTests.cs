@@ -87,6 +87,10 @@ public sealed class FileManagerServiceTests : IDisposable
         MakeFile("a(3).txt");
         Assert.Equal(Path.Combine(_root, "a(4).txt"), _service.GetUniqueName(free, true));
         Assert.Equal(Path.Combine(_root, "New folder(3)"), _service.GetUniqueName(Path.Combine(_root, "New folder"), false));
+        // "New folder(3)" to "(5)" deleted: the new folder is not the "(6)" that is still there.
+        Directory.CreateDirectory(Path.Combine(_root, "New folder(6)"));
+        Directory.CreateDirectory(Path.Combine(_root, "New folder(7)"));
+        Assert.Equal(Path.Combine(_root, "New folder(8)"), _service.CreateNewDirectory(_root));
     }
 
     private async Task Paste(string source, string target, PasteMode mode)
