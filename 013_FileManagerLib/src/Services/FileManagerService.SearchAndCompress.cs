@@ -149,16 +149,15 @@ internal partial class FileManagerService : IFileManagerService
                         var pathItem = item.FullPath;
                         if (Directory.Exists(pathItem))
                         {
-                            var dirs = new DirectoryInfo(pathItem).GetDirectories();
+                            var dirs = new DirectoryInfo(pathItem).GetDirectories("*", SearchOption.AllDirectories);
                             var len = dirs.Length;
                             for (var i = 0; i < len; i++)
                             {
-                                // A trailing "/" marks a directory entry. The name is the text
-                                // after the last backslash, so C:\data\logs becomes "logs/" at the
-                                // archive root.
-                                zip.CreateEntry(dirs[i].FullName[(dirs[i].FullName.LastIndexOf('\\') + 1)..] + "/");
+                                // A trailing "/" marks a directory entry. Names start at the selected
+                                // folder, so compressing C:\data gives C:\data\logs\old as "data/logs/old/".
+                                zip.CreateEntry(Path.GetRelativePath(Path.GetDirectoryName(pathItem)!, dirs[i].FullName).Replace('\\', '/') + "/");
                             }
-                            var files = new DirectoryInfo(pathItem).GetFiles();
+                            var files = new DirectoryInfo(pathItem).GetFiles("*", SearchOption.AllDirectories);
                             var flen = files.Length;
                             // Each file advances progress by the folder's file count. With 3
                             // files, progress grows by 9.
@@ -166,7 +165,7 @@ internal partial class FileManagerService : IFileManagerService
                             for (var i = 0; i < flen; i++)
                             {
                                 var file = files[i];
-                                zip.CreateEntryFromFile(file.FullName, file.FullName[(file.FullName.LastIndexOf('\\') + 1)..]);
+                                zip.CreateEntryFromFile(file.FullName, Path.GetRelativePath(Path.GetDirectoryName(pathItem)!, file.FullName).Replace('\\', '/'));
                                 var updateProgress = checked(progress + offset);
                                 progress = updateProgress;
                                 ProgressPath = pathItem;
