@@ -135,7 +135,6 @@ internal partial class FileManagerService : IFileManagerService
             ShowFileProgressWindow(copyingMessage);
 
             // Exceptions inside the action are logged and not rethrown, so HideFileProgressWindow still runs.
-            // Without a watcher the action never runs and an empty string is returned.
             await TaskRunInternalAsync(
                 async () =>
                 {
@@ -193,22 +192,19 @@ internal partial class FileManagerService : IFileManagerService
     /// </summary>
     private async Task TaskRunInternalAsync(Func<Task> action)
     {
-        if (_folderFileWatcher is not null)
+        try
         {
-            try
+            _folderFileWatcher?.EnableRaisingEvents = false;
+            await action();
+            // restore watcher
+            if (!string.IsNullOrEmpty(_folderFileWatcher?.Path) && System.IO.Directory.Exists(_folderFileWatcher.Path))
             {
-                _folderFileWatcher.EnableRaisingEvents = false;
-                await action();
-                // restore watcher
-                if (!string.IsNullOrEmpty(_folderFileWatcher.Path) && System.IO.Directory.Exists(_folderFileWatcher.Path))
-                {
-                    _folderFileWatcher.EnableRaisingEvents = true;
-                }
+                _folderFileWatcher.EnableRaisingEvents = true;
             }
-            catch (Exception ex)
-            {
-                NLogger.Error(Platforms.Windows, ex, lineNumber: 888);
-            }
+        }
+        catch (Exception ex)
+        {
+            NLogger.Error(Platforms.Windows, ex, lineNumber: 888);
         }
     }
 

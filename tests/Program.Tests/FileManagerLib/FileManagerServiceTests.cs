@@ -149,12 +149,15 @@ public sealed class FileManagerServiceTests : IDisposable
     }
 
     [Fact]
-    public void IsArchiveTellsZipFilesFromOthers()
+    public async Task IsArchiveTellsZipFilesFromOthers()
     {
-        // Compressing shows the WPF progress window first, so only its check of the result runs here.
+        // Compressing shows the WPF progress window first, so only the step that writes the archive and its check of
+        // the result run here, on a service with no folder watcher set yet.
         var plain = MakeFile("src/a.txt");
         var archive = Path.Combine(_root, "pack.zip");
-        ZipFile.CreateFromDirectory(Path.Combine(_root, "src"), archive);
+        var bare = RuntimeHelpers.GetUninitializedObject(_service.GetType());
+        var run = bare.GetType().GetMethod("TaskRunInternalAsync", BindingFlags.Instance | BindingFlags.NonPublic)!;
+        await (Task)run.Invoke(bare, [new Func<Task>(() => Task.Run(() => ZipFile.CreateFromDirectory(Path.Combine(_root, "src"), archive)))])!;
 
         Assert.True(_service.IsArchive(archive));
         Assert.False(_service.IsArchive(plain));
