@@ -381,43 +381,37 @@ namespace FileManagerLib.Services
         /// <param name="operation">The operation that needs to be executed without the file watcher being triggered.</param>
         public void ExecuteWithoutFileWatcher(Action operation)
         {
-            // When no watcher has been initialized, the operation is not run at all.
-            if (_folderFileWatcher is not null)
+            // When no watcher has been initialized, the operation runs all the same.
+            try
             {
-                try
+                // Events stay off for the whole operation so the service's own changes do not
+                // trigger a refresh.
+                _folderFileWatcher?.EnableRaisingEvents = false;
+                operation.Invoke();
+                // Events come back only if the watched folder still exists, since the
+                // operation may have removed it.
+                if (!string.IsNullOrEmpty(_folderFileWatcher?.Path) && Directory.Exists(_folderFileWatcher.Path))
                 {
-                    // Events stay off for the whole operation so the service's own changes do not
-                    // trigger a refresh.
-                    _folderFileWatcher.EnableRaisingEvents = false;
-                    operation.Invoke();
-                    // Events come back only if the watched folder still exists, since the
-                    // operation may have removed it.
-                    if (!string.IsNullOrEmpty(_folderFileWatcher.Path) && Directory.Exists(_folderFileWatcher.Path))
-                    {
-                        _folderFileWatcher.EnableRaisingEvents = true;
-                    }
+                    _folderFileWatcher.EnableRaisingEvents = true;
                 }
-                catch (Exception ex)
-                {
-                    // Exceptions are logged, not rethrown. For example, an unknown delete option
-                    // thrown inside DeleteFileSystemEntry makes that method return false.
-                    NLogger.Error("Error executing an operation without the file watcher", ex);
-                }
+            }
+            catch (Exception ex)
+            {
+                // Exceptions are logged, not rethrown. For example, an unknown delete option
+                // thrown inside DeleteFileSystemEntry makes that method return false.
+                NLogger.Error("Error executing an operation without the file watcher", ex);
             }
         }
 
         private async Task ExecuteWithoutFileWatcher(Func<Task> operation)
         {
-            if (_folderFileWatcher is not null)
+            _folderFileWatcher?.EnableRaisingEvents = false;
+            await operation();
+            // Unlike the synchronous overload, this one only checks that Path is set before
+            // re-enabling events.
+            if (_folderFileWatcher?.Path is not null)
             {
-                _folderFileWatcher.EnableRaisingEvents = false;
-                await operation();
-                // Unlike the synchronous overload, this one only checks that Path is set before
-                // re-enabling events.
-                if (_folderFileWatcher.Path is not null)
-                {
-                    _folderFileWatcher.EnableRaisingEvents = true;
-                }
+                _folderFileWatcher.EnableRaisingEvents = true;
             }
         }
 

@@ -146,6 +146,9 @@ public sealed class FileManagerServiceTests : IDisposable
         Assert.False(File.Exists(file));
         Assert.False(Directory.Exists(Path.Combine(_root, "dir")));
         Assert.False(_service.DeleteFileSystemEntry(file, DeleteOption.PermanentlyDelete));
+        // Before the file manager screen sets its folder watcher, deleting still deletes.
+        var bare = (IFileManagerService)RuntimeHelpers.GetUninitializedObject(_service.GetType());
+        Assert.True(bare.DeleteFileSystemEntry(MakeFile("b.txt"), DeleteOption.PermanentlyDelete));
     }
 
     [Fact]
