@@ -139,9 +139,10 @@ internal partial class FileManagerService : IFileManagerService
                 async () =>
                 {
                     // The archive is placed beside the first entry. Create mode opens the file as
-                    // new, so an existing archive with that name makes this throw.
-                    destination = $"{Path.GetDirectoryName(entries.ElementAt(0).FullPath!)!}\\{compressDestination}.zip";
-                    using ZipArchive zip = ZipFile.Open(destination, ZipArchiveMode.Create);
+                    // new, so an existing archive with that name makes this throw. The path is
+                    // returned only once every entry is written; after a failure it stays empty.
+                    var zipPath = $"{Path.GetDirectoryName(entries.ElementAt(0).FullPath!)!}\\{compressDestination}.zip";
+                    using ZipArchive zip = ZipFile.Open(zipPath, ZipArchiveMode.Create);
 
                     foreach (var item in entries)
                     {
@@ -175,6 +176,7 @@ internal partial class FileManagerService : IFileManagerService
                             zip.CreateEntryFromFile(item.FullPath!, item.FullPath![(item.FullPath!.LastIndexOf('\\') + 1)..]);
                         }
                     }
+                    destination = zipPath;
 
                 }
             );
