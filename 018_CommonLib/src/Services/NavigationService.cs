@@ -69,13 +69,14 @@ namespace CommonLib.Services
                 var current = region.CurrentNavigationContext;
                 // NavigateTo builds a fresh instance of the stored type. On success the screen being
                 // left goes to the forward stack, and this entry leaves the back stack and becomes
-                // the current context.
+                // the current context, holding the fresh instance shown.
                 this.NavigateTo(context.ViewModel.GetType(), context.NavigationParameters, (navigationSuccessful) =>
                 {
                     if (navigationSuccessful && region.CurrentNavigationContext != null)
                     {
                         region.ForwardStack.Push(current);
                         region.BackStack.Pop();
+                        context.ViewModel = region.CurrentNavigationContext.ViewModel;
                         region.CurrentNavigationContext = context;
                     }
 
@@ -102,12 +103,13 @@ namespace CommonLib.Services
 
                 var context = stack[index];
                 var current = region.CurrentNavigationContext;
-                // Overwrites the stored entry's parameters, because WalkNav reads "index" from
-                // them to find the same entry.
-                context.NavigationParameters = new() {
+                // WalkNav reads "index" to find the same entry; the stored entry's own parameters
+                // follow it, so the screen is built with them and they are kept.
+                var navigationParameters = new NavigationParameters {
                     { "index", index }
                 };
-                this.NavigateTo(context.ViewModel.GetType(), context.NavigationParameters, (navigationSuccessful) =>
+                foreach (var parameter in context.NavigationParameters ?? []) navigationParameters.Add(parameter.Key, parameter.Value);
+                this.NavigateTo(context.ViewModel.GetType(), navigationParameters, (navigationSuccessful) =>
                 {
                     if (navigationSuccessful && region.CurrentNavigationContext != null)
                     {
@@ -123,6 +125,7 @@ namespace CommonLib.Services
                             i++;
                         }
                         region.BackStack.Pop();
+                        context.ViewModel = region.CurrentNavigationContext.ViewModel;
                         region.CurrentNavigationContext = context;
                     }
                 }, NavigationType.BACKWARD_INDEXED, regionType);
@@ -142,6 +145,7 @@ namespace CommonLib.Services
                     {
                         region.BackStack.Push(current);
                         region.ForwardStack.Pop();
+                        context.ViewModel = region.CurrentNavigationContext.ViewModel;
                         region.CurrentNavigationContext = context;
                     }
                 }, NavigationType.FORWARD, regionType);
@@ -204,13 +208,13 @@ namespace CommonLib.Services
                 }
                 else
                 {
-                    // The current context is replaced only when the screen being left implements
-                    // INavigationAware.
+                    // Only a screen being left that implements INavigationAware hears of it; the
+                    // current context is replaced either way.
                     if (region.CurrentNavigationContext.ViewModel is INavigationAware aware)
                     {
                         aware.OnNavigatedFrom(context);
-                        region.CurrentNavigationContext = context;
                     }
+                    region.CurrentNavigationContext = context;
                 }
 
                 // Listeners hear about the change before the new screen's OnNavigatedTo runs.

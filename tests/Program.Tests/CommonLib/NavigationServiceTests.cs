@@ -13,9 +13,12 @@ public class NavigationServiceTests
     {
         public NavigationContext? ArrivedWith { get; private set; }
         public override void OnNavigatedTo(NavigationContext navigationContext) => ArrivedWith = navigationContext;
+        public override void OnNavigatedFrom(NavigationContext navigationContext) => Left = true;
+        public bool Left { get; private set; }
     }
     public class PageB(INavigationService navigationService) : PageA(navigationService);
     public class PageC(INavigationService navigationService) : PageA(navigationService);
+    public class PlainPage : AbstractBaseViewModel;
 
     private readonly List<NavigationContext> _shown = [];
     private readonly INavigationService _navigation;
@@ -23,7 +26,7 @@ public class NavigationServiceTests
     public NavigationServiceTests()
     {
         var services = new ServiceCollection().RegisterCommonLibServices(isPackaged: false);
-        services.AddTransient<PageA>().AddTransient<PageB>().AddTransient<PageC>();
+        services.AddTransient<PageA>().AddTransient<PageB>().AddTransient<PageC>().AddTransient<PlainPage>();
         _navigation = services.BuildServiceProvider().GetRequiredService<INavigationService>();
         _navigation.OnNavigationEvent += (_, context) => _shown.Add(context);
     }
@@ -55,13 +58,14 @@ public class NavigationServiceTests
     [Fact]
     public void NavigatingBackToATypeSkipsTheScreensAboveItAndKeepsThemForward()
     {
-        _navigation.NavigateTo(typeof(PageA));
+        _navigation.NavigateTo(typeof(PageA), new NavigationParameters { { "id", 7 } });
         _navigation.NavigateTo(typeof(PageB));
         _navigation.NavigateTo(typeof(PageC));
         _navigation.NavigateTo(typeof(PageB));
 
         _navigation.NavigateBack(typeof(PageA));
         Assert.Equal(typeof(PageA), Shown);
+        Assert.Equal(7, ((PageA)_shown[^1].ViewModel!).ArrivedWith!.NavigationParameters!["id"]);
         Assert.False(_navigation.CanNavigateBack());
 
         _navigation.NavigateForward();
@@ -71,6 +75,21 @@ public class NavigationServiceTests
         _navigation.NavigateForward();
         Assert.Equal(typeof(PageB), Shown);
         Assert.False(_navigation.CanNavigateForward());
+    }
+
+    [Fact]
+    public void TheScreenLeftIsTheOneShownEvenAfterAScreenThatIsNotNavigationAware()
+    {
+        _navigation.NavigateTo(typeof(PageA));
+        _navigation.NavigateTo(typeof(PlainPage));
+        _navigation.NavigateTo(typeof(PageB));
+        _navigation.NavigateTo(typeof(PageC));
+        _navigation.NavigateBack();
+        Assert.Equal(typeof(PageB), Shown);
+
+        var shownAgain = (PageA)_shown[^1].ViewModel!;
+        _navigation.NavigateTo(typeof(PageA));
+        Assert.True(shownAgain.Left);
     }
 
     [Fact]
