@@ -129,5 +129,10 @@ public sealed class DocumentStoreTests : IDisposable
         var reopened = await service.OpenDocument(path);
         Assert.Equal(opened!.DocumentId, reopened!.DocumentId);
         Assert.Equal(BrailleDocumentService.GetDocumentChecksumByContent(BrailleUtils.AsciiBrailleToUnicodeBraille("01Z34567xyABQDEF")), reopened.CheckSum);
+        // In a Unicode braille file each cell is three bytes; the cells beside a replaced one stay whole.
+        string unicode = WriteFile("cells.brl", "⠁⠃⠉⠙");
+        await service.OpenDocument(unicode);
+        await repository.SaveReplacements([(0, "⠿"), (6, "⠶")]);
+        Assert.Equal("⠿⠃⠶⠙", File.ReadAllText(unicode, Encoding.UTF8));
     }
 }

@@ -254,8 +254,8 @@ namespace BrailleReaderLib.Services.Implementations
                     int pos = value.Item1;
 
                     // Position 0 has no preceding character, so the window starts at pos. For
-                    // example, pos 10 reads bytes 9 to 12, and the first and last characters are
-                    // kept around Item2.
+                    // example, pos 10 reads bytes 9 to 12; the read only checks that the position
+                    // lies in the file.
                     if (pos > 0)
                     {
                         startPos = pos - 1;
@@ -265,14 +265,15 @@ namespace BrailleReaderLib.Services.Implementations
                         startPos = pos;
                     }
 
-                    //keep the position and the character before / after and make the change in the characters.
                     string oldString = await GetDecodedSegment(startPos, pos + 2);
                     if (oldString == string.Empty)
                     {
                         throw new Exception("Could not locate the old value in the existing file.");
                     }
 
-                    string newString = string.Concat(oldString[0], value.Item2, oldString[oldString.Length - 1]);
+                    // Only Item2's bytes are written at pos, so the characters around it stay whole
+                    // whatever their width (one byte in ASCII braille, three in Unicode braille).
+                    string newString = value.Item2;
 
                     // Each replacement starts from the text left by the previous one, and the file
                     // is written only once after the loop.
@@ -280,7 +281,7 @@ namespace BrailleReaderLib.Services.Implementations
                     if (newString != string.Empty)
                     {
                         byte[] replacementBytes = Encoding.UTF8.GetBytes(newString);
-                        int replacementPosition = startPos;
+                        int replacementPosition = pos;
                         int count = 0;
                         // A replacement that runs past the end of the text throws
                         // IndexOutOfRangeException, which is logged and rethrown with nothing
