@@ -30,6 +30,7 @@ namespace FileManagerLib.Services
             if (newSystemEntry.Type.Equals(SystemEntryType.File))
             {
                 int size = 0;
+                var startProgress = currentProgress;
                 // Buffer is a sixteenth of the entry size, kept between 4 KB and 64 KB, with 8 KB
                 // when the size is unknown. A 10 KB file gets 4096, a 160,000-byte file gets
                 // 10,000 and a 10 MB file gets 65,536.
@@ -58,10 +59,10 @@ namespace FileManagerLib.Services
                         size += bytesRead;
                         // Worked numbers for entrySize 1000 and size 500: the other-folder term is
                         // 500 / 1000 * 80 = 40, and the same-folder term is 500 / (1000 + 125) *
-                        // 80 ≈ 35.6. Because size is the running total, each chunk adds a larger
-                        // term than the one before it.
-                        currentProgress += copyToCurrentDirectory ? size / (entrySize + (double)(size * size) / (2 * entrySize)) * 80
-                                                                           : size / (double)entrySize * 80;
+                        // 80 ≈ 35.6. Size is the running total, so the term is added to the
+                        // progress at the file's start.
+                        currentProgress = startProgress + (copyToCurrentDirectory ? size / (entrySize + (double)(size * size) / (2 * entrySize)) * 80
+                                                                           : size / (double)entrySize * 80);
                     }
                 }
             }
@@ -155,7 +156,7 @@ namespace FileManagerLib.Services
 
                                 try
                                 {
-                                    ExecuteWithoutFileWatcher(() => sourceFile.CopyTo(targetFile.FullName, true));
+                                    await ExecuteWithoutFileWatcher(() => Task.Run(() => sourceFile.CopyTo(targetFile.FullName, true)));
                                     break;
                                 }
                                 catch (IOException ex) when (ex.HResult == -2147024864)
@@ -189,7 +190,7 @@ namespace FileManagerLib.Services
                         case PasteMode.Replace:
                             // The existing tree is deleted with watcher events off, so the
                             // deletion does not trigger a refresh before the copy recreates it.
-                            ExecuteWithoutFileWatcher(() => Directory.Delete(path, true));
+                            await ExecuteWithoutFileWatcher(() => Task.Run(() => Directory.Delete(path, true)));
                             break;
                         case PasteMode.KeepBoth:
                             string newFolderPath = GetUniqueName(path, false);
@@ -218,7 +219,7 @@ namespace FileManagerLib.Services
         /// Creates a new "New Folder" directory in the specified target path.
         /// </summary>
         /// <param name="targetPath">The path where the new directory will be created.</param>
-        /// <returns>The name of the new directory created, or an empty string if the target path does not exist.</returns>
+        /// <returns>The name of the new directory created, or an empty string if the target path does not exist or the directory could not be made.</returns>
         public string CreateNewDirectory(string targetPath)
         {
             if (Directory.Exists(targetPath) is false)
@@ -232,7 +233,7 @@ namespace FileManagerLib.Services
 
             ExecuteWithoutFileWatcher(() => Directory.CreateDirectory(newDirectoryPath));
 
-            return newDirectoryPath;
+            return Directory.Exists(newDirectoryPath) ? newDirectoryPath : string.Empty;
         }
 
         /// <summary>
@@ -388,12 +389,6 @@ namespace FileManagerLib.Services
                 // trigger a refresh.
                 _folderFileWatcher?.EnableRaisingEvents = false;
                 operation.Invoke();
-                // Events come back only if the watched folder still exists, since the
-                // operation may have removed it.
-                if (!string.IsNullOrEmpty(_folderFileWatcher?.Path) && Directory.Exists(_folderFileWatcher.Path))
-                {
-                    _folderFileWatcher.EnableRaisingEvents = true;
-                }
             }
             catch (Exception ex)
             {
@@ -401,17 +396,32 @@ namespace FileManagerLib.Services
                 // thrown inside DeleteFileSystemEntry makes that method return false.
                 NLogger.Error("Error executing an operation without the file watcher", ex);
             }
+            finally
+            {
+                // Events come back, after a failure too, only if the watched folder still exists,
+                // since the operation may have removed it.
+                if (!string.IsNullOrEmpty(_folderFileWatcher?.Path) && Directory.Exists(_folderFileWatcher.Path))
+                {
+                    _folderFileWatcher.EnableRaisingEvents = true;
+                }
+            }
         }
 
         private async Task ExecuteWithoutFileWatcher(Func<Task> operation)
         {
             _folderFileWatcher?.EnableRaisingEvents = false;
-            await operation();
-            // Unlike the synchronous overload, this one only checks that Path is set before
-            // re-enabling events.
-            if (_folderFileWatcher?.Path is not null)
+            try
             {
-                _folderFileWatcher.EnableRaisingEvents = true;
+                await operation();
+            }
+            finally
+            {
+                // Unlike the synchronous overload, this one only checks that Path is set before
+                // re-enabling events, and it lets the operation's exception through.
+                if (_folderFileWatcher?.Path is not null)
+                {
+                    _folderFileWatcher.EnableRaisingEvents = true;
+                }
             }
         }
 

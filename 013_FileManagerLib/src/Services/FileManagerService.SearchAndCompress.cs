@@ -36,7 +36,7 @@ internal partial class FileManagerService : IFileManagerService
         EnumerationOptions enumOptions = new()
         {
             IgnoreInaccessible = true,
-            AttributesToSkip = FileAttributes.Hidden | FileAttributes.System | FileAttributes.Normal,
+            AttributesToSkip = FileAttributes.Hidden | FileAttributes.System,
             RecurseSubdirectories = false
         };
 
@@ -189,8 +189,8 @@ internal partial class FileManagerService : IFileManagerService
     }
 
     /// <summary>
-    /// Watcher events are off while the action runs. They are turned back on only if the action
-    /// succeeds and the watched folder still exists. After a failure they stay off.
+    /// Watcher events are off while the action runs. They are turned back on, after a failure too,
+    /// if the watched folder still exists.
     /// </summary>
     private async Task TaskRunInternalAsync(Func<Task> action)
     {
@@ -198,15 +198,18 @@ internal partial class FileManagerService : IFileManagerService
         {
             _folderFileWatcher?.EnableRaisingEvents = false;
             await action();
+        }
+        catch (Exception ex)
+        {
+            NLogger.Error(Platforms.Windows, ex, lineNumber: 888);
+        }
+        finally
+        {
             // restore watcher
             if (!string.IsNullOrEmpty(_folderFileWatcher?.Path) && System.IO.Directory.Exists(_folderFileWatcher.Path))
             {
                 _folderFileWatcher.EnableRaisingEvents = true;
             }
-        }
-        catch (Exception ex)
-        {
-            NLogger.Error(Platforms.Windows, ex, lineNumber: 888);
         }
     }
 

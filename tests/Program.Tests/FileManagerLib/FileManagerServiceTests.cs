@@ -91,14 +91,17 @@ public sealed class FileManagerServiceTests : IDisposable
         Directory.CreateDirectory(Path.Combine(_root, "New folder(6)"));
         Directory.CreateDirectory(Path.Combine(_root, "New folder(7)"));
         Assert.Equal(Path.Combine(_root, "New folder(8)"), _service.CreateNewDirectory(_root));
+        // A file holds the next name, so no folder is made and none is reported.
+        MakeFile("New folder(9)");
+        Assert.Equal(string.Empty, _service.CreateNewDirectory(_root));
     }
 
-    private async Task Paste(string source, string target, PasteMode mode)
+    private async Task<double> Paste(string source, string target, PasteMode mode, long size = 1, Action<double>? progress = null)
     {
         // Each paste mode is followed through the managed copy that resolves a name clash.
         var copy = _service.GetType().GetMethod("CopyAsyncCore", BindingFlags.Instance | BindingFlags.NonPublic)!;
         var entry = new SystemEntry(File.Exists(source) ? new FileInfo(source) : new DirectoryInfo(source));
-        await (Task<double>)copy.Invoke(_service, [entry, target, mode, 0.0, 1L, null, CancellationToken.None])!;
+        return await (Task<double>)copy.Invoke(_service, [entry, target, mode, 0.0, size, progress, CancellationToken.None])!;
     }
 
     [Fact]
@@ -133,6 +136,9 @@ public sealed class FileManagerServiceTests : IDisposable
 
         await Paste(Path.Combine(_root, "source", "dir"), target, PasteMode.KeepBoth);
         Assert.Equal(2, Directory.GetFiles(Path.Combine(target, "dir(1)")).Length);
+
+        // A file read in several buffers counts its share once: all of it copied to another folder is 80.
+        Assert.Equal(80, await Paste(MakeFile("source/big.bin", 64 * 1024), target, PasteMode.KeepBoth, 64 * 1024, _ => { }), 6);
     }
 
     [Fact]
