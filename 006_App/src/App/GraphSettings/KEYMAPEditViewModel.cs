@@ -363,10 +363,10 @@ namespace App.GraphSettings
                 @"Version:0.13
 SenderId:SENDER_ID
 Type:Post.New
-Length:{0}
-Offset:{1}
-Total:{2}
-Length:{3}
+Length:{0:D10}
+Offset:{1:D10}
+Total:{2:D10}
+Length:{3:D10}
 ";
             const string header = "Forum";
             const string footer = "";
@@ -376,12 +376,13 @@ Length:{3}
             // Offset in number of BYTES ! Careful for unicode chars
             var htmlFormatStartBytes = encoding.GetBytes(sampleMsg).Length;
             // This is the byte length of the header with every field formatted as 0, and it is
-            // used as the offset where the body starts.
+            // used as the offset where the body starts. Each field is padded to ten digits, so the
+            // real offsets fill the same bytes.
             var htmlStartOffset = encoding.GetBytes(string.Format(messageFormat, 0, 0, 0, 0)).Length;
-            var rawHtmlContentStartoffset = encoding.GetBytes(header).Length + htmlStartOffset;
+            var rawHtmlContentStartoffset = encoding.GetBytes(header + Environment.NewLine).Length + htmlStartOffset;
             // For example, a 40-byte message with a header measured at H bytes gives content start
-            // H + 5 (the "Forum" line) and content end H + 45. The total equals the end because
-            // the footer is empty.
+            // H + 5 + the newline (the "Forum" line) and content end 40 bytes on. The total equals
+            // the end because the footer is empty.
             var rawHtmlEndOffset = rawHtmlContentStartoffset + htmlFormatStartBytes;
             var totalLength = encoding.GetBytes(footer).Length + rawHtmlEndOffset;
 
