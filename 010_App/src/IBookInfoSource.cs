@@ -1,16 +1,16 @@
 public interface IBookInfoSource
 {
     /// <summary>
-    /// Every field is returned as a string, including format and language.
+    /// Every field is returned as a string, including format and language; one a source doesn't give is empty.
     /// </summary>
-    string GetTitle();
-    string GetAuthor();
-    string GetPublisher();
-    string GetLanguage();
-    string GetIsbn();
-    string GetIdentifier();
-    string GetFilePath();
-    string GetFormat();
-    string GetDescription();
-    string GetMediaType();
+    string GetTitle() => string.Empty;
+    string GetAuthor() => string.Empty;
+    string GetPublisher() => string.Empty;
+    string GetLanguage() => string.Empty;
+    string GetIsbn() => string.Empty;
+    string GetIdentifier() => string.Empty;
+    string GetFilePath() => string.Empty;
+    string GetFormat() => string.Empty;
+    string GetDescription() => string.Empty;
+    string GetMediaType() => string.Empty;
 }
